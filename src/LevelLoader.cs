@@ -1,0 +1,172 @@
+using UnityEngine;
+using System.IO;
+
+//Checks if a custom level is going to be loaded and then loads that or the normal level
+public class LevelLoader : MonoBehaviour
+{
+    public TextAsset mainMenuLevel;
+    string js;
+    bool leftLevel;
+
+    /// <summary>
+    /// Without a main menu level the load runs in Awake, so objects exist before any other script's
+    /// Start; with one it waits until Start.
+    /// </summary>
+    private void Awake()
+    {
+        if (mainMenuLevel == null)
+            FillLevel();
+    }
+
+    void Start()
+    {
+        if (mainMenuLevel != null)
+            FillLevel();
+    }
+
+    void FillLevel()
+    {
+        // Source priority: queued versus levels first, then the first custom path, then the
+        // current level, then the test file in persistent data.
+        if (SaveManager.instance.versusLevels.Count > 0)
+        {
+            js = SaveManager.instance.versusLevels[0].myLevelAsset.ToString();
+            // The versus level is consumed, so each load takes the next one from the queue.
+            SaveManager.instance.versusLevels.RemoveAt(0);
+        }
+        else if (SaveManager.instance.customLevelPath.Count > 0)
+        {
+            // The custom path is read but not removed, so later loads keep picking this same file
+            // while it stays in the list.
+            js = File.ReadAllText(SaveManager.instance.customLevelPath[0]);
+            Debug.Log("Loaded custom level");
+        }
+        else if (SaveManager.instance.currentLevel != null)
+        {
+            js = SaveManager.instance.currentLevel.ToString();
+        }
+        else
+        {
+            js = File.ReadAllText(Application.persistentDataPath + "/" + SaveManager.instance.testLevelName + ".json");
+        }
+
+        //This reads the level data and then spawns its objects
+        LevelData laodedLevel = JsonUtility.FromJson<LevelData>(js);
+        // tabIndex picks the asset list; an assetIndex beyond that list, or an unknown tabIndex,
+        // skips the object without error.
+        for (int i = 0; i < laodedLevel.objectDatas.Length; i++)
+        {
+            if (laodedLevel.objectDatas[i].tabIndex == 0)
+            {
+                if (laodedLevel.objectDatas[i].assetIndex < AssetHolder.instance.terrainObjects.Count)
+                    SpawnObject(laodedLevel, i, AssetHolder.instance.terrainObjects[laodedLevel.objectDatas[i].assetIndex]);
+            }
+            if (laodedLevel.objectDatas[i].tabIndex == 1)
+            {
+                if (laodedLevel.objectDatas[i].assetIndex < AssetHolder.instance.decorationObjects.Count)
+                    SpawnObject(laodedLevel, i, AssetHolder.instance.decorationObjects[laodedLevel.objectDatas[i].assetIndex]);
+            }
+            if (laodedLevel.objectDatas[i].tabIndex == 2)
+            {
+                if (laodedLevel.objectDatas[i].assetIndex < AssetHolder.instance.objectObjects.Count)
+                    SpawnObject(laodedLevel, i, AssetHolder.instance.objectObjects[laodedLevel.objectDatas[i].assetIndex]);
+            }
+            if (laodedLevel.objectDatas[i].tabIndex == 3)
+            {
+                if (laodedLevel.objectDatas[i].assetIndex < AssetHolder.instance.triggerObjects.Count)
+                    SpawnObject(laodedLevel, i, AssetHolder.instance.triggerObjects[laodedLevel.objectDatas[i].assetIndex]);
+            }
+            if (laodedLevel.objectDatas[i].tabIndex == 4)
+            {
+                if (laodedLevel.objectDatas[i].assetIndex < AssetHolder.instance.vegetationObjects.Count)
+                    SpawnObject(laodedLevel, i, AssetHolder.instance.vegetationObjects[laodedLevel.objectDatas[i].assetIndex]);
+            }
+            if (laodedLevel.objectDatas[i].tabIndex == 5)
+            {
+                // Dev objects only appear when a level holder is set or the level editor is in
+                // use.
+                if (laodedLevel.objectDatas[i].assetIndex < AssetHolder.instance.devObjects.Count && SaveManager.instance.currentHolder != null)
+                    SpawnObject(laodedLevel, i, AssetHolder.instance.devObjects[laodedLevel.objectDatas[i].assetIndex]);
+                else if (laodedLevel.objectDatas[i].assetIndex < AssetHolder.instance.devObjects.Count && SaveManager.instance.usingLevelEditor)
+                    SpawnObject(laodedLevel, i, AssetHolder.instance.devObjects[laodedLevel.objectDatas[i].assetIndex]);
+            }
+            if (laodedLevel.objectDatas[i].tabIndex == 6)
+            {
+                if (laodedLevel.objectDatas[i].assetIndex < AssetHolder.instance.foregroundObjects.Count)
+                    SpawnObject(laodedLevel, i, AssetHolder.instance.foregroundObjects[laodedLevel.objectDatas[i].assetIndex]);
+            }
+        }
+
+        if (SaveManager.instance.currentHolder != null)
+        {
+            // Level id 100 is reported to the auto splitter as 0, the same as having no holder.
+            if (SaveManager.instance.currentHolder.levelId != 100)
+                AutoSplitterData.levelID = SaveManager.instance.currentHolder.levelId;
+            else
+                AutoSplitterData.levelID = 0;
+        }
+        else
+            AutoSplitterData.levelID = 0;
+
+        //Update Parallaxing
+        if (laodedLevel.parallaxVectors.Count > 0)
+        {
+            CameraScript cameraScript = FindObjectOfType<CameraScript>();
+
+            // Loops over the camera's parallax count, so the saved list needs at least that many
+            // entries.
+            for (int i = 0; i < cameraScript.parallaxes.Count; i++)
+            {
+                cameraScript.parallaxes[i].parallaxEffect = laodedLevel.parallaxVectors[i];
+            }
+        }
+
+
+        // FillInstance runs first so the manager is ready before mood and author are set on it.
+        LevelManager levelManager = FindObjectOfType<LevelManager>();
+
+        levelManager.FillInstance();
+        levelManager.ChangeMood(laodedLevel.backgroundStartMood);
+        levelManager.levelAuthor = laodedLevel.levelAuthor;
+        MusicManager.instance.SetupAmbience(laodedLevel.backgroundStartMood, laodedLevel.levelSong, laodedLevel.gameMode);
+        GameModeManager.instance.SetUpGameMode(laodedLevel.gameMode);
+    }
+
+    //Loads objects (this is a big long method but it does the trick)
+    void SpawnObject(LevelData levelData, int i, GameObject obj)
+    {
+        // The prefab is spawned at its saved position and rotation; scale is applied afterwards.
+        GameObject go = Instantiate(obj, levelData.objectDatas[i].position, levelData.objectDatas[i].rotation);
+        AssetData assetData = go.GetComponent<AssetData>();
+
+        assetData.tabIndex = levelData.objectDatas[i].tabIndex;
+        assetData.assetIndex = levelData.objectDatas[i].assetIndex;
+        assetData.assetName = obj.name;
+        assetData.idIndex = levelData.objectDatas[i].idIndex;
+        assetData.objectValue = levelData.objectDatas[i].objectValue;
+        assetData.sortingIndex = levelData.objectDatas[i].sortingIndex;
+        assetData.saveIndex = levelData.objectDatas[i].saveIndex;
+        // A sorting index of 0 means keep the prefab's own sorting order.
+        if (assetData.sortingIndex != 0 && go.GetComponent<SpriteRenderer>() != null)
+            go.GetComponent<SpriteRenderer>().sortingOrder = assetData.sortingIndex;
+
+        go.transform.localScale = levelData.objectDatas[i].scale;
+
+        if (assetData.useObjectProperties)
+        {
+            // Saved properties are copied by index, so objValue must be at least as long as the
+            // saved list.
+            for (int ii = 0; ii < levelData.objectDatas[i].objectProperty.Count; ii++)
+            {
+                assetData.objValue[ii] = levelData.objectDatas[i].objectProperty[ii];
+            }
+        }
+        
+    }
+
+    void Update()
+    {
+        // The cursor is hidden every frame, overriding anything that shows it.
+        Cursor.visible = false;
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class WindTrail : MonoBehaviour 
+{
+	Vector2 starPos;
+	// Use this for initialization
+	void Start () 
+	{
+		// Records the spawn position once; nothing here reads it again.
+		starPos = transform.position;
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+	}
+}
