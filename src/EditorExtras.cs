@@ -834,14 +834,14 @@ public class EditorExtras : MonoBehaviour
     /// <param name="typeIndex"></param>
     /// <param name="value"></param>
     /// <param name="boolBtn"></param>
-    public void PropertiesAdjustment(int typeIndex, float value, bool boolBtn)
+    public void PropertiesAdjustment(int typeIndex, float value, bool boolBtn = false)
     {
         // selectedAssetData must be set before this is called. Objects without object properties
         // ignore the adjustment entirely.
         if(LevelEditor.instance.selectedAssetData.useObjectProperties)
         {
             // slide window up if not already sliding up
-            if(!LevelEditor.instance.propWindowIsOnScreen && LevelEditor.instance.editorMode == EditMode.BUILD)
+            if(!LevelEditor.instance.propWindowIsOnScreen && LevelEditor.instance.editorMode == LevelEditor.EditorModes.none)
             {
                 StartCoroutine(instance.PropertyObjectWindowCurve(LevelEditor.instance.scaleUpCurve, true));
             }

@@ -165,7 +165,7 @@ public class EditorUiButton : UiButton
                 break;
             case UiButtonTypes.leaveEditor:
                 LevelEditor.instance.loadedMenu = true;
-                FadeManager.instance.SetNewFade(blackFade: false, "MainMenu");
+                FadeManager.instance.SetNewFade(tutorialScene: false, "MainMenu");
                 break;
             case UiButtonTypes.closeLeaveEditorWindow:
                 LevelEditor.instance.leaveWindowOpen = false;
@@ -394,7 +394,7 @@ public class EditorUiButton : UiButton
                 EditorExtras.instance.ToggleCollision();
                 break;
             case UiButtonTypes.copySelection:
-                EditorExtras.instance.CopySelection(blackPrefabs: false);
+                EditorExtras.instance.CopySelection(cut: false);
                 break;
             case UiButtonTypes.lvlProp:
                 if (LevelEditor.instance.lvlPropWindowOpen)

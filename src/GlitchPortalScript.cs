@@ -92,7 +92,7 @@ public class GlitchPortalScript : MonoBehaviour
         SaveManager.instance.currentLevel = SaveManager.instance.currentHolder.myLevelAsset;
         SaveManager.instance.customSoundFilesPlayed.Clear();
         CameraScript.instance.timerActive = false;
-        ((Component)PlayerMovement.instance).gameObject.GetComponent<PlayerAccessibility>().HideButtons(keysRemain: false);
+        ((Component)PlayerMovement.instance).gameObject.GetComponent<PlayerAccessibility>().HideButtons(visibility: false);
         // Clearing the checkpoint makes the next level start fresh and keeps its portals visible.
         SaveManager.instance.latestCheckpoint = Vector2.zero;
         CameraScript.instance.customFollowTarget = base.transform;

@@ -684,7 +684,7 @@ public class PlayerMovement : MonoBehaviour {
     	GroundMaterial surfaceCheck = slideHit.collider.gameObject.GetComponent<GroundMaterial>();
     	// Snow gives the ice sound; every other material gives the ground sound. The caller has
     	// already checked that GroundMaterial is present.
-    	if (surfaceCheck.groundMat == GroundMaterial.GroundMaterials.neutral) {
+    	if (surfaceCheck.groundMat == GroundMaterial.GroundMaterials.dirt) {
     		return groundSlideSfx;
     	} else if (surfaceCheck.groundMat == GroundMaterial.GroundMaterials.snow) {
     		return iceSlideSfx;

@@ -84,7 +84,7 @@ public class RemapManagerKeyboard : UnityEngine.MonoBehaviour
 		this.bindButtons.Clear();
 	}
 
-	public void Initialize(int plIndex)
+	public void Initialize(int plIndex = 0)
 	{
 		this.currentPlayer = plIndex;
 		Debug.Log("Initializing keybaord");

@@ -378,7 +378,7 @@ public class RemapManagerT : MonoBehaviour
     #endregion
     #region Button Setup
 
-    public void Initialize(int plIndex)
+    public void Initialize(int plIndex = 0)
     {
         if (pressNewButtonText != null)
         {

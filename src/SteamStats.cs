@@ -210,3 +210,18 @@ public class GameStat
         Id = id;
     }
 }
+
+/// <summary>
+/// The Steam manager's MonoBehaviour: SteamMods runs its coroutines here, and AppId is the game's
+/// own app id, the one its workshop items are made for.
+/// </summary>
+public class SteamStats : MonoBehaviour
+{
+    public static SteamStats Instance;
+    public static AppId_t AppId = SteamMods.WorkshopAppId;
+
+    void Awake()
+    {
+        Instance = this;
+    }
+}

@@ -215,7 +215,7 @@ public class UnlockMenu : MonoBehaviour
 			else
 			{
 				MainMenu.instance.insideUnlock = false;
-				StartCoroutine(MainMenu.instance.SlideInNode(MainMenu.instance.unlocksNode.gameObject, Vector2.zero, targetPos));
+				StartCoroutine(MainMenu.instance.SlideInNode(MainMenu.instance.unlocksNode.gameObject, Vector2.zero, targetPos, 0f));
 				MainMenu.instance.EnterNode(MainMenu.instance.mainNode);
 				MainMenu.instance.waitingForPlayerTwo = false;
 			}
