@@ -100,6 +100,7 @@ namespace UnityEngine
             Time.Reset();
             Random.Reseed();
             InputDevice.Reset();
+            Rewired.ReInput.Reset();
             Application.Reset();
             Screen.Reset();
             Physics2D.gravity = new Vector2(0f, -9.81f);
