@@ -10,13 +10,18 @@ namespace UnityEngine
 
     public class Rigidbody2D : Component
     {
-        public Vector2 velocity;
+        [System.NonSerialized] public Vector2 velocity;
+        // Degrees a second about z.
+        [System.NonSerialized] public float angularVelocity;
+        public float mass = 1f;
+        public float drag;
+        public float angularDrag = 0.05f;
         public float gravityScale = 1f;
         public bool isKinematic;
         public RigidbodyConstraints2D constraints;
-        // Forces and impulses wait for the next physics step.
-        [System.NonSerialized] internal Vector2 force, impulse;
-        [System.NonSerialized] internal float torque, angularImpulse;
+        // Forces wait for the next physics step; impulses change the velocity at once.
+        [System.NonSerialized] internal Vector2 force;
+        [System.NonSerialized] internal float torque;
 
         // Degrees about z, the body's transform rotation.
         public float rotation
@@ -25,16 +30,46 @@ namespace UnityEngine
             set { transform.rotation = Quaternion.Euler(0f, 0f, value); }
         }
 
+        // About the body's origin: its solid box colliders share the mass by area.
+        internal float inertia
+        {
+            get
+            {
+                float area = 0f, sum = 0f;
+                Vector2 origin = transform.position;
+                foreach (BoxCollider2D col in GetComponentsInChildren<BoxCollider2D>())
+                {
+                    if (col.isTrigger || !col.enabled || col.attachedRigidbody != this) continue;
+                    Physics2D.Shape s = col.WorldShape();
+                    float a = 4f * s.hx * s.hy;
+                    area += a;
+                    sum += a * ((s.hx * s.hx + s.hy * s.hy) / 3f + (s.c - origin).sqrMagnitude);
+                }
+                return area > 0f && sum > 0f ? mass * sum / area : mass;
+            }
+        }
+
         public void AddForce(Vector2 f, ForceMode2D mode = ForceMode2D.Force)
         {
-            if (mode == ForceMode2D.Impulse) impulse += f;
+            if (isKinematic) return;
+            if (mode == ForceMode2D.Impulse) velocity += f / mass;
             else force += f;
+            ApplyConstraints();
         }
 
         public void AddTorque(float t, ForceMode2D mode = ForceMode2D.Force)
         {
-            if (mode == ForceMode2D.Impulse) angularImpulse += t;
+            if (isKinematic) return;
+            if (mode == ForceMode2D.Impulse) angularVelocity += t / inertia * Mathf.Rad2Deg;
             else torque += t;
+            ApplyConstraints();
+        }
+
+        internal void ApplyConstraints()
+        {
+            if ((constraints & RigidbodyConstraints2D.FreezePositionX) != 0) velocity.x = 0f;
+            if ((constraints & RigidbodyConstraints2D.FreezePositionY) != 0) velocity.y = 0f;
+            if ((constraints & RigidbodyConstraints2D.FreezeRotation) != 0) angularVelocity = 0f;
         }
     }
 
@@ -44,8 +79,13 @@ namespace UnityEngine
         public Vector2 offset;
         public PhysicsMaterial2D sharedMaterial;
 
+        // The Rigidbody2D on this object or the nearest parent.
+        public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
+
         // The nearest point of the collider's shape to a position.
         public virtual Vector2 ClosestPoint(Vector2 position) => transform.TransformPoint(offset);
+
+        internal virtual Physics2D.Shape WorldShape() => new Physics2D.Shape { c = transform.TransformPoint(offset), ax = Vector2.right, ay = Vector2.up };
     }
 
     public class BoxCollider2D : Collider2D
@@ -57,6 +97,18 @@ namespace UnityEngine
             Vector2 p = transform.InverseTransformPoint(position);
             Vector2 half = size / 2f;
             return transform.TransformPoint(new Vector2(Mathf.Clamp(p.x, offset.x - half.x, offset.x + half.x), Mathf.Clamp(p.y, offset.y - half.y, offset.y + half.y)));
+        }
+
+        // The box through the transform's position, rotation and lossy scale.
+        internal override Physics2D.Shape WorldShape()
+        {
+            Vector2 c = transform.TransformPoint(offset);
+            Vector2 ex = (Vector2)transform.TransformPoint(offset + new Vector2(size.x / 2f, 0f)) - c;
+            Vector2 ey = (Vector2)transform.TransformPoint(offset + new Vector2(0f, size.y / 2f)) - c;
+            float hx = ex.magnitude, hy = ey.magnitude;
+            Vector2 ax = hx > 0f ? ex / hx : hy > 0f ? new Vector2(ey.y, -ey.x) / hy : Vector2.right;
+            Vector2 ay = hy > 0f ? ey / hy : new Vector2(-ax.y, ax.x);
+            return new Physics2D.Shape { c = c, ax = ax, ay = ay, hx = hx, hy = hy };
         }
     }
 
@@ -72,16 +124,21 @@ namespace UnityEngine
         public float frequency = 1f;
     }
 
+    // Told to each side: collider and rigidbody are the other side's, otherCollider is its own.
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public GameObject gameObject => collider.gameObject;
+        public Collider2D otherCollider { get; internal set; }
+        public Rigidbody2D rigidbody { get; internal set; }
+        public GameObject gameObject => rigidbody != null ? rigidbody.gameObject : collider.gameObject;
     }
 
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
         public Vector2 point { get; internal set; }
+        public Vector2 normal { get; internal set; }
+        public float distance { get; internal set; }
 
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
