@@ -25,7 +25,9 @@ namespace UnityEngine
 
         public static void LogException(Exception exception)
         {
-            System.Reflection.MethodBase where = new System.Diagnostics.StackTrace(exception).GetFrame(0)?.GetMethod();
+            // Where it was thrown, in the first method that is not the runtime's own.
+            System.Reflection.MethodBase where = Array.Find(new System.Diagnostics.StackTrace(exception).GetFrames(),
+                f => f.GetMethod()?.DeclaringType?.Namespace?.StartsWith("System") != true)?.GetMethod();
             string at = where == null ? "" : " (at " + where.DeclaringType?.Name + "." + where.Name + ")";
             Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message + at, exception.StackTrace ?? "");
         }

@@ -103,7 +103,7 @@ namespace UnityEngine
             Rewired.ReInput.Reset();
             Application.Reset();
             Screen.Reset();
-            Physics2D.gravity = new Vector2(0f, -9.81f);
+            Physics2D.Reset();
         }
 
         static void LoadNow(string name)

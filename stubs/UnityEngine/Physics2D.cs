@@ -110,6 +110,12 @@ namespace UnityEngine
 
         static Dictionary<(int, int), Contact> touching = new Dictionary<(int, int), Contact>();
 
+        internal static void Reset()
+        {
+            touching.Clear();
+            gravity = new Vector2(0f, -9.81f);
+        }
+
         static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
 
         static bool Hits(Collider2D col, int layerMask) => col.enabled && (layerMask & (1 << col.gameObject.layer)) != 0;

@@ -1,0 +1,132 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// The start-up jobs, each through the start program's launch and scene builders on a temporary data folder.
+public class StartupTests : IDisposable
+{
+    readonly string data = Path.Combine(Path.GetTempPath(), "startup-" + Guid.NewGuid().ToString("N"));
+
+    public void Dispose() { if (Directory.Exists(data)) Directory.Delete(data, true); }
+
+    string Progress => Directory.GetFiles(data, "*Savefile.dat").Length == 1 ? Directory.GetFiles(data, "*Savefile.dat")[0] : null;
+
+    void Play(string script, int frames = 0)
+    {
+        Script s = Script.Parse(script, Engine.frame);
+        Launch.Play(s, Math.Max(frames, s.LastFrame));
+    }
+
+    // English, then "do not share".
+    void FirstLaunch()
+    {
+        Launch.Start(data);
+        Play("@1s tap Return\n@3s tap DownArrow\n@3.3s tap Return", 340);
+    }
+
+    // Casual, then MainMenu.
+    void ChooseCasual() { Play("+0.5s tap S", Engine.frame + 60); }
+
+    void LaterLaunch()
+    {
+        Launch.Start(data);
+        Play("@3s tap S", 240);
+    }
+
+    [Fact]
+    public void FirstLaunchSavesLanguageAndConsentThenLoadsDifficultyMode()
+    {
+        FirstLaunch();
+        Assert.True(File.Exists(Path.Combine(data, "SettingsDevFile.dat")));
+        Assert.Equal(1, SystemSaveSettings.instance.analyticsFirstStartup);
+        Assert.Equal(1, SystemSaveSettings.instance.localAnalyticsOptOut);
+        Assert.Equal(0, SystemSaveSettings.instance.languageIndex);
+        Assert.Equal(2, SystemSaveSettings.instance.resolutionIndex);
+        Assert.Equal("DifficultyMode", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void CasualModeSetsEveryPlayerAndIsSaved()
+    {
+        FirstLaunch();
+        Play("+0.5s tap RightArrow\n+0.5s tap LeftArrow\n+0.5s tap S", Engine.frame + 120);
+        Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+        Assert.Equal(new[] { 1, 1, 1, 1 }, SystemSaveSettings.instance.plRotBtnAlong);
+        Assert.Equal(new[] { 2, 2, 2, 2 }, SystemSaveSettings.instance.plJumpForce);
+        Launch.Start(data);
+        Play("", 10);
+        Assert.Equal(1, SystemSaveSettings.instance.firstControllerMode);
+        Assert.Equal(new[] { 2, 2, 2, 2 }, SystemSaveSettings.instance.plJumpForce);
+    }
+
+    [Fact]
+    public void LaterLaunchGoesStraightToMainMenuWithSavedProgress()
+    {
+        FirstLaunch();
+        ChooseCasual();
+        LaterLaunch();
+        SaveManager.instance.completedLevels.Add(100);
+        SaveManager.instance.Save();
+        Launch.Start(data);
+        Play("", 150);
+        Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+        Assert.Equal(1, SystemSaveSettings.instance.firstControllerMode);
+        Assert.Equal(new[] { 100 }, SaveManager.instance.completedLevels);
+    }
+
+    [Fact]
+    public void AnyButtonJoinsPlayerZeroAndMenuStartSaves()
+    {
+        FirstLaunch();
+        ChooseCasual();
+        Assert.Null(Progress);
+        Play("+1s tap S", Engine.frame + 90);
+        Assert.True(AssignControllerTest.instance.foundFirstPlayer);
+        Assert.Equal("ae4830f9-63db-4d4c-90b3-1beb46ecaf49", AssignControllerTest.instance.playerInputType[0]);
+        Assert.NotNull(Progress);
+        Assert.Equal(MainMenu.instance.mainNode, MainMenu.instance.currentMenuNode);
+    }
+
+    [Fact]
+    public void StickMovesAndAAndBEnterAndLeaveNodes()
+    {
+        FirstLaunch();
+        ChooseCasual();
+        Launch.Start(data, Launch.GenericPad);
+        Play("@3s pad 0 tap A\n@4s pad 0 axis LY -1\n@4.1s pad 0 axis LY 0", 250);
+        Assert.Equal(1, MainMenu.instance.yIndex);
+        Play("+0s pad 0 axis LY 1\n+0.1s pad 0 axis LY 0\n+0.2s pad 0 tap A", Engine.frame + 30);
+        Assert.Equal(MainMenu.instance.soloNode, MainMenu.instance.currentMenuNode);
+        Play("+1s pad 0 tap B", Engine.frame + 70);
+        Assert.Equal(MainMenu.instance.mainNode, MainMenu.instance.currentMenuNode);
+    }
+
+    [Fact]
+    public void HoldingStartFiveSecondsDeletesTheProgressSaveAndLessDoesNot()
+    {
+        FirstLaunch();
+        ChooseCasual();
+        LaterLaunch();
+        SaveManager.instance.completedLevels.Add(100);
+        Play("+0s hold Escape 4.5s", Engine.frame + 300);
+        Assert.NotNull(Progress);
+        Play("+0s hold Escape 5.1s", Engine.frame + 320);
+        Assert.Null(Progress);
+        Assert.Empty(SaveManager.instance.completedLevels);
+    }
+
+    [Fact]
+    public void QuitEndsTheProgram()
+    {
+        FirstLaunch();
+        ChooseCasual();
+        LaterLaunch();
+        int end = Engine.frame + 600;
+        Play("+0s hold DownArrow 1.3s\n+1.5s tap S", end);
+        Assert.Equal(6, MainMenu.instance.yIndex);
+        Assert.True(Engine.quitRequested);
+        Assert.True(Engine.frame < end);
+    }
+}
