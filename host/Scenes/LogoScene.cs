@@ -1,5 +1,4 @@
 // The first scene: the managers that live across scenes, and the logo with the language and consent screens.
-using Rewired;
 using TMPro;
 using UnityEngine;
 
@@ -13,11 +12,6 @@ public static class LogoScene
         Make.Camera();
         Managers();
         Logo();
-        // The Rewired Input Manager of this scene starts as Rewired is set up: the keyboard is given
-        // to player 0 on start and each pad is auto-assigned to the next player.
-        ReInput.players.GetPlayer(0).controllers.AddController<Keyboard>(ReInput.controllers.Keyboard.id, false);
-        for (int i = 0; i < ReInput.controllers.Joysticks.Count && i < ReInput.players.playerCount; i++)
-            ReInput.players.GetPlayer(i).controllers.AddController<Joystick>(ReInput.controllers.Joysticks[i].id, true);
     }
 
     static void Managers()

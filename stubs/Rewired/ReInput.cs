@@ -24,6 +24,10 @@ namespace Rewired
     internal class InputData
     {
         public int playerCount;
+        // The Input Manager's start-up assignment: the player given the keyboard (-1: none), and
+        // whether each joystick, at start or when connected, goes to the first player without one.
+        public int keyboardPlayerAtStart = -1;
+        public bool autoAssignJoysticks;
         public List<string> mapCategories;
         public List<string> layouts;
         public List<InputAction> actions;
@@ -74,6 +78,8 @@ namespace Rewired
                 nextJoystickId = 0;
                 foreach (InputDevice.Pad pad in InputDevice.pads) controllerList.Add(new Joystick(pad, nextJoystickId++));
                 foreach (Controller c in controllerList) systemPlayer.controllers.Add(c);
+                if (data.keyboardPlayerAtStart >= 0) playerList[data.keyboardPlayerAtStart].controllers.Add(controllerList[0]);
+                foreach (Joystick j in controllerList.OfType<Joystick>()) AutoAssign(j);
             }
             foreach (Joystick j in controllerList.OfType<Joystick>().Where(j => !InputDevice.pads.Contains(j.pad)).ToList())
             {
@@ -86,8 +92,15 @@ namespace Rewired
                 Joystick j = new Joystick(pad, nextJoystickId++);
                 controllerList.Add(j);
                 systemPlayer.controllers.Add(j);
+                AutoAssign(j);
                 ControllerConnectedEvent?.Invoke(Args(j));
             }
+        }
+
+        static void AutoAssign(Joystick j)
+        {
+            Player free = data.autoAssignJoysticks ? playerList.Find(p => p.controllers.joystickCount == 0) : null;
+            if (free != null) free.controllers.Add(j);
         }
 
         static ControllerStatusChangedEventArgs Args(Controller c) => new ControllerStatusChangedEventArgs {
