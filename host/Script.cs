@@ -15,7 +15,7 @@ public class Script
 {
     static readonly string[] padButtons = { "A", "B", "X", "Y", "LB", "RB", "Back", "Start", "LS", "RS", "Up", "Right", "Down", "Left" };
     static readonly string[] padAxes = { "LX", "LY", "RX", "RY", "LT", "RT" };
-    static readonly string[] printCommands = { "texts", "state", "files", "scene" };
+    static readonly string[] printCommands = { "texts", "state", "files", "scene", "maps" };
 
     // A command is taken out once done.
     readonly List<(int frame, string[] words, string line)> commands = new List<(int, string[], string)>();
@@ -69,7 +69,7 @@ public class Script
 
     static void Check(string[] command, int number)
     {
-        string[] known = { "press", "release", "tap", "hold", "pad", "mouse", "type", "texts", "state", "files", "scene" };
+        string[] known = { "press", "release", "tap", "hold", "pad", "mouse", "type", "texts", "state", "files", "scene", "maps" };
         string error = !known.Contains(command[0]) ? "unknown command " + command[0]
             : command[0] == "pad" && command.Length < 4 || command[0] == "type" && command.Length < 2 || command[0] == "state" && command.Length < 2 ? "too few words"
             : null;
@@ -162,6 +162,9 @@ public class Script
                 break;
             case "scene":
                 Console.WriteLine("  scene " + SceneManager.GetActiveScene().name);
+                break;
+            case "maps":
+                ControllerPage.PrintMaps();
                 break;
             case "files":
                 foreach (string f in Directory.GetFiles(Application.persistentDataPath).OrderBy(f => f, StringComparer.Ordinal))

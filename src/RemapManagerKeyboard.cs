@@ -262,7 +262,7 @@ public class RemapManagerKeyboard : UnityEngine.MonoBehaviour
 			loops = num + 1;
 		}
 		SettingsScript.instance.insideRemap = true;
-		this.pressNewButtonText.text = string.Format(this.pressNewButtonText.GetComponent<LabelLocalization>().translatedText, currentButton.actionLabel);
+		this.pressNewButtonText.text = string.Format(this.pressNewButtonText.GetComponent<LabelLocalization>().translatedText, currentButton.actionLabel.text);
 		// The loop ends on a successful poll or on Menu Back. After Menu Back nothing is written
 		// to the map, but the refresh, save, icon update and move to the next row below still run.
 		while (!elementAssignmentChange.pollingInfo.success)

@@ -17,7 +17,9 @@ public static class LogoScene
     static void Managers()
     {
         Make.Placeholders(Make.Object<PlatformScript>("PlatformScript"));
-        Make.Object<SaveManager>("SaveManager");
+        SaveManager save = Make.Object<SaveManager>("SaveManager");
+        // Each player's outfit: the default items.
+        for (int i = 0; i < 4; i++) save.outfitDatas.Add(new PlayerOutfitData { plBox = 19, plFace = 23, plHat = 31, plLegs = { 48, 56, 57, 58 }, plUi = 8 });
 
         SystemSaveSettings settings = Make.Object<SystemSaveSettings>("SystemSaveSettings");
         settings.masterVolume = settings.musicVolume = settings.soundVolume = settings.rotationVolume = settings.vibrationVolume = 1f;

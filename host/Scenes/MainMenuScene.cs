@@ -45,6 +45,7 @@ public static class MainMenuScene
         menu.soloLevelNode.moveCheck = true;
         menu.soloLevelNode.moveNode = Make.Object("Levels", menu.soloLevelNode.transform).transform;
         menu.coopFindPlayerNode = Node("CoopFindPlayerNode", canvas);
+        CoopJoin.Build(menu);
         menu.partyFindPlayerNode = Node("PartyFindPlayerNode", canvas);
         menu.partyNode = Node("PartyNode", canvas);
         menu.unlocksNode = Node("UnlocksNode", canvas);
@@ -73,11 +74,15 @@ public static class MainMenuScene
     static void Settings(Transform canvas)
     {
         SettingsScript settings = Make.Object<SettingsScript>("Settings", canvas);
-        settings.gameObject.AddComponent<LabelLocalization>().multipleStrings = new[] { "Menu_On", "Menu_Off", "Menu_Default" };
+        // Its label holds the on / off / default texts, translated without a text of its own.
+        LabelLocalization values = settings.gameObject.AddComponent<LabelLocalization>();
+        values.multipleStrings = new[] { "Menu_On", "Menu_Off", "Menu_Default" };
+        values.delayFirstCustomStart = 0.05f;
         settings.scaleUpCurve = Make.Curve(0f, 1f);
         settings.scaleDownCurve = Make.Curve(0f, 1f);
         settings.mainNode = Node("SettingsNode", settings.transform);
         settings.settingNodes.Add(settings.mainNode);
+        ControllerPage.Build(settings);
         Make.Placeholders(settings);
     }
 
