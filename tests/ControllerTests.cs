@@ -1,0 +1,146 @@
+using System;
+using System.IO;
+using System.Linq;
+using Rewired;
+using UnityEngine;
+using Xunit;
+
+// Joining, hot swap and remapping, through the start program's launch and scene builders on a temporary data folder.
+public class ControllerTests : IDisposable
+{
+    const string KeyboardGuid = "ae4830f9-63db-4d4c-90b3-1beb46ecaf49";
+    readonly string data = Path.Combine(Path.GetTempPath(), "controllers-" + Guid.NewGuid().ToString("N"));
+
+    public void Dispose() { if (Directory.Exists(data)) Directory.Delete(data, true); }
+
+    // "+0s" is the next frame; it runs half a second past the last line.
+    void Play(string script)
+    {
+        Script s = Script.Parse(script, Engine.frame + 1);
+        Launch.Play(s, s.LastFrame + 30);
+    }
+
+    // A launch into the main menu's "press any button"; the first one also picks English, no data
+    // sharing and casual.
+    void Start(params string[] pads)
+    {
+        if (!Directory.Exists(data))
+        {
+            Launch.Start(data);
+            Launch.Play(Script.Parse("@1s tap Return\n@3s tap DownArrow\n@3.3s tap Return\n@6s tap S"), 400);
+        }
+        Launch.Start(data, pads);
+        Launch.Play(Script.Parse(""), 170);
+    }
+
+    // From the main node: Options, then Controls, with the key that is the A button.
+    void OpenControls(string a = "S") =>
+        Play("+0.3s tap DownArrow\n" + string.Concat(Enumerable.Repeat("+0.2s tap DownArrow\n", 4)) + $"+0.3s tap {a}\n+1s tap {a}");
+
+    // On the controller page: Remap buttons, then the same arrows for the four direction rows; Leg A is next.
+    const string Directions = "+0.5s tap S\n+0.7s tap RightArrow\n+0.6s tap LeftArrow\n+0.6s tap UpArrow\n+0.6s tap DownArrow\n";
+
+    // Player 0's bindings of an action on its first controller.
+    static string Bound(string action)
+    {
+        Controller c = ReInput.controllers.Controllers.First(ReInput.players.GetPlayer(0).controllers.ContainsController);
+        ControllerMap map = ReInput.players.GetPlayer(0).controllers.maps.GetFirstMapInCategory(c.identifier.controllerType, c.id, 0);
+        return string.Join("/", map.GetElementMapsWithAction(ReInput.mapping.GetActionId(action)).Select(e => e.elementIdentifierName));
+    }
+
+    string SavedMaps => File.ReadAllText(Path.Combine(data, "RewiredUserData.json"));
+
+    [Fact]
+    public void FirstPressedDeviceIsPlayerZeroAndTheCoopScreenAddsAnotherSkippingTheAssignedPad()
+    {
+        Start(Launch.GenericPad, Launch.GenericPad);
+        Play("+0s pad 1 tap A\n+1s pad 1 axis LY -1\n+0.1s pad 1 axis LY 0\n+0.4s pad 1 tap A\n+1s pad 1 tap A");
+        Assert.Equal(MainMenu.instance.coopFindPlayerNode, MainMenu.instance.currentMenuNode);
+        Assert.Equal(1, AssignControllerTest.instance.currentPlayerAssigning);
+        Assert.Equal("Pad 2", ReInput.players.GetPlayer(0).controllers.Joysticks.Single().name);
+        Play("+0s tap S");
+        Assert.Equal(2, AssignControllerTest.instance.currentPlayerAssigning);
+        Assert.NotNull(ReInput.players.GetPlayer(1).controllers.Keyboard);
+        Assert.Equal(new[] { Launch.GenericPad, KeyboardGuid }, AssignControllerTest.instance.playerInputType);
+        Assert.True(MainMenu.instance.menuPlayerEntries[1].gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void APadPressMovesTheKeyboardPlayerToThePadWithPadRows()
+    {
+        Start(Launch.GenericPad);
+        Play("+0s tap S\n+1s pad 0 tap A");
+        Player player = ReInput.players.GetPlayer(0);
+        Assert.Null(player.controllers.Keyboard);
+        Assert.Equal("Pad 1", player.controllers.Joysticks.Single().name);
+        Assert.Equal(Launch.GenericPad, AssignControllerTest.instance.playerInputType.Single());
+        Assert.Empty(RemapManagerKeyboard.instance.bindButtons);
+        Assert.Equal(13, RemapManagerT.instance.bindButtons.Count);
+        Assert.Equal("A", Bound("aButton"));
+    }
+
+    [Fact]
+    public void EachRowTakesTheNextKeyMenuBackSkipsARowAndTheStoreIsSaved()
+    {
+        Start();
+        Play("+0s tap S");
+        OpenControls();
+        Play(Directions);
+        Assert.Equal("Press a button for: Leg A", RemapManagerKeyboard.instance.pressNewButtonText.text);
+        Play("+0.2s tap D\n+0.6s tap K\n+0.6s tap Escape\n+0.6s tap I\n+0.6s tap U\n+0.6s tap O\n+0.6s tap P\n+0.6s tap R\n+0.6s tap F");
+        Assert.Equal("D", Bound("aButton"));
+        Assert.Equal("K", Bound("bButton"));
+        Assert.Equal("A", Bound("xButton"));
+        Assert.Equal(new[] { "Ⓓ", "Ⓚ", "Ⓐ", "Ⓘ", "Ⓤ", "Ⓟ", "Ⓞ" }, AssignControllerTest.instance.plIcons[0].iconStrings);
+        Assert.Contains("\"element\": \"K\"", SavedMaps);
+        // Out of the settings, up to Solo: the new A key goes into it.
+        Play("+0s tap Escape\n+0.6s tap Escape\n+0.6s tap UpArrow\n+0.2s tap UpArrow\n+0.2s tap UpArrow\n+0.2s tap UpArrow\n+0.2s tap UpArrow\n+0.5s tap S");
+        Assert.Equal(MainMenu.instance.mainNode, MainMenu.instance.currentMenuNode);
+        Play("+0s tap D");
+        Assert.Equal(MainMenu.instance.soloNode, MainMenu.instance.currentMenuNode);
+    }
+
+    [Fact]
+    public void ATakenKeyIsClearedFromItsRowAndAnUnboundRowResetsTheMapAtTheNextJoin()
+    {
+        Start();
+        Play("+0s tap S");
+        OpenControls();
+        Play(Directions + "+0.6s tap D");
+        Assert.Equal("D", Bound("aButton"));
+        Assert.Equal("", Bound("bButton"));
+        Start();
+        Play("+0s tap S");
+        Assert.Equal("S", Bound("aButton"));
+        Assert.Equal("D", Bound("bButton"));
+    }
+
+    [Fact]
+    public void SavedKeysComeBackAtTheNextLaunchAndResetRestoresTheDefaults()
+    {
+        Start();
+        Play("+0s tap S");
+        OpenControls();
+        Play(Directions + "+0.6s tap J");
+        Start();
+        Play("+0s tap J");
+        Assert.Equal("J", Bound("aButton"));
+        OpenControls("J");
+        Assert.Equal("J", RemapManagerKeyboard.instance.bindButtons[4].primaryLabel.text);
+        Play("+0s tap DownArrow\n+0.5s tap J");
+        Assert.Equal("S", Bound("aButton"));
+        Assert.Equal("S", RemapManagerKeyboard.instance.bindButtons[4].primaryLabel.text);
+        Assert.Contains("\"element\": \"S\"", SavedMaps);
+    }
+
+    [Fact]
+    public void APadRowTakesTheNextButtonAndBackSkipsIt()
+    {
+        Start(Launch.GenericPad);
+        Play("+0s pad 0 tap A\n+1s pad 0 axis LY -1\n+0.9s pad 0 axis LY 0\n+0.3s pad 0 tap A\n+1s pad 0 tap A\n+1s pad 0 tap A");
+        Play("+0.7s pad 0 tap Right\n+0.6s pad 0 tap Left\n+0.6s pad 0 tap Up\n+0.6s pad 0 tap Down\n+0.6s pad 0 tap Y\n+0.6s pad 0 tap Back");
+        Assert.Equal("Y", Bound("aButton"));
+        Assert.Equal("B", Bound("bButton"));
+        Assert.Equal("Ⓒ", AssignControllerTest.instance.plIcons[0].iconStrings[0]);
+    }
+}
