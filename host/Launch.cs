@@ -23,6 +23,9 @@ public static class Launch
         Engine.RegisterScene(FirstScene, LogoScene.Build);
         Engine.RegisterScene("DifficultyMode", DifficultyModeScene.Build);
         Engine.RegisterScene("MainMenu", MainMenuScene.Build);
+        Engine.RegisterScene("TestScene", TestScene.Build);
+        // The project's script execution order: a spawn puts its player in place before the camera looks for players.
+        Engine.executionOrder[typeof(ObjectSpawnAtStart)] = -100;
     }
 
     public static void Start(string dataDir, params string[] padGuids)
@@ -38,16 +41,17 @@ public static class Launch
     // Runs frames up to the given one (or until Application.Quit), with the script's input and prints.
     public static void Play(Script script, int untilFrame)
     {
-        string scene = SceneManager.GetActiveScene().name;
-        Console.WriteLine("host: @" + Engine.frame + " scene " + scene);
+        int loads = Engine.sceneLoads;
+        Console.WriteLine("host: @" + Engine.frame + " scene " + SceneManager.GetActiveScene().name);
         while (Engine.frame < untilFrame && !Engine.quitRequested)
         {
             script.Before(Engine.frame + 1);
             Engine.Step();
-            if (SceneManager.GetActiveScene().name != scene)
+            // Each load, a reload of the same scene too.
+            if (Engine.sceneLoads != loads)
             {
-                scene = SceneManager.GetActiveScene().name;
-                Console.WriteLine("host: @" + Engine.frame + " scene " + scene);
+                loads = Engine.sceneLoads;
+                Console.WriteLine("host: @" + Engine.frame + " scene " + SceneManager.GetActiveScene().name);
             }
             script.After(Engine.frame);
         }

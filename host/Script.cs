@@ -15,7 +15,7 @@ public class Script
 {
     static readonly string[] padButtons = { "A", "B", "X", "Y", "LB", "RB", "Back", "Start", "LS", "RS", "Up", "Right", "Down", "Left" };
     static readonly string[] padAxes = { "LX", "LY", "RX", "RY", "LT", "RT" };
-    static readonly string[] printCommands = { "texts", "state", "files", "scene" };
+    static readonly string[] printCommands = { "texts", "state", "files", "scene", "body" };
 
     // A command is taken out once done.
     readonly List<(int frame, string[] words, string line)> commands = new List<(int, string[], string)>();
@@ -69,9 +69,9 @@ public class Script
 
     static void Check(string[] command, int number)
     {
-        string[] known = { "press", "release", "tap", "hold", "pad", "mouse", "type", "texts", "state", "files", "scene" };
+        string[] known = { "press", "release", "tap", "hold", "pad", "mouse", "type", "texts", "state", "files", "scene", "body" };
         string error = !known.Contains(command[0]) ? "unknown command " + command[0]
-            : command[0] == "pad" && command.Length < 4 || command[0] == "type" && command.Length < 2 || command[0] == "state" && command.Length < 2 ? "too few words"
+            : command[0] == "pad" && command.Length < 4 || command[0] == "type" && command.Length < 2 || (command[0] == "state" || command[0] == "body") && command.Length < 2 ? "too few words"
             : null;
         string[] keys = command[0] == "hold" ? command.Skip(1).SkipLast(1).ToArray() : known.Take(4).Contains(command[0]) ? command.Skip(1).ToArray() : new string[0];
         error ??= keys.Where(k => !Enum.TryParse(k, out KeyCode _)).Select(k => "unknown key " + k).FirstOrDefault();
@@ -171,6 +171,13 @@ public class Script
                 GameObject go = Find(w[1]);
                 if (go == null) Console.WriteLine("  no object " + w[1]);
                 else PrintState(go, w.Skip(2).ToArray());
+                break;
+            case "body":
+                GameObject b = Find(w[1]);
+                Rigidbody2D rb = b == null ? null : b.GetComponent<Rigidbody2D>();
+                if (rb == null) Console.WriteLine("  no body " + w[1]);
+                else Console.WriteLine("  " + PathOf(b.transform) + " at " + (Vector2)b.transform.position + " rotation " + rb.rotation.ToString("0.0", CultureInfo.InvariantCulture)
+                    + " velocity " + rb.velocity + " spin " + rb.angularVelocity.ToString("0.0", CultureInfo.InvariantCulture));
                 break;
         }
     }

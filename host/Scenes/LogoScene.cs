@@ -23,7 +23,11 @@ public static class LogoScene
     static void Managers()
     {
         Make.Placeholders(Make.Object<PlatformScript>("PlatformScript"));
-        Make.Object<SaveManager>("SaveManager");
+        SaveManager save = Make.Object<SaveManager>("SaveManager");
+        // Versus counts, a player each.
+        save.playerVersusWins.AddRange(new int[4]);
+        save.versusJumps.AddRange(new int[4]);
+        save.versusFalls.AddRange(new int[4]);
 
         SystemSaveSettings settings = Make.Object<SystemSaveSettings>("SystemSaveSettings");
         settings.masterVolume = settings.musicVolume = settings.soundVolume = settings.rotationVolume = settings.vibrationVolume = 1f;
@@ -53,12 +57,15 @@ public static class LogoScene
         for (int i = 0; i < 4; i++) sounds.availableSoundHolders.Add(Make.Object<AudioSource>("Sound " + (i + 1), sounds.transform));
         Make.Placeholders(sounds);
 
-        Make.Placeholders(Make.Object<MusicManager>("MusicManager"));
+        MusicManager music = Make.Object<MusicManager>("MusicManager");
+        for (int i = 0; i < 5; i++) music.ambienceFiles.Add(Make.Sound("Ambience " + i));
+        for (int i = 0; i < 3; i++) music.levelSongs.Add(Make.Sound("Song " + i));
+        Make.Placeholders(music);
         Make.Placeholders(Make.Object<FadeManager>("FadeManager"));
         Make.Object<AchievementManager>("AchievementManager");
-        Make.Object<CosmeticHolder>("CosmeticHolder");
+        Catalogue.FallbackOutfit(Make.Object<CosmeticHolder>("CosmeticHolder"), save);
         Make.Object<CcMng>("CcMng");
-        Make.Object<AssetHolder>("AssetHolder");
+        Catalogue.Fill(Make.Object<AssetHolder>("AssetHolder"));
     }
 
     static void Logo()

@@ -44,6 +44,8 @@ public static class MainMenuScene
         menu.soloLevelNode = Node("SoloLevelNode", canvas);
         menu.soloLevelNode.moveCheck = true;
         menu.soloLevelNode.moveNode = Make.Object("Levels", menu.soloLevelNode.transform).transform;
+        menu.soloLevelNode.sortTextsPosition = true;
+        Story.AddTo(menu);
         menu.coopFindPlayerNode = Node("CoopFindPlayerNode", canvas);
         menu.partyFindPlayerNode = Node("PartyFindPlayerNode", canvas);
         menu.partyNode = Node("PartyNode", canvas);

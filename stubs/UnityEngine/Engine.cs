@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -10,8 +11,11 @@ namespace UnityEngine
     {
         public const float frameTime = 1f / 60f;
 
-        public static int frame;
+        public static int frame, sceneLoads;
         public static bool quitRequested;
+        // The project's script execution order: scripts of a type with a lower number get Start and the updates
+        // first; others are 0, in creation order.
+        public static readonly Dictionary<Type, int> executionOrder = new Dictionary<Type, int>();
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -117,6 +121,7 @@ namespace UnityEngine
                 if (!go.destroyed && go.transform.parentValue == null && !go.dontDestroyOnLoad && !go.isPrefab) DestroyNow(go);
             Compact();
             activeScene = name;
+            sceneLoads++;
             Time.levelLoadAt = Time.now;
             // As a scene file loads: every object is made first, then Awake, then OnEnable.
             deferred = new List<Component>();
@@ -172,19 +177,30 @@ namespace UnityEngine
             }
         }
 
+        static MonoBehaviour[] Ordered()
+        {
+            MonoBehaviour[] all = behaviours.ToArray();
+            return executionOrder.Count == 0 ? all : all.OrderBy(mb => executionOrder.TryGetValue(mb.GetType(), out int o) ? o : 0).ToArray();
+        }
+
+        // Scripts made by a Start get theirs in the same pass, before the physics step can message them.
         static void RunStarts()
         {
-            foreach (MonoBehaviour mb in behaviours.ToArray())
-                if (!mb.started && mb.awoken && !mb.destroyed && mb.isActiveAndEnabled)
-                {
-                    mb.started = true;
-                    Send(mb, "Start");
-                }
+            for (bool any = true; any;)
+            {
+                any = false;
+                foreach (MonoBehaviour mb in Ordered())
+                    if (!mb.started && mb.awoken && !mb.destroyed && mb.isActiveAndEnabled)
+                    {
+                        mb.started = any = true;
+                        Send(mb, "Start");
+                    }
+            }
         }
 
         static void CallAll(string message)
         {
-            foreach (MonoBehaviour mb in behaviours.ToArray())
+            foreach (MonoBehaviour mb in Ordered())
                 if (mb.started && !mb.destroyed && mb.isActiveAndEnabled) Send(mb, message);
         }
 

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Physics2D: plain 2D physics over box colliders (ray, line and point queries; a fixed step that moves bodies, pushes them out of colliders and sends the trigger and collision messages).
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -18,7 +19,7 @@ namespace UnityEngine
 
             public Vector2 Extents => new Vector2(hx * Mathf.Abs(ax.x) + hy * Mathf.Abs(ay.x), hx * Mathf.Abs(ax.y) + hy * Mathf.Abs(ay.y));
             public bool Contains(Vector2 p) => Mathf.Abs(Dot(p - c, ax)) <= hx && Mathf.Abs(Dot(p - c, ay)) <= hy;
-            float Radius(Vector2 n) => hx * Mathf.Abs(Dot(ax, n)) + hy * Mathf.Abs(Dot(ay, n));
+            public float Radius(Vector2 n) => hx * Mathf.Abs(Dot(ax, n)) + hy * Mathf.Abs(Dot(ay, n));
 
             // Separating axes: the smallest overlap (negative = gap) and its normal pointing from this shape to the other.
             public float Overlap(Shape o, out Vector2 normal)
@@ -97,7 +98,7 @@ namespace UnityEngine
         class Body
         {
             public Rigidbody2D rb;
-            public float invMass;
+            public float invMass, invInertia;
             public bool supported;
             public List<Entry> entries = new List<Entry>();
 
@@ -162,7 +163,8 @@ namespace UnityEngine
                 else
                 {
                     bool frozen = (rb.constraints & RigidbodyConstraints2D.FreezePosition) == RigidbodyConstraints2D.FreezePosition;
-                    bodies[rb] = new Body { rb = rb, invMass = frozen ? 0f : 1f / rb.mass };
+                    bool fixedAngle = (rb.constraints & RigidbodyConstraints2D.FreezeRotation) != 0;
+                    bodies[rb] = new Body { rb = rb, invMass = frozen ? 0f : 1f / rb.mass, invInertia = fixedAngle ? 0f : 1f / rb.inertia };
                     fastest = Mathf.Max(fastest, rb.velocity.magnitude);
                 }
             }
@@ -249,17 +251,47 @@ namespace UnityEngine
                 if (depth <= 0f || total == 0f) continue;
                 if (below && invOther == 0f) body.supported = true;
                 changed = true;
+                // Where the shapes touch, about this body's origin: an off-centre contact also turns it (a box on a
+                // corner tips over).
+                Vector2 r = ContactPoint(mine.shape, other.shape, n) - (Vector2)rb.transform.position;
                 body.Move(-n * depth * body.invMass / total, 0f);
                 if (invOther > 0f) other.body.Move(n * depth * invOther / total, 0f);
-                float approach = Dot(rb.velocity - (other.rb == null ? Vector2.zero : other.rb.velocity), n);
+                float spin = rb.angularVelocity * Mathf.Deg2Rad, rn = r.x * n.y - r.y * n.x;
+                Vector2 atContact = rb.velocity + new Vector2(-spin * r.y, spin * r.x);
+                float approach = Dot(atContact - (other.rb == null ? Vector2.zero : other.rb.velocity), n);
                 if (approach <= 0f) continue;
-                rb.velocity -= n * approach * body.invMass / total;
+                float impulse = approach / (total + rn * rn * body.invInertia);
+                rb.velocity -= n * impulse * body.invMass;
+                rb.angularVelocity -= rn * impulse * body.invInertia * Mathf.Rad2Deg;
                 rb.ApplyConstraints();
                 if (invOther == 0f) continue;
-                other.rb.velocity += n * approach * invOther / total;
+                other.rb.velocity += n * impulse * invOther;
                 other.rb.ApplyConstraints();
             }
             return changed;
+        }
+
+        // The corners of each box inside the other, weighted by how deep they are along n (from a to b) and a little
+        // more, so that a box lying flat is held at its middle.
+        static Vector2 ContactPoint(Shape a, Shape b, Vector2 n)
+        {
+            Vector2 sum = Vector2.zero;
+            float weight = 0f;
+            foreach (var (corner, depth) in Corners(a, b, n).Concat(Corners(b, a, -n)))
+            {
+                sum += corner * depth;
+                weight += depth;
+            }
+            return weight > 0f ? sum / weight : a.c + n * a.Radius(n);
+        }
+
+        static IEnumerable<(Vector2, float)> Corners(Shape a, Shape b, Vector2 n)
+        {
+            for (int i = 0; i < 4; i++)
+            {
+                Vector2 corner = a.c + a.ax * (i < 2 ? a.hx : -a.hx) + a.ay * (i % 2 == 0 ? a.hy : -a.hy);
+                if (b.Contains(corner)) yield return (corner, Mathf.Max(Dot(corner - b.c, n) + b.Radius(n), 0f) + 0.05f);
+            }
         }
 
         // To the scripts on the collider's object and, if apart, on its body's object (disabled scripts too, as Unity).

@@ -1,0 +1,78 @@
+// The story levels as asset data (a StoryHolder of LevelHolders whose level files ship in Resources/Levels) and the
+// level button the main menu lists them with.
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Story
+{
+    static StoryHolder holder;
+
+    // The assets exist once, as in a build; MainMenu links each to the next.
+    public static StoryHolder Holder => holder ??= Levels();
+
+    static StoryHolder Levels()
+    {
+        StoryHolder story = ScriptableObject.CreateInstance<StoryHolder>();
+        story.name = "Story";
+        story.lvlHolders.Add(Level(100, 20f, -20f));
+        story.lvlHolders.Add(Level(101, 25f, -30f));
+        story.lvlHolders.Add(Level(102, 30f, -20f));
+        return story;
+    }
+
+    // Each level opens when the one before it is completed; 100 is always open.
+    static LevelHolder Level(int id, float parTime, float bottom)
+    {
+        LevelHolder level = ScriptableObject.CreateInstance<LevelHolder>();
+        level.name = "Level" + id;
+        level.levelId = id;
+        level.levelName = "Level_" + id;
+        level.myLevelAsset = (TextAsset)Resources.Load("Levels/Level" + id);
+        level.levelImage = new Sprite { name = level.name };
+        level.parTime = parTime;
+        level.ttMedalTimes.AddRange(new[] { parTime * 2f, parTime * 1.5f, parTime });
+        level.bottomRespawnPoint = bottom;
+        level.unlockLevelIfIdIsCompleted = id - 1;
+        return level;
+    }
+
+    public static void AddTo(MainMenu menu)
+    {
+        menu.soloStoryHolder = Holder;
+        menu.levelObjectPrefab = LevelButton();
+    }
+
+    // A level in the list: its picture and name, the best time and the par time, and the icons for completed, under par
+    // and no rotation; the lock shows on a locked level.
+    static GameObject LevelButton()
+    {
+        GameObject go = Engine.Prefab("LevelButton");
+        Transform t = go.transform;
+        Image picture = Make.Object<Image>("Picture", t, -150f, 0f);
+        LevelSelectScript select = go.AddComponent<LevelSelectScript>();
+        select.levelImage = picture;
+        select.levelNameText = Make.Text("Name", t, "", 0f, 0f);
+        select.levelNameText.gameObject.AddComponent<LabelLocalization>();
+        select.levelTimerText = Make.Text("Time", t, "", 200f, 0f);
+        select.levelParTimerText = Make.Text("Par", t, "", 350f, 0f);
+        select.queueBox = Make.Object("Queue", t).transform;
+        select.queueText = Make.Text("QueueNumber", select.queueBox, "");
+
+        MenuScaler scaler = go.AddComponent<MenuScaler>();
+        scaler.selectedCurve = Make.Curve(1f, 1.2f);
+        scaler.yCurveSelected = Make.Curve(1f, 1.2f);
+        scaler.nonSelectedCurve = Make.Curve(1.2f, 1f);
+        scaler.yCurveNonSelected = Make.Curve(1.2f, 1f);
+
+        MenuButton button = go.AddComponent<MenuButton>();
+        button.lockObj = Make.Object<Image>("Lock", t, -150f, 0f).gameObject;
+        button.timerObject = select.levelTimerText.gameObject;
+        button.parTimeObject = select.levelParTimerText.gameObject;
+        button.completedIcon = Make.Object<Image>("Completed", t, 450f, 0f).gameObject;
+        button.starObject = Make.Object<Image>("UnderPar", t, 500f, 0f).gameObject;
+        button.rotationIcon = Make.Object<Image>("NoRotation", t, 550f, 0f).gameObject;
+        button.notUnlockedColor = Color.gray;
+        return go;
+    }
+}
