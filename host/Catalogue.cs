@@ -87,21 +87,18 @@ public static class Catalogue
         return go;
     }
 
+    static readonly Vector2[] legDirections = { Vector2.down, Vector2.right, Vector2.left, Vector2.up };
+    static readonly string[] legNames = { "A", "B", "X", "Y" };
+
     // The player box under a holder (a leg that touches another player takes its holder's place): a 2 x 2 body on the
-    // player layer (its only collider) with four legs, a along local down, b right, x left, y up. A leg starts just out
-    // of the box, where its checks never see the box itself, and its length is its scale, so the checks at its end
-    // reach 0.8 further at full length.
+    // player layer (its only collider) with four legs.
     public static GameObject Player()
     {
         GameObject holder = Engine.Prefab("Player");
         GameObject go = Make.Object("Box", holder.transform);
         go.layer = PlayerLayer;
         go.tag = "Player";
-        Transform t = go.transform;
-        GameObject art = Make.Object("Art", t);
-        SpriteRenderer body = Make.Object<SpriteRenderer>("Body", art.transform);
-        SpriteRenderer face = Make.Object<SpriteRenderer>("Face", art.transform);
-        SpriteRenderer hat = Make.Object<SpriteRenderer>("Hat", art.transform, 0f, Half);
+        GameObject art = Make.Object("Art", go.transform);
 
         Rigidbody2D rb = go.AddComponent<Rigidbody2D>();
         // Gravity as ZeroG restores it; the mass takes a 120 push to 30 units a second; the drags calm the sliding and
@@ -117,38 +114,9 @@ public static class Catalogue
         pm.collisionLayers = CollisionLayers;
         pm.triggerLayers = 1 << TriggerLayer;
         pm.slideLayers = 1 << GroundLayer;
-        pm.xLegCurve = Make.Curve(1.2f, 1f);
-        pm.yLegCurve = Make.Curve(0.8f, 1f);
-        Vector2[] dirs = { Vector2.down, Vector2.right, Vector2.left, Vector2.up };
-        string[] names = { "A", "B", "X", "Y" };
-        GameObject[] legs = new GameObject[4], legArts = new GameObject[4];
-        Transform[][] checks = new Transform[4][];
-        Transform[] coyotes = new Transform[4], slides = new Transform[4];
-        ParticleSystem[] slideParticles = new ParticleSystem[4];
-        for (int i = 0; i < 4; i++)
-        {
-            Vector2 d = dirs[i], side = new Vector2(-d.y, d.x) * (Half - 0.2f);
-            legs[i] = Make.Object("Leg" + names[i], t, d.x * (Half + Gap), d.y * (Half + Gap));
-            // In leg space a check 1 unit out lies maxLegLength out of the box when the leg's scale is its length.
-            checks[i] = new Transform[2];
-            for (int j = 0; j < 2; j++)
-                checks[i][j] = Make.Object("Check" + names[i] + (j + 1), legs[i].transform, d.x + (j == 0 ? side.x : -side.x), d.y + (j == 0 ? side.y : -side.y)).transform;
-            legs[i].transform.localScale = new Vector3(d.x == 0f ? 1f : 0f, d.y == 0f ? 1f : 0f, 1f);
-            legArts[i] = Make.Object("LegArt" + names[i], t);
-            coyotes[i] = Make.Object("Coyote" + names[i], t, d.x * (Half + Gap + Reach + 0.1f) + side.x, d.y * (Half + Gap + Reach + 0.1f) + side.y).transform;
-            slides[i] = Make.Object("Slide" + names[i], t, d.x * Half, d.y * Half).transform;
-            slideParticles[i] = Make.Object<ParticleSystem>("SlideParticle" + names[i], t);
-        }
-        pm.aLeg = legs[0]; pm.bLeg = legs[1]; pm.xLeg = legs[2]; pm.yLeg = legs[3];
-        pm.aLegArt = legArts[0]; pm.bLegArt = legArts[1]; pm.xLegArt = legArts[2]; pm.yLegArt = legArts[3];
-        pm.aChecks = checks[0]; pm.bChecks = checks[1]; pm.xChecks = checks[2]; pm.yChecks = checks[3];
-        pm.aLegCoyoteCheck = coyotes[0]; pm.bLegCoyoteCheck = coyotes[1]; pm.xLegCoyoteCheck = coyotes[2]; pm.yLegCoyoteCheck = coyotes[3];
-        pm.aSlideCheck = slides[0]; pm.bSlideCheck = slides[1]; pm.xSlideCheck = slides[2]; pm.ySlideCheck = slides[3];
-        pm.aSlideParticle = slideParticles[0]; pm.bSlideParticle = slideParticles[1]; pm.xSlideParticle = slideParticles[2]; pm.ySlideParticle = slideParticles[3];
-        // Rotate-along finds the legs by their bases.
-        pm.allLegBases = slides;
-        pm.myNameText = Make.Object<TextMeshPro>("Name", t, 0f, 2f);
-        pm.jetpackParticle = Make.Object<ParticleSystem>("JetpackParticle", t);
+        Legs(pm);
+        pm.myNameText = Make.Object<TextMeshPro>("Name", go.transform, 0f, 2f);
+        pm.jetpackParticle = Make.Object<ParticleSystem>("JetpackParticle", go.transform);
         pm.landParticle = Particle("Land particle");
         pm.landParticleSmall = Particle("Land particle small");
         pm.jumpParticle = Particle("Jump particle");
@@ -156,30 +124,71 @@ public static class Catalogue
         Make.Placeholders(pm);
 
         PlayerOutfit outfit = go.AddComponent<PlayerOutfit>();
-        outfit.bodySprRen = body;
-        outfit.faceSprRen = face;
-        outfit.hatSprRen = hat;
-        foreach (GameObject legArt in legArts) outfit.legSpriteRen.Add(legArt.AddComponent<SpriteRenderer>());
+        outfit.bodySprRen = Make.Object<SpriteRenderer>("Body", art.transform);
+        outfit.faceSprRen = Make.Object<SpriteRenderer>("Face", art.transform);
+        outfit.hatSprRen = Make.Object<SpriteRenderer>("Hat", art.transform, 0f, Half);
+        foreach (GameObject legArt in new[] { pm.aLegArt, pm.bLegArt, pm.xLegArt, pm.yLegArt }) outfit.legSpriteRen.Add(legArt.AddComponent<SpriteRenderer>());
         outfit.scaleCurve = Make.Curve(1.2f, 1f);
         outfit.fallCurve = Make.Curve(1f, 1.1f);
         Make.Placeholders(outfit);
 
-        // Button prompts: a, b, y, x, each at the side of its leg (rotate-along moves them with SetUiPos).
-        PlayerAccessibility access = go.AddComponent<PlayerAccessibility>();
-        AccessibilityUiVersion prompts = new AccessibilityUiVersion();
+        Prompts(go.AddComponent<PlayerAccessibility>());
+        return holder;
+    }
+
+    // Legs a along local down, b right, x left, y up. A leg starts just out of the box, where its checks never see the
+    // box itself; its length is its scale, so the checks at its end reach maxLegLength further at full length. The
+    // coyote check lies a little beyond that, the slide check (the leg's base) on the box's side.
+    static void Legs(PlayerMovement pm)
+    {
+        Transform t = pm.transform;
+        GameObject[] legs = new GameObject[4], arts = new GameObject[4];
+        Transform[][] checks = new Transform[4][];
+        Transform[] coyotes = new Transform[4], slides = new Transform[4];
+        ParticleSystem[] particles = new ParticleSystem[4];
+        for (int i = 0; i < 4; i++)
+        {
+            Vector2 d = legDirections[i], side = new Vector2(-d.y, d.x) * (Half - 0.2f);
+            string n = legNames[i];
+            legs[i] = Make.Object("Leg" + n, t, d.x * (Half + Gap), d.y * (Half + Gap));
+            checks[i] = new[] { Make.Object("Check" + n + "1", legs[i].transform, d.x + side.x, d.y + side.y).transform,
+                Make.Object("Check" + n + "2", legs[i].transform, d.x - side.x, d.y - side.y).transform };
+            legs[i].transform.localScale = new Vector3(d.x == 0f ? 1f : 0f, d.y == 0f ? 1f : 0f, 1f);
+            arts[i] = Make.Object("LegArt" + n, t);
+            float coyote = Half + Gap + Reach + 0.1f;
+            coyotes[i] = Make.Object("Coyote" + n, t, d.x * coyote + side.x, d.y * coyote + side.y).transform;
+            slides[i] = Make.Object("Slide" + n, t, d.x * Half, d.y * Half).transform;
+            particles[i] = Make.Object<ParticleSystem>("SlideParticle" + n, t);
+        }
+        pm.aLeg = legs[0]; pm.bLeg = legs[1]; pm.xLeg = legs[2]; pm.yLeg = legs[3];
+        pm.aLegArt = arts[0]; pm.bLegArt = arts[1]; pm.xLegArt = arts[2]; pm.yLegArt = arts[3];
+        pm.aChecks = checks[0]; pm.bChecks = checks[1]; pm.xChecks = checks[2]; pm.yChecks = checks[3];
+        pm.aLegCoyoteCheck = coyotes[0]; pm.bLegCoyoteCheck = coyotes[1]; pm.xLegCoyoteCheck = coyotes[2]; pm.yLegCoyoteCheck = coyotes[3];
+        pm.aSlideCheck = slides[0]; pm.bSlideCheck = slides[1]; pm.xSlideCheck = slides[2]; pm.ySlideCheck = slides[3];
+        pm.aSlideParticle = particles[0]; pm.bSlideParticle = particles[1]; pm.xSlideParticle = particles[2]; pm.ySlideParticle = particles[3];
+        // Rotate-along finds the legs by their bases.
+        pm.allLegBases = slides;
+        pm.xLegCurve = Make.Curve(1.2f, 1f);
+        pm.yLegCurve = Make.Curve(0.8f, 1f);
+    }
+
+    // Button prompts in the order a, b, y, x, each at the side of its leg (rotate-along moves them with SetUiPos); one
+    // prompt style, in the order of CosmeticHolder's ui items.
+    static void Prompts(PlayerAccessibility access)
+    {
+        AccessibilityUiVersion style = new AccessibilityUiVersion();
         foreach (int i in new[] { 0, 1, 3, 2 })
         {
-            Transform at = Make.Object("PromptPlace" + names[i], t, dirs[i].x * 2.5f, dirs[i].y * 2.5f).transform;
+            Transform at = Make.Object("PromptPlace" + legNames[i], access.transform, legDirections[i].x * 2.5f, legDirections[i].y * 2.5f).transform;
             access.uiPosList.Add(at);
-            prompts.uiPosList.Add(at);
-            access.buttonIdList.Add(names[i].ToLower() + "Button");
-            GameObject prompt = Engine.Prefab("Prompt " + names[i]);
+            style.uiPosList.Add(at);
+            access.buttonIdList.Add(legNames[i].ToLower() + "Button");
+            GameObject prompt = Engine.Prefab("Prompt " + legNames[i]);
             prompt.AddComponent<Text>();
-            prompts.uiButtonsToSpawn.Add(prompt);
+            style.uiButtonsToSpawn.Add(prompt);
         }
-        access.uiVersions.Add(prompts);
+        access.uiVersions.Add(style);
         access.keyboardLegColors.AddRange(new[] { new Color(0.2f, 0.8f, 0.2f), Color.red, Color.yellow, new Color(0.2f, 0.4f, 1f) });
-        return holder;
     }
 
     static GameObject Particle(string name)

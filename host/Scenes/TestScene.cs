@@ -100,7 +100,10 @@ public static class TestScene
     static void PauseMenu(Transform canvas)
     {
         PauseManager pause = Make.Object<PauseManager>("PauseManager", canvas);
-        pause.gameObject.AddComponent<LabelLocalization>().multipleStrings = new[] { "Menu_Off", "Menu_On" };
+        // Its label holds the in-game timer states, translated soon after the start.
+        LabelLocalization states = pause.gameObject.AddComponent<LabelLocalization>();
+        states.multipleStrings = new[] { "Menu_Off", "Menu_On" };
+        states.delayFirstCustomStart = 0.05f;
         pause.parentNode = Make.Object("PauseMenu", canvas, 0f, 720f);
         PauseButton.PauseButtonTypes[] types = { PauseButton.PauseButtonTypes.resume, PauseButton.PauseButtonTypes.resetCheckpoint,
             PauseButton.PauseButtonTypes.restartLevel, PauseButton.PauseButtonTypes.skipQueue, PauseButton.PauseButtonTypes.backToEditor,
