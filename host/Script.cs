@@ -216,6 +216,8 @@ public class Script
     {
         Transform t = go.transform;
         Console.WriteLine("  " + PathOf(t) + " active " + go.activeInHierarchy + " position " + t.localPosition + " scale " + t.localScale);
+        UnityEngine.UI.Image image = go.GetComponent<UnityEngine.UI.Image>();
+        if (image != null) Console.WriteLine("  Image: sprite=" + Show(image.sprite) + " color=" + image.color);
         foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
         {
             IEnumerable<string> values = mb.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)

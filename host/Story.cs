@@ -40,12 +40,14 @@ public static class Story
     public static void AddTo(MainMenu menu)
     {
         menu.soloStoryHolder = Holder;
+        // The list the solo counts are made from at the start.
+        menu.soloLevelFiles.AddRange(Holder.lvlHolders);
         menu.levelObjectPrefab = LevelButton();
     }
 
     // A level in the list: its picture and name, the best time and the par time, and the icons for completed, under par
     // and no rotation; the lock shows on a locked level.
-    static GameObject LevelButton()
+    public static GameObject LevelButton()
     {
         GameObject go = Engine.Prefab("LevelButton");
         Transform t = go.transform;

@@ -576,10 +576,9 @@ public class LevelManager : MonoBehaviour
         float seconds = Mathf.Floor(curTime % 60);
         string secStr = seconds.ToString("00");
 
-        // The fraction is milliseconds (0 to 999). "00" pads only to two digits, so 5 ms prints as
-        // ".05" and 50 ms also prints as ".50".
+        // The fraction is milliseconds (0 to 999), padded to three digits.
         float fraction = Mathf.Floor(curTime * 1000) % 1000;
-        string fracStr = fraction.ToString("00");
+        string fracStr = fraction.ToString("000");
 
         return string.Format("{0}:{1}:{2}.{3}", hourStr, minStr, secStr, fracStr);
     }

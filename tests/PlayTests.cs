@@ -54,8 +54,8 @@ public class PlayTests : IDisposable
         IntoLevel();
         Assert.Equal("TestScene", SceneManager.GetActiveScene().name);
         Assert.Equal(100, SaveManager.instance.currentHolder.levelId);
-        // Wall, two grounds, death zone, checkpoint; the spawn has hidden itself.
-        Assert.Equal(5, UnityEngine.Object.FindObjectsOfType<AssetData>().Length);
+        // Two walls, two grounds, death zone, checkpoint, goal; the spawn has hidden itself.
+        Assert.Equal(7, UnityEngine.Object.FindObjectsOfType<AssetData>().Length);
         Assert.Equal(new Vector3(10f, 1f, 0f), UnityEngine.Object.FindObjectOfType<Checkpoint>().transform.position);
         Assert.Equal(new Vector2(-8.5f, 0f), (Vector2)Box.position, new Near());
         Assert.Equal(Box, CameraScript.instance.playerTargetList.Single());

@@ -58,7 +58,7 @@ public static class LogoScene
         for (int i = 0; i < 3; i++) music.levelSongs.Add(Make.Sound("Song " + i));
         Make.Placeholders(music);
         Make.Placeholders(Make.Object<FadeManager>("FadeManager"));
-        Make.Object<AchievementManager>("AchievementManager");
+        Make.Object<AchievementManager>("AchievementManager").timeTrialLevels.Add(TimeTrials.Level);
         Catalogue.FallbackOutfit(Make.Object<CosmeticHolder>("CosmeticHolder"), save);
         Make.Object<CcMng>("CcMng");
         Catalogue.Fill(Make.Object<AssetHolder>("AssetHolder"));

@@ -30,6 +30,7 @@ public static class MainMenuScene
         Button(menu.mainNode, MenuButton.MenuButtonTypes.unlocks, "Menu_Unlocks");
         Button(menu.mainNode, MenuButton.MenuButtonTypes.options, "Menu_Options");
         Button(menu.mainNode, MenuButton.MenuButtonTypes.mainQuit, "Menu_Quit");
+        Button(menu.mainNode, MenuButton.MenuButtonTypes.mainTimeTrials, "Menu_TimeTrials");
 
         menu.soloNode = Node("SoloNode", canvas);
         Button(menu.soloNode, MenuButton.MenuButtonTypes.soloSingleplayer, "Menu_Story");
@@ -46,6 +47,7 @@ public static class MainMenuScene
         menu.soloLevelNode.moveNode = Make.Object("Levels", menu.soloLevelNode.transform).transform;
         menu.soloLevelNode.sortTextsPosition = true;
         Story.AddTo(menu);
+        TimeTrials.AddTo(menu);
         menu.coopFindPlayerNode = Node("CoopFindPlayerNode", canvas);
         CoopJoin.Build(menu);
         menu.partyFindPlayerNode = Node("PartyFindPlayerNode", canvas);
@@ -70,6 +72,7 @@ public static class MainMenuScene
         Make.Placeholders(menu);
 
         Settings(canvas);
+        EndSlate.ExperienceBar(canvas);
     }
 
     // The settings menu, closed; the options issue fills its nodes.

@@ -17,12 +17,10 @@ public static class TestScene
         GameModeManager modes = Make.Object<GameModeManager>("GameModeManager", canvas);
         modes.gameObject.AddComponent<LabelLocalization>();
         Make.Placeholders(modes);
-        EndSlate(canvas);
+        EndSlate.Build(canvas);
         Make.Placeholders(Make.Object<EndSlateUploader>("EndSlateUploader", canvas));
         PauseMenu(canvas);
-        ProgressBar bar = Make.Object<ProgressBar>("ProgressBar", canvas, 0f, -600f);
-        bar.moveNode = bar.transform;
-        Make.Placeholders(bar);
+        EndSlate.ExperienceBar(canvas);
         // Last, so the managers it calls from its Awake are awake.
         Make.Object<LevelLoader>("LevelLoader");
     }
@@ -85,15 +83,6 @@ public static class TestScene
         manager.lbModeCurve = Make.Curve(0f, 1f);
         manager.loopSound = Make.Sound("Zero gravity");
         Make.Placeholders(manager);
-    }
-
-    static void EndSlate(Transform canvas)
-    {
-        EndSlateScript slate = Make.Object<EndSlateScript>("EndSlate", canvas);
-        slate.gameObject.AddComponent<LabelLocalization>();
-        slate.icons = new Text[3];
-        for (int i = 0; i < 3; i++) slate.icons[i] = Make.Object<Text>("Icon " + i, slate.transform);
-        Make.Placeholders(slate);
     }
 
     // The pause menu, parked above the screen until paused.
