@@ -15,7 +15,7 @@ public class Script
 {
     static readonly string[] padButtons = { "A", "B", "X", "Y", "LB", "RB", "Back", "Start", "LS", "RS", "Up", "Right", "Down", "Left" };
     static readonly string[] padAxes = { "LX", "LY", "RX", "RY", "LT", "RT" };
-    static readonly string[] printCommands = { "texts", "state", "files", "scene" };
+    static readonly string[] printCommands = { "texts", "state", "files", "scene", "screen" };
 
     // A command is taken out once done.
     readonly List<(int frame, string[] words, string line)> commands = new List<(int, string[], string)>();
@@ -69,7 +69,7 @@ public class Script
 
     static void Check(string[] command, int number)
     {
-        string[] known = { "press", "release", "tap", "hold", "pad", "mouse", "type", "texts", "state", "files", "scene" };
+        string[] known = { "press", "release", "tap", "hold", "pad", "mouse", "type", "texts", "state", "files", "scene", "screen" };
         string error = !known.Contains(command[0]) ? "unknown command " + command[0]
             : command[0] == "pad" && command.Length < 4 || command[0] == "type" && command.Length < 2 || command[0] == "state" && command.Length < 2 ? "too few words"
             : null;
@@ -163,6 +163,9 @@ public class Script
             case "scene":
                 Console.WriteLine("  scene " + SceneManager.GetActiveScene().name);
                 break;
+            case "screen":
+                Console.WriteLine("  screen " + Screen.width + "x" + Screen.height + " fullscreen " + Screen.fullScreen + " vSyncCount " + QualitySettings.vSyncCount);
+                break;
             case "files":
                 foreach (string f in Directory.GetFiles(Application.persistentDataPath).OrderBy(f => f, StringComparer.Ordinal))
                     Console.WriteLine("  file " + Path.GetFileName(f) + " " + new FileInfo(f).Length + " bytes");
@@ -206,7 +209,8 @@ public class Script
     {
         Transform t = go.transform;
         Console.WriteLine("  " + PathOf(t) + " active " + go.activeInHierarchy + " position " + t.localPosition + " scale " + t.localScale);
-        foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+        // Engine components (AudioSource, texts ...) only for named fields.
+        foreach (Component mb in go.GetComponents<Component>().Where(c => c is MonoBehaviour || fields.Length > 0))
         {
             IEnumerable<string> values = mb.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)
                 .Where(f => fields.Length == 0 ? Plain(f.FieldType) : fields.Contains(f.Name)).Select(f => f.Name + "=" + Show(f.GetValue(mb)));

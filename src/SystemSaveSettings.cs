@@ -110,8 +110,8 @@ public class SystemSaveSettings : MonoBehaviour
     }
 
     /// <summary>
-    /// Lists are handed over by reference. camshake and rotationVolumeList are not written, so they
-    /// are not persisted.
+    /// Lists are handed over by reference. rotationVolumeList is not written, so it is not persisted;
+    /// InternalLoad rebuilds it from plRotStrength.
     /// </summary>
     public void InternalSave(SettingsData data, MemoryStream ms)
     {
@@ -130,6 +130,7 @@ public class SystemSaveSettings : MonoBehaviour
         data.plRotBtnAlong = plRotBtnAlong;
         data.gameSpeed = gameSpeed;
         data.jumpForce = jumpForce;
+        data.camshake = camshake;
         data.twitchActive = twitchActive;
         data.twitchName = twitchName;
         data.twitchOauth = twitchOauth;
@@ -164,6 +165,7 @@ public class SystemSaveSettings : MonoBehaviour
         plRotBtnAlong = data.plRotBtnAlong;
         gameSpeed = data.gameSpeed;
         jumpForce = data.jumpForce;
+        camshake = data.camshake;
         twitchActive = data.twitchActive;
         twitchName = data.twitchName;
         twitchOauth = data.twitchOauth;
@@ -179,8 +181,10 @@ public class SystemSaveSettings : MonoBehaviour
         soundVolume = SetVolumeValue(soundEffectIndex);
         musicVolume = SetVolumeValue(musicIndex);
 
-        // Runs before plRotStrength is replaced below, so it uses the previous values, and it
-        // needs plRotStrength to be at least as long as rotationVolumeList.
+        if (data.plRotStrength != null)
+            plRotStrength = data.plRotStrength;
+
+        // Needs plRotStrength to be at least as long as rotationVolumeList.
         for (int i = 0; i < rotationVolumeList.Count; i++)
         {
             rotationVolumeList[i] = SetVolumeValue(plRotStrength[i]);
@@ -195,9 +199,6 @@ public class SystemSaveSettings : MonoBehaviour
 
         if (data.plLockRot != null)
             plLockRot = data.plLockRot;
-
-        if (data.plRotStrength != null)
-            plRotStrength = data.plRotStrength;
 
         if (data.plBigBtn != null)
             plBigBtn = data.plBigBtn;

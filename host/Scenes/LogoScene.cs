@@ -5,8 +5,8 @@ using UnityEngine;
 
 public static class LogoScene
 {
-    static readonly string[] languages = { "English", "Français", "Deutsch", "Español", "Italiano", "Português (Brasil)",
-        "한국어", "日本語", "中文", "Русский", "Polski", "Türkçe" };
+    // In TranslationsManager's order; the two languages shipped.
+    static readonly string[] languages = { "English", "Français" };
 
     public static void Build()
     {
@@ -53,7 +53,9 @@ public static class LogoScene
         for (int i = 0; i < 4; i++) sounds.availableSoundHolders.Add(Make.Object<AudioSource>("Sound " + (i + 1), sounds.transform));
         Make.Placeholders(sounds);
 
-        Make.Placeholders(Make.Object<MusicManager>("MusicManager"));
+        MusicManager music = Make.Object<MusicManager>("MusicManager");
+        music.myLevelSongSource = Make.Object<AudioSource>("Music", music.transform);
+        Make.Placeholders(music);
         Make.Placeholders(Make.Object<FadeManager>("FadeManager"));
         Make.Object<AchievementManager>("AchievementManager");
         Make.Object<CosmeticHolder>("CosmeticHolder");

@@ -63,13 +63,15 @@ public static class MainMenuScene
         menu.popupIcons = new[] { Make.Object<Text>("Icon 1", popup), Make.Object<Text>("Icon 2", popup) };
         menu.popupPromptText = Make.Text("Prompt", popup, "");
         menu.leaderboardObject = Make.Object("Leaderboard", popup);
+        menu.crowdControlMng = Make.Object("CrowdControl", canvas);
         menu.globalFriendsText = Make.Label("GlobalFriends", menu.leaderboardObject.transform, "Menu_Global").GetComponent<TextMeshProUGUI>();
         Make.Placeholders(menu);
 
         Settings(canvas);
     }
 
-    // The settings menu, closed; the options issue fills its nodes.
+    // The settings menu, closed: the options screen and the other pages add their entries and sub-nodes,
+    // then the links, which must stay the main node's last three entries.
     static void Settings(Transform canvas)
     {
         SettingsScript settings = Make.Object<SettingsScript>("Settings", canvas);
@@ -78,6 +80,9 @@ public static class MainMenuScene
         settings.scaleDownCurve = Make.Curve(0f, 1f);
         settings.mainNode = Node("SettingsNode", settings.transform);
         settings.settingNodes.Add(settings.mainNode);
+        SettingsMenu.Build(settings);
+        ControllerPage.Build(settings);
+        SettingsMenu.Links(settings);
         Make.Placeholders(settings);
     }
 

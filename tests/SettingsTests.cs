@@ -1,0 +1,120 @@
+using System;
+using System.IO;
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+// The options screen and the translations, through the start program's launch and scene builders on a
+// temporary data folder.
+public class SettingsTests : IDisposable
+{
+    readonly string data = Path.Combine(Path.GetTempPath(), "settings-" + Guid.NewGuid().ToString("N"));
+
+    public void Dispose() { if (Directory.Exists(data)) Directory.Delete(data, true); }
+
+    void Play(string script, int frames = 0)
+    {
+        Script s = Script.Parse(script, Engine.frame);
+        Launch.Play(s, Math.Max(frames, s.LastFrame + 1));
+    }
+
+    // Language (0 English, 1 French), "do not share", casual; then MainMenu.
+    void FirstLaunch(int language = 0)
+    {
+        Launch.Start(data);
+        Play((language == 1 ? "@0.5s tap DownArrow\n" : "") + "@1s tap Return\n@3s tap DownArrow\n@3.3s tap Return\n@6s tap S", 400);
+    }
+
+    // Up to MainMenu's "press any button".
+    void LaterLaunch()
+    {
+        Launch.Start(data);
+        Play("", 180);
+    }
+
+    // Joins with the keyboard, opens the options screen, then its entry at that row.
+    void OpenOptions(int entry)
+    {
+        Play("+0.5s tap S" + string.Concat(Enumerable.Repeat("\n+0.2s tap DownArrow", 5)) + "\n+0.3s tap S"
+            + string.Concat(Enumerable.Repeat("\n+0.3s tap DownArrow", entry)) + "\n+0.7s tap S\n+0.6s tap S");
+    }
+
+    static string Shown(string name) => Engine.AllObjects.First(go => go.name == name).GetComponent<TextMeshProUGUI>().text;
+
+    [Fact]
+    public void ChangedSettingsAreSavedAndLoadedAtTheNextLaunch()
+    {
+        FirstLaunch();
+        LaterLaunch();
+        OpenOptions(1);
+        // Audio: master is already 10, so right keeps it there; left gives 9; B goes back and saves.
+        Play("+0.5s tap RightArrow\n+0.3s tap LeftArrow\n+0.3s tap D");
+        Assert.Equal(9, SystemSaveSettings.instance.masterIndex);
+        // Graphics: 1280x720 waits for X.
+        Play("+0.6s tap UpArrow\n+0.3s tap S\n+0.6s tap LeftArrow");
+        Assert.Equal(1920, Screen.width);
+        Play("+0.1s tap A\n+0.3s tap D");
+        Assert.Equal(1280, Screen.width);
+
+        LaterLaunch();
+        Assert.Equal(9, SystemSaveSettings.instance.masterIndex);
+        Assert.Equal(1, SystemSaveSettings.instance.resolutionIndex);
+        Assert.Equal(720, Screen.height);
+        Assert.Equal(0.9f, MusicManager.instance.myLevelSongSource.volume, 3);
+    }
+
+    [Fact]
+    public void LanguageChosenAtFirstLaunchAndChangedInOptionsRelabelsAndIsSaved()
+    {
+        FirstLaunch(1);
+        Assert.Equal("Appuyez sur un bouton", Shown("PressAnyButton"));
+        OpenOptions(2);
+        Assert.Equal("Langue", Shown("Settings_Language"));
+        Play("+0.3s tap LeftArrow\n+0.3s tap D");
+        Assert.Equal("Language", Shown("Settings_Language"));
+        Assert.Equal("Tokens: 0", Shown("Tokens"));
+
+        LaterLaunch();
+        Assert.Equal(0, SystemSaveSettings.instance.languageIndex);
+        Assert.Equal("Press any button", Shown("PressAnyButton"));
+    }
+
+    [Fact]
+    public void CameraShakeAndRotationStrengthSurviveARelaunch()
+    {
+        FirstLaunch();
+        SystemSaveSettings.instance.camshake = 1;
+        SystemSaveSettings.instance.plRotStrength[0] = 12;
+        PlatformScript.instance.SaveSettings();
+        Launch.Start(data);
+        Play("", 20);
+        Assert.Equal(1, SystemSaveSettings.instance.camshake);
+        Assert.Equal(1.2f, SystemSaveSettings.instance.rotationVolumeList[0], 3);
+    }
+
+    [Fact]
+    public void ResolutionWaitsForConfirmLeavingKeepsItPendingAndReturnAppliesIt()
+    {
+        FirstLaunch();
+        LaterLaunch();
+        OpenOptions(0);
+        Play("+0.5s tap LeftArrow\n+0.3s tap D");
+        Assert.Equal(2, SystemSaveSettings.instance.resolutionIndex);
+        Assert.Equal(1920, Screen.width);
+        Play("+0.6s tap S\n+0.6s tap Return");
+        Assert.Equal(1, SystemSaveSettings.instance.resolutionIndex);
+        Assert.Equal(1280, Screen.width);
+    }
+
+    [Fact]
+    public void FrenchHasEveryEnglishIdAndLinesKeepTheirCommas()
+    {
+        string Ids(string language) => string.Join("\n", File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "Hoplegs_" + language + "_Export.txt")).Select(l => l.Split(',')[0]));
+        Assert.Equal(Ids("English"), Ids("French"));
+
+        FirstLaunch(1);
+        Assert.Equal("Oui, partager des données anonymes", TranslationsManager.instance.FindOutput("Analytics_OptIn"));
+        Assert.Equal("Menu_Nothing", TranslationsManager.instance.FindOutput("Menu_Nothing"));
+    }
+}
