@@ -47,7 +47,7 @@ public class SettingsTests : IDisposable
     {
         FirstLaunch();
         LaterLaunch();
-        OpenOptions(1);
+        OpenOptions(2);
         // Audio: master is already 10, so right keeps it there; left gives 9; B goes back and saves.
         Play("+0.5s tap RightArrow\n+0.3s tap LeftArrow\n+0.3s tap D");
         Assert.Equal(9, SystemSaveSettings.instance.masterIndex);
@@ -69,7 +69,7 @@ public class SettingsTests : IDisposable
     {
         FirstLaunch(1);
         Assert.Equal("Appuyez sur un bouton", Shown("PressAnyButton"));
-        OpenOptions(2);
+        OpenOptions(3);
         Assert.Equal("Langue", Shown("Settings_Language"));
         Play("+0.3s tap LeftArrow\n+0.3s tap D");
         Assert.Equal("Language", Shown("Settings_Language"));
@@ -98,7 +98,7 @@ public class SettingsTests : IDisposable
     {
         FirstLaunch();
         LaterLaunch();
-        OpenOptions(0);
+        OpenOptions(1);
         Play("+0.5s tap LeftArrow\n+0.3s tap D");
         Assert.Equal(2, SystemSaveSettings.instance.resolutionIndex);
         Assert.Equal(1920, Screen.width);

@@ -1,5 +1,4 @@
 // The first scene: the managers that live across scenes, and the logo with the language and consent screens.
-using Rewired;
 using TMPro;
 using UnityEngine;
 
@@ -13,17 +12,14 @@ public static class LogoScene
         Make.Camera();
         Managers();
         Logo();
-        // The Rewired Input Manager of this scene starts as Rewired is set up: the keyboard is given
-        // to player 0 on start and each pad is auto-assigned to the next player.
-        ReInput.players.GetPlayer(0).controllers.AddController<Keyboard>(ReInput.controllers.Keyboard.id, false);
-        for (int i = 0; i < ReInput.controllers.Joysticks.Count && i < ReInput.players.playerCount; i++)
-            ReInput.players.GetPlayer(i).controllers.AddController<Joystick>(ReInput.controllers.Joysticks[i].id, true);
     }
 
     static void Managers()
     {
         Make.Placeholders(Make.Object<PlatformScript>("PlatformScript"));
-        Make.Object<SaveManager>("SaveManager");
+        SaveManager save = Make.Object<SaveManager>("SaveManager");
+        // Each player's outfit: the default items.
+        for (int i = 0; i < 4; i++) save.outfitDatas.Add(new PlayerOutfitData { plBox = 19, plFace = 23, plHat = 31, plLegs = { 48, 56, 57, 58 }, plUi = 8 });
 
         SystemSaveSettings settings = Make.Object<SystemSaveSettings>("SystemSaveSettings");
         settings.masterVolume = settings.musicVolume = settings.soundVolume = settings.rotationVolume = settings.vibrationVolume = 1f;

@@ -11,8 +11,6 @@ public static class SettingsMenu
 
     public static void Build(SettingsScript settings)
     {
-        // The on / off / default words are translated before the rows first read them (0.1 s).
-        settings.GetComponent<LabelLocalization>().delayFirstCustomStart = 0.05f;
         foreach (string name in new[] { "English", "Français" })
         {
             LanguageFile language = ScriptableObject.CreateInstance<LanguageFile>();
@@ -61,7 +59,7 @@ public static class SettingsMenu
     // An entry on the settings main node that opens a new, empty sub-node; returns the sub-node.
     public static MenuNodeScript Page(SettingsScript settings, Btn type, string labelId)
     {
-        Row(settings.mainNode.transform, labelId, -100f).settingBtnType = type;
+        Row(settings.mainNode.transform, labelId, 0f).settingBtnType = type;
         MenuNodeScript node = MainMenuScene.Node(type + "Node", settings.transform);
         node.sortTextsPosition = true;
         node.ySortDistance = 50f;
