@@ -81,16 +81,19 @@ public class SettingsTests : IDisposable
     }
 
     [Fact]
-    public void CameraShakeAndRotationStrengthSurviveARelaunch()
+    public void CameraShakeOffAndRotationStrengthSurviveARelaunchAndApplyInALevel()
     {
         FirstLaunch();
         SystemSaveSettings.instance.camshake = 1;
         SystemSaveSettings.instance.plRotStrength[0] = 12;
         PlatformScript.instance.SaveSettings();
-        Launch.Start(data);
-        Play("", 20);
-        Assert.Equal(1, SystemSaveSettings.instance.camshake);
+        LaterLaunch();
         Assert.Equal(1.2f, SystemSaveSettings.instance.rotationVolumeList[0], 3);
+        // Solo, Story, the first level; a push off the ground does not shake the camera.
+        Play("+0.5s tap S\n+1s tap S\n+1.5s tap S\n+1.3s tap S\n+1.8s hold S 0.2s");
+        Assert.Equal("TestScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal(Vector3.zero, CameraScript.instance.offset);
+        Assert.NotEqual(0f, CameraScript.instance.timer);
     }
 
     [Fact]
