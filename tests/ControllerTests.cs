@@ -134,6 +134,20 @@ public class ControllerTests : IDisposable
     }
 
     [Fact]
+    public void InALevelTheALegAnswersTheNewKeyAndNotTheOld()
+    {
+        Start();
+        Play("+0s tap S");
+        OpenControls();
+        Play(Directions + "+0.6s tap J");
+        Start();
+        Play("+0s tap J\n+1s tap J\n+1.5s tap J\n+1.3s tap J\n+1.5s hold S 0.2s");
+        Assert.Equal(0f, PlayerMovement.instance.GetComponent<Rigidbody2D>().velocity.y, 2);
+        Play("+0s hold J 0.2s");
+        Assert.True(PlayerMovement.instance.transform.position.y > 1f);
+    }
+
+    [Fact]
     public void APadRowTakesTheNextButtonAndBackSkipsIt()
     {
         Start(Launch.GenericPad);
