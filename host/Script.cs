@@ -172,8 +172,12 @@ public class Script
                 break;
             case "state":
                 GameObject go = Find(w[1]);
-                if (go == null) Console.WriteLine("  no object " + w[1]);
-                else PrintState(go, w.Skip(2).ToArray());
+                Type statics = typeof(MainMenu).Assembly.GetType(w[1]) ?? typeof(Time).Assembly.GetType("UnityEngine." + w[1]);
+                if (go != null) PrintState(go, w.Skip(2).ToArray());
+                // A static class (AutoSplitterData, Time): the named static fields and properties.
+                else if (statics != null && statics.IsAbstract && statics.IsSealed) Console.WriteLine("  " + w[1] + ": " + string.Join(" ", w.Skip(2)
+                    .Select(n => n + "=" + Show(statics.GetField(n)?.GetValue(null) ?? statics.GetProperty(n)?.GetValue(null)))));
+                else Console.WriteLine("  no object " + w[1]);
                 break;
             case "body":
                 GameObject b = Find(w[1]);

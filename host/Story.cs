@@ -7,9 +7,13 @@ using UnityEngine.UI;
 public static class Story
 {
     static StoryHolder holder;
+    static LevelHolder peak;
 
     // The assets exist once, as in a build; MainMenu links each to the next.
     public static StoryHolder Holder => holder ??= Levels();
+
+    // The challenge level on the Solo page: a long level, where leaving keeps the box's place and time for the next visit.
+    public static LevelHolder Peak => peak ??= LongLevel();
 
     static StoryHolder Levels()
     {
@@ -34,6 +38,13 @@ public static class Story
         level.ttMedalTimes.AddRange(new[] { parTime * 2f, parTime * 1.5f, parTime });
         level.bottomRespawnPoint = bottom;
         level.unlockLevelIfIdIsCompleted = id - 1;
+        return level;
+    }
+
+    static LevelHolder LongLevel()
+    {
+        LevelHolder level = Level(400, 120f, -20f);
+        level.saveLongLevel = true;
         return level;
     }
 

@@ -33,7 +33,7 @@ public static class MainMenuScene
 
         menu.soloNode = Node("SoloNode", canvas);
         Button(menu.soloNode, MenuButton.MenuButtonTypes.soloSingleplayer, "Menu_Story");
-        Button(menu.soloNode, MenuButton.MenuButtonTypes.challengeLevel, "Menu_Peak");
+        Button(menu.soloNode, MenuButton.MenuButtonTypes.challengeLevel, "Menu_Peak").levelToLoad = Story.Peak;
         Transform stats = NonNavigation("Stats", menu.soloNode);
         menu.storyBeatText = Make.Text("StoryBeaten", stats, "", 200f, 0f);
         menu.storyParText = Make.Text("StoryPar", stats, "", 300f, 0f);
@@ -73,7 +73,7 @@ public static class MainMenuScene
     }
 
     // The settings menu, closed; the options issue fills its nodes.
-    static void Settings(Transform canvas)
+    public static void Settings(Transform canvas)
     {
         SettingsScript settings = Make.Object<SettingsScript>("Settings", canvas);
         // Its label holds the on / off / default texts, translated without a text of its own.

@@ -19,7 +19,7 @@ public static class TestScene
         Make.Placeholders(modes);
         EndSlate(canvas);
         Make.Placeholders(Make.Object<EndSlateUploader>("EndSlateUploader", canvas));
-        PauseMenu(canvas);
+        PauseMenu.Build(canvas);
         ProgressBar bar = Make.Object<ProgressBar>("ProgressBar", canvas, 0f, -600f);
         bar.moveNode = bar.transform;
         Make.Placeholders(bar);
@@ -94,31 +94,5 @@ public static class TestScene
         slate.icons = new Text[3];
         for (int i = 0; i < 3; i++) slate.icons[i] = Make.Object<Text>("Icon " + i, slate.transform);
         Make.Placeholders(slate);
-    }
-
-    // The pause menu, parked above the screen until paused.
-    static void PauseMenu(Transform canvas)
-    {
-        PauseManager pause = Make.Object<PauseManager>("PauseManager", canvas);
-        // Its label holds the in-game timer states, translated soon after the start.
-        LabelLocalization states = pause.gameObject.AddComponent<LabelLocalization>();
-        states.multipleStrings = new[] { "Menu_Off", "Menu_On" };
-        states.delayFirstCustomStart = 0.05f;
-        pause.parentNode = Make.Object("PauseMenu", canvas, 0f, 720f);
-        PauseButton.PauseButtonTypes[] types = { PauseButton.PauseButtonTypes.resume, PauseButton.PauseButtonTypes.resetCheckpoint,
-            PauseButton.PauseButtonTypes.restartLevel, PauseButton.PauseButtonTypes.skipQueue, PauseButton.PauseButtonTypes.backToEditor,
-            PauseButton.PauseButtonTypes.options, PauseButton.PauseButtonTypes.backToMenu, PauseButton.PauseButtonTypes.quitGame };
-        foreach (PauseButton.PauseButtonTypes type in types)
-        {
-            LabelLocalization label = Make.Label(type.ToString(), pause.parentNode.transform, "Pause_" + type, 0f, 40f);
-            PauseButton button = label.gameObject.AddComponent<PauseButton>();
-            button.pbt = type;
-            pause.pauseBtnList.Add(button);
-        }
-        pause.inGameTimerText = Make.Label("InGameTimer", pause.parentNode.transform, "Menu_InGameTimer", 0f, -150f).GetComponent<TextMeshProUGUI>();
-        pause.icon = Make.Object<Text>("TimerIcon", pause.parentNode.transform, -200f, -150f);
-        pause.extraDarkColor = Color.gray;
-        pause.extraDarkSelectColor = Color.white;
-        Make.Placeholders(pause);
     }
 }
