@@ -23,6 +23,9 @@ public static class Launch
         Engine.RegisterScene(FirstScene, LogoScene.Build);
         Engine.RegisterScene("DifficultyMode", DifficultyModeScene.Build);
         Engine.RegisterScene("MainMenu", MainMenuScene.Build);
+        Engine.RegisterScene("WorkshopTest", WorkshopScene.Build);
+        Engine.RegisterScene(CutsceneScene.Intro, CutsceneScene.BuildIntro);
+        Engine.RegisterScene(CutsceneScene.End, CutsceneScene.BuildEnd);
     }
 
     public static void Start(string dataDir, params string[] padGuids)

@@ -11,7 +11,8 @@ public static class Program
   --frames N       run N frames (60 a second); default: to the input's last line, or 600 without input
   --pad [GUID]     plug in a pad (repeat for more); GUID is its Rewired hardware type, 'ps' for the
                    one the code names for PlayStation icons; default a generic pad
-  --texts          print the texts on screen at the end";
+  --texts          print the texts on screen at the end
+  --web NAME=DIR   serve DIR's files from a local web server and point the host name NAME at it";
 
     public static int Main(string[] args)
     {
@@ -27,6 +28,10 @@ public static class Program
                 case "--input": input = args[++i]; break;
                 case "--frames": frames = int.Parse(args[++i]); break;
                 case "--texts": texts = true; break;
+                case "--web":
+                    string[] web = args[++i].Split('=', 2);
+                    new WebServer(web[0], web[1]);
+                    break;
                 case "--pad":
                     string guid = i + 1 < args.Length && !args[i + 1].StartsWith("--") ? args[++i] : Launch.GenericPad;
                     pads.Add(guid == "ps" ? "cd9718bf-a87a-44bc-8716-60a0def28a9f" : guid);

@@ -69,9 +69,9 @@ public class Script
 
     static void Check(string[] command, int number)
     {
-        string[] known = { "press", "release", "tap", "hold", "pad", "mouse", "type", "texts", "state", "files", "scene" };
+        string[] known = { "press", "release", "tap", "hold", "pad", "mouse", "type", "load", "texts", "state", "files", "scene" };
         string error = !known.Contains(command[0]) ? "unknown command " + command[0]
-            : command[0] == "pad" && command.Length < 4 || command[0] == "type" && command.Length < 2 || command[0] == "state" && command.Length < 2 ? "too few words"
+            : command[0] == "pad" && command.Length < 4 || (command[0] == "type" || command[0] == "state" || command[0] == "load") && command.Length < 2 ? "too few words"
             : null;
         string[] keys = command[0] == "hold" ? command.Skip(1).SkipLast(1).ToArray() : known.Take(4).Contains(command[0]) ? command.Skip(1).ToArray() : new string[0];
         error ??= keys.Where(k => !Enum.TryParse(k, out KeyCode _)).Select(k => "unknown key " + k).FirstOrDefault();
@@ -148,6 +148,9 @@ public class Script
                 else field.text += text;
                 InputDevice.typed += text;
                 break;
+            case "load":
+                SceneManager.LoadScene(w[1]);
+                break;
         }
     }
 
@@ -206,6 +209,8 @@ public class Script
     {
         Transform t = go.transform;
         Console.WriteLine("  " + PathOf(t) + " active " + go.activeInHierarchy + " position " + t.localPosition + " scale " + t.localScale);
+        UnityEngine.UI.Image image = go.GetComponent<UnityEngine.UI.Image>();
+        if (image != null) Console.WriteLine("  Image: sprite " + (image.sprite == null ? "none" : image.sprite.rect.width + "x" + image.sprite.rect.height));
         foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
         {
             IEnumerable<string> values = mb.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)

@@ -78,6 +78,7 @@ public static class MainMenuScene
         settings.scaleDownCurve = Make.Curve(0f, 1f);
         settings.mainNode = Node("SettingsNode", settings.transform);
         settings.settingNodes.Add(settings.mainNode);
+        CreditsNodes.Build(settings);
         Make.Placeholders(settings);
     }
 

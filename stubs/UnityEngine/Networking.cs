@@ -1,7 +1,7 @@
-// Stand-ins for UnityEngine.Networking.UnityWebRequest and UnityEngine.WWW: real HTTP GETs through HttpClient.
+// Stand-ins for UnityEngine.Networking.UnityWebRequest and UnityEngine.WWW: real HTTP GETs through HttpClient,
+// answered before the next frame; WEB_HOSTS ("name=address:port;...") points host names elsewhere.
 using System;
 using System.Net.Http;
-using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -9,24 +9,35 @@ namespace UnityEngine
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 
-        // Fills in the status, body and error, then calls done (on a worker thread).
+        // Fills in the status, body and error, then calls done; the wait takes no frames, so runs repeat.
         internal static void Get(string url, Action<long, byte[], string> done)
         {
-            Task.Run(async () =>
+            try
             {
-                try
-                {
-                    using (HttpResponseMessage response = await client.GetAsync(url))
-                        done((long)response.StatusCode, await response.Content.ReadAsByteArrayAsync(), null);
-                }
-                catch (Exception e) { done(0, null, e.Message); }
-            });
+                using (HttpResponseMessage response = client.GetAsync(Mapped(url)).Result)
+                    done((long)response.StatusCode, response.Content.ReadAsByteArrayAsync().Result, null);
+            }
+            catch (Exception e) { done(0, null, (e.InnerException ?? e).Message); }
+        }
+
+        static string Mapped(string url)
+        {
+            UriBuilder uri = new UriBuilder(url);
+            foreach (string entry in (Environment.GetEnvironmentVariable("WEB_HOSTS") ?? "").Split(';', StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] pair = entry.Split('=');
+                if (pair[0] != uri.Host) continue;
+                string[] address = pair[1].Split(':');
+                uri.Host = address[0];
+                uri.Port = int.Parse(address[1]);
+            }
+            return uri.Uri.AbsoluteUri;
         }
     }
 
     public class WWW : CustomYieldInstruction, IDisposable
     {
-        volatile bool isDone;
+        bool isDone;
         byte[] body;
 
         public WWW(string url) { Http.Get(url, (code, bytes, error) => { body = bytes; isDone = true; }); }

@@ -1,0 +1,29 @@
+// The scene "WorkshopTest": the custom-level menu with the events feed's featured level (ReadFileFromWeb).
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class WorkshopScene
+{
+    public static void Build()
+    {
+        Make.Camera();
+        Transform canvas = Make.Object("Canvas").transform;
+
+        CustomMenu menu = Make.Object<CustomMenu>("CustomMenu", canvas);
+        menu.mainNode = MainMenuScene.Node("MainNode", canvas);
+        MainMenuScene.Button(menu.mainNode, MenuButton.MenuButtonTypes.customBackToMenu, "Custom_Back");
+        menu.customLevelsNode = MainMenuScene.Node("CustomLevelsNode", canvas);
+        menu.customLevelsNode.moveNode = Make.Object("Levels", menu.customLevelsNode.transform).transform;
+        menu.browseLevelNode = MainMenuScene.Node("BrowseLevelNode", canvas);
+        menu.browseTransform = menu.browseLevelNode.transform;
+
+        // The featured level: hidden until the feed's picture arrives; X opens its link.
+        ReadFileFromWeb feed = menu.gameObject.AddComponent<ReadFileFromWeb>();
+        menu.readFromFile = feed;
+        feed.featureNode = Make.Object("FeatureNode", canvas, 400f, 0f).transform;
+        feed.featuredLevel = Make.Object<Image>("FeaturedLevel", feed.featureNode);
+        menu.featureBtnIcon = Make.Object<Text>("FeatureButton", feed.featureNode, -100f, -150f);
+        Make.Label("FeatureText", feed.featureNode, "Custom_Featured", 0f, -150f);
+        Make.Placeholders(menu, feed);
+    }
+}

@@ -1,0 +1,112 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Credits, patch notes, the events feed and cutscene subtitles, through the start program's launch and scene
+// builders on a temporary data folder.
+public class CreditsTests : IDisposable
+{
+    readonly string data = Path.Combine(Path.GetTempPath(), "credits-" + Guid.NewGuid().ToString("N"));
+    static readonly string examples = Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "..", "host", "examples");
+    readonly List<string> logs = new List<string>();
+
+    public void Dispose() { if (Directory.Exists(data)) Directory.Delete(data, true); }
+
+    void Play(string script, int frames = 0)
+    {
+        Script s = Script.Parse(script, Engine.frame);
+        Launch.Play(s, Math.Max(frames, s.LastFrame));
+    }
+
+    // English, "do not share", casual; then a later launch, where the keyboard joins on the main menu.
+    void ToMainMenu()
+    {
+        Launch.Start(data);
+        Play("@1s tap Return\n@3s tap DownArrow\n@3.3s tap Return\n@6s tap S", 400);
+        Launch.Start(data);
+        Application.logMessageReceived += (message, stack, type) => logs.Add(type + " " + message);
+        Play("@3s tap S", 240);
+    }
+
+    // The options button, as MenuButton.options does it after setting up the remap page; then down to the
+    // bottom row, where the patch notes entry is first and credits second.
+    void OpenOptions()
+    {
+        MainMenu.instance.ExitNode(MainMenu.instance.mainNode);
+        SettingsScript.instance.insideSettings = true;
+        SettingsScript.instance.SettingsStart();
+        Play("+0.6s hold DownArrow 2s", Engine.frame + 180);
+    }
+
+    float CreditsY => CreditsManager.instance.creditsText.transform.localPosition.y;
+
+    [Fact]
+    public void CreditsOpenFromOptionsScrollAndARestartsThem()
+    {
+        ToMainMenu();
+        OpenOptions();
+        Play("+1 tap RightArrow\n+0.3s tap S", Engine.frame + 60);
+        Assert.Equal(SettingsScript.instance.creditsNode, SettingsScript.instance.currentMenuNode);
+        Assert.StartsWith("\n<color=#FFD040>Design</color>\n<color=#FFFFFF>The design team</color>\n", CreditsManager.instance.creditsText.text);
+        Play("", Engine.frame + 120);
+        float scrolled = CreditsY;
+        Assert.True(scrolled > -400f + 35f);
+        Play("+1 tap S", Engine.frame + 2);
+        Assert.Equal(-400f, CreditsY, 1f);
+        Assert.DoesNotContain(logs, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void PatchNotesOpenFromOptionsAndDownScrollsThemOnlyThere()
+    {
+        ToMainMenu();
+        PatchNoteScript notes = UnityEngine.Object.FindObjectOfType<PatchNoteScript>();
+        OpenOptions();
+        Assert.Equal(0f, notes.creditsText.transform.localPosition.y, 0.01f);
+        Play("+1 tap S", Engine.frame + 30);
+        Assert.Equal(SettingsScript.instance.patchNotesNode, SettingsScript.instance.currentMenuNode);
+        Assert.StartsWith("\n <color=#FFFFFF>Patch notes</color>\n <color=#FFFFFF>This version</color>\n <color=#FFFFFF>- Credits and patch notes in the options</color>", notes.creditsText.text);
+        Play("+1 hold DownArrow 0.5s", Engine.frame + 40);
+        Assert.Equal(150f * 0.5f, notes.creditsText.transform.localPosition.y, 3f);
+        Assert.DoesNotContain(logs, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void FeedShowsTheFeaturedPictureAndXOpensItsLink()
+    {
+        ToMainMenu();
+        using (new WebServer("events.example", Path.Combine(examples, "feed")))
+            Play("+1 load WorkshopTest", Engine.frame + 30);
+        ReadFileFromWeb feed = UnityEngine.Object.FindObjectOfType<ReadFileFromWeb>();
+        Assert.Equal(Vector3.one, feed.featureNode.localScale);
+        Assert.Equal((320f, 180f), (feed.featuredLevel.sprite.rect.width, feed.featuredLevel.sprite.rect.height));
+        Play("+1 tap A", Engine.frame + 2);
+        Assert.Contains("Log OpenURL https://levels.example/featured/42", logs);
+    }
+
+    // The harmless mistake: a feed without the feature lines leaves the featured level hidden, and X opens nothing.
+    [Fact]
+    public void FeedWithoutFeatureLinesKeepsTheFeaturedLevelHidden()
+    {
+        ToMainMenu();
+        using (new WebServer("events.example", Path.Combine(examples, "feed-plain")))
+            Play("+1 load WorkshopTest\n+20 tap A", Engine.frame + 30);
+        ReadFileFromWeb feed = UnityEngine.Object.FindObjectOfType<ReadFileFromWeb>();
+        Assert.Equal(new[] { "Weekend climb: reach the peak before Sunday", "No featured level this week", "" }, feed.fullIds);
+        Assert.Equal(Vector3.zero, feed.featureNode.localScale);
+        Assert.Null(feed.featuredLevel.sprite);
+        Assert.DoesNotContain(logs, l => l.Contains("OpenURL"));
+    }
+
+    // After the story the credits go back to the main menu instead of starting again.
+    [Fact]
+    public void EndCreditsGoBackToTheMainMenuOnA()
+    {
+        ToMainMenu();
+        Play("+1 load " + CutsceneScene.End + "\n+1s tap S", Engine.frame + 120);
+        Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+    }
+}
