@@ -24,7 +24,7 @@ public static class Launch
         Engine.RegisterScene("DifficultyMode", DifficultyModeScene.Build);
         Engine.RegisterScene("MainMenu", MainMenuScene.Build);
         Engine.RegisterScene("WorkshopTest", WorkshopScene.Build);
-        Engine.RegisterScene(CutsceneScene.Intro, CutsceneScene.BuildIntro);
+        Engine.RegisterScene(CutsceneScene.Ledge, CutsceneScene.BuildLedge);
         Engine.RegisterScene(CutsceneScene.End, CutsceneScene.BuildEnd);
     }
 

@@ -7,14 +7,14 @@ public static class CreditsNodes
 {
     public static void Build(SettingsScript settings)
     {
-        settings.patchNotesNode = Entry(settings, SettingsButton.SettingsButtonTypes.patchNotes, "Opt_PatchNotes", 0f);
+        settings.patchNotesNode = Entry(settings, SettingsButton.SettingsButtonTypes.patchNotes, "Settings_PatchNotes", 0f);
         // The text rests at its parent's origin: the scroll limit is measured from there.
         PatchNoteScript notes = Make.Object<PatchNoteScript>("PatchNotes", MainMenuScene.NonNavigation("Notes", settings.patchNotesNode), 0f, 300f);
         notes.creditsText = Make.Text("PatchNotesText", notes.transform, "");
         notes.bottomOfCreditsPosition = Make.Object("NotesBottom", notes.transform).transform;
         Make.Placeholders(notes);
 
-        settings.creditsNode = Entry(settings, SettingsButton.SettingsButtonTypes.credits, "Opt_Credits", 300f);
+        settings.creditsNode = Entry(settings, SettingsButton.SettingsButtonTypes.credits, "Settings_Credits", 300f);
         Roll(MainMenuScene.NonNavigation("Roll", settings.creditsNode), false);
     }
 
