@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -31,14 +32,12 @@ public class CreditsTests : IDisposable
         Play("@3s tap S", 240);
     }
 
-    // The options button, as MenuButton.options does it after setting up the remap page; then down to the
-    // bottom row, where the patch notes entry is first and credits second.
-    void OpenOptions()
+    // The main menu's options button, then the settings main node's entry (after Controls: patch notes,
+    // credits).
+    void OpenOptionsEntry(int entry)
     {
-        MainMenu.instance.ExitNode(MainMenu.instance.mainNode);
-        SettingsScript.instance.insideSettings = true;
-        SettingsScript.instance.SettingsStart();
-        Play("+0.6s hold DownArrow 2s", Engine.frame + 180);
+        Play(string.Concat(Enumerable.Repeat("+0.2s tap DownArrow\n", 5)) + "+0.3s tap S\n+0.7s tap RightArrow"
+            + string.Concat(Enumerable.Repeat("\n+0.3s tap RightArrow", entry - 1)) + "\n+0.3s tap S", Engine.frame + 180);
     }
 
     float CreditsY => CreditsManager.instance.creditsText.transform.localPosition.y;
@@ -47,8 +46,7 @@ public class CreditsTests : IDisposable
     public void CreditsOpenFromOptionsScrollAndARestartsThem()
     {
         ToMainMenu();
-        OpenOptions();
-        Play("+1 tap RightArrow\n+0.3s tap S", Engine.frame + 60);
+        OpenOptionsEntry(2);
         Assert.Equal(SettingsScript.instance.creditsNode, SettingsScript.instance.currentMenuNode);
         Assert.StartsWith("\n<color=#FFD040>Design</color>\n<color=#FFFFFF>The design team</color>\n", CreditsManager.instance.creditsText.text);
         Play("", Engine.frame + 120);
@@ -64,9 +62,8 @@ public class CreditsTests : IDisposable
     {
         ToMainMenu();
         PatchNoteScript notes = UnityEngine.Object.FindObjectOfType<PatchNoteScript>();
-        OpenOptions();
+        OpenOptionsEntry(1);
         Assert.Equal(0f, notes.creditsText.transform.localPosition.y, 0.01f);
-        Play("+1 tap S", Engine.frame + 30);
         Assert.Equal(SettingsScript.instance.patchNotesNode, SettingsScript.instance.currentMenuNode);
         Assert.StartsWith("\n <color=#FFFFFF>Patch notes</color>\n <color=#FFFFFF>This version</color>\n <color=#FFFFFF>- Credits and patch notes in the options</color>", notes.creditsText.text);
         Play("+1 hold DownArrow 0.5s", Engine.frame + 40);
