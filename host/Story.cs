@@ -18,6 +18,10 @@ public static class Story
         story.lvlHolders.Add(Level(100, 20f, -20f));
         story.lvlHolders.Add(Level(101, 25f, -30f));
         story.lvlHolders.Add(Level(102, 30f, -20f));
+        // A cutscene before the last level, the credits after it.
+        story.lvlHolders[2].cutsceneBeforeLevel = true;
+        story.lvlHolders[2].cutsceneBeforeName = CutsceneScene.Ledge;
+        story.lvlHolders[2].cutsceneAfterName = CutsceneScene.End;
         return story;
     }
 

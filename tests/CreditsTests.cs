@@ -106,4 +106,45 @@ public class CreditsTests : IDisposable
         Play("+1 load " + CutsceneScene.End + "\n+1s tap S", Engine.frame + 120);
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
     }
+
+    // Solo, Story, the third level (open once the first two are completed): its cutscene comes first.
+    void IntoLastLevel()
+    {
+        ToMainMenu();
+        SaveManager.instance.completedLevels.AddRange(new[] { 100, 101 });
+        SaveManager.instance.completedTimer.AddRange(new[] { 10f, 10f });
+        Play("+0.5s tap S\n+1.5s tap S\n+1.1s tap DownArrow\n+0.2s tap DownArrow\n+0.3s tap S");
+        for (int i = 0; i < 120 && SceneManager.GetActiveScene().name != CutsceneScene.Ledge; i++) Play("", Engine.frame + 1);
+    }
+
+    string Subtitle => UnityEngine.Object.FindObjectOfType<CutsceneDialog>().cutText.text;
+
+    [Fact]
+    public void TheLastLevelsCutsceneShowsEachSubtitleOnTimeThenLoadsTheLevel()
+    {
+        IntoLastLevel();
+        int start = Engine.frame;
+        Play("", start + 20);
+        Assert.Equal("", Subtitle);
+        Play("", start + 40);
+        Assert.Equal("The box rests on a ledge.", Subtitle);
+        Play("", start + 190);
+        Assert.Equal("Above it the wind grows colder.", Subtitle);
+        Play("", start + 340);
+        Assert.Equal("The only way is up.", Subtitle);
+        Play("", start + 560);
+        Assert.Equal(CutsceneScene.Ledge, SceneManager.GetActiveScene().name);
+        Play("", start + 620);
+        Assert.Equal("TestScene", SceneManager.GetActiveScene().name);
+        Assert.Equal(102, SaveManager.instance.currentHolder.levelId);
+        Assert.DoesNotContain(logs, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
+    public void StartSkipsTheCutsceneAtOnce()
+    {
+        IntoLastLevel();
+        Play("+1s tap Escape", Engine.frame + 60 + 45);
+        Assert.Equal("TestScene", SceneManager.GetActiveScene().name);
+    }
 }

@@ -1,5 +1,5 @@
-// The story's cutscene scenes: subtitles before its second level (a LevelHolder's cutsceneBeforeName) and the
-// credits roll after its last (cutsceneAfterName), which goes back to the main menu.
+// The story's cutscene scenes: subtitles before its last level (a LevelHolder's cutsceneBeforeName) and the
+// credits roll after it (cutsceneAfterName), which goes back to the main menu.
 using UnityEngine;
 using UnityEngine.Playables;
 
