@@ -15,7 +15,7 @@ public class Script
 {
     static readonly string[] padButtons = { "A", "B", "X", "Y", "LB", "RB", "Back", "Start", "LS", "RS", "Up", "Right", "Down", "Left" };
     static readonly string[] padAxes = { "LX", "LY", "RX", "RY", "LT", "RT" };
-    static readonly string[] printCommands = { "texts", "state", "files", "scene", "maps", "body" };
+    static readonly string[] printCommands = { "texts", "state", "files", "scene", "screen", "maps", "body" };
 
     // A command is taken out once done.
     readonly List<(int frame, string[] words, string line)> commands = new List<(int, string[], string)>();
@@ -69,7 +69,7 @@ public class Script
 
     static void Check(string[] command, int number)
     {
-        string[] known = { "press", "release", "tap", "hold", "pad", "mouse", "type", "texts", "state", "files", "scene", "maps", "body", "load" };
+        string[] known = { "press", "release", "tap", "hold", "pad", "mouse", "type", "texts", "state", "files", "scene", "screen", "maps", "body", "load" };
         string error = !known.Contains(command[0]) ? "unknown command " + command[0]
             : command[0] == "pad" && command.Length < 4 || (command[0] == "type" || command[0] == "state" || command[0] == "body" || command[0] == "load") && command.Length < 2 ? "too few words"
             : null;
@@ -166,6 +166,9 @@ public class Script
             case "scene":
                 Console.WriteLine("  scene " + SceneManager.GetActiveScene().name);
                 break;
+            case "screen":
+                Console.WriteLine("  screen " + Screen.width + "x" + Screen.height + " fullscreen " + Screen.fullScreen + " vSyncCount " + QualitySettings.vSyncCount);
+                break;
             case "maps":
                 ControllerPage.PrintMaps();
                 break;
@@ -221,7 +224,8 @@ public class Script
         Console.WriteLine("  " + PathOf(t) + " active " + go.activeInHierarchy + " position " + t.localPosition + " scale " + t.localScale);
         UnityEngine.UI.Image image = go.GetComponent<UnityEngine.UI.Image>();
         if (image != null) Console.WriteLine("  Image: sprite " + (image.sprite == null ? "none" : image.sprite.rect.width + "x" + image.sprite.rect.height));
-        foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+        // Engine components (AudioSource, texts ...) only for named fields.
+        foreach (Component mb in go.GetComponents<Component>().Where(c => c is MonoBehaviour || fields.Length > 0))
         {
             IEnumerable<string> values = mb.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)
                 .Where(f => fields.Length == 0 ? Plain(f.FieldType) : fields.Contains(f.Name)).Select(f => f.Name + "=" + Show(f.GetValue(mb)));

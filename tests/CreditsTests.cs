@@ -32,12 +32,13 @@ public class CreditsTests : IDisposable
         Play("@3s tap S", 240);
     }
 
-    // The main menu's options button, then the settings main node's entry (after Controls: patch notes,
-    // credits).
-    void OpenOptionsEntry(int entry)
+    // The main menu's options button; on the settings main node down to the row of links and up: the entry
+    // above the links is Credits, the one above it Patch notes.
+    void OpenOptionsEntry(bool credits)
     {
-        Play(string.Concat(Enumerable.Repeat("+0.2s tap DownArrow\n", 5)) + "+0.3s tap S\n+0.7s tap RightArrow"
-            + string.Concat(Enumerable.Repeat("\n+0.3s tap RightArrow", entry - 1)) + "\n+0.3s tap S", Engine.frame + 180);
+        Play(string.Concat(Enumerable.Repeat("+0.2s tap DownArrow\n", 5)) + "+0.3s tap S\n+0.7s hold DownArrow 2.5s\n+2.7s tap UpArrow"
+            + (credits ? "" : "\n+0.3s tap UpArrow") + "\n+0.3s tap S");
+        Play("", Engine.frame + 30);
     }
 
     float CreditsY => CreditsManager.instance.creditsText.transform.localPosition.y;
@@ -46,7 +47,7 @@ public class CreditsTests : IDisposable
     public void CreditsOpenFromOptionsScrollAndARestartsThem()
     {
         ToMainMenu();
-        OpenOptionsEntry(2);
+        OpenOptionsEntry(true);
         Assert.Equal(SettingsScript.instance.creditsNode, SettingsScript.instance.currentMenuNode);
         Assert.StartsWith("\n<color=#FFD040>Design</color>\n<color=#FFFFFF>The design team</color>\n", CreditsManager.instance.creditsText.text);
         Play("", Engine.frame + 120);
@@ -62,7 +63,7 @@ public class CreditsTests : IDisposable
     {
         ToMainMenu();
         PatchNoteScript notes = UnityEngine.Object.FindObjectOfType<PatchNoteScript>();
-        OpenOptionsEntry(1);
+        OpenOptionsEntry(false);
         Assert.Equal(0f, notes.creditsText.transform.localPosition.y, 0.01f);
         Assert.Equal(SettingsScript.instance.patchNotesNode, SettingsScript.instance.currentMenuNode);
         Assert.StartsWith("\n <color=#FFFFFF>Patch notes</color>\n <color=#FFFFFF>This version</color>\n <color=#FFFFFF>- Credits and patch notes in the options</color>", notes.creditsText.text);
