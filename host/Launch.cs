@@ -24,6 +24,9 @@ public static class Launch
         Engine.RegisterScene("DifficultyMode", DifficultyModeScene.Build);
         Engine.RegisterScene("MainMenu", MainMenuScene.Build);
         Engine.RegisterScene("TestScene", TestScene.Build);
+        Engine.RegisterScene("WorkshopTest", WorkshopScene.Build);
+        Engine.RegisterScene(CutsceneScene.Ledge, CutsceneScene.BuildLedge);
+        Engine.RegisterScene(CutsceneScene.End, CutsceneScene.BuildEnd);
         // The project's script execution order: a spawn puts its player in place before the camera looks for players.
         Engine.executionOrder[typeof(ObjectSpawnAtStart)] = -100;
     }

@@ -88,6 +88,7 @@ public static class MainMenuScene
         settings.settingNodes.Add(settings.mainNode);
         ControllerPage.Build(settings);
         SettingsMenu.Build(settings);
+        CreditsNodes.Build(settings);
         SettingsMenu.Links(settings);
         Make.Placeholders(settings);
     }
