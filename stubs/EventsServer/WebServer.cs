@@ -1,4 +1,4 @@
-// A small local web server for a run or a test: serves a folder's files and points a host name at itself
+// Stands in for the game's events web server (ReadFileFromWeb's feed): a small local web server for a run or a test; serves a folder's files and points a host name at itself
 // through WEB_HOSTS, which the UnityWebRequest / WWW stand-in reads. A request gets the file whose name
 // ends its path ("/a/bEvents.txt" gets "Events.txt"); others get 404.
 using System;
