@@ -7,9 +7,13 @@ using UnityEngine.UI;
 public static class Story
 {
     static StoryHolder holder;
+    static LevelHolder peak;
 
     // The assets exist once, as in a build; MainMenu links each to the next.
     public static StoryHolder Holder => holder ??= Levels();
+
+    // The challenge level on the Solo page: a long level, where leaving keeps the box's place and time for the next visit.
+    public static LevelHolder Peak => peak ??= LongLevel();
 
     static StoryHolder Levels()
     {
@@ -18,6 +22,10 @@ public static class Story
         story.lvlHolders.Add(Level(100, 20f, -20f));
         story.lvlHolders.Add(Level(101, 25f, -30f));
         story.lvlHolders.Add(Level(102, 30f, -20f));
+        // A cutscene before the last level, the credits after it.
+        story.lvlHolders[2].cutsceneBeforeLevel = true;
+        story.lvlHolders[2].cutsceneBeforeName = CutsceneScene.Ledge;
+        story.lvlHolders[2].cutsceneAfterName = CutsceneScene.End;
         return story;
     }
 
@@ -34,6 +42,13 @@ public static class Story
         level.ttMedalTimes.AddRange(new[] { parTime * 2f, parTime * 1.5f, parTime });
         level.bottomRespawnPoint = bottom;
         level.unlockLevelIfIdIsCompleted = id - 1;
+        return level;
+    }
+
+    static LevelHolder LongLevel()
+    {
+        LevelHolder level = Level(400, 120f, -20f);
+        level.saveLongLevel = true;
         return level;
     }
 

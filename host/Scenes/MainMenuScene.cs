@@ -34,7 +34,7 @@ public static class MainMenuScene
 
         menu.soloNode = Node("SoloNode", canvas);
         Button(menu.soloNode, MenuButton.MenuButtonTypes.soloSingleplayer, "Menu_Story");
-        Button(menu.soloNode, MenuButton.MenuButtonTypes.challengeLevel, "Menu_Peak");
+        Button(menu.soloNode, MenuButton.MenuButtonTypes.challengeLevel, "Menu_Peak").levelToLoad = Story.Peak;
         Transform stats = NonNavigation("Stats", menu.soloNode);
         menu.storyBeatText = Make.Text("StoryBeaten", stats, "", 200f, 0f);
         menu.storyParText = Make.Text("StoryPar", stats, "", 300f, 0f);
@@ -68,6 +68,7 @@ public static class MainMenuScene
         menu.popupIcons = new[] { Make.Object<Text>("Icon 1", popup), Make.Object<Text>("Icon 2", popup) };
         menu.popupPromptText = Make.Text("Prompt", popup, "");
         menu.leaderboardObject = Make.Object("Leaderboard", popup);
+        menu.crowdControlMng = Make.Object("CrowdControl", canvas);
         menu.globalFriendsText = Make.Label("GlobalFriends", menu.leaderboardObject.transform, "Menu_Global").GetComponent<TextMeshProUGUI>();
         Make.Placeholders(menu);
 
@@ -75,8 +76,9 @@ public static class MainMenuScene
         EndSlate.ExperienceBar(canvas);
     }
 
-    // The settings menu, closed; the options issue fills its nodes.
-    static void Settings(Transform canvas)
+    // The settings menu, closed: the options screen and the other pages add their entries and sub-nodes,
+    // then the links, which must stay the main node's last three entries.
+    public static void Settings(Transform canvas)
     {
         SettingsScript settings = Make.Object<SettingsScript>("Settings", canvas);
         // Its label holds the on / off / default texts, translated without a text of its own.
@@ -88,6 +90,9 @@ public static class MainMenuScene
         settings.mainNode = Node("SettingsNode", settings.transform);
         settings.settingNodes.Add(settings.mainNode);
         ControllerPage.Build(settings);
+        SettingsMenu.Build(settings);
+        CreditsNodes.Build(settings);
+        SettingsMenu.Links(settings);
         Make.Placeholders(settings);
     }
 
