@@ -5,7 +5,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
-public static class Catalogue
+public static partial class Catalogue
 {
     public const int GroundLayer = 8, PlayerLayer = 9, TriggerLayer = 11, PushableLayer = 20;
 
@@ -24,6 +24,7 @@ public static class Catalogue
         holder.triggerObjects.Add(PlayerSpawn(Player()));
         holder.triggerObjects.Add(Checkpoint());
         holder.triggerObjects.Add(DeathZone());
+        holder.vegetationObjects.Add(Grass());
     }
 
     // A prefab root with the AssetData every level object carries; children are parented before their components.
@@ -61,6 +62,8 @@ public static class Catalogue
     static GameObject PlayerSpawn(GameObject player)
     {
         GameObject go = Asset("PlayerSpawn");
+        // The editor picks it by its box.
+        Trigger(go, 2f, 2f);
         ObjectSpawnAtStart spawn = go.AddComponent<ObjectSpawnAtStart>();
         spawn.objectToSpawnAtStart = player;
         spawn.spawningPlayer = true;

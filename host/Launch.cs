@@ -24,6 +24,7 @@ public static class Launch
         Engine.RegisterScene("DifficultyMode", DifficultyModeScene.Build);
         Engine.RegisterScene("MainMenu", MainMenuScene.Build);
         Engine.RegisterScene("TestScene", TestScene.Build);
+        Engine.RegisterScene("LevelEditor", LevelEditorScene.Build);
         // The project's script execution order: a spawn puts its player in place before the camera looks for players.
         Engine.executionOrder[typeof(ObjectSpawnAtStart)] = -100;
     }

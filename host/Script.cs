@@ -15,7 +15,7 @@ public class Script
 {
     static readonly string[] padButtons = { "A", "B", "X", "Y", "LB", "RB", "Back", "Start", "LS", "RS", "Up", "Right", "Down", "Left" };
     static readonly string[] padAxes = { "LX", "LY", "RX", "RY", "LT", "RT" };
-    static readonly string[] printCommands = { "texts", "state", "files", "scene", "maps", "body" };
+    static readonly string[] printCommands = { "texts", "state", "files", "scene", "maps", "body", "objects" };
 
     // A command is taken out once done.
     readonly List<(int frame, string[] words, string line)> commands = new List<(int, string[], string)>();
@@ -69,7 +69,7 @@ public class Script
 
     static void Check(string[] command, int number)
     {
-        string[] known = { "press", "release", "tap", "hold", "pad", "mouse", "type", "texts", "state", "files", "scene", "maps", "body" };
+        string[] known = { "press", "release", "tap", "hold", "pad", "mouse", "type", "texts", "state", "files", "scene", "maps", "body", "objects" };
         string error = !known.Contains(command[0]) ? "unknown command " + command[0]
             : command[0] == "pad" && command.Length < 4 || command[0] == "type" && command.Length < 2 || (command[0] == "state" || command[0] == "body") && command.Length < 2 ? "too few words"
             : null;
@@ -145,7 +145,8 @@ public class Script
                 GameObject target = Find(w[1]);
                 TMP_InputField field = target == null ? null : target.GetComponent<TMP_InputField>();
                 if (field == null) Console.WriteLine("host: no input field " + w[1]);
-                else field.text += text;
+                // "\b" erases the character before, as Backspace does.
+                else foreach (char c in text.Replace("\\b", "\b")) field.text = c == '\b' ? field.text.Substring(0, Math.Max(0, field.text.Length - 1)) : field.text + c;
                 InputDevice.typed += text;
                 break;
         }
@@ -166,9 +167,12 @@ public class Script
             case "maps":
                 ControllerPage.PrintMaps();
                 break;
+            case "objects":
+                LevelEditorScene.PrintObjects();
+                break;
             case "files":
-                foreach (string f in Directory.GetFiles(Application.persistentDataPath).OrderBy(f => f, StringComparer.Ordinal))
-                    Console.WriteLine("  file " + Path.GetFileName(f) + " " + new FileInfo(f).Length + " bytes");
+                foreach (string f in Directory.GetFiles(Application.persistentDataPath, "*", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal))
+                    Console.WriteLine("  file " + Path.GetRelativePath(Application.persistentDataPath, f) + " " + new FileInfo(f).Length + " bytes");
                 break;
             case "state":
                 GameObject go = Find(w[1]);

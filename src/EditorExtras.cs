@@ -81,6 +81,7 @@ public class EditorExtras : MonoBehaviour
             {
                 // An empty level name means the level was never saved, so the save popup opens
                 // instead of starting a test run.
+                UndoManager.ResetCommands();
                 LevelEditor.instance.TestLevel();
             }else{
                 StartCoroutine(SavePopup(LevelEditor.instance.scaleUpCurve));
@@ -773,6 +774,8 @@ public class EditorExtras : MonoBehaviour
         MouseInputManager.instance.addNewObjectsToGroup = true;
         // amountOfPaste grows by one each paste and goes back to zero only on a new copy.
         LevelEditor.instance.amountOfPaste ++;
+        if(LevelEditor.instance.amountOfPaste > 1)
+            LevelEditor.instance.copySpawnOffset += new Vector2(1, -1);
         List<SpawnObjectCommand> tempCommandList = new List<SpawnObjectCommand>();
         for(int i = 0; i < LevelEditor.instance.copyStorages.Count; i ++)
         {
@@ -846,6 +849,20 @@ public class EditorExtras : MonoBehaviour
                 StartCoroutine(instance.PropertyObjectWindowCurve(LevelEditor.instance.scaleUpCurve, true));
             }
 
+            // Scale, position and rotation change as GroupAdjustment changes a group; then id, value and sorting order.
+            AssetData ad = LevelEditor.instance.selectedAssetData;
+            if(typeIndex == 0) ad.transform.localScale += new Vector3(value, 0);
+            if(typeIndex == 1) ad.transform.localScale += new Vector3(0, value);
+            if(typeIndex == 2) ad.transform.position += new Vector3(value, 0);
+            if(typeIndex == 3) ad.transform.position += new Vector3(0, value);
+            if(typeIndex == 4) ad.transform.Rotate(0f, 0f, value);
+            if(typeIndex == 5) ad.objValue[ad.myObjectId] += value;
+            if(typeIndex == 6) ad.objectValue += value;
+            if(typeIndex == 7)
+            {
+                ad.sortingIndex += (int)value;
+                ad.GetComponent<SpriteRenderer>().sortingOrder = ad.sortingIndex;
+            }
 
             // Property buttons
             if(typeIndex == 8)

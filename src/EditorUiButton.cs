@@ -396,6 +396,12 @@ public class EditorUiButton : UiButton
             case UiButtonTypes.copySelection:
                 EditorExtras.instance.CopySelection(cut: false);
                 break;
+            case UiButtonTypes.undo:
+                UndoManager.Undo();
+                break;
+            case UiButtonTypes.redo:
+                UndoManager.Redo();
+                break;
             case UiButtonTypes.lvlProp:
                 if (LevelEditor.instance.lvlPropWindowOpen)
                 {

@@ -28,16 +28,16 @@ public class JasonManager : MonoBehaviour
 
         string levelFolderName = LevelEditor.instance.currentLevelName;
 
-        if (!Directory.Exists(Application.persistentDataPath + "\\" + levelFolderName))
+        if (!Directory.Exists(Application.persistentDataPath + "/" + levelFolderName))
         {
-            Directory.CreateDirectory(Application.persistentDataPath + "\\" + levelFolderName);
+            Directory.CreateDirectory(Application.persistentDataPath + "/" + levelFolderName);
         }
 
         // The level is written twice, as a flat "<name>.json" and inside a folder of the same
         // name; both copies are deleted first so each is replaced by this save.
-        if (File.Exists(Application.persistentDataPath + "\\" + levelFolderName + "\\" + LevelEditor.instance.currentLevelName + ".json"))
+        if (File.Exists(Application.persistentDataPath + "/" + levelFolderName + "/" + LevelEditor.instance.currentLevelName + ".json"))
         {
-            File.Delete(Application.persistentDataPath + "\\" + levelFolderName + "\\" + LevelEditor.instance.currentLevelName + ".json");
+            File.Delete(Application.persistentDataPath + "/" + levelFolderName + "/" + LevelEditor.instance.currentLevelName + ".json");
         }
 
         if (File.Exists((Application.persistentDataPath + "/" + LevelEditor.instance.currentLevelName + ".json")))
@@ -103,7 +103,7 @@ public class JasonManager : MonoBehaviour
         string json = JsonUtility.ToJson(levelData, true);
         File.WriteAllText(Application.persistentDataPath + "/" + LevelEditor.instance.currentLevelName + ".json", json);
 
-        File.WriteAllText(Application.persistentDataPath + "\\" + levelFolderName + "\\" + LevelEditor.instance.currentLevelName + ".json", json);
+        File.WriteAllText(Application.persistentDataPath + "/" + levelFolderName + "/" + LevelEditor.instance.currentLevelName + ".json", json);
     }
 
 
@@ -261,9 +261,9 @@ public class JasonManager : MonoBehaviour
 
         foreach (FileInfo file in jsonFileInfo)
         {
-            // Takes the text after the last backslash and then the part before the first dot, so a
+            // Takes the text after the last (back)slash and then the part before the first dot, so a
             // name like "a.b.json" comes back as "a".
-            string[] tempStringFilePath = file.ToString().Split(new string[] { "\\" }, System.StringSplitOptions.None);
+            string[] tempStringFilePath = file.ToString().Split(new string[] { "\\", "/" }, System.StringSplitOptions.None);
             string[] tempStringNoJson = tempStringFilePath[tempStringFilePath.Length - 1].Split(new string[] { "." }, System.StringSplitOptions.None);
             levelList.Add(tempStringNoJson[0]);
         }

@@ -695,8 +695,8 @@ public class LevelManager : MonoBehaviour
 
         yield return null;
 
-        ScreenCapture.CaptureScreenshot(Application.persistentDataPath + "\\" + LevelEditor.instance.currentLevelName
-            + "\\" + LevelEditor.instance.currentLevelName + ".jpg");
+        ScreenCapture.CaptureScreenshot(Application.persistentDataPath + "/" + LevelEditor.instance.currentLevelName
+            + "/" + LevelEditor.instance.currentLevelName + ".jpg");
         yield return null;
 
         screenshotNode.SetActive(true);

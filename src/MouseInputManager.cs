@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -32,6 +33,7 @@ public class MouseInputManager : MonoBehaviour
     private Transform dragObject;
     private Vector3 dragOffset;
     private Vector3 dragStartPos;
+    private Vector2 panFrom;
 
     void Awake()
     {
@@ -41,6 +43,7 @@ public class MouseInputManager : MonoBehaviour
     void Update()
     {
         Vector2 mousePos = MouseWorldPosition();
+        Pan(mousePos);
 
         // A drag runs until the button is released, wherever the cursor goes meanwhile.
         if (dragObject != null)
@@ -51,8 +54,19 @@ public class MouseInputManager : MonoBehaviour
 
         HoverButtons();
 
-        // Buttons take the click, and an open popup blocks the world.
-        if (currentHoverButton != null || LevelEditor.instance.stopScrolling)
+        // An open popup blocks the keys and the world, and buttons take the click.
+        if (LevelEditor.instance.stopScrolling)
+        {
+            return;
+        }
+
+        // Shift+Z undoes and Shift+X redoes; the palette preview leaves Z and X alone while Shift is held.
+        if (Input.GetKey(KeyCode.LeftShift) && Input.GetKeyDown(KeyCode.Z))
+            UndoManager.Undo();
+        if (Input.GetKey(KeyCode.LeftShift) && Input.GetKeyDown(KeyCode.X))
+            UndoManager.Redo();
+
+        if (currentHoverButton != null)
         {
             return;
         }
@@ -122,6 +136,20 @@ public class MouseInputManager : MonoBehaviour
             if (Input.GetMouseButtonUp(0) && currentHoverButton != null)
                 currentHoverButton.OnRelease();
         }
+    }
+
+    /// <summary>
+    /// The right stick moves the camera, and dragging with the middle button keeps the grabbed
+    /// point under the cursor.
+    /// </summary>
+    void Pan(Vector2 mousePos)
+    {
+        Transform cam = LevelEditor.instance.camObject.transform;
+        cam.position += new Vector3(LevelEditor.instance.hMove, LevelEditor.instance.vMove) * LevelEditor.instance.camMoveSpeed * Time.deltaTime;
+        if (Input.GetMouseButtonDown(2))
+            panFrom = mousePos;
+        if (Input.GetMouseButton(2))
+            cam.position += (Vector3)(panFrom - mousePos);
     }
 
     Vector2 MouseWorldPosition()
@@ -276,10 +304,15 @@ public class MouseInputManager : MonoBehaviour
 
         if (!Input.GetMouseButton(0))
         {
-            // One undo step for the whole drag, and none for a click that did not move.
-            if (dragObject.position != dragStartPos)
+            // One undo step for the whole drag, and none for a click that did not move. A group's
+            // members move each on their own, so the step holds after the group is dissolved.
+            Vector3 moved = dragObject.position - dragStartPos;
+            if (moved != Vector3.zero)
             {
-                UndoManager.AddAndRunCommand(new MoveCommand(dragObject.gameObject, dragObject.position, dragStartPos));
+                List<Command> moves = new List<Command>();
+                foreach (Transform t in dragObject == LevelEditor.instance.groupParentNode.transform ? (IEnumerable)dragObject : new[] { dragObject })
+                    moves.Add(new MoveCommand(t.gameObject, t.position, t.position - moved));
+                UndoManager.AddAndRunCommand(new GroupCommand(moves.ToArray()));
             }
             dragObject = null;
         }

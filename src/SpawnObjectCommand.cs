@@ -40,12 +40,10 @@ public class SpawnObjectCommand : Command
         {
             if (MouseInputManager.instance.addNewObjectsToGroup)
             {
-                // Each further paste moves the spawn one unit right and one down from the last,
-                // e.g. offset (1,-1) becomes (2,-2).
+                // Each further paste is moved by the offset Paste grows one unit right and one down,
+                // e.g. (1,-1) then (2,-2), the same for every object of that paste.
                 if (LevelEditor.instance.amountOfPaste > 1)
                 {
-                    LevelEditor.instance.copySpawnOffset.x += 1;
-                    LevelEditor.instance.copySpawnOffset.y -= 1;
                     // spawnPos is overwritten with the offset, so the shift is stored in this
                     // command for good.
                     spawnPos = new Vector2(spawnPos.x + LevelEditor.instance.copySpawnOffset.x, spawnPos.y + LevelEditor.instance.copySpawnOffset.y);

@@ -55,7 +55,7 @@ public static class LogoScene
 
         MusicManager music = Make.Object<MusicManager>("MusicManager");
         for (int i = 0; i < 5; i++) music.ambienceFiles.Add(Make.Sound("Ambience " + i));
-        for (int i = 0; i < 3; i++) music.levelSongs.Add(Make.Sound("Song " + i));
+        for (int i = 0; i < 8; i++) music.levelSongs.Add(Make.Sound("Song " + i));
         Make.Placeholders(music);
         Make.Placeholders(Make.Object<FadeManager>("FadeManager"));
         Make.Object<AchievementManager>("AchievementManager");

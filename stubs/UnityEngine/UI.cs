@@ -34,10 +34,12 @@ namespace UnityEngine
 
     public static class RectTransformUtility
     {
-        // Screen-space overlay: the rectangle's world corners are screen pixels.
+        // Screen-space overlay: the builders centre a canvas on the world origin, so the screen's centre pixel is
+        // world (0, 0). A rectangle scaled to nothing holds no point.
         public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint)
         {
-            Vector2 p = rect.InverseTransformPoint(screenPoint);
+            if (rect.lossyScale.x == 0f || rect.lossyScale.y == 0f) return false;
+            Vector2 p = rect.InverseTransformPoint(screenPoint - new Vector2(Screen.width / 2f, Screen.height / 2f));
             Rect r = rect.rect;
             return p.x >= r.x && p.x <= r.x + r.width && p.y >= r.y && p.y <= r.y + r.height;
         }
