@@ -15,7 +15,7 @@ public class Script
 {
     static readonly string[] padButtons = { "A", "B", "X", "Y", "LB", "RB", "Back", "Start", "LS", "RS", "Up", "Right", "Down", "Left" };
     static readonly string[] padAxes = { "LX", "LY", "RX", "RY", "LT", "RT" };
-    static readonly string[] printCommands = { "texts", "state", "files", "scene", "maps", "body", "objects" };
+    static readonly string[] printCommands = { "texts", "state", "files", "scene", "screen", "maps", "body", "objects" };
 
     // A command is taken out once done.
     readonly List<(int frame, string[] words, string line)> commands = new List<(int, string[], string)>();
@@ -69,9 +69,9 @@ public class Script
 
     static void Check(string[] command, int number)
     {
-        string[] known = { "press", "release", "tap", "hold", "pad", "mouse", "type", "texts", "state", "files", "scene", "maps", "body", "objects" };
+        string[] known = { "press", "release", "tap", "hold", "pad", "mouse", "type", "texts", "state", "files", "scene", "screen", "maps", "body", "load", "objects" };
         string error = !known.Contains(command[0]) ? "unknown command " + command[0]
-            : command[0] == "pad" && command.Length < 4 || command[0] == "type" && command.Length < 2 || (command[0] == "state" || command[0] == "body") && command.Length < 2 ? "too few words"
+            : command[0] == "pad" && command.Length < 4 || (command[0] == "type" || command[0] == "state" || command[0] == "body" || command[0] == "load") && command.Length < 2 ? "too few words"
             : null;
         string[] keys = command[0] == "hold" ? command.Skip(1).SkipLast(1).ToArray() : known.Take(4).Contains(command[0]) ? command.Skip(1).ToArray() : new string[0];
         error ??= keys.Where(k => !Enum.TryParse(k, out KeyCode _)).Select(k => "unknown key " + k).FirstOrDefault();
@@ -149,6 +149,9 @@ public class Script
                 else foreach (char c in text.Replace("\\b", "\b")) field.text = c == '\b' ? field.text.Substring(0, Math.Max(0, field.text.Length - 1)) : field.text + c;
                 InputDevice.typed += text;
                 break;
+            case "load":
+                SceneManager.LoadScene(w[1]);
+                break;
         }
     }
 
@@ -164,6 +167,9 @@ public class Script
             case "scene":
                 Console.WriteLine("  scene " + SceneManager.GetActiveScene().name);
                 break;
+            case "screen":
+                Console.WriteLine("  screen " + Screen.width + "x" + Screen.height + " fullscreen " + Screen.fullScreen + " vSyncCount " + QualitySettings.vSyncCount);
+                break;
             case "maps":
                 ControllerPage.PrintMaps();
                 break;
@@ -176,8 +182,12 @@ public class Script
                 break;
             case "state":
                 GameObject go = Find(w[1]);
-                if (go == null) Console.WriteLine("  no object " + w[1]);
-                else PrintState(go, w.Skip(2).ToArray());
+                Type statics = typeof(MainMenu).Assembly.GetType(w[1]) ?? typeof(Time).Assembly.GetType("UnityEngine." + w[1]);
+                if (go != null) PrintState(go, w.Skip(2).ToArray());
+                // A static class (AutoSplitterData, Time): the named static fields and properties.
+                else if (statics != null && statics.IsAbstract && statics.IsSealed) Console.WriteLine("  " + w[1] + ": " + string.Join(" ", w.Skip(2)
+                    .Select(n => n + "=" + Show(statics.GetField(n)?.GetValue(null) ?? statics.GetProperty(n)?.GetValue(null)))));
+                else Console.WriteLine("  no object " + w[1]);
                 break;
             case "body":
                 GameObject b = Find(w[1]);
@@ -220,7 +230,10 @@ public class Script
     {
         Transform t = go.transform;
         Console.WriteLine("  " + PathOf(t) + " active " + go.activeInHierarchy + " position " + t.localPosition + " scale " + t.localScale);
-        foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+        UnityEngine.UI.Image image = go.GetComponent<UnityEngine.UI.Image>();
+        if (image != null) Console.WriteLine("  Image: sprite " + (image.sprite == null ? "none" : image.sprite.rect.width + "x" + image.sprite.rect.height));
+        // Engine components (AudioSource, texts ...) only for named fields.
+        foreach (Component mb in go.GetComponents<Component>().Where(c => c is MonoBehaviour || fields.Length > 0))
         {
             IEnumerable<string> values = mb.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)
                 .Where(f => fields.Length == 0 ? Plain(f.FieldType) : fields.Contains(f.Name)).Select(f => f.Name + "=" + Show(f.GetValue(mb)));

@@ -4,8 +4,8 @@ using UnityEngine;
 
 public static class LogoScene
 {
-    static readonly string[] languages = { "English", "Français", "Deutsch", "Español", "Italiano", "Português (Brasil)",
-        "한국어", "日本語", "中文", "Русский", "Polski", "Türkçe" };
+    // In TranslationsManager's order; the two languages shipped.
+    static readonly string[] languages = { "English", "Français" };
 
     public static void Build()
     {
@@ -54,6 +54,7 @@ public static class LogoScene
         Make.Placeholders(sounds);
 
         MusicManager music = Make.Object<MusicManager>("MusicManager");
+        music.myLevelSongSource = Make.Object<AudioSource>("Music", music.transform);
         for (int i = 0; i < 5; i++) music.ambienceFiles.Add(Make.Sound("Ambience " + i));
         for (int i = 0; i < 8; i++) music.levelSongs.Add(Make.Sound("Song " + i));
         Make.Placeholders(music);
