@@ -25,6 +25,7 @@ public static partial class Catalogue
         holder.triggerObjects.Add(Checkpoint());
         holder.triggerObjects.Add(DeathZone());
         holder.triggerObjects.Add(Goal());
+        holder.vegetationObjects.Add(Grass());
     }
 
     // A prefab root with the AssetData every level object carries; children are parented before their components.
@@ -62,6 +63,8 @@ public static partial class Catalogue
     static GameObject PlayerSpawn(GameObject player)
     {
         GameObject go = Asset("PlayerSpawn");
+        // The editor picks it by its box.
+        Trigger(go, 2f, 2f);
         ObjectSpawnAtStart spawn = go.AddComponent<ObjectSpawnAtStart>();
         spawn.objectToSpawnAtStart = player;
         spawn.spawningPlayer = true;
