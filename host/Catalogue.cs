@@ -24,6 +24,7 @@ public static class Catalogue
         holder.triggerObjects.Add(PlayerSpawn(Player()));
         holder.triggerObjects.Add(Checkpoint());
         holder.triggerObjects.Add(DeathZone());
+        holder.triggerObjects.Add(Versus.Hill());
     }
 
     // A prefab root with the AssetData every level object carries; children are parented before their components.

@@ -15,7 +15,7 @@ public class Script
 {
     static readonly string[] padButtons = { "A", "B", "X", "Y", "LB", "RB", "Back", "Start", "LS", "RS", "Up", "Right", "Down", "Left" };
     static readonly string[] padAxes = { "LX", "LY", "RX", "RY", "LT", "RT" };
-    static readonly string[] printCommands = { "texts", "state", "files", "scene", "maps", "body" };
+    static readonly string[] printCommands = { "texts", "state", "files", "scene", "maps", "body", "players" };
 
     // A command is taken out once done.
     readonly List<(int frame, string[] words, string line)> commands = new List<(int, string[], string)>();
@@ -69,7 +69,7 @@ public class Script
 
     static void Check(string[] command, int number)
     {
-        string[] known = { "press", "release", "tap", "hold", "pad", "mouse", "type", "texts", "state", "files", "scene", "maps", "body" };
+        string[] known = { "press", "release", "tap", "hold", "pad", "mouse", "type", "texts", "state", "files", "scene", "maps", "body", "players" };
         string error = !known.Contains(command[0]) ? "unknown command " + command[0]
             : command[0] == "pad" && command.Length < 4 || command[0] == "type" && command.Length < 2 || (command[0] == "state" || command[0] == "body") && command.Length < 2 ? "too few words"
             : null;
@@ -174,6 +174,10 @@ public class Script
                 GameObject go = Find(w[1]);
                 if (go == null) Console.WriteLine("  no object " + w[1]);
                 else PrintState(go, w.Skip(2).ToArray());
+                break;
+            case "players":
+                foreach (PlayerMovement pm in UnityEngine.Object.FindObjectsOfType<PlayerMovement>().OrderBy(p => p.playerId))
+                    Console.WriteLine("  playerId " + pm.playerId + " at " + (Vector2)pm.transform.position + " velocity " + pm.GetComponent<Rigidbody2D>().velocity + (pm.freezeInput ? " frozen" : ""));
                 break;
             case "body":
                 GameObject b = Find(w[1]);

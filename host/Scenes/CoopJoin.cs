@@ -13,7 +13,7 @@ public static class CoopJoin
     }
 
     // Shown when its player joins (the first on entering the screen).
-    static MenuPlayerEntry Entry(Transform parent, int plIndex)
+    public static MenuPlayerEntry Entry(Transform parent, int plIndex)
     {
         MenuPlayerEntry entry = Make.Object<MenuPlayerEntry>("Player" + (plIndex + 1), parent, -400f + 800f * plIndex, 0f);
         entry.plIndex = plIndex;

@@ -50,6 +50,7 @@ public static class MainMenuScene
         CoopJoin.Build(menu);
         menu.partyFindPlayerNode = Node("PartyFindPlayerNode", canvas);
         menu.partyNode = Node("PartyNode", canvas);
+        PartyScreens.Build(menu);
         menu.unlocksNode = Node("UnlocksNode", canvas);
         menu.earlyAccessNode = Node("EarlyAccessNode", canvas);
         menu.timeTrialsNode = Node("TimeTrialsNode", canvas);

@@ -16,6 +16,7 @@ public static class TestScene
         LevelManager(canvas, Camera(canvas));
         GameModeManager modes = Make.Object<GameModeManager>("GameModeManager", canvas);
         modes.gameObject.AddComponent<LabelLocalization>();
+        VersusHud.Build(modes, canvas);
         Make.Placeholders(modes);
         EndSlate(canvas);
         Make.Placeholders(Make.Object<EndSlateUploader>("EndSlateUploader", canvas));

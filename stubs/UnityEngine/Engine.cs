@@ -125,9 +125,11 @@ namespace UnityEngine
             Time.levelLoadAt = Time.now;
             // As a scene file loads: every object is made first, then Awake, then OnEnable.
             deferred = new List<Component>();
+            Object.sceneLoading = true;
             try { build(); }
             finally
             {
+                Object.sceneLoading = false;
                 List<Component> made = deferred;
                 deferred = null;
                 Wake(made);

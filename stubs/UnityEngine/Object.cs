@@ -6,8 +6,12 @@ namespace UnityEngine
 {
     public class Object
     {
-        static int nextInstanceId;
-        internal int instanceId = ++nextInstanceId;
+        // Objects a scene file loads are numbered upwards, objects made in play downwards from -1, as in Unity;
+        // FindObjectsOfType sorts by the number, so what play made comes first, the newest first.
+        static int nextSceneId, nextPlayId;
+        internal static bool sceneLoading;
+        internal int instanceId = NewId();
+        static int NewId() => sceneLoading ? ++nextSceneId : --nextPlayId;
         internal bool destroyed;
         string m_name = "";
 
@@ -20,7 +24,7 @@ namespace UnityEngine
         internal Object ShallowCopy()
         {
             Object copy = (Object)MemberwiseClone();
-            copy.instanceId = ++nextInstanceId;
+            copy.instanceId = NewId();
             return copy;
         }
 
@@ -67,18 +71,25 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Instantiate((Object)original, position, rotation, parent);
 
-        // Live components (or objects) of a type on active GameObjects, in creation order; the array's
-        // element type is the asked type, as Unity's is, so callers may cast it.
-        public static Object[] FindObjectsOfType(Type type)
+        // Live components (or objects) of a type on active GameObjects, in creation order.
+        internal static List<T> FindAll<T>() where T : Object
         {
-            List<Object> found = new List<Object>();
+            List<T> found = new List<T>();
             foreach (GameObject go in Engine.objects)
             {
                 if (go.destroyed || !go.activeInHierarchy || go.inPrefab) continue;
-                if (type.IsInstanceOfType(go)) found.Add(go);
+                if (go is T g) found.Add(g);
                 foreach (Component c in go.components)
-                    if (!c.destroyed && type.IsInstanceOfType(c)) found.Add(c);
+                    if (!c.destroyed && c is T t) found.Add(t);
             }
+            return found;
+        }
+
+        // Sorted by instance number; the array's element type is the asked type, as Unity's is, so callers may cast it.
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            List<Object> found = FindAll<Object>().FindAll(type.IsInstanceOfType);
+            found.Sort((a, b) => a.instanceId.CompareTo(b.instanceId));
             Object[] result = (Object[])Array.CreateInstance(type, found.Count);
             found.CopyTo(result);
             return result;

@@ -125,7 +125,7 @@ namespace UnityEngine
         {
             RaycastHit2D best = default(RaycastHit2D);
             Vector2 dir = direction.normalized;
-            foreach (Collider2D col in Object.FindObjectsOfType<Collider2D>())
+            foreach (Collider2D col in Object.FindAll<Collider2D>())
                 if (Hits(col, layerMask) && col.WorldShape().Raycast(origin, dir, distance, out float d, out Vector2 n) && (best.collider == null || d < best.distance))
                     best = new RaycastHit2D { collider = col, point = origin + dir * d, normal = n, distance = d };
             return best;
@@ -136,7 +136,7 @@ namespace UnityEngine
         // Unity's default mask: every layer but 2 (Ignore Raycast).
         public static Collider2D OverlapPoint(Vector2 point)
         {
-            foreach (Collider2D col in Object.FindObjectsOfType<Collider2D>())
+            foreach (Collider2D col in Object.FindAll<Collider2D>())
                 if (Hits(col, ~(1 << 2)) && col.WorldShape().Contains(point)) return col;
             return null;
         }
@@ -147,7 +147,7 @@ namespace UnityEngine
             float dt = Time.fixedDeltaTime;
             Dictionary<Rigidbody2D, Body> bodies = new Dictionary<Rigidbody2D, Body>();
             float fastest = 0f;
-            foreach (Rigidbody2D rb in Object.FindObjectsOfType<Rigidbody2D>())
+            foreach (Rigidbody2D rb in Object.FindAll<Rigidbody2D>())
             {
                 if (!rb.isKinematic)
                 {
@@ -169,7 +169,7 @@ namespace UnityEngine
                 }
             }
             List<Entry> entries = new List<Entry>();
-            foreach (Collider2D col in Object.FindObjectsOfType<Collider2D>())
+            foreach (Collider2D col in Object.FindAll<Collider2D>())
             {
                 if (!col.enabled) continue;
                 Entry e = new Entry { col = col, rb = col.attachedRigidbody };
