@@ -1,6 +1,6 @@
 // The TestScene's versus parts: the King of the Hill and Last Box Standing managers (off until a versus level starts its
 // mode) with their banners, countdowns and the hill progress bars, the round winner and the score screen.
-using TMPro;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -34,7 +34,8 @@ public static class VersusHud
         manager.gameModeText = Banner(manager.transform, "Versus_KingHill");
         manager.countdownText = Make.Text("Countdown", manager.transform, "");
         manager.modeCurveUp = manager.modeCurveDown = Make.Curve(0f, 1f);
-        // A progress bar for each player along the bottom, its icon beside it.
+        // A progress bar for each player along the bottom, with the player's box and face; the manager moves the bars
+        // of as many players as it has top texts.
         for (int i = 0; i < 4; i++)
         {
             GameObject node = Make.Object("Bar" + (i + 1), manager.transform, -600f + 400f * i, -450f);
@@ -71,7 +72,7 @@ public static class VersusHud
         return banner;
     }
 
-    static void Countdown(System.Collections.Generic.List<AudioFiles> clips)
+    static void Countdown(List<AudioFiles> clips)
     {
         foreach (string step in new[] { "Mode", "3", "2", "1", "Go" }) clips.Add(Make.Sound("Countdown " + step));
     }
