@@ -25,6 +25,7 @@ public static partial class Catalogue
         holder.triggerObjects.Add(Checkpoint());
         holder.triggerObjects.Add(DeathZone());
         holder.vegetationObjects.Add(Grass());
+        holder.triggerObjects.Add(Versus.Hill());
     }
 
     // A prefab root with the AssetData every level object carries; children are parented before their components.

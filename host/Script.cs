@@ -15,7 +15,7 @@ public class Script
 {
     static readonly string[] padButtons = { "A", "B", "X", "Y", "LB", "RB", "Back", "Start", "LS", "RS", "Up", "Right", "Down", "Left" };
     static readonly string[] padAxes = { "LX", "LY", "RX", "RY", "LT", "RT" };
-    static readonly string[] printCommands = { "texts", "state", "files", "scene", "screen", "maps", "body", "objects" };
+    static readonly string[] printCommands = { "texts", "state", "files", "scene", "screen", "maps", "body", "objects", "players" };
 
     // A command is taken out once done.
     readonly List<(int frame, string[] words, string line)> commands = new List<(int, string[], string)>();
@@ -69,7 +69,7 @@ public class Script
 
     static void Check(string[] command, int number)
     {
-        string[] known = { "press", "release", "tap", "hold", "pad", "mouse", "type", "texts", "state", "files", "scene", "screen", "maps", "body", "load", "objects" };
+        string[] known = { "press", "release", "tap", "hold", "pad", "mouse", "type", "texts", "state", "files", "scene", "screen", "maps", "body", "load", "objects", "players" };
         string error = !known.Contains(command[0]) ? "unknown command " + command[0]
             : command[0] == "pad" && command.Length < 4 || (command[0] == "type" || command[0] == "state" || command[0] == "body" || command[0] == "load") && command.Length < 2 ? "too few words"
             : null;
@@ -188,6 +188,10 @@ public class Script
                 else if (statics != null && statics.IsAbstract && statics.IsSealed) Console.WriteLine("  " + w[1] + ": " + string.Join(" ", w.Skip(2)
                     .Select(n => n + "=" + Show(statics.GetField(n)?.GetValue(null) ?? statics.GetProperty(n)?.GetValue(null)))));
                 else Console.WriteLine("  no object " + w[1]);
+                break;
+            case "players":
+                foreach (PlayerMovement pm in UnityEngine.Object.FindObjectsOfType<PlayerMovement>().OrderBy(p => p.playerId))
+                    Console.WriteLine("  playerId " + pm.playerId + " at " + (Vector2)pm.transform.position + " velocity " + pm.GetComponent<Rigidbody2D>().velocity + (pm.freezeInput ? " frozen" : ""));
                 break;
             case "body":
                 GameObject b = Find(w[1]);
