@@ -24,8 +24,9 @@ public static partial class Catalogue
         holder.triggerObjects.Add(PlayerSpawn(Player()));
         holder.triggerObjects.Add(Checkpoint());
         holder.triggerObjects.Add(DeathZone());
-        holder.triggerObjects.Add(Goal());
         holder.vegetationObjects.Add(Grass());
+        holder.triggerObjects.Add(Versus.Hill());
+        holder.triggerObjects.Add(Goal());
     }
 
     // A prefab root with the AssetData every level object carries; children are parented before their components.
