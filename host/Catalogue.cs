@@ -5,7 +5,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
-public static class Catalogue
+public static partial class Catalogue
 {
     public const int GroundLayer = 8, PlayerLayer = 9, TriggerLayer = 11, PushableLayer = 20;
 
@@ -24,6 +24,7 @@ public static class Catalogue
         holder.triggerObjects.Add(PlayerSpawn(Player()));
         holder.triggerObjects.Add(Checkpoint());
         holder.triggerObjects.Add(DeathZone());
+        LevelObjects(holder);
     }
 
     // A prefab root with the AssetData every level object carries; children are parented before their components.

@@ -220,14 +220,20 @@ public class Script
         {
             IEnumerable<string> values = mb.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)
                 .Where(f => fields.Length == 0 ? Plain(f.FieldType) : fields.Contains(f.Name)).Select(f => f.Name + "=" + Show(f.GetValue(mb)));
+            // A path into a field's value, through fields, properties and list indices: "source.volume", "list.0.name".
+            values = values.Concat(fields.Where(p => p.Contains('.') && mb.GetType().GetField(p.Split('.')[0]) != null)
+                .Select(p => p + "=" + Show(p.Split('.').Aggregate((object)mb, Member))));
             if (values.Any()) Console.WriteLine("  " + mb.GetType().Name + ": " + string.Join(" ", values));
         }
     }
+
+    static object Member(object v, string name) => v is IList list && int.TryParse(name, out int i) ? list[i]
+        : v?.GetType().GetField(name)?.GetValue(v) ?? v?.GetType().GetProperty(name)?.GetValue(v);
 
     static bool Plain(Type t) => t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(Vector2) || t == typeof(Vector3)
         || typeof(UnityEngine.Object).IsAssignableFrom(t)
         || (t.IsArray || t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) && Plain(t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0]);
 
-    static string Show(object v) => v is string s ? "\"" + s + "\"" : v is IEnumerable list ? "[" + string.Join(",", list.Cast<object>().Select(Show)) + "]"
-        : v is UnityEngine.Object o ? (o == null ? "null" : o.name) : v == null ? "null" : Convert.ToString(v, CultureInfo.InvariantCulture);
+    static string Show(object v) => v is string s ? "\"" + s + "\"" : v is UnityEngine.Object o ? (o == null ? "null" : o.name)
+        : v is IEnumerable list ? "[" + string.Join(",", list.Cast<object>().Select(Show)) + "]" : v == null ? "null" : Convert.ToString(v, CultureInfo.InvariantCulture);
 }

@@ -18,6 +18,16 @@ public static class Story
         story.lvlHolders.Add(Level(100, 20f, -20f));
         story.lvlHolders.Add(Level(101, 25f, -30f));
         story.lvlHolders.Add(Level(102, 30f, -20f));
+        // The level objects' grounds, a guest's levels open from the start.
+        for (int id = 103; id <= 105; id++)
+        {
+            LevelHolder level = Level(id, 60f, -40f);
+            level.alwaysUnlocked = true;
+            level.overrideAuthor = "Guest: Ada";
+            // Its button's press is kept until the level is reset or finished.
+            level.saveLongLevel = id == 105;
+            story.lvlHolders.Add(level);
+        }
         return story;
     }
 

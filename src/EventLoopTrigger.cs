@@ -42,9 +42,7 @@ public class EventLoopTrigger : InteractBase
         // except counting up curTriggers.
         if (active || listOfInteractables.Count == 0)
         {
-            // Because the count is checked before it is raised, a limit of 3 allows 4 firings
-            // (curTriggers 0 to 3).
-            if (maxTriggers == 0 || (maxTriggers > 0 && curTriggers <= maxTriggers))
+            if (maxTriggers == 0 || (maxTriggers > 0 && curTriggers < maxTriggers))
             {
                 timer += Time.deltaTime;
                 // The timer is reset to 0 instead of subtracting loopRate, so leftover frame time

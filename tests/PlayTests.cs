@@ -65,13 +65,13 @@ public class PlayTests : IDisposable
     public void LockedLevelsStayShutUntilTheOneBeforeIsCompletedAndTheFirstNeverLocks()
     {
         ToLevelList();
-        Assert.Equal(new[] { false, true, true }, MainMenu.instance.soloLevelNav.Select(b => ((MenuButton)b).lockedLevel));
+        Assert.Equal(new[] { false, true, true, false, false, false }, MainMenu.instance.soloLevelNav.Select(b => ((MenuButton)b).lockedLevel));
         Play("+1 tap DownArrow\n+0.3s tap S", Engine.frame + 90);
         Assert.Equal(1, MainMenu.instance.yIndex);
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
 
         ToLevelList(100);
-        Assert.Equal(new[] { false, false, true }, MainMenu.instance.soloLevelNav.Select(b => ((MenuButton)b).lockedLevel));
+        Assert.Equal(new[] { false, false, true, false, false, false }, MainMenu.instance.soloLevelNav.Select(b => ((MenuButton)b).lockedLevel));
     }
 
     [Fact]

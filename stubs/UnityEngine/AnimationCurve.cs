@@ -1,8 +1,11 @@
-// Stand-in for UnityEngine.AnimationCurve and Keyframe: Evaluate is Unity's Hermite interpolation, clamped at the ends.
+// Stand-in for UnityEngine.AnimationCurve, Keyframe and WrapMode: Evaluate is Unity's Hermite interpolation, clamped at the ends
+// or repeated after the last key by postWrapMode.
 using System;
 
 namespace UnityEngine
 {
+    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+
     [Serializable]
     public struct Keyframe
     {
@@ -19,6 +22,7 @@ namespace UnityEngine
     public class AnimationCurve
     {
         public Keyframe[] keys;
+        public WrapMode postWrapMode;
 
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
 
@@ -27,6 +31,12 @@ namespace UnityEngine
             if (keys == null || keys.Length == 0) return 0f;
             if (time <= keys[0].time) return keys[0].value;
             int last = keys.Length - 1;
+            float start = keys[0].time, length = keys[last].time - start;
+            if (time > keys[last].time && length > 0f && (postWrapMode == WrapMode.Loop || postWrapMode == WrapMode.PingPong))
+            {
+                float w = (time - start) % (postWrapMode == WrapMode.Loop ? length : 2f * length);
+                time = start + (w > length ? 2f * length - w : w);
+            }
             if (time >= keys[last].time) return keys[last].value;
             int i = 0;
             while (keys[i + 1].time < time) i++;

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Physics2D: plain 2D physics over box colliders (ray, line and point queries; a fixed step that moves bodies, pushes them out of colliders and sends the trigger and collision messages).
+// Stand-in for UnityEngine.Physics2D: plain 2D physics over box colliders (ray, line and point queries; a fixed step that moves bodies, pushes them out of colliders, lets joints act and sends the trigger and collision messages).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -145,6 +145,7 @@ namespace UnityEngine
         internal static void FixedStep()
         {
             float dt = Time.fixedDeltaTime;
+            foreach (Joint2D joint in Object.FindObjectsOfType<Joint2D>()) if (joint.enabled) joint.Step();
             Dictionary<Rigidbody2D, Body> bodies = new Dictionary<Rigidbody2D, Body>();
             float fastest = 0f;
             foreach (Rigidbody2D rb in Object.FindObjectsOfType<Rigidbody2D>())

@@ -112,16 +112,51 @@ namespace UnityEngine
         }
     }
 
+    // Joints act on their own dynamic body once a fixed step, before it moves.
     public class Joint2D : Behaviour
     {
         public Rigidbody2D connectedBody;
+
+        internal void Step()
+        {
+            Rigidbody2D rb = GetComponent<Rigidbody2D>();
+            if (rb == null || rb.isKinematic || connectedBody == null || connectedBody == rb) return;
+            Vector2 d = rb.transform.position - connectedBody.transform.position;
+            if (d.magnitude > 1e-5f) Act(rb, d.magnitude, d / d.magnitude);
+        }
+
+        // length: from the connected body to this one; n: that way.
+        internal virtual void Act(Rigidbody2D rb, float length, Vector2 n) { }
     }
 
-    public class HingeJoint2D : Joint2D { }
+    // Keeps its body at the distance it had from the connected body at the first step, free to swing about it.
+    public class HingeJoint2D : Joint2D
+    {
+        [System.NonSerialized] float distance = -1f;
 
+        internal override void Act(Rigidbody2D rb, float length, Vector2 n)
+        {
+            if (distance < 0f) distance = length;
+            rb.transform.position += (Vector3)(n * (distance - length));
+            float away = Vector2.Dot(rb.velocity - connectedBody.velocity, n);
+            rb.velocity -= n * away;
+        }
+    }
+
+    // Pulls its body and the connected one towards its distance apart, as a spring of that frequency (Hz) on its body's mass.
     public class SpringJoint2D : Joint2D
     {
         public float frequency = 1f;
+        public float dampingRatio;
+        public float distance = 1f;
+
+        internal override void Act(Rigidbody2D rb, float length, Vector2 n)
+        {
+            float w = 2f * Mathf.PI * frequency;
+            float pull = rb.mass * w * (w * (length - distance) + 2f * dampingRatio * Vector2.Dot(rb.velocity - connectedBody.velocity, n));
+            rb.AddForce(-n * pull);
+            connectedBody.AddForce(n * pull);
+        }
     }
 
     // Told to each side: collider and rigidbody are the other side's, otherCollider is its own.
