@@ -26,6 +26,7 @@ public static partial class Catalogue
         holder.triggerObjects.Add(DeathZone());
         holder.vegetationObjects.Add(Grass());
         holder.triggerObjects.Add(Versus.Hill());
+        LevelObjects(holder);
     }
 
     // A prefab root with the AssetData every level object carries; children are parented before their components.
