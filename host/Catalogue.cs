@@ -26,6 +26,7 @@ public static partial class Catalogue
         holder.triggerObjects.Add(DeathZone());
         holder.vegetationObjects.Add(Grass());
         holder.triggerObjects.Add(Versus.Hill());
+        LevelObjects(holder);
         holder.triggerObjects.Add(Goal());
     }
 

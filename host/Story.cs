@@ -22,10 +22,20 @@ public static class Story
         story.lvlHolders.Add(Level(100, 20f, -20f));
         story.lvlHolders.Add(Level(101, 25f, -30f));
         story.lvlHolders.Add(Level(102, 30f, -20f));
-        // A cutscene before the last level, the credits after it.
+        // A cutscene before the third level, the credits after it.
         story.lvlHolders[2].cutsceneBeforeLevel = true;
         story.lvlHolders[2].cutsceneBeforeName = CutsceneScene.Ledge;
         story.lvlHolders[2].cutsceneAfterName = CutsceneScene.End;
+        // The level objects' grounds, a guest's levels open from the start.
+        for (int id = 103; id <= 105; id++)
+        {
+            LevelHolder level = Level(id, 60f, -40f);
+            level.alwaysUnlocked = true;
+            level.overrideAuthor = "Guest: Ada";
+            // Its button's press is kept until the level is reset or finished.
+            level.saveLongLevel = id == 105;
+            story.lvlHolders.Add(level);
+        }
         return story;
     }
 

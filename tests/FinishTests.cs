@@ -58,9 +58,7 @@ public class FinishTests : IDisposable
     {
         ToMainMenu();
         IntoFirstLevel();
-        // What a grabbed token and a touched unlock pickup leave for the finish.
-        Save.currentTokenGrabbed = true;
-        Save.listOfPickedUpUnlocks.Add(55);
+        // The route goes through the level's token and unlock pickup (item 22).
         Finish();
         float time = Save.completedTimer.Single();
         Assert.InRange(time, 2f, 3.5f);
@@ -68,7 +66,7 @@ public class FinishTests : IDisposable
         Assert.Equal(new[] { 100 }, Save.completedLevelsWithPar);
         Assert.Equal(new[] { 100 }, Save.completedLevelsWithNoRotation);
         Assert.Equal(new[] { 100 }, Save.tokensGrabbed);
-        Assert.Equal(new[] { 55 }, Save.unlockedItems);
+        Assert.Equal(new[] { 22 }, Save.unlockedItems);
         // 7, a first clear 15, under par 2, no rotation 2.
         Assert.Equal(26f, Save.expToGive);
 
@@ -80,7 +78,7 @@ public class FinishTests : IDisposable
         Assert.Equal(new[] { 100 }, Save.completedLevelsWithNoRotation);
         Assert.Equal(new[] { 100 }, Save.tokensGrabbed);
         Assert.Equal(1, Save.amountOfTokens);
-        Assert.Equal(new[] { 55 }, Save.unlockedItems);
+        Assert.Equal(new[] { 22 }, Save.unlockedItems);
     }
 
     [Fact]
@@ -183,11 +181,12 @@ public class FinishTests : IDisposable
         Slate(2);
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
         Play("+1s tap S", Engine.frame + 72);
-        Assert.Equal("1/3", MainMenu.instance.storyBeatText.text);
-        Assert.Equal("1/3", MainMenu.instance.storyParText.text);
+        Assert.Equal("1/6", MainMenu.instance.storyBeatText.text);
+        Assert.Equal("1/6", MainMenu.instance.storyParText.text);
         Play("+1s tap S", Engine.frame + 90);
         MenuButton[] levels = MainMenu.instance.soloLevelNav.Cast<MenuButton>().ToArray();
-        Assert.Equal(new[] { false, false, true }, levels.Select(b => b.lockedLevel));
+        // The guest levels after the third are open from the start.
+        Assert.Equal(new[] { false, false, true, false, false, false }, levels.Select(b => b.lockedLevel));
         Assert.All(new[] { levels[0].completedIcon, levels[0].starObject, levels[0].rotationIcon }, icon => Assert.Equal(Color.white, icon.GetComponent<UnityEngine.UI.Image>().color));
         Assert.Equal(Color.gray, levels[1].completedIcon.GetComponent<UnityEngine.UI.Image>().color);
         Assert.Equal("00:00:0" + (int)best + "." + ((int)(best * 1000) % 1000).ToString("D3"), levels[0].timerObject.GetComponent<TMPro.TextMeshProUGUI>().text);

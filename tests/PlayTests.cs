@@ -54,8 +54,8 @@ public class PlayTests : IDisposable
         IntoLevel();
         Assert.Equal("TestScene", SceneManager.GetActiveScene().name);
         Assert.Equal(100, SaveManager.instance.currentHolder.levelId);
-        // Two walls, two grounds, death zone, checkpoint, goal; the spawn has hidden itself.
-        Assert.Equal(7, UnityEngine.Object.FindObjectsOfType<AssetData>().Length);
+        // Two walls, two grounds, death zone, checkpoint, token, unlock pickup, goal; the spawn has hidden itself.
+        Assert.Equal(9, UnityEngine.Object.FindObjectsOfType<AssetData>().Length);
         Assert.Equal(new Vector3(10f, 1f, 0f), UnityEngine.Object.FindObjectOfType<Checkpoint>().transform.position);
         Assert.Equal(new Vector2(-8.5f, 0f), (Vector2)Box.position, new Near());
         Assert.Equal(Box, CameraScript.instance.playerTargetList.Single());
@@ -65,13 +65,13 @@ public class PlayTests : IDisposable
     public void LockedLevelsStayShutUntilTheOneBeforeIsCompletedAndTheFirstNeverLocks()
     {
         ToLevelList();
-        Assert.Equal(new[] { false, true, true }, MainMenu.instance.soloLevelNav.Select(b => ((MenuButton)b).lockedLevel));
+        Assert.Equal(new[] { false, true, true, false, false, false }, MainMenu.instance.soloLevelNav.Select(b => ((MenuButton)b).lockedLevel));
         Play("+1 tap DownArrow\n+0.3s tap S", Engine.frame + 90);
         Assert.Equal(1, MainMenu.instance.yIndex);
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
 
         ToLevelList(100);
-        Assert.Equal(new[] { false, false, true }, MainMenu.instance.soloLevelNav.Select(b => ((MenuButton)b).lockedLevel));
+        Assert.Equal(new[] { false, false, true, false, false, false }, MainMenu.instance.soloLevelNav.Select(b => ((MenuButton)b).lockedLevel));
     }
 
     [Fact]
