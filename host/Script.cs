@@ -69,9 +69,10 @@ public class Script
 
     static void Check(string[] command, int number)
     {
-        string[] known = { "press", "release", "tap", "hold", "pad", "mouse", "type", "texts", "state", "files", "scene" };
+        string[] known = { "press", "release", "tap", "hold", "pad", "mouse", "type", "set", "texts", "state", "files", "scene" };
         string error = !known.Contains(command[0]) ? "unknown command " + command[0]
-            : command[0] == "pad" && command.Length < 4 || command[0] == "type" && command.Length < 2 || command[0] == "state" && command.Length < 2 ? "too few words"
+            : command[0] == "pad" && command.Length < 4 || command[0] == "type" && command.Length < 2 || command[0] == "state" && command.Length < 2
+            || command[0] == "set" && command.Length < 4 ? "too few words"
             : null;
         string[] keys = command[0] == "hold" ? command.Skip(1).SkipLast(1).ToArray() : known.Take(4).Contains(command[0]) ? command.Skip(1).ToArray() : new string[0];
         error ??= keys.Where(k => !Enum.TryParse(k, out KeyCode _)).Select(k => "unknown key " + k).FirstOrDefault();
@@ -148,6 +149,13 @@ public class Script
                 else field.text += text;
                 InputDevice.typed += text;
                 break;
+            case "set":
+                // set <object> <field> <value>: a plain field of one of the object's scripts, as in the editor.
+                FieldInfo f = null;
+                MonoBehaviour owner = Find(w[1])?.GetComponents<MonoBehaviour>().FirstOrDefault(m => (f = m.GetType().GetField(w[2])) != null);
+                if (owner == null) Console.WriteLine("host: no field " + w[1] + " " + w[2]);
+                else f.SetValue(owner, Convert.ChangeType(w[3], f.FieldType, CultureInfo.InvariantCulture));
+                break;
         }
     }
 
@@ -212,6 +220,8 @@ public class Script
                 .Where(f => fields.Length == 0 ? Plain(f.FieldType) : fields.Contains(f.Name)).Select(f => f.Name + "=" + Show(f.GetValue(mb)));
             if (values.Any()) Console.WriteLine("  " + mb.GetType().Name + ": " + string.Join(" ", values));
         }
+        SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
+        if (sprite != null) Console.WriteLine("  SpriteRenderer: sprite=" + Show(sprite.sprite));
     }
 
     static bool Plain(Type t) => t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(Vector2) || t == typeof(Vector3)
@@ -219,5 +229,8 @@ public class Script
         || (t.IsArray || t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) && Plain(t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0]);
 
     static string Show(object v) => v is string s ? "\"" + s + "\"" : v is IEnumerable list ? "[" + string.Join(",", list.Cast<object>().Select(Show)) + "]"
-        : v is UnityEngine.Object o ? (o == null ? "null" : o.name) : v == null ? "null" : Convert.ToString(v, CultureInfo.InvariantCulture);
+        : v is UnityEngine.Object o ? (o == null ? "null" : o.name) : v == null ? "null"
+        : v.GetType().IsClass && v.GetType().Assembly == typeof(MainMenu).Assembly // the game's plain data, field by field
+            ? "{" + string.Join(" ", v.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public).Select(f => f.Name + "=" + Show(f.GetValue(v)))) + "}"
+        : Convert.ToString(v, CultureInfo.InvariantCulture);
 }

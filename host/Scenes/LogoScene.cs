@@ -56,7 +56,7 @@ public static class LogoScene
         Make.Placeholders(Make.Object<MusicManager>("MusicManager"));
         Make.Placeholders(Make.Object<FadeManager>("FadeManager"));
         Make.Object<AchievementManager>("AchievementManager");
-        Make.Object<CosmeticHolder>("CosmeticHolder");
+        Cosmetics.Build();
         Make.Object<CcMng>("CcMng");
         Make.Object<AssetHolder>("AssetHolder");
     }

@@ -64,6 +64,7 @@ public static class MainMenuScene
         menu.popupPromptText = Make.Text("Prompt", popup, "");
         menu.leaderboardObject = Make.Object("Leaderboard", popup);
         menu.globalFriendsText = Make.Label("GlobalFriends", menu.leaderboardObject.transform, "Menu_Global").GetComponent<TextMeshProUGUI>();
+        UnlockScreen.Build(menu);
         Make.Placeholders(menu);
 
         Settings(canvas);
