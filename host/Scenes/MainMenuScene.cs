@@ -84,6 +84,7 @@ public static class MainMenuScene
         settings.mainNode = Node("SettingsNode", settings.transform);
         settings.settingNodes.Add(settings.mainNode);
         ControllerPage.Build(settings);
+        UnlockCodes.Build(settings);
         Make.Placeholders(settings);
     }
 

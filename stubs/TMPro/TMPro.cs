@@ -29,12 +29,18 @@ namespace TMPro
     [RequireComponent(typeof(RectTransform))]
     public class TMP_InputField : Behaviour
     {
+        // The text component that shows what is typed.
+        public TMP_Text textComponent;
         string value = "";
 
         public string text
         {
             get { return value; }
-            set { this.value = value ?? ""; }
+            set
+            {
+                this.value = value ?? "";
+                if (textComponent != null) textComponent.text = this.value;
+            }
         }
     }
 }

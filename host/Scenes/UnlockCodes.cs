@@ -1,0 +1,37 @@
+// The options screen's unlock-code page: its entry on the settings main node, the field the code is typed
+// into, the check button, and CodeSystem (with CodeGeneration) with the notice that slides in for an item.
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class UnlockCodes
+{
+    public static void Build(SettingsScript settings)
+    {
+        Entry(settings.mainNode, "UnlockCodes", SettingsButton.SettingsButtonTypes.unlockCodes, "Settings_UnlockCodes");
+        MenuNodeScript node = settings.unlockCodeNode = MainMenuScene.Node("UnlockCodeNode", settings.transform);
+        settings.settingNodes.Add(node);
+        TMP_InputField field = Make.Object<TMP_InputField>("CodeField", MainMenuScene.NonNavigation("Code", node), 0f, 200f);
+        field.textComponent = Make.Text("CodeText", field.transform, "");
+        Entry(node, "CheckCode", SettingsButton.SettingsButtonTypes.checkCode, "Settings_CheckCode");
+
+        CodeSystem codes = Make.Object<CodeSystem>("CodeSystem", node.transform);
+        codes.codeGen = codes.gameObject.AddComponent<CodeGeneration>();
+        codes.codeStringText = (TextMeshProUGUI)field.textComponent;
+        codes.unlockNode = Make.Object("CodeUnlock", codes.transform, 400f, 0f).transform;
+        codes.unlockImage = Make.Object<Image>("CodeUnlockImage", codes.unlockNode);
+        codes.slideCurve = Make.Curve(0f, 1f);
+        codes.demoLevelUnlock = Cosmetics.Find(Cosmetics.CodeBox);
+        codes.demoParUnlock = new[] { Cosmetics.Find(Cosmetics.CodeLegs), Cosmetics.Find(Cosmetics.CodeFace), Cosmetics.Find(Cosmetics.CodeHat) };
+    }
+
+    // A settings entry under the node, below the ones before it.
+    static void Entry(MenuNodeScript node, string name, SettingsButton.SettingsButtonTypes type, string labelId)
+    {
+        GameObject go = Make.Label(name, node.transform, labelId, 0f, 200f - 40f * node.transform.childCount).gameObject;
+        MenuScaler scaler = go.AddComponent<MenuScaler>();
+        scaler.selectedCurve = scaler.yCurveSelected = Make.Curve(1f, 1.2f);
+        scaler.nonSelectedCurve = scaler.yCurveNonSelected = Make.Curve(1.2f, 1f);
+        go.AddComponent<SettingsButton>().settingBtnType = type;
+    }
+}
