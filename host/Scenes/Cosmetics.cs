@@ -1,4 +1,4 @@
-// The cosmetic items (asset data): CosmeticHolder's lists, made in the first scene, and the players' outfits at their defaults.
+// The cosmetic items (asset data): CosmeticHolder's lists, made in the first scene.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -22,9 +22,6 @@ public static class Cosmetics
         holder.boxSprites.AddRange(new[] { New(19, Item.ItemTypes.box), New(20, Item.ItemTypes.box, 2), New(21, Item.ItemTypes.box, 4, true), New(CodeBox, Item.ItemTypes.box) });
         holder.hatSprites.AddRange(new[] { New(31, Item.ItemTypes.hat), New(32, Item.ItemTypes.hat, 1), New(33, Item.ItemTypes.hat, 3, true), New(CodeHat, Item.ItemTypes.hat) });
         holder.uiSprites.Add(New(8, Item.ItemTypes.ui));
-
-        for (int p = 0; p < 4; p++)
-            UnityEngine.Object.FindObjectOfType<SaveManager>().outfitDatas.Add(new PlayerOutfitData { plBox = 19, plFace = 23, plHat = 31, plLegs = { 48, 56, 57, 58 }, plUi = 8 });
     }
 
     static Item New(int id, Item.ItemTypes type, int cost = 0, bool rare = false)

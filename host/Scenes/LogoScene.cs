@@ -20,6 +20,10 @@ public static class LogoScene
         SaveManager save = Make.Object<SaveManager>("SaveManager");
         // Each player's outfit: the default items.
         for (int i = 0; i < 4; i++) save.outfitDatas.Add(new PlayerOutfitData { plBox = 19, plFace = 23, plHat = 31, plLegs = { 48, 56, 57, 58 }, plUi = 8 });
+        // Versus counts, a player each.
+        save.playerVersusWins.AddRange(new int[4]);
+        save.versusJumps.AddRange(new int[4]);
+        save.versusFalls.AddRange(new int[4]);
 
         SystemSaveSettings settings = Make.Object<SystemSaveSettings>("SystemSaveSettings");
         settings.masterVolume = settings.musicVolume = settings.soundVolume = settings.rotationVolume = settings.vibrationVolume = 1f;
@@ -49,12 +53,15 @@ public static class LogoScene
         for (int i = 0; i < 4; i++) sounds.availableSoundHolders.Add(Make.Object<AudioSource>("Sound " + (i + 1), sounds.transform));
         Make.Placeholders(sounds);
 
-        Make.Placeholders(Make.Object<MusicManager>("MusicManager"));
+        MusicManager music = Make.Object<MusicManager>("MusicManager");
+        for (int i = 0; i < 5; i++) music.ambienceFiles.Add(Make.Sound("Ambience " + i));
+        for (int i = 0; i < 3; i++) music.levelSongs.Add(Make.Sound("Song " + i));
+        Make.Placeholders(music);
         Make.Placeholders(Make.Object<FadeManager>("FadeManager"));
         Make.Object<AchievementManager>("AchievementManager");
         Cosmetics.Build();
         Make.Object<CcMng>("CcMng");
-        Make.Object<AssetHolder>("AssetHolder");
+        Catalogue.Fill(Make.Object<AssetHolder>("AssetHolder"));
     }
 
     static void Logo()
