@@ -41,6 +41,11 @@ public class CosmeticsTests : IDisposable
         Play("+0.5s tap S" + string.Concat(Enumerable.Repeat("\n+0.2s tap DownArrow", 4)) + "\n+0.3s tap S", Engine.frame + 160);
     }
 
+    // Joins with the keyboard and plays the first story level.
+    void IntoFirstLevel() => Play("+0.5s tap S\n+1s tap S\n+1.5s tap S\n+61 tap S", Engine.frame + 200);
+
+    static string[] LegsWorn() => UnityEngine.Object.FindObjectOfType<PlayerOutfit>().legSpriteRen.Select(r => r.sprite.name).ToArray();
+
     static UnlockMenu Menu => MainMenu.instance.unlockMenus[0];
     static Item Tile(int i) => Menu.navList[i].myItem;
     static string Shown(string name) => Engine.AllObjects.First(go => go.name == name && go.activeInHierarchy).GetComponent<TextMeshProUGUI>().text;
@@ -91,20 +96,25 @@ public class CosmeticsTests : IDisposable
     }
 
     [Fact]
-    public void FaceButtonsWearAnOwnedItemLeavingSavesOutfitsJsonAndANewLaunchLoadsIt()
+    public void FaceButtonsWearAnOwnedItemANewLaunchLoadsItTheBoxWearsItAndNotOwnedFallsBack()
     {
         FirstLaunch();
         LaterLaunch(2);
         OpenUnlocks();
-        // Leg 49 bought, then worn on the b and x legs.
+        // Leg 49 bought, then worn on the b and x legs; Start leaves and writes Outfits.json.
         Play("+1 tap RightArrow\n+0.3s tap S\n+0.3s tap D\n+0.3s tap A\n+0.3s tap Escape");
-        Assert.Equal(new[] { 48, 49, 57, 49 }, SaveManager.instance.outfitDatas[0].plLegs);
         Assert.Equal(new[] { 48, 49, 57, 49 }, JsonUtility.FromJson<OutfitData>(File.ReadAllText(Path.Combine(data, "Outfits.json"))).plOutfits[0].plLegs);
 
         LaterLaunch();
         Assert.Equal(new[] { 48, 49, 57, 49 }, SaveManager.instance.outfitDatas[0].plLegs);
-        OpenUnlocks();
-        Assert.Equal("leg 49", Menu.legList[1].sprite.name);
+        IntoFirstLevel();
+        Assert.Equal(new[] { "leg 48", "leg 49", "leg 57", "leg 49" }, LegsWorn());
+
+        // Without the progress leg 49 is not owned: the default leg of each slot.
+        File.Delete(Directory.GetFiles(data, "*Savefile.dat").Single());
+        LaterLaunch();
+        IntoFirstLevel();
+        Assert.Equal(new[] { "leg 48", "leg 56", "leg 57", "leg 58" }, LegsWorn());
     }
 
     [Fact]
