@@ -15,7 +15,7 @@ public class Script
 {
     static readonly string[] padButtons = { "A", "B", "X", "Y", "LB", "RB", "Back", "Start", "LS", "RS", "Up", "Right", "Down", "Left" };
     static readonly string[] padAxes = { "LX", "LY", "RX", "RY", "LT", "RT" };
-    static readonly string[] printCommands = { "texts", "state", "files", "scene", "maps", "body" };
+    static readonly string[] printCommands = { "texts", "state", "files", "scene", "screen", "maps", "body" };
 
     // A command is taken out once done.
     readonly List<(int frame, string[] words, string line)> commands = new List<(int, string[], string)>();
@@ -69,7 +69,7 @@ public class Script
 
     static void Check(string[] command, int number)
     {
-        string[] known = { "press", "release", "tap", "hold", "pad", "mouse", "type", "set", "texts", "state", "files", "scene", "maps", "body" };
+        string[] known = { "press", "release", "tap", "hold", "pad", "mouse", "type", "set", "texts", "state", "files", "scene", "screen", "maps", "body" };
         string error = !known.Contains(command[0]) ? "unknown command " + command[0]
             : command[0] == "pad" && command.Length < 4 || command[0] == "type" && command.Length < 2 || (command[0] == "state" || command[0] == "body") && command.Length < 2
             || command[0] == "set" && command.Length < 4 ? "too few words"
@@ -171,6 +171,9 @@ public class Script
             case "scene":
                 Console.WriteLine("  scene " + SceneManager.GetActiveScene().name);
                 break;
+            case "screen":
+                Console.WriteLine("  screen " + Screen.width + "x" + Screen.height + " fullscreen " + Screen.fullScreen + " vSyncCount " + QualitySettings.vSyncCount);
+                break;
             case "maps":
                 ControllerPage.PrintMaps();
                 break;
@@ -180,8 +183,12 @@ public class Script
                 break;
             case "state":
                 GameObject go = Find(w[1]);
-                if (go == null) Console.WriteLine("  no object " + w[1]);
-                else PrintState(go, w.Skip(2).ToArray());
+                Type statics = typeof(MainMenu).Assembly.GetType(w[1]) ?? typeof(Time).Assembly.GetType("UnityEngine." + w[1]);
+                if (go != null) PrintState(go, w.Skip(2).ToArray());
+                // A static class (AutoSplitterData, Time): the named static fields and properties.
+                else if (statics != null && statics.IsAbstract && statics.IsSealed) Console.WriteLine("  " + w[1] + ": " + string.Join(" ", w.Skip(2)
+                    .Select(n => n + "=" + Show(statics.GetField(n)?.GetValue(null) ?? statics.GetProperty(n)?.GetValue(null)))));
+                else Console.WriteLine("  no object " + w[1]);
                 break;
             case "body":
                 GameObject b = Find(w[1]);
@@ -224,14 +231,13 @@ public class Script
     {
         Transform t = go.transform;
         Console.WriteLine("  " + PathOf(t) + " active " + go.activeInHierarchy + " position " + t.localPosition + " scale " + t.localScale);
-        foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+        // Engine components (AudioSource, texts ...) only for named fields.
+        foreach (Component mb in go.GetComponents<Component>().Where(c => c is MonoBehaviour || fields.Length > 0))
         {
             IEnumerable<string> values = mb.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)
                 .Where(f => fields.Length == 0 ? Plain(f.FieldType) : fields.Contains(f.Name)).Select(f => f.Name + "=" + Show(f.GetValue(mb)));
             if (values.Any()) Console.WriteLine("  " + mb.GetType().Name + ": " + string.Join(" ", values));
         }
-        SpriteRenderer sprite = go.GetComponent<SpriteRenderer>();
-        if (sprite != null) Console.WriteLine("  SpriteRenderer: sprite=" + Show(sprite.sprite));
     }
 
     static bool Plain(Type t) => t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(Vector2) || t == typeof(Vector3)

@@ -152,4 +152,19 @@ public class CosmeticsTests : IDisposable
         Assert.Equal(new[] { 64, 64, 64, 64 }, SaveManager.instance.outfitDatas[0].plLegs);
         Assert.Contains("Achievement: AllRare", log.ToString());
     }
+
+    [Fact]
+    public void AWrongUnlockCodeIsCheckedAndRefused()
+    {
+        FirstLaunch();
+        LaterLaunch();
+        // Options, its seventh entry (unlock codes), a wrong code typed, Check.
+        Play("+0.5s tap S" + string.Concat(Enumerable.Repeat("\n+0.2s tap DownArrow", 5)) + "\n+0.3s tap S"
+            + string.Concat(Enumerable.Repeat("\n+0.3s tap DownArrow", 6)) + "\n+0.3s tap S\n+0.8s type CodeField ABCD-EFGH-IJKL\n+0.3s tap S");
+        Assert.Equal(SettingsButton.SettingsButtonTypes.checkCode, SettingsScript.instance.navigationList[SettingsScript.instance.yIndex].settingBtnType);
+        Assert.Equal("ABCD-EFGH-IJKL", CodeSystem.instance.codeStringText.text);
+        Assert.Equal(Cosmetics.Defaults.OrderBy(id => id), SaveManager.instance.unlockedItems.OrderBy(id => id));
+        Play("", Engine.frame + 270);
+        Assert.Equal(new Vector3(400f, 0f, 0f), CodeSystem.instance.unlockNode.localPosition);
+    }
 }
