@@ -5,8 +5,8 @@ using TMPro;
 using UnityEngine;
 using Xunit;
 
-// The unlock screen (browse, buy, wear) through the start program's launch and scene builders on a
-// temporary data folder.
+// The unlock screen (browse, buy, wear) and the unlock code through the start program's launch and scene
+// builders on a temporary data folder.
 public class CosmeticsTests : IDisposable
 {
     readonly string data = Path.Combine(Path.GetTempPath(), "cosmetics-" + Guid.NewGuid().ToString("N"));
@@ -36,10 +36,8 @@ public class CosmeticsTests : IDisposable
     }
 
     // Joins with the keyboard and opens the unlock screen.
-    void OpenUnlocks()
-    {
+    void OpenUnlocks() =>
         Play("+0.5s tap S" + string.Concat(Enumerable.Repeat("\n+0.2s tap DownArrow", 4)) + "\n+0.3s tap S", Engine.frame + 160);
-    }
 
     // Joins with the keyboard and plays the first story level.
     void IntoFirstLevel() => Play("+0.5s tap S\n+1s tap S\n+1.5s tap S\n+61 tap S", Engine.frame + 200);
@@ -47,7 +45,6 @@ public class CosmeticsTests : IDisposable
     static string[] LegsWorn() => UnityEngine.Object.FindObjectOfType<PlayerOutfit>().legSpriteRen.Select(r => r.sprite.name).ToArray();
 
     static UnlockMenu Menu => MainMenu.instance.unlockMenus[0];
-    static Item Tile(int i) => Menu.navList[i].myItem;
     static string Shown(string name) => Engine.AllObjects.First(go => go.name == name && go.activeInHierarchy).GetComponent<TextMeshProUGUI>().text;
 
     [Fact]
@@ -56,7 +53,7 @@ public class CosmeticsTests : IDisposable
         FirstLaunch();
         LaterLaunch();
         OpenUnlocks();
-        Assert.Equal(48, Tile(0).itemId);
+        Assert.Equal(48, Menu.navList[0].myItem.itemId);
         Assert.True(Menu.navList[0].unlocked);
         Assert.False(Menu.navList[1].unlocked);
         Play("+1 tap RightArrow");

@@ -1,6 +1,5 @@
 // The MainMenu scene's unlock screen: one UnlockMenu a player (tabs, a page of 15 UnlockTiles in three rows, the price
 // and "find" texts, the outfit preview) under the unlocks node, and the items every save owns.
-using System;
 using System.Linq;
 using TMPro;
 using UnityEngine;
@@ -16,12 +15,10 @@ public static class UnlockScreen
             menu.unlockMenus.Add(Menu(p, node, -720f + 480f * p));
             menu.plUnlockJoinObjects.Add(Make.Object("Join" + (p + 1), node, -720f + 480f * p, 0f));
         }
-        CosmeticHolder h = CosmeticHolder.instance;
-        menu.standardItems.AddRange(h.legSprites.Concat(h.faceItems).Concat(h.boxSprites).Concat(h.hatSprites).Concat(h.uiSprites)
-            .Where(item => Array.IndexOf(Cosmetics.Defaults, item.itemId) >= 0));
+        menu.standardItems.AddRange(Cosmetics.Defaults.Select(Cosmetics.Find));
     }
 
-    // Closed until the unlocks button (or a player entry) opens it.
+    // Closed until the unlocks button opens it.
     static UnlockMenu Menu(int p, Transform node, float x)
     {
         string n = "P" + (p + 1);
