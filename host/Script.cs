@@ -15,7 +15,7 @@ public class Script
 {
     static readonly string[] padButtons = { "A", "B", "X", "Y", "LB", "RB", "Back", "Start", "LS", "RS", "Up", "Right", "Down", "Left" };
     static readonly string[] padAxes = { "LX", "LY", "RX", "RY", "LT", "RT" };
-    static readonly string[] printCommands = { "texts", "state", "files", "scene", "screen", "maps", "body" };
+    static readonly string[] printCommands = { "texts", "state", "files", "scene", "screen", "maps", "body", "objects" };
 
     // A command is taken out once done.
     readonly List<(int frame, string[] words, string line)> commands = new List<(int, string[], string)>();
@@ -69,9 +69,9 @@ public class Script
 
     static void Check(string[] command, int number)
     {
-        string[] known = { "press", "release", "tap", "hold", "pad", "mouse", "type", "set", "texts", "state", "files", "scene", "screen", "maps", "body" };
+        string[] known = { "press", "release", "tap", "hold", "pad", "mouse", "type", "set", "texts", "state", "files", "scene", "screen", "maps", "body", "load", "objects" };
         string error = !known.Contains(command[0]) ? "unknown command " + command[0]
-            : command[0] == "pad" && command.Length < 4 || command[0] == "type" && command.Length < 2 || (command[0] == "state" || command[0] == "body") && command.Length < 2
+            : command[0] == "pad" && command.Length < 4 || (command[0] == "type" || command[0] == "state" || command[0] == "body" || command[0] == "load") && command.Length < 2
             || command[0] == "set" && command.Length < 4 ? "too few words"
             : null;
         string[] keys = command[0] == "hold" ? command.Skip(1).SkipLast(1).ToArray() : known.Take(4).Contains(command[0]) ? command.Skip(1).ToArray() : new string[0];
@@ -146,7 +146,8 @@ public class Script
                 GameObject target = Find(w[1]);
                 TMP_InputField field = target == null ? null : target.GetComponent<TMP_InputField>();
                 if (field == null) Console.WriteLine("host: no input field " + w[1]);
-                else field.text += text;
+                // "\b" erases the character before, as Backspace does.
+                else foreach (char c in text.Replace("\\b", "\b")) field.text = c == '\b' ? field.text.Substring(0, Math.Max(0, field.text.Length - 1)) : field.text + c;
                 InputDevice.typed += text;
                 break;
             case "set":
@@ -155,6 +156,9 @@ public class Script
                 MonoBehaviour owner = Find(w[1])?.GetComponents<MonoBehaviour>().FirstOrDefault(m => (f = m.GetType().GetField(w[2])) != null);
                 if (owner == null) Console.WriteLine("host: no field " + w[1] + " " + w[2]);
                 else f.SetValue(owner, Convert.ChangeType(w[3], f.FieldType, CultureInfo.InvariantCulture));
+                break;
+            case "load":
+                SceneManager.LoadScene(w[1]);
                 break;
         }
     }
@@ -177,9 +181,12 @@ public class Script
             case "maps":
                 ControllerPage.PrintMaps();
                 break;
+            case "objects":
+                LevelEditorScene.PrintObjects();
+                break;
             case "files":
-                foreach (string f in Directory.GetFiles(Application.persistentDataPath).OrderBy(f => f, StringComparer.Ordinal))
-                    Console.WriteLine("  file " + Path.GetFileName(f) + " " + new FileInfo(f).Length + " bytes");
+                foreach (string f in Directory.GetFiles(Application.persistentDataPath, "*", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal))
+                    Console.WriteLine("  file " + Path.GetRelativePath(Application.persistentDataPath, f) + " " + new FileInfo(f).Length + " bytes");
                 break;
             case "state":
                 GameObject go = Find(w[1]);
@@ -231,6 +238,8 @@ public class Script
     {
         Transform t = go.transform;
         Console.WriteLine("  " + PathOf(t) + " active " + go.activeInHierarchy + " position " + t.localPosition + " scale " + t.localScale);
+        UnityEngine.UI.Image image = go.GetComponent<UnityEngine.UI.Image>();
+        if (image != null) Console.WriteLine("  Image: sprite " + (image.sprite == null ? "none" : image.sprite.rect.width + "x" + image.sprite.rect.height));
         // Engine components (AudioSource, texts ...) only for named fields.
         foreach (Component mb in go.GetComponents<Component>().Where(c => c is MonoBehaviour || fields.Length > 0))
         {

@@ -90,6 +90,7 @@ public static class MainMenuScene
         ControllerPage.Build(settings);
         SettingsMenu.Build(settings);
         UnlockCodes.Build(settings);
+        CreditsNodes.Build(settings);
         SettingsMenu.Links(settings);
         Make.Placeholders(settings);
     }
