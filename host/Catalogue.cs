@@ -213,29 +213,4 @@ public static partial class Catalogue
         good.fullColor = Color.white;
         return go;
     }
-
-    // The items PlayerOutfit falls back to (box 19, face 23, hat 31, legs 48 56 57 58) and the default prompt style
-    // (ui 1); the unlocks' full item set takes their place.
-    public static void FallbackOutfit(CosmeticHolder cosmetics, SaveManager save)
-    {
-        cosmetics.boxSprites.Add(NewItem(19, Item.ItemTypes.box));
-        Item face = NewItem(23, Item.ItemTypes.face);
-        foreach (string s in new[] { "default", "push", "damage", "fall" }) face.faceSprites.Add(new Sprite { name = "Face " + s });
-        face.jumpVoices = Make.Sound("Jump voice");
-        face.hardLandVoices = Make.Sound("Hard land voice");
-        cosmetics.faceItems.Add(face);
-        cosmetics.hatSprites.Add(NewItem(31, Item.ItemTypes.hat));
-        foreach (int id in new[] { 48, 56, 57, 58 }) cosmetics.legSprites.Add(NewItem(id, Item.ItemTypes.leg));
-        cosmetics.uiSprites.Add(NewItem(1, Item.ItemTypes.ui));
-    }
-
-    static Item NewItem(int id, Item.ItemTypes type)
-    {
-        Item item = ScriptableObject.CreateInstance<Item>();
-        item.name = type + " " + id;
-        item.itemId = id;
-        item.itemType = type;
-        item.itemSprite = new Sprite { name = item.name };
-        return item;
-    }
 }

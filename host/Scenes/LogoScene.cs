@@ -60,7 +60,7 @@ public static class LogoScene
         Make.Placeholders(music);
         Make.Placeholders(Make.Object<FadeManager>("FadeManager"));
         Make.Object<AchievementManager>("AchievementManager");
-        Catalogue.FallbackOutfit(Make.Object<CosmeticHolder>("CosmeticHolder"), save);
+        Cosmetics.Build();
         Make.Object<CcMng>("CcMng");
         Catalogue.Fill(Make.Object<AssetHolder>("AssetHolder"));
     }
