@@ -71,6 +71,7 @@ public static class MainMenuScene
         menu.leaderboardObject = Make.Object("Leaderboard", popup);
         menu.crowdControlMng = Make.Object("CrowdControl", canvas);
         menu.globalFriendsText = Make.Label("GlobalFriends", menu.leaderboardObject.transform, "Menu_Global").GetComponent<TextMeshProUGUI>();
+        UnlockScreen.Build(menu);
         Make.Placeholders(menu);
 
         Settings(canvas);
@@ -92,6 +93,7 @@ public static class MainMenuScene
         settings.settingNodes.Add(settings.mainNode);
         ControllerPage.Build(settings);
         SettingsMenu.Build(settings);
+        UnlockCodes.Build(settings);
         CreditsNodes.Build(settings);
         SettingsMenu.Links(settings);
         Make.Placeholders(settings);
