@@ -294,6 +294,35 @@ public class EditorTests : IDisposable
         Assert.Equal(new Vector3(4f, 4f, -10f), Camera.main.transform.position);
     }
 
+    // The goal is the triggers tab's 13th entry, in the palette's second column; the box pushed into it ends the
+    // tested level, and the end slate's Continue reopens the level in the editor.
+    [Fact]
+    public void FinishingATestedLevelReturnsToTheEditorWithTheLevelReloaded()
+    {
+        IntoEditor();
+        Pick(0, 0);
+        ClickAt(0f, -3f);
+        ClickAt(-2f, -1.5f);
+        Click(60f, 540f);
+        Play("", Engine.frame + 30);
+        Click(280f, 820f);
+        ClickAt(4f, -0.5f);
+        Drop();
+        Tool(Move);
+        ClickAt(0f, -3f);
+        Play("+0 hold D 5s", Engine.frame + 310);
+        Tool(Move);
+        Tool(Test);
+        SaveAs("Flag");
+        Tool(Test);
+        Play("+90 hold A 0.3s", Engine.frame + 150);
+        Assert.True(EndSlateScript.instance.enteredEndSlate);
+        Play("+150 tap S", Engine.frame + 240);
+        Assert.Equal("LevelEditor", SceneManager.GetActiveScene().name);
+        Assert.Equal("Flag", LevelEditor.instance.currentLevelName);
+        Assert.Equal(new[] { "PlayerSpawn(Clone)", "DirtBlock(Clone)", "DirtBlock(Clone)", "Goal(Clone)" }, Boxes.Select(b => b.name));
+    }
+
     [Fact]
     public void WithoutAPlayerSpawnTestAndCtrlEnterDoNothing()
     {

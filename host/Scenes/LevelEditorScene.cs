@@ -12,7 +12,7 @@ using Prop = PropertyUiButton.PropertyTypes;
 
 public static class LevelEditorScene
 {
-    const int Slots = 10, Rows = 5;
+    const int Slots = 20, SlotsAColumn = 10, Rows = 5;
 
     static readonly string[] tabNames = { "Terrain", "Decoration", "Objects", "Triggers", "Vegetation", "Dev", "Foreground" };
 
@@ -129,8 +129,8 @@ public static class LevelEditorScene
         for (int i = 0; i < types.Length; i++) editor.fileTabs.Add(Tool(types[i], canvas, -900f, 440f - 50f * i, labels[i]));
     }
 
-    // The tabs down the left side, the slots beside them, the variant preview under the slots, and the sorting order
-    // choice the decoration and vegetation tabs show.
+    // The tabs down the left side, the slots beside them in two columns (enough for the longest list), the variant
+    // preview under the slots, and the sorting order choice the decoration and vegetation tabs show.
     static void Palette(LevelEditor editor, Transform canvas)
     {
         for (int i = 0; i < tabNames.Length; i++)
@@ -141,7 +141,7 @@ public static class LevelEditorScene
         }
         for (int i = 0; i < Slots; i++)
         {
-            EditorAssetButton slot = Button<EditorAssetButton>("Slot" + i, canvas, -790f, 400f - 60f * i, "", 100f, 50f);
+            EditorAssetButton slot = Button<EditorAssetButton>("Slot" + i, canvas, -790f + 110f * (i / SlotsAColumn), 400f - 60f * (i % SlotsAColumn), "", 100f, 50f);
             Make.Object<Image>("Icon", slot.transform);
             slot.hoverCurveX = slot.hoverCurveY = Make.Curve(1.1f, 1f);
             slot.scaleDownCurve = Make.Curve(1f, 0f);
@@ -151,7 +151,7 @@ public static class LevelEditorScene
         editor.matSwapNode = Make.Object("VariantPreview", canvas, -790f, -250f).transform;
         editor.matSwapImage = Make.Object<Image>("VariantImage", editor.matSwapNode);
 
-        editor.sortingNode = Make.Object("Sorting", canvas, -680f, 0f);
+        editor.sortingNode = Make.Object("Sorting", canvas, -570f, 0f);
         editor.sortingNode.transform.localScale = Vector3.zero;
         editor.currentSortingOrderText = Make.Text("SortingOrder", editor.sortingNode.transform, "0", 0f, 450f);
         for (int i = 0; i < 3; i++)
