@@ -1,39 +1,18 @@
-using System;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
 // The start-up jobs, each through the start program's launch and scene builders on a temporary data folder.
-public class StartupTests : IDisposable
+public class StartupTests : GameTest
 {
-    readonly string data = Path.Combine(Path.GetTempPath(), "startup-" + Guid.NewGuid().ToString("N"));
-
-    public void Dispose() { if (Directory.Exists(data)) Directory.Delete(data, true); }
-
     string Progress => Directory.GetFiles(data, "*Savefile.dat").Length == 1 ? Directory.GetFiles(data, "*Savefile.dat")[0] : null;
 
-    void Play(string script, int frames = 0)
-    {
-        Script s = Script.Parse(script, Engine.frame);
-        Launch.Play(s, Math.Max(frames, s.LastFrame));
-    }
-
     // English, then "do not share".
-    void FirstLaunch()
-    {
-        Launch.Start(data);
-        Play("@1s tap Return\n@3s tap DownArrow\n@3.3s tap Return", 340);
-    }
+    void FirstLaunch() => FirstLaunch("", 340);
 
     // Casual, then MainMenu.
-    void ChooseCasual() { Play("+0.5s tap S", Engine.frame + 60); }
-
-    void LaterLaunch()
-    {
-        Launch.Start(data);
-        Play("@3s tap S", 240);
-    }
+    void ChooseCasual() => Play("+0.5s tap S", Engine.frame + 60);
 
     [Fact]
     public void FirstLaunchSavesLanguageAndConsentThenLoadsDifficultyMode()
@@ -55,8 +34,7 @@ public class StartupTests : IDisposable
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
         Assert.Equal(new[] { 1, 1, 1, 1 }, SystemSaveSettings.instance.plRotBtnAlong);
         Assert.Equal(new[] { 2, 2, 2, 2 }, SystemSaveSettings.instance.plJumpForce);
-        Launch.Start(data);
-        Play("", 10);
+        LaterLaunch("", 10);
         Assert.Equal(1, SystemSaveSettings.instance.firstControllerMode);
         Assert.Equal(new[] { 2, 2, 2, 2 }, SystemSaveSettings.instance.plJumpForce);
     }
@@ -66,11 +44,10 @@ public class StartupTests : IDisposable
     {
         FirstLaunch();
         ChooseCasual();
-        LaterLaunch();
+        LaterLaunch("@3s tap S", 240);
         SaveManager.instance.completedLevels.Add(100);
         SaveManager.instance.Save();
-        Launch.Start(data);
-        Play("", 150);
+        LaterLaunch("", 150);
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
         Assert.Equal(1, SystemSaveSettings.instance.firstControllerMode);
         Assert.Equal(new[] { 100 }, SaveManager.instance.completedLevels);
@@ -94,8 +71,7 @@ public class StartupTests : IDisposable
     {
         FirstLaunch();
         ChooseCasual();
-        Launch.Start(data, Launch.GenericPad);
-        Play("@3s pad 0 tap A\n@4s pad 0 axis LY -1\n@4.1s pad 0 axis LY 0", 250);
+        LaterLaunch("@3s pad 0 tap A\n@4s pad 0 axis LY -1\n@4.1s pad 0 axis LY 0", 250, Launch.GenericPad);
         Assert.Equal(1, MainMenu.instance.yIndex);
         Play("+0s pad 0 axis LY 1\n+0.1s pad 0 axis LY 0\n+0.2s pad 0 tap A", Engine.frame + 30);
         Assert.Equal(MainMenu.instance.soloNode, MainMenu.instance.currentMenuNode);
@@ -108,7 +84,7 @@ public class StartupTests : IDisposable
     {
         FirstLaunch();
         ChooseCasual();
-        LaterLaunch();
+        LaterLaunch("@3s tap S", 240);
         SaveManager.instance.completedLevels.Add(100);
         Play("+0s hold Escape 4.5s", Engine.frame + 300);
         Assert.NotNull(Progress);
@@ -122,7 +98,7 @@ public class StartupTests : IDisposable
     {
         FirstLaunch();
         ChooseCasual();
-        LaterLaunch();
+        LaterLaunch("@3s tap S", 240);
         int end = Engine.frame + 600;
         Play("+0s hold DownArrow 1.3s\n+1.5s tap S", end);
         Assert.Equal(6, MainMenu.instance.yIndex);
