@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using Rewired;
@@ -6,31 +5,19 @@ using UnityEngine;
 using Xunit;
 
 // Joining, hot swap and remapping, through the start program's launch and scene builders on a temporary data folder.
-public class ControllerTests : IDisposable
+public class ControllerTests : GameTest
 {
     const string KeyboardGuid = "ae4830f9-63db-4d4c-90b3-1beb46ecaf49";
-    readonly string data = Path.Combine(Path.GetTempPath(), "controllers-" + Guid.NewGuid().ToString("N"));
-
-    public void Dispose() { if (Directory.Exists(data)) Directory.Delete(data, true); }
 
     // "+0s" is the next frame; it runs half a second past the last line.
-    void Play(string script)
-    {
-        Script s = Script.Parse(script, Engine.frame + 1);
-        Launch.Play(s, s.LastFrame + 30);
-    }
+    void Play(string script) => Play(script, 0, 30, 1);
 
     // A launch into the main menu's "press any button"; the first one also picks English, no data
     // sharing and casual.
     void Start(params string[] pads)
     {
-        if (!Directory.Exists(data))
-        {
-            Launch.Start(data);
-            Launch.Play(Script.Parse("@1s tap Return\n@3s tap DownArrow\n@3.3s tap Return\n@6s tap S"), 400);
-        }
-        Launch.Start(data, pads);
-        Launch.Play(Script.Parse(""), 170);
+        if (FirstTime) FirstLaunch();
+        LaterLaunch("", 170, pads);
     }
 
     // From the main node: Options, then Controls, with the key that is the A button.

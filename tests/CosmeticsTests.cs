@@ -7,31 +7,15 @@ using Xunit;
 
 // The unlock screen (browse, buy, wear) and the unlock code through the start program's launch and scene
 // builders on a temporary data folder.
-public class CosmeticsTests : IDisposable
+public class CosmeticsTests : GameTest
 {
-    readonly string data = Path.Combine(Path.GetTempPath(), "cosmetics-" + Guid.NewGuid().ToString("N"));
-
-    public void Dispose() { if (Directory.Exists(data)) Directory.Delete(data, true); }
-
     // The script, then half a second for what it started.
-    void Play(string script, int frames = 0)
-    {
-        Script s = Script.Parse(script, Engine.frame);
-        Launch.Play(s, Math.Max(frames, s.LastFrame + 30));
-    }
-
-    // English, "do not share", casual; then MainMenu.
-    void FirstLaunch()
-    {
-        Launch.Start(data);
-        Play("@1s tap Return\n@3s tap DownArrow\n@3.3s tap Return\n@6s tap S", 400);
-    }
+    void Play(string script, int frames = 0) => Play(script, frames, 30);
 
     // A later launch up to MainMenu's "press any button", with this many tokens.
     void LaterLaunch(int tokens = 0)
     {
-        Launch.Start(data);
-        Play("", 180);
+        LaterLaunch("", 180);
         SaveManager.instance.amountOfTokens += tokens;
     }
 

@@ -8,25 +8,15 @@ using Xunit;
 
 // Credits, patch notes, the events feed and cutscene subtitles, through the start program's launch and scene
 // builders on a temporary data folder.
-public class CreditsTests : IDisposable
+public class CreditsTests : GameTest
 {
-    readonly string data = Path.Combine(Path.GetTempPath(), "credits-" + Guid.NewGuid().ToString("N"));
     static readonly string examples = Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "..", "host", "examples");
     readonly List<string> logs = new List<string>();
-
-    public void Dispose() { if (Directory.Exists(data)) Directory.Delete(data, true); }
-
-    void Play(string script, int frames = 0)
-    {
-        Script s = Script.Parse(script, Engine.frame);
-        Launch.Play(s, Math.Max(frames, s.LastFrame));
-    }
 
     // English, "do not share", casual; then a later launch, where the keyboard joins on the main menu.
     void ToMainMenu()
     {
-        Launch.Start(data);
-        Play("@1s tap Return\n@3s tap DownArrow\n@3.3s tap Return\n@6s tap S", 400);
+        FirstLaunch();
         Launch.Start(data);
         Application.logMessageReceived += (message, stack, type) => logs.Add(type + " " + message);
         Play("@3s tap S", 240);
