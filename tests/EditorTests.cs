@@ -9,28 +9,18 @@ using Xunit;
 // The level editor, through the start program's launch, the main menu and the LevelEditor builder, on a temporary
 // data folder. The mouse works in screen pixels: world (x, y) is at (960 + 20x, 540 + 20y) while the camera is at the
 // origin; the toolbar's buttons are 100 pixels apart along the top.
-public class EditorTests : IDisposable
+public class EditorTests : GameTest
 {
-    readonly string data = Path.Combine(Path.GetTempPath(), "editor-" + Guid.NewGuid().ToString("N"));
-
     const int File = 0, Test = 1, TestHere = 2, Undo = 3, Redo = 4, Move = 5, Group = 6, Delete = 7, Level = 10, Grid = 11, Terrain = 12;
 
-    public void Dispose() { if (Directory.Exists(data)) Directory.Delete(data, true); }
-
-    void Play(string script, int frames = 0)
-    {
-        Script s = Script.Parse(script, Engine.frame);
-        Launch.Play(s, Math.Max(frames, s.LastFrame) + 3);
-    }
+    void Play(string script, int frames = 0) => Play(script, frames + 3, 3);
 
     // The first launch (English, no sharing, casual), then a later one where the keyboard joins and the main menu's
     // fourth entry opens the editor on a new level.
     void IntoEditor()
     {
-        Launch.Start(data);
-        Play("@1s tap Return\n@3s tap DownArrow\n@3.3s tap Return\n@6.5s tap S", 420);
-        Launch.Start(data);
-        Play("@3.5s tap S\n@4.2s tap DownArrow\n+0.2s tap DownArrow\n+0.2s tap DownArrow\n+0.3s tap S", 300);
+        FirstLaunch("@6.5s tap S", 420);
+        LaterLaunch("@3.5s tap S\n@4.2s tap DownArrow\n+0.2s tap DownArrow\n+0.2s tap DownArrow\n+0.3s tap S", 303);
     }
 
     void Click(float x, float y, int button = 0) => Play("+0 mouse " + x + " " + y + "\n+1 mouse tap " + button);
@@ -69,10 +59,9 @@ public class EditorTests : IDisposable
     void PauseBackToEditor() => Play("+1 tap Escape\n+24 tap DownArrow\n+12 tap DownArrow\n+12 tap DownArrow\n+12 tap S", Engine.frame + 150);
 
     static List<GameObject> Boxes => JasonManager.instance.listOfBoxes;
-    static GameObject Box(string name) => Boxes.First(b => b.name.StartsWith(name));
+    static new GameObject Box(string name) => Boxes.First(b => b.name.StartsWith(name));
     static Vector2 At(GameObject go) => go.transform.position;
     static Vector2 PlayerAt => PlayerMovement.instance.transform.position;
-    static string Path2(params string[] parts) => Path.Combine(parts);
 
     [Fact]
     public void PalettePlacingMovingTurningSizingAndDeletingEachUndoAndRedo()
@@ -214,7 +203,7 @@ public class EditorTests : IDisposable
 
         FileTab(0);
         SaveAs("Props");
-        LevelData saved = JsonUtility.FromJson<LevelData>(System.IO.File.ReadAllText(Path2(data, "Props.json")));
+        LevelData saved = JsonUtility.FromJson<LevelData>(System.IO.File.ReadAllText(Path.Combine(data, "Props.json")));
         Assert.Equal((3, 2, 1), (saved.levelSong, saved.backgroundStartMood, saved.gameMode));
         Assert.Equal(new[] { "(0.00, 0.50)", "(0.50, 0.60)", "(0.50, 0.50)" }, saved.parallaxVectors.Select(v => v.ToString()));
         Assert.Equal(3, saved.objectDatas.Length);
@@ -231,16 +220,16 @@ public class EditorTests : IDisposable
         SaveAs("Outfits");
         Assert.Equal(Vector3.one, LevelEditor.instance.savePopupErrorText.transform.localScale);
         SaveAs("\\b\\b\\b\\b\\b\\b\\bMeadow");
-        Assert.True(System.IO.File.Exists(Path2(data, "Meadow.json")));
-        Assert.True(System.IO.File.Exists(Path2(data, "Meadow", "Meadow.json")));
+        Assert.True(System.IO.File.Exists(Path.Combine(data, "Meadow.json")));
+        Assert.True(System.IO.File.Exists(Path.Combine(data, "Meadow", "Meadow.json")));
 
         FileTab(3);
         SaveAs(".v2");
         Assert.Equal("Meadow", LevelEditor.instance.currentLevelName);
         SaveAs("\\b\\b\\b2");
         Assert.Equal("Meadow2", LevelEditor.instance.currentLevelName);
-        Assert.False(System.IO.File.Exists(Path2(data, "Meadow.json")));
-        Assert.True(System.IO.File.Exists(Path2(data, "Meadow2.json")));
+        Assert.False(System.IO.File.Exists(Path.Combine(data, "Meadow.json")));
+        Assert.True(System.IO.File.Exists(Path.Combine(data, "Meadow2.json")));
 
         FileTab(2);
         Play("", Engine.frame + 20);
@@ -257,7 +246,7 @@ public class EditorTests : IDisposable
         FileTab(4);
         Play("", Engine.frame + 20);
         Click(900f, 470f);
-        Assert.False(System.IO.File.Exists(Path2(data, "Meadow2.json")));
+        Assert.False(System.IO.File.Exists(Path.Combine(data, "Meadow2.json")));
         Assert.Empty(Boxes);
         Assert.Equal("", LevelEditor.instance.currentLevelName);
     }
@@ -280,7 +269,7 @@ public class EditorTests : IDisposable
         Assert.Equal("TestScene", SceneManager.GetActiveScene().name);
         Assert.Equal((0f, -1.5f), (MathF.Round(PlayerAt.x, 2), MathF.Round(PlayerAt.y, 2)));
         Play("+1 tap Tab\n+10 tap Space\n+10 tap Tab");
-        Assert.True(System.IO.File.Exists(Path2(data, "Hill", "Hill.jpg")));
+        Assert.True(System.IO.File.Exists(Path.Combine(data, "Hill", "Hill.jpg")));
 
         PauseBackToEditor();
         Assert.Equal("LevelEditor", SceneManager.GetActiveScene().name);

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -7,33 +5,16 @@ using Xunit;
 
 // Finishing a level, through the start program's launch, the main menu, the TestScene builder with its goal flag and
 // end slate, on a temporary data folder.
-public class FinishTests : IDisposable
+public class FinishTests : GameTest
 {
-    readonly string data = Path.Combine(Path.GetTempPath(), "finish-" + Guid.NewGuid().ToString("N"));
-
-    public void Dispose() { if (Directory.Exists(data)) Directory.Delete(data, true); }
-
     static SaveManager Save => SaveManager.instance;
-
-    void Play(string script, int frames = 0)
-    {
-        Script s = Script.Parse(script, Engine.frame);
-        Launch.Play(s, Math.Max(frames, s.LastFrame));
-    }
-
-    void Frames(int n) => Play("", Engine.frame + n);
 
     // On a new data folder the first launch (English, no sharing, casual), then a later launch where the keyboard
     // joins the main menu.
     void ToMainMenu()
     {
-        if (!File.Exists(Path.Combine(data, "SettingsDevFile.dat")))
-        {
-            Launch.Start(data);
-            Play("@1s tap Return\n@3s tap DownArrow\n@3.3s tap Return\n@6.5s tap S", 420);
-        }
-        Launch.Start(data);
-        Play("@3.5s tap S", 240);
+        if (FirstTime) FirstLaunch("@6.5s tap S", 420);
+        LaterLaunch("@3.5s tap S", 240);
     }
 
     // Solo, Story, the first level; or down to Time trials and its level.
@@ -71,8 +52,7 @@ public class FinishTests : IDisposable
         // 7, a first clear 15, under par 2, no rotation 2.
         Assert.Equal(26f, Save.expToGive);
 
-        Launch.Start(data);
-        Frames(60);
+        LaterLaunch("", 60);
         Assert.Equal(new[] { 100 }, Save.completedLevels);
         Assert.Equal(new[] { time }, Save.completedTimer);
         Assert.Equal(new[] { 100 }, Save.completedLevelsWithPar);
@@ -167,8 +147,7 @@ public class FinishTests : IDisposable
         Assert.Equal(1, Save.firstTimeShownUnlockText);
 
         // Saved at the token, before the last points.
-        Launch.Start(data);
-        Frames(60);
+        LaterLaunch("", 60);
         Assert.Equal(1, Save.amountOfTokens);
         Assert.Equal(0f, Save.curExp);
     }
