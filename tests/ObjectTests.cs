@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Rendering.PostProcessing;
@@ -8,18 +7,8 @@ using Xunit;
 
 // The level objects in the story's levels 4 to 6, through the launch, the main menu, the level loader and the
 // catalogue's prefabs, on a temporary data folder.
-public class ObjectTests : IDisposable
+public class ObjectTests : GameTest
 {
-    readonly string data = Path.Combine(Path.GetTempPath(), "objects-" + Guid.NewGuid().ToString("N"));
-
-    public void Dispose() { if (Directory.Exists(data)) Directory.Delete(data, true); }
-
-    void Play(string script, int frames = 0)
-    {
-        Script s = Script.Parse(script, Engine.frame);
-        Launch.Play(s, Math.Max(frames, s.LastFrame));
-    }
-
     // The frame the level loaded on.
     int start;
 
@@ -30,13 +19,8 @@ public class ObjectTests : IDisposable
     // into the level at this place in it.
     void IntoLevel(int index, Action atList = null)
     {
-        if (!File.Exists(Path.Combine(data, "SettingsDevFile.dat")))
-        {
-            Launch.Start(data);
-            Play("@1s tap Return\n@3s tap DownArrow\n@3.3s tap Return\n@6.5s tap S", 420);
-        }
-        Launch.Start(data);
-        Play("@3.5s tap S\n@4.5s tap S\n@6s tap S", 390);
+        if (FirstTime) FirstLaunch("@6.5s tap S", 420);
+        LaterLaunch("@3.5s tap S\n@4.5s tap S\n@6s tap S", 390);
         atList?.Invoke();
         int loads = Engine.sceneLoads;
         Play(string.Concat(Enumerable.Repeat("+0.1s tap DownArrow\n", index)) + "+0.3s tap S");
@@ -45,8 +29,6 @@ public class ObjectTests : IDisposable
         start = Engine.frame;
     }
 
-    static Transform Box => PlayerMovement.instance.transform;
-    static Rigidbody2D Body => PlayerMovement.instance.GetComponent<Rigidbody2D>();
     static GameObject Named(string name) => Engine.AllObjects.First(go => go.name == name);
     static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
 
@@ -279,11 +261,5 @@ public class ObjectTests : IDisposable
         IntoLevel(5, () => SaveManager.instance.customSoundFilesPlayed.Add(16));
         At(1);
         Assert.False(Named("AudioTrigger(Clone)").activeSelf);
-    }
-
-    class Near : System.Collections.Generic.IEqualityComparer<Vector2>
-    {
-        public bool Equals(Vector2 a, Vector2 b) => (a - b).magnitude < 0.05f;
-        public int GetHashCode(Vector2 v) => 0;
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -7,34 +6,17 @@ using Xunit;
 
 // The pause menu in a level, through the start program's launch, the main menu and the TestScene builder, on a
 // temporary data folder.
-public class PauseTests : IDisposable
+public class PauseTests : GameTest
 {
-    readonly string data = Path.Combine(Path.GetTempPath(), "pause-" + Guid.NewGuid().ToString("N"));
-
-    public void Dispose() { if (Directory.Exists(data)) Directory.Delete(data, true); }
-
-    void Play(string script, int frames = 0)
-    {
-        Script s = Script.Parse(script, Engine.frame);
-        Launch.Play(s, Math.Max(frames, s.LastFrame));
-    }
-
-    void Frames(int n) => Play("", Engine.frame + n);
-
     // The first launch on the new data folder: English, no sharing, casual.
-    void FirstLaunch()
-    {
-        Launch.Start(data);
-        Play("@1s tap Return\n@3s tap DownArrow\n@3.3s tap Return\n@6.5s tap S", 420);
-    }
+    void FirstLaunch() => FirstLaunch("@6.5s tap S", 420);
 
     // A launch to the main menu (after the first one), where the keyboard joins and Solo opens the first story
     // level, or the peak below Story. It ends as the level has faded in.
     void IntoLevel(bool peak = false)
     {
-        if (!File.Exists(Path.Combine(data, "SettingsDevFile.dat"))) FirstLaunch();
-        Launch.Start(data);
-        Play("@3.5s tap S\n@4.5s tap S\n" + (peak ? "@6s tap DownArrow\n@6.3s tap S" : "@6s tap S\n@7.3s tap S"), peak ? 460 : 520);
+        if (FirstTime) FirstLaunch();
+        LaterLaunch("@3.5s tap S\n@4.5s tap S\n" + (peak ? "@6s tap DownArrow\n@6.3s tap S" : "@6s tap S\n@7.3s tap S"), peak ? 460 : 520);
         Assert.Equal("TestScene", SceneManager.GetActiveScene().name);
     }
 
@@ -48,8 +30,6 @@ public class PauseTests : IDisposable
     }
 
     static PauseManager Pause => PauseManager.instance;
-    static Transform Box => PlayerMovement.instance.transform;
-    static object Splitter(string field) => typeof(MainMenu).Assembly.GetType("AutoSplitterData").GetField(field).GetValue(null);
     static string[] Objects => UnityEngine.Object.FindObjectsOfType<AssetData>().Select(a => a.assetName).ToArray();
     static PauseButton.PauseButtonTypes[] Shown => Pause.pauseBtnList.Select(b => b.pbt).ToArray();
 
@@ -57,8 +37,7 @@ public class PauseTests : IDisposable
     public void StartPausesTimeAndTheAutosplitterExceptWhileTheLevelFadesInAndBResumes()
     {
         FirstLaunch();
-        Launch.Start(data);
-        Play("@3.5s tap S\n@4.5s tap S\n@6s tap S\n@7.3s tap S\n@7.9s tap Escape", 476);
+        LaterLaunch("@3.5s tap S\n@4.5s tap S\n@6s tap S\n@7.3s tap S\n@7.9s tap Escape", 476);
         Assert.False(Pause.pauseActive);
 
         Play("@8.5s hold S 0.2s\n@9s tap Escape", 541);

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -7,32 +5,15 @@ using Xunit;
 
 // Playing a story level, through the start program's launch, the main menu and the TestScene builder, on a
 // temporary data folder.
-public class PlayTests : IDisposable
+public class PlayTests : GameTest
 {
-    readonly string data = Path.Combine(Path.GetTempPath(), "play-" + Guid.NewGuid().ToString("N"));
-
-    public void Dispose() { if (Directory.Exists(data)) Directory.Delete(data, true); }
-
-    void Play(string script, int frames = 0)
-    {
-        Script s = Script.Parse(script, Engine.frame);
-        Launch.Play(s, Math.Max(frames, s.LastFrame));
-    }
-
-    void Frames(int n) => Play("", Engine.frame + n);
-
     // On a new data folder the first launch: English, no sharing, casual (buttons turn with the box, jumps 1.2 times
     // stronger). Then a later launch straight to the main menu, where the keyboard joins (with these levels
     // completed) and Solo, Story open the level list.
     void ToLevelList(params int[] completed)
     {
-        if (!File.Exists(Path.Combine(data, "SettingsDevFile.dat")))
-        {
-            Launch.Start(data);
-            Play("@1s tap Return\n@3s tap DownArrow\n@3.3s tap Return\n@6.5s tap S", 420);
-        }
-        Launch.Start(data);
-        Play("@3.5s tap S", 220);
+        if (FirstTime) FirstLaunch("@6.5s tap S", 420);
+        LaterLaunch("@3.5s tap S", 220);
         SaveManager.instance.completedLevels.AddRange(completed);
         SaveManager.instance.completedTimer.AddRange(completed.Select(_ => 10f));
         Play("@4.5s tap S\n@6s tap S", 420);
@@ -43,10 +24,6 @@ public class PlayTests : IDisposable
         ToLevelList(completed);
         Play(string.Concat(Enumerable.Repeat("+0.1s tap DownArrow\n", index)) + "+0.3s tap S", Engine.frame + 90);
     }
-
-    static Transform Box => PlayerMovement.instance.transform;
-    static Rigidbody2D Body => PlayerMovement.instance.GetComponent<Rigidbody2D>();
-    static object Splitter(string field) => typeof(MainMenu).Assembly.GetType("AutoSplitterData").GetField(field).GetValue(null);
 
     [Fact]
     public void TheFirstStoryLevelLoadsFromTheMenuWithItsObjectsAndThePlayerAtTheSpawn()
@@ -188,11 +165,5 @@ public class PlayTests : IDisposable
         Assert.Equal(0.8f, Box.Find("LegY").localScale.y);
         Assert.Equal(0f, Box.Find("LegA").localScale.y);
         Assert.InRange(Body.velocity.y, 20f, 30f);
-    }
-
-    class Near : System.Collections.Generic.IEqualityComparer<Vector2>
-    {
-        public bool Equals(Vector2 a, Vector2 b) => (a - b).magnitude < 0.05f;
-        public int GetHashCode(Vector2 v) => 0;
     }
 }
