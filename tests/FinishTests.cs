@@ -7,8 +7,6 @@ using Xunit;
 // end slate, on a temporary data folder.
 public class FinishTests : GameTest
 {
-    static SaveManager Save => SaveManager.instance;
-
     // On a new data folder the first launch (English, no sharing, casual), then a later launch where the keyboard
     // joins the main menu.
     void ToMainMenu()

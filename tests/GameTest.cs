@@ -36,6 +36,7 @@ public abstract class GameTest : IDisposable
         Play(script, frames);
     }
 
+    protected static SaveManager Save => SaveManager.instance;
     protected static Transform Box => PlayerMovement.instance.transform;
     protected static Rigidbody2D Body => PlayerMovement.instance.GetComponent<Rigidbody2D>();
     protected static object Splitter(string field) => typeof(MainMenu).Assembly.GetType("AutoSplitterData").GetField(field).GetValue(null);

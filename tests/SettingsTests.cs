@@ -7,31 +7,15 @@ using Xunit;
 
 // The options screen and the translations, through the start program's launch and scene builders on a
 // temporary data folder.
-public class SettingsTests : IDisposable
+public class SettingsTests : GameTest
 {
-    readonly string data = Path.Combine(Path.GetTempPath(), "settings-" + Guid.NewGuid().ToString("N"));
-
-    public void Dispose() { if (Directory.Exists(data)) Directory.Delete(data, true); }
-
-    void Play(string script, int frames = 0)
-    {
-        Script s = Script.Parse(script, Engine.frame);
-        Launch.Play(s, Math.Max(frames, s.LastFrame + 1));
-    }
+    void Play(string script, int frames = 0) => Play(script, frames, 1);
 
     // Language (0 English, 1 French), "do not share", casual; then MainMenu.
-    void FirstLaunch(int language = 0)
-    {
-        Launch.Start(data);
-        Play((language == 1 ? "@0.5s tap DownArrow\n" : "") + "@1s tap Return\n@3s tap DownArrow\n@3.3s tap Return\n@6s tap S", 400);
-    }
+    void FirstLaunch(int language = 0) => FirstLaunch(before: language == 1 ? "@0.5s tap DownArrow\n" : "");
 
     // Up to MainMenu's "press any button".
-    void LaterLaunch()
-    {
-        Launch.Start(data);
-        Play("", 180);
-    }
+    void LaterLaunch() => LaterLaunch("", 180);
 
     // Joins with the keyboard, opens the options screen, then its entry at that row.
     void OpenOptions(int entry)

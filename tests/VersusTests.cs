@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Rewired;
 using UnityEngine;
@@ -10,20 +9,10 @@ using Xunit;
 // on a temporary data folder. The keyboard is player 1 (playerId 0), pad n is player n + 1. In every versus level
 // player 1 starts by a wall and a push off it carries the box along the floor (into the hills' corner, or into the pit),
 // and the others start on a ledge under spikes.
-public class VersusTests : IDisposable
+public class VersusTests : GameTest
 {
-    readonly string data = Path.Combine(Path.GetTempPath(), "versus-" + Guid.NewGuid().ToString("N"));
-
-    public void Dispose() { if (Directory.Exists(data)) Directory.Delete(data, true); }
-
     // "+0s" is the next frame; it runs half a second past the last line.
-    void Play(string script)
-    {
-        Script s = Script.Parse(script, Engine.frame + 1);
-        Launch.Play(s, s.LastFrame + 30);
-    }
-
-    static void Frames(int n) => Engine.Run(n);
+    void Play(string script) => Play(script, 0, 30, 1);
 
     // Frames (with the input, if any) until done, at most a minute.
     static void Until(Func<bool> done, Script input = null)
@@ -39,20 +28,14 @@ public class VersusTests : IDisposable
 
     static PlayerMovement Player(int id) => UnityEngine.Object.FindObjectsOfType<PlayerMovement>().Single(p => p.playerId == id);
     static Vector2 At(int id) => Player(id).transform.position;
-    static SaveManager Save => SaveManager.instance;
     static bool Frozen => UnityEngine.Object.FindObjectsOfType<PlayerMovement>().Any(p => p.freezeInput);
 
     // A launch with the pads plugged in (the first one also picks English, no sharing, casual); the keyboard joins as
     // player 1 and opens Party's join screen.
     void ToJoinScreen(int pads)
     {
-        if (!Directory.Exists(data))
-        {
-            Launch.Start(data);
-            Launch.Play(Script.Parse("@1s tap Return\n@3s tap DownArrow\n@3.3s tap Return\n@6s tap S"), 400);
-        }
-        Launch.Start(data, Enumerable.Repeat(Launch.GenericPad, pads).ToArray());
-        Launch.Play(Script.Parse("@3.5s tap S\n@4.5s tap DownArrow\n@4.8s tap DownArrow\n@5.1s tap S"), 330);
+        if (FirstTime) FirstLaunch();
+        LaterLaunch("@3.5s tap S\n@4.5s tap DownArrow\n@4.8s tap DownArrow\n@5.1s tap S", 330, Enumerable.Repeat(Launch.GenericPad, pads).ToArray());
     }
 
     // The pads join, then everyone leaves the outfit menu (Start) for the rows.
