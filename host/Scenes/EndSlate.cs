@@ -11,9 +11,7 @@ public static class EndSlate
     {
         EndSlateScript slate = Make.Object<EndSlateScript>("EndSlate", canvas);
         // Its label holds the leaderboard names, the par time and time labels and the in-game timer states.
-        LabelLocalization labels = slate.gameObject.AddComponent<LabelLocalization>();
-        labels.multipleStrings = new[] { "End_Friends", "Menu_Global", "End_ParTime", "End_Time", "Menu_Off", "Menu_On" };
-        labels.delayFirstCustomStart = 0.05f;
+        Make.Strings(slate, "End_Friends", "Menu_Global", "End_ParTime", "End_Time", "Menu_Off", "Menu_On");
         slate.objScale = Make.Curve(0f, 1f);
         slate.scaleUp = Make.Curve(0f, 1f);
         slate.scaleDown = Make.Curve(1f, 0f);

@@ -12,9 +12,7 @@ public static class MainMenuScene
 
         MainMenu menu = Make.Object<MainMenu>("MainMenu", canvas);
         // Its label holds the in-game timer states, translated before LateStart reads them.
-        LabelLocalization states = menu.gameObject.AddComponent<LabelLocalization>();
-        states.multipleStrings = new[] { "Menu_Off", "Menu_On" };
-        states.delayFirstCustomStart = 0.05f;
+        Make.Strings(menu, "Menu_Off", "Menu_On");
         menu.scaleUpCurve = Make.Curve(0f, 1f);
         menu.scaleDownCurve = Make.Curve(0f, 1f);
 
@@ -84,9 +82,7 @@ public static class MainMenuScene
     {
         SettingsScript settings = Make.Object<SettingsScript>("Settings", canvas);
         // Its label holds the on / off / default texts, translated without a text of its own.
-        LabelLocalization values = settings.gameObject.AddComponent<LabelLocalization>();
-        values.multipleStrings = new[] { "Menu_On", "Menu_Off", "Menu_Default" };
-        values.delayFirstCustomStart = 0.05f;
+        Make.Strings(settings, "Menu_On", "Menu_Off", "Menu_Default");
         settings.scaleUpCurve = Make.Curve(0f, 1f);
         settings.scaleDownCurve = Make.Curve(0f, 1f);
         settings.mainNode = Node("SettingsNode", settings.transform);

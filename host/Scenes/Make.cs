@@ -34,6 +34,14 @@ public static class Make
         return label;
     }
 
+    // A label without a text of its own on the object: the game translates its ids soon after the start.
+    public static void Strings(Component owner, params string[] ids)
+    {
+        LabelLocalization label = owner.gameObject.AddComponent<LabelLocalization>();
+        label.multipleStrings = ids;
+        label.delayFirstCustomStart = 0.05f;
+    }
+
     // Goes from one value to the other over time 0..1 in a straight line.
     public static AnimationCurve Curve(float from, float to) =>
         new AnimationCurve(new Keyframe(0f, from, to - from, to - from), new Keyframe(1f, to, to - from, to - from));

@@ -11,9 +11,7 @@ public static class PauseMenu
     {
         PauseManager pause = Make.Object<PauseManager>("PauseManager", canvas);
         // Its label holds the in-game timer states, translated soon after the start.
-        LabelLocalization states = pause.gameObject.AddComponent<LabelLocalization>();
-        states.multipleStrings = new[] { "Menu_Off", "Menu_On" };
-        states.delayFirstCustomStart = 0.05f;
+        Make.Strings(pause, "Menu_Off", "Menu_On");
         pause.parentNode = Make.Object("PauseMenu", canvas, 0f, 720f);
         PauseButton.PauseButtonTypes[] types = { PauseButton.PauseButtonTypes.resume, PauseButton.PauseButtonTypes.resetCheckpoint,
             PauseButton.PauseButtonTypes.restartLevel, PauseButton.PauseButtonTypes.skipQueue, PauseButton.PauseButtonTypes.backToEditor,

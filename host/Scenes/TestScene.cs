@@ -15,7 +15,6 @@ public static class TestScene
         Transform canvas = Make.Object<Canvas>("Canvas").transform;
         LevelManager(canvas, Camera(canvas));
         GameModeManager modes = Make.Object<GameModeManager>("GameModeManager", canvas);
-        modes.gameObject.AddComponent<LabelLocalization>();
         VersusHud.Build(modes, canvas);
         Make.Placeholders(modes);
         EndSlate.Build(canvas);

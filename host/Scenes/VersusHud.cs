@@ -10,7 +10,7 @@ public static class VersusHud
 
     public static void Build(GameModeManager modes, Transform canvas)
     {
-        Translate(modes.GetComponent<LabelLocalization>(), "Versus_RoundWinner");
+        Make.Strings(modes, "Versus_RoundWinner");
         modes.winnerText = Make.Text("RoundWinner", canvas, "", 0f, 300f);
         modes.winnerBox = Make.Object<Image>("WinnerBox", modes.winnerText.transform, 0f, -100f);
         modes.winnerFace = Make.Object<Image>("WinnerFace", modes.winnerBox.transform);
@@ -19,18 +19,10 @@ public static class VersusHud
         ScoreScreen(modes, canvas);
     }
 
-    // A label without a text of its own: it translates its one id soon after the start (the round winner's title, the
-    // countdown's start word).
-    static void Translate(LabelLocalization label, string id)
-    {
-        label.multipleStrings = new[] { id };
-        label.delayFirstCustomStart = 0.05f;
-    }
-
     static KingHillManager KingHill(Transform canvas)
     {
         KingHillManager manager = Make.Object<KingHillManager>("KingHillManager", canvas);
-        Translate(manager.gameObject.AddComponent<LabelLocalization>(), "Versus_Go");
+        Make.Strings(manager, "Versus_Go");
         manager.gameModeText = Banner(manager.transform, "Versus_KingHill");
         manager.countdownText = Make.Text("Countdown", manager.transform, "");
         manager.modeCurveUp = manager.modeCurveDown = Make.Curve(0f, 1f);
@@ -54,7 +46,7 @@ public static class VersusHud
     static LastBoxStandingManager LastBox(Transform canvas)
     {
         LastBoxStandingManager manager = Make.Object<LastBoxStandingManager>("LastBoxStandingManager", canvas);
-        Translate(manager.gameObject.AddComponent<LabelLocalization>(), "Versus_Go");
+        Make.Strings(manager, "Versus_Go");
         manager.gameModeText = Banner(manager.transform, "Versus_LastBox");
         manager.countdownText = Make.Text("Countdown", manager.transform, "");
         manager.countdownAnimator = manager.countdownText.gameObject.AddComponent<Animator>();
