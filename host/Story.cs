@@ -86,11 +86,7 @@ public static class Story
         select.queueBox = Make.Object("Queue", t).transform;
         select.queueText = Make.Text("QueueNumber", select.queueBox, "");
 
-        MenuScaler scaler = go.AddComponent<MenuScaler>();
-        scaler.selectedCurve = Make.Curve(1f, 1.2f);
-        scaler.yCurveSelected = Make.Curve(1f, 1.2f);
-        scaler.nonSelectedCurve = Make.Curve(1.2f, 1f);
-        scaler.yCurveNonSelected = Make.Curve(1.2f, 1f);
+        Make.Scaler(go);
 
         MenuButton button = go.AddComponent<MenuButton>();
         button.lockObj = Make.Object<Image>("Lock", t, -150f, 0f).gameObject;

@@ -37,17 +37,10 @@ public static class ControllerPage
     static SettingsButton Entry(MenuNodeScript node, string name, SettingsButton.SettingsButtonTypes type, string labelId)
     {
         GameObject go = Make.Label(name, node.transform, labelId, 0f, 200f - 40f * node.transform.childCount).gameObject;
-        Scaler(go);
+        Make.Scaler(go);
         SettingsButton button = go.AddComponent<SettingsButton>();
         button.settingBtnType = type;
         return button;
-    }
-
-    static void Scaler(GameObject go)
-    {
-        MenuScaler scaler = go.AddComponent<MenuScaler>();
-        scaler.selectedCurve = scaler.yCurveSelected = Make.Curve(1f, 1.2f);
-        scaler.nonSelectedCurve = scaler.yCurveNonSelected = Make.Curve(1.2f, 1f);
     }
 
     // A remap row prefab: its own text only carries the navigation colour; the action's label, the
@@ -56,7 +49,7 @@ public static class ControllerPage
     {
         GameObject root = Engine.Prefab(name);
         root.AddComponent<TextMeshProUGUI>().enabled = false;
-        Scaler(root);
+        Make.Scaler(root);
         root.AddComponent<SettingsButton>();
         T row = root.AddComponent<T>();
         Set(row, "actionLabel", Make.Text("Action", root.transform, "", -250f, 0f));

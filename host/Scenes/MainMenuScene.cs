@@ -108,11 +108,7 @@ public static class MainMenuScene
     // A navigable button under the node, below the ones before it; it grows a little while selected.
     public static MenuButton Button(MenuNodeScript node, MenuButton.MenuButtonTypes type, string labelId)
     {
-        MenuScaler scaler = Make.Object<MenuScaler>(type.ToString(), node.transform, 0f, -60f * node.transform.childCount);
-        scaler.selectedCurve = Make.Curve(1f, 1.2f);
-        scaler.yCurveSelected = Make.Curve(1f, 1.2f);
-        scaler.nonSelectedCurve = Make.Curve(1.2f, 1f);
-        scaler.yCurveNonSelected = Make.Curve(1.2f, 1f);
+        MenuScaler scaler = Make.Scaler(Make.Object(type.ToString(), node.transform, 0f, -60f * node.transform.childCount));
         MenuButton button = scaler.gameObject.AddComponent<MenuButton>();
         button.menuBtnType = type;
         Make.Label(type + "Text", scaler.transform, labelId);

@@ -42,6 +42,15 @@ public static class Make
         label.delayFirstCustomStart = 0.05f;
     }
 
+    // A menu item's scaler: the item grows a little while selected.
+    public static MenuScaler Scaler(GameObject go)
+    {
+        MenuScaler scaler = go.AddComponent<MenuScaler>();
+        scaler.selectedCurve = scaler.yCurveSelected = Curve(1f, 1.2f);
+        scaler.nonSelectedCurve = scaler.yCurveNonSelected = Curve(1.2f, 1f);
+        return scaler;
+    }
+
     // Goes from one value to the other over time 0..1 in a straight line.
     public static AnimationCurve Curve(float from, float to) =>
         new AnimationCurve(new Keyframe(0f, from, to - from, to - from), new Keyframe(1f, to, to - from, to - from));
