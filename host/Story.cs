@@ -39,14 +39,21 @@ public static class Story
         return story;
     }
 
-    // Each level opens when the one before it is completed; 100 is always open.
-    static LevelHolder Level(int id, float parTime, float bottom)
+    // A level asset whose level file ships in Resources/Levels.
+    public static LevelHolder LevelFile(int id)
     {
         LevelHolder level = ScriptableObject.CreateInstance<LevelHolder>();
         level.name = "Level" + id;
         level.levelId = id;
-        level.levelName = "Level_" + id;
         level.myLevelAsset = (TextAsset)Resources.Load("Levels/Level" + id);
+        return level;
+    }
+
+    // Each level opens when the one before it is completed; 100 is always open.
+    static LevelHolder Level(int id, float parTime, float bottom)
+    {
+        LevelHolder level = LevelFile(id);
+        level.levelName = "Level_" + id;
         level.levelImage = new Sprite { name = level.name };
         level.parTime = parTime;
         level.ttMedalTimes.AddRange(new[] { parTime * 2f, parTime * 1.5f, parTime });

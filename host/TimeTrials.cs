@@ -13,11 +13,8 @@ public static class TimeTrials
 
     static LevelHolder NewLevel()
     {
-        LevelHolder holder = ScriptableObject.CreateInstance<LevelHolder>();
-        holder.name = "Level300";
-        holder.levelId = 300;
+        LevelHolder holder = Story.LevelFile(300);
         holder.levelName = "Level_300";
-        holder.myLevelAsset = (TextAsset)Resources.Load("Levels/Level300");
         holder.levelImage = new Sprite { name = holder.name };
         holder.timeTrialLevel = true;
         holder.alwaysUnlocked = true;
