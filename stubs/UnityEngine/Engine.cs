@@ -44,11 +44,6 @@ namespace UnityEngine
 
         internal static void RequestLoad(string name) { pendingScene = name; }
 
-        public static void Run(int frames)
-        {
-            for (int i = 0; i < frames && !quitRequested; i++) Step();
-        }
-
         public static void Step()
         {
             frame++;
@@ -122,7 +117,6 @@ namespace UnityEngine
             Compact();
             activeScene = name;
             sceneLoads++;
-            Time.levelLoadAt = Time.now;
             // As a scene file loads: every object is made first, then Awake, then OnEnable.
             deferred = new List<Component>();
             Object.sceneLoading = true;
@@ -419,7 +413,7 @@ namespace UnityEngine
 
         // ---- Instantiate ----
 
-        internal static Object Clone(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
+        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
         {
             if (ReferenceEquals(original, null)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject srcRoot = original as GameObject ?? (original as Component)?.gameObject;
@@ -437,24 +431,9 @@ namespace UnityEngine
             foreach (var p in pairs) Serialization.Copy(p.src, p.dst, map);
             root.name = srcRoot.name + "(Clone)";
             Transform rt = root.transform, st = srcRoot.transform;
-            if (position.HasValue)
-            {
-                if (parent != null) rt.SetParent(parent, false);
-                rt.position = position.Value;
-                rt.rotation = rotation.Value;
-            }
-            else if (parent == null || worldSpace)
-            {
-                // Placed where the original is in the world.
-                rt.localPosition = st.position;
-                rt.localRotation = st.rotation;
-                if (parent != null)
-                {
-                    rt.localScale = st.lossyScale;
-                    rt.SetParent(parent, true);
-                }
-            }
-            else rt.SetParent(parent, false);
+            // Placed where asked, or where the original is in the world.
+            rt.position = position ?? st.position;
+            rt.rotation = rotation ?? st.rotation;
             List<Component> made = new List<Component>();
             foreach (var p in pairs) made.Add(p.dst);
             Created(made);

@@ -30,10 +30,6 @@ namespace UnityEngine
         public static bool MouseHeld(int b) => mouseButtons[b];
         public static bool MouseDown(int b) => mouseButtons[b] && !previousMouseButtons[b];
         public static bool MouseUp(int b) => !mouseButtons[b] && previousMouseButtons[b];
-        public static bool PadHeld(int pad, int b) => pad < pads.Count && pads[pad].buttons[b];
-        public static bool PadDown(int pad, int b) => pad < pads.Count && pads[pad].buttons[b] && !pads[pad].previousButtons[b];
-        public static bool PadUp(int pad, int b) => pad < pads.Count && !pads[pad].buttons[b] && pads[pad].previousButtons[b];
-        public static float PadAxis(int pad, int a) => pad < pads.Count ? pads[pad].axes[a] : 0f;
 
         public static Pad AddPad(string name, string guid)
         {

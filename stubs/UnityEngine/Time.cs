@@ -3,7 +3,7 @@ namespace UnityEngine
 {
     public static class Time
     {
-        internal static double now, unscaledNow, fixedNow, levelLoadAt;
+        internal static double now, unscaledNow, fixedNow;
         internal static bool inFixedStep;
         static float scale = 1f;
 
@@ -17,15 +17,12 @@ namespace UnityEngine
         public static float unscaledDeltaTime => Engine.frameTime;
         public static float deltaTime => inFixedStep ? fixedDeltaTime : Engine.frameTime * scale;
         public static float time => (float)(inFixedStep ? fixedNow : now);
-        public static float fixedTime => (float)fixedNow;
-        public static float unscaledTime => (float)unscaledNow;
         public static float realtimeSinceStartup => (float)unscaledNow;
-        public static float timeSinceLevelLoad => (float)(now - levelLoadAt);
         public static int frameCount => Engine.frame;
 
         internal static void Reset()
         {
-            now = unscaledNow = fixedNow = levelLoadAt = 0;
+            now = unscaledNow = fixedNow = 0;
             inFixedStep = false;
             scale = 1f;
             fixedDeltaTime = 0.02f;
