@@ -10,8 +10,8 @@ public abstract class GameTest : IDisposable
 
     public void Dispose() { if (Directory.Exists(data)) Directory.Delete(data, true); }
 
-    // The script, its "+" lines from this frame (or as many after), to its last line and the tail, or to the given
-    // frame if that is later.
+    // Runs the script to its last line and the tail, or to the given frame if that is later; its "+" lines count from
+    // this frame, or from this many frames on.
     protected void Play(string script, int frames = 0, int tail = 0, int from = 0)
     {
         Script s = Script.Parse(script, Engine.frame + from);
