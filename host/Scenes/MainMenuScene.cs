@@ -12,9 +12,7 @@ public static class MainMenuScene
 
         MainMenu menu = Make.Object<MainMenu>("MainMenu", canvas);
         // Its label holds the in-game timer states, translated before LateStart reads them.
-        LabelLocalization states = menu.gameObject.AddComponent<LabelLocalization>();
-        states.multipleStrings = new[] { "Menu_Off", "Menu_On" };
-        states.delayFirstCustomStart = 0.05f;
+        Make.Strings(menu, "Menu_Off", "Menu_On");
         menu.scaleUpCurve = Make.Curve(0f, 1f);
         menu.scaleDownCurve = Make.Curve(0f, 1f);
 
@@ -84,9 +82,7 @@ public static class MainMenuScene
     {
         SettingsScript settings = Make.Object<SettingsScript>("Settings", canvas);
         // Its label holds the on / off / default texts, translated without a text of its own.
-        LabelLocalization values = settings.gameObject.AddComponent<LabelLocalization>();
-        values.multipleStrings = new[] { "Menu_On", "Menu_Off", "Menu_Default" };
-        values.delayFirstCustomStart = 0.05f;
+        Make.Strings(settings, "Menu_On", "Menu_Off", "Menu_Default");
         settings.scaleUpCurve = Make.Curve(0f, 1f);
         settings.scaleDownCurve = Make.Curve(0f, 1f);
         settings.mainNode = Node("SettingsNode", settings.transform);
@@ -112,11 +108,7 @@ public static class MainMenuScene
     // A navigable button under the node, below the ones before it; it grows a little while selected.
     public static MenuButton Button(MenuNodeScript node, MenuButton.MenuButtonTypes type, string labelId)
     {
-        MenuScaler scaler = Make.Object<MenuScaler>(type.ToString(), node.transform, 0f, -60f * node.transform.childCount);
-        scaler.selectedCurve = Make.Curve(1f, 1.2f);
-        scaler.yCurveSelected = Make.Curve(1f, 1.2f);
-        scaler.nonSelectedCurve = Make.Curve(1.2f, 1f);
-        scaler.yCurveNonSelected = Make.Curve(1.2f, 1f);
+        MenuScaler scaler = Make.Scaler(Make.Object(type.ToString(), node.transform, 0f, -60f * node.transform.childCount));
         MenuButton button = scaler.gameObject.AddComponent<MenuButton>();
         button.menuBtnType = type;
         Make.Label(type + "Text", scaler.transform, labelId);
