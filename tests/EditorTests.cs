@@ -251,6 +251,18 @@ public class EditorTests : GameTest
         Assert.Equal("", LevelEditor.instance.currentLevelName);
     }
 
+    // The block under the spawn widened in move mode, then Test: the name popup, saved, Test again plays it.
+    void WidenTheFloorAndTest(string name)
+    {
+        Tool(Move);
+        ClickAt(0f, -3f);
+        Play("+0 hold D 5s", Engine.frame + 310);
+        Tool(Move);
+        Tool(Test);
+        SaveAs(name);
+        Tool(Test);
+    }
+
     [Fact]
     public void TestingSavesAndPlaysTheLevelWithScreenshotsAndTheEditorReopensItAlsoFromTheCamerasPlace()
     {
@@ -258,13 +270,7 @@ public class EditorTests : GameTest
         Pick(0, 0);
         ClickAt(0f, -3f);
         Drop();
-        Tool(Move);
-        ClickAt(0f, -3f);
-        Play("+0 hold D 5s", Engine.frame + 310);
-        Tool(Move);
-        Tool(Test);
-        SaveAs("Hill");
-        Tool(Test);
+        WidenTheFloorAndTest("Hill");
         Play("", Engine.frame + 90);
         Assert.Equal("TestScene", SceneManager.GetActiveScene().name);
         Assert.Equal((0f, -1.5f), (MathF.Round(PlayerAt.x, 2), MathF.Round(PlayerAt.y, 2)));
@@ -297,13 +303,7 @@ public class EditorTests : GameTest
         Click(280f, 820f);
         ClickAt(4f, -0.5f);
         Drop();
-        Tool(Move);
-        ClickAt(0f, -3f);
-        Play("+0 hold D 5s", Engine.frame + 310);
-        Tool(Move);
-        Tool(Test);
-        SaveAs("Flag");
-        Tool(Test);
+        WidenTheFloorAndTest("Flag");
         Play("+90 hold A 0.3s", Engine.frame + 150);
         Assert.True(EndSlateScript.instance.enteredEndSlate);
         Play("+150 tap S", Engine.frame + 240);
