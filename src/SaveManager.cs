@@ -158,11 +158,12 @@ public class SaveManager : MonoBehaviour
         data.timeSpentInEditor = timeSpentInEditor;
         data.longLevelPosX = longLevelPos.x;
         data.longLevelPosY = longLevelPos.y;
-        // Only x, y and z of the rotation are stored; w is not saved, so a loaded rotation keeps
-        // whatever w the field already had.
-        data.longLevelRotX = longLevelRot.x;
-        data.longLevelRotY = longLevelRot.y;
-        data.longLevelRotZ = longLevelRot.z;
+        // Only x, y and z of the rotation are stored, turned so that w >= 0 (q and -q are the same turn);
+        // loading works w out from them.
+        float rotSign = longLevelRot.w < 0f ? -1f : 1f;
+        data.longLevelRotX = rotSign * longLevelRot.x;
+        data.longLevelRotY = rotSign * longLevelRot.y;
+        data.longLevelRotZ = rotSign * longLevelRot.z;
         data.amountOfTokens = amountOfTokens;
         data.seasonEventList = seasonEventList;
         data.firstTimeShownUnlockText = firstTimeShownUnlockText;
@@ -196,10 +197,11 @@ public class SaveManager : MonoBehaviour
         timeSpentInEditor = data.timeSpentInEditor;
         longLevelPos.x = data.longLevelPosX;
         longLevelPos.y = data.longLevelPosY;
-        // w is left untouched, matching InternalSave which never writes it.
+        // w follows from x, y and z, as InternalSave keeps it >= 0 for a unit quaternion.
         longLevelRot.x = data.longLevelRotX;
         longLevelRot.y = data.longLevelRotY;
         longLevelRot.z = data.longLevelRotZ;
+        longLevelRot.w = Mathf.Sqrt(Mathf.Max(0f, 1f - data.longLevelRotX * data.longLevelRotX - data.longLevelRotY * data.longLevelRotY - data.longLevelRotZ * data.longLevelRotZ));
         amountOfTokens = data.amountOfTokens;
         seasonEventList = data.seasonEventList;
         firstTimeShownUnlockText = data.firstTimeShownUnlockText;

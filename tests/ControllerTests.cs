@@ -72,6 +72,7 @@ public class ControllerTests : GameTest
         Start();
         Play("+0s tap S");
         OpenControls();
+        Assert.Equal("", RemapManagerKeyboard.instance.pressNewButtonText.text);
         Play(Directions);
         Assert.Equal("Press a button for: Leg A", RemapManagerKeyboard.instance.pressNewButtonText.text);
         Play("+0.2s tap D\n+0.6s tap K\n+0.6s tap Escape\n+0.6s tap I\n+0.6s tap U\n+0.6s tap O\n+0.6s tap P\n+0.6s tap R\n+0.6s tap F");

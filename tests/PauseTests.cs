@@ -72,6 +72,7 @@ public class PauseTests : GameTest
         // Time runs again for the fade out.
         Vector2 left = SaveManager.instance.longLevelPos;
         float time = SaveManager.instance.longLevelTimer;
+        Quaternion turn = SaveManager.instance.longLevelRot;
         Assert.Equal(left.x, Box.position.x, 0);
         Assert.Equal(time, CameraScript.instance.timer, 1);
         Frames(60);
@@ -81,7 +82,15 @@ public class PauseTests : GameTest
         IntoLevel(peak: true);
         Assert.Equal(left.x, Box.position.x, 2);
         Assert.Equal(left.y, Box.position.y, 2);
+        Assert.True(turn == Box.rotation);
         Assert.Equal(time, SaveManager.instance.currentLevelTimer);
+
+        // A turn past half a circle (w < 0) comes back as the same turn.
+        PlayerData saved = new PlayerData();
+        Save.longLevelRot = Quaternion.Euler(0f, 0f, 270f);
+        Save.InternalSave(saved, null);
+        Save.InternalLoad(saved);
+        Assert.Equal(270f, Save.longLevelRot.eulerAngles.z, 2);
     }
 
     [Fact]

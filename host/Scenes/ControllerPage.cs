@@ -20,8 +20,12 @@ public static class ControllerPage
         settings.startRemapButton = Entry(node, "StartRemap", SettingsButton.SettingsButtonTypes.keyboardRemap, "Remap_Start");
         settings.resetRemapDefault = Entry(node, "ResetRemap", SettingsButton.SettingsButtonTypes.resetKeyboardToDefault, "Remap_Reset");
         Transform rows = Make.Object("Rows", node.transform).transform;
-        TextMeshProUGUI prompt = Make.Label("PressNewButton", MainMenuScene.NonNavigation("Prompt", node), "Remap_PressNew", 0f, -260f)
-            .GetComponent<TextMeshProUGUI>();
+        // The prompt is written by the remap managers alone (specialButton: no automatic pass); they format its
+        // translation, which the language pass renews.
+        LabelLocalization promptLabel = Make.Label("PressNewButton", MainMenuScene.NonNavigation("Prompt", node), "Remap_PressNew", 0f, -260f);
+        promptLabel.specialButton = true;
+        promptLabel.translatedText = TranslationsManager.instance.FindOutput(promptLabel.id);
+        TextMeshProUGUI prompt = promptLabel.GetComponent<TextMeshProUGUI>();
 
         RemapManagerT pad = Make.Object<RemapManagerT>("RemapManagerT", settings.transform);
         Set(pad, "bindButtonPrefab", Row<RemapButtonT>("PadRow"));
