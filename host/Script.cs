@@ -191,10 +191,10 @@ public class Script
             case "state":
                 GameObject go = Find(w[1]);
                 Type statics = typeof(MainMenu).Assembly.GetType(w[1]) ?? typeof(Time).Assembly.GetType("UnityEngine." + w[1]);
-                if (go != null) PrintState(go, w.Skip(2).ToArray());
-                // A static class (AutoSplitterData, Time): the named static fields and properties.
-                else if (statics != null && statics.IsAbstract && statics.IsSealed) Console.WriteLine("  " + w[1] + ": " + string.Join(" ", w.Skip(2)
+                // A static class (AutoSplitterData, Time) before an object of that name: the named static fields and properties.
+                if (statics != null && statics.IsAbstract && statics.IsSealed) Console.WriteLine("  " + w[1] + ": " + string.Join(" ", w.Skip(2)
                     .Select(n => n + "=" + Show(statics.GetField(n)?.GetValue(null) ?? statics.GetProperty(n)?.GetValue(null)))));
+                else if (go != null) PrintState(go, w.Skip(2).ToArray());
                 else Console.WriteLine("  no object " + w[1]);
                 break;
             case "players":

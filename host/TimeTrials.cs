@@ -8,7 +8,7 @@ public static class TimeTrials
 {
     static LevelHolder level;
 
-    // One level, open from the start; its first clear gives hat 34 (a hat found in play, not sold for tokens).
+    // One level, open from the start; its first clear gives hat 35 (a hat found in play, not sold for tokens).
     public static LevelHolder Level => level ??= NewLevel();
 
     static LevelHolder NewLevel()
@@ -23,8 +23,8 @@ public static class TimeTrials
         holder.parTime = 2.5f;
         holder.bottomRespawnPoint = -20f;
         Item hat = ScriptableObject.CreateInstance<Item>();
-        hat.name = "hat 34";
-        hat.itemId = 34;
+        hat.name = "hat " + Cosmetics.FoundHat;
+        hat.itemId = Cosmetics.FoundHat;
         hat.itemType = Item.ItemTypes.hat;
         hat.itemSprite = new Sprite { name = hat.name };
         holder.itemToUnlock = hat;

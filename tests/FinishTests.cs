@@ -38,7 +38,7 @@ public class FinishTests : GameTest
         ToMainMenu();
         IntoFirstLevel();
         int[] owned = Save.unlockedItems.ToArray();
-        // The route goes through the level's token and unlock pickup (item 22).
+        // The route goes through the level's token and unlock pickup (item 27).
         Finish();
         float time = Save.completedTimer.Single();
         Assert.InRange(time, 2f, 3.5f);
@@ -46,7 +46,7 @@ public class FinishTests : GameTest
         Assert.Equal(new[] { 100 }, Save.completedLevelsWithPar);
         Assert.Equal(new[] { 100 }, Save.completedLevelsWithNoRotation);
         Assert.Equal(new[] { 100 }, Save.tokensGrabbed);
-        Assert.Equal(owned.Append(22), Save.unlockedItems);
+        Assert.Equal(owned.Append(Cosmetics.FoundBox), Save.unlockedItems);
         // 7, a first clear 15, under par 2, no rotation 2.
         Assert.Equal(26f, Save.expToGive);
 
@@ -57,7 +57,7 @@ public class FinishTests : GameTest
         Assert.Equal(new[] { 100 }, Save.completedLevelsWithNoRotation);
         Assert.Equal(new[] { 100 }, Save.tokensGrabbed);
         Assert.Equal(1, Save.amountOfTokens);
-        Assert.Equal(owned.Append(22), Save.unlockedItems);
+        Assert.Equal(owned.Append(Cosmetics.FoundBox), Save.unlockedItems);
     }
 
     [Fact]
@@ -115,13 +115,13 @@ public class FinishTests : GameTest
         Assert.Equal(slate.tt_CurTimeText.text.Remove(8, 1).Insert(8, "."), slate.tt_BestTimeText.text);
         Assert.Equal(new[] { "00:00:04.000", "00:00:02.500", "00:00:01.050" }, slate.medalTexts.Select(t => t.text));
         Assert.Equal(new[] { Color.white, Color.white, Color.gray }, slate.medalIcons.Select(i => i.color));
-        Assert.Equal(owned.Append(34), Save.unlockedItems);
+        Assert.Equal(owned.Append(Cosmetics.FoundHat), Save.unlockedItems);
         Assert.Equal(230f, slate.unlockMoveNode.localPosition.x);
 
         Slate(1);
         Rest();
         Finish(story: false);
-        Assert.Equal(owned.Append(34), Save.unlockedItems);
+        Assert.Equal(owned.Append(Cosmetics.FoundHat), Save.unlockedItems);
         Assert.Equal(400f, EndSlateScript.instance.unlockMoveNode.localPosition.x);
         // No level after it: back to the main menu.
         Slate(0);
