@@ -8,6 +8,7 @@ public static class Story
 {
     static StoryHolder holder;
     static LevelHolder peak;
+    static LevelHolder[] coop;
 
     // The assets exist once, as in a build; MainMenu links each to the next.
     public static StoryHolder Holder => holder ??= Levels();
@@ -69,11 +70,22 @@ public static class Story
         return level;
     }
 
+    // The co-op levels (ids 200 to 211 count as co-op; 200 to 204 are the versus levels): the first open, each next one
+    // open when the one before it is completed. The menu links only the story, so these assets hold their own links.
+    static LevelHolder[] CoopLevels()
+    {
+        LevelHolder[] levels = { Level(205, 30f, -20f), Level(206, 30f, -20f), Level(207, 30f, -20f) };
+        levels[0].alwaysUnlocked = true;
+        for (int i = 0; i < levels.Length - 1; i++) levels[i].nextLevel = levels[i + 1];
+        return levels;
+    }
+
     public static void AddTo(MainMenu menu)
     {
         menu.soloStoryHolder = Holder;
         // The list the solo counts are made from at the start.
         menu.soloLevelFiles.AddRange(Holder.lvlHolders);
+        menu.coopLevelFiles.AddRange(coop ??= CoopLevels());
         menu.levelObjectPrefab = LevelButton();
     }
 
