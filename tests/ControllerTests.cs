@@ -53,6 +53,35 @@ public class ControllerTests : GameTest
     }
 
     [Fact]
+    public void TwoPadsReadyPlayTheFirstCoopLevelEachMovingItsOwnBoxAndBothInTheGoalFinishIt()
+    {
+        Start(Launch.GenericPad, Launch.GenericPad);
+        // Both pads at once: out of the outfit menu, down to Ready, ready.
+        string both(string at, string input) => $"{at} pad 0 {input}\n+0 pad 1 {input}\n";
+        Play("+0s pad 0 tap A\n+1s pad 0 axis LY -1\n+0.1s pad 0 axis LY 0\n+0.4s pad 0 tap A\n+0.5s pad 1 tap A\n" + both("+1.5s", "tap Start") +
+            both("+0.5s", "axis LY -1") + both("+0.1s", "axis LY 0") + both("+0.2s", "axis LY -1") + both("+0.1s", "axis LY 0") + both("+0.2s", "tap A"));
+        Assert.Equal(new[] { false, true, true }, MainMenu.instance.soloLevelNav.Select(b => ((MenuButton)b).lockedLevel));
+        Play("+0.5s pad 0 tap A", 0, 90, 1);
+        Assert.Equal(205, Save.currentHolder.levelId);
+        Transform[] boxes = CameraScript.instance.playerTargetList.ToArray();
+        Assert.Equal(new[] { 0, 1 }, boxes.Select(b => b.GetComponent<PlayerMovement>().playerId));
+        // Player 1's x pushes off player 0's box (which it sends back to the wall), then player 0's off the wall.
+        float start0 = boxes[0].position.x, start1 = boxes[1].position.x;
+        Play("+0s pad 1 hold X 0.3s", 0, 12, 1);
+        Assert.True(boxes[1].position.x > start1 + 5f);
+        Assert.True(boxes[0].position.x <= start0);
+        Play("+0s pad 0 hold X 0.3s", 0, 12, 1);
+        Assert.True(boxes[0].position.x > start0 + 5f);
+        Assert.Equal((Vector2)(boxes[0].position + boxes[1].position) / 2f, (Vector2)CameraScript.instance.targetObject.position, new Near());
+        Play("", Engine.frame + 120);
+        Assert.True(EndSlateScript.instance.enteredEndSlate);
+        Assert.Equal(new[] { 205 }, Save.completedLevels);
+        Play("+1s pad 0 tap A", 0, 60, 1);
+        Assert.Equal(206, Save.currentHolder.levelId);
+        Assert.Equal(2, CameraScript.instance.playerTargetList.Count);
+    }
+
+    [Fact]
     public void APadPressMovesTheKeyboardPlayerToThePadWithPadRows()
     {
         Start(Launch.GenericPad);
