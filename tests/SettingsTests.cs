@@ -97,7 +97,7 @@ public class SettingsTests : GameTest
     [Fact]
     public void FrenchHasEveryEnglishIdAndLinesKeepTheirCommas()
     {
-        string Ids(string language) => string.Join("\n", File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", "Hoplegs_" + language + "_Export.txt")).Select(l => l.Split(',')[0]));
+        string Ids(string language) => string.Join("\n", File.ReadAllLines(Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources"), "*_" + language + "_Export.txt").Single()).Select(l => l.Split(',')[0]));
         Assert.Equal(Ids("English"), Ids("French"));
 
         FirstLaunch(1);
