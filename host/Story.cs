@@ -22,10 +22,9 @@ public static class Story
         story.lvlHolders.Add(Level(100, 20f, -20f));
         story.lvlHolders.Add(Level(101, 25f, -30f));
         story.lvlHolders.Add(Level(102, 30f, -20f));
-        // A cutscene before the third level, the credits after it.
+        // A cutscene before the third level.
         story.lvlHolders[2].cutsceneBeforeLevel = true;
         story.lvlHolders[2].cutsceneBeforeName = CutsceneScene.Ledge;
-        story.lvlHolders[2].cutsceneAfterName = CutsceneScene.End;
         // The level objects' grounds, a guest's levels open from the start.
         for (int id = 103; id <= 105; id++)
         {
@@ -36,6 +35,8 @@ public static class Story
             level.saveLongLevel = id == 105;
             story.lvlHolders.Add(level);
         }
+        // The credits after the last level, the one the end slate's Continue has no next level for.
+        story.lvlHolders[story.lvlHolders.Count - 1].cutsceneAfterName = CutsceneScene.End;
         return story;
     }
 

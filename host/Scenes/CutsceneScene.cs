@@ -1,5 +1,5 @@
-// The story's cutscene scenes: subtitles before its last level (a LevelHolder's cutsceneBeforeName) and the
-// credits roll after it (cutsceneAfterName), which goes back to the main menu.
+// The story's cutscene scenes: subtitles before its third level (a LevelHolder's cutsceneBeforeName) and the
+// credits roll after its last level (cutsceneAfterName), which goes back to the main menu.
 using UnityEngine;
 using UnityEngine.Playables;
 
@@ -28,5 +28,6 @@ public static class CutsceneScene
         Make.Camera();
         CreditsManager credits = CreditsNodes.Roll(Make.Object("Canvas").transform, true);
         credits.creditsSong = Make.Object<AudioSource>("CreditsSong", credits.transform);
+        credits.creditsSong.clip = new AudioClip { name = "CreditsSong" };
     }
 }
