@@ -1,4 +1,5 @@
-// The scene "MainMenu": the "press any button" screen, the menu nodes and their buttons, and the settings menu.
+// The scene "MainMenu": the "press any button" screen, the menu nodes and their buttons, the events feed's featured
+// level, and the settings menu.
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -69,6 +70,10 @@ public static class MainMenuScene
         menu.leaderboardObject = Make.Object("Leaderboard", popup);
         menu.crowdControlMng = Make.Object("CrowdControl", canvas);
         menu.globalFriendsText = Make.Label("GlobalFriends", menu.leaderboardObject.transform, "Menu_Global").GetComponent<TextMeshProUGUI>();
+        // The events feed's featured level: hidden until the feed's picture arrives.
+        menu.readFile = menu.gameObject.AddComponent<ReadFileFromWeb>();
+        menu.readFile.featureNode = Make.Object("FeatureNode", canvas, 600f, -100f).transform;
+        menu.readFile.featuredLevel = Make.Object<Image>("FeaturedLevel", menu.readFile.featureNode);
         UnlockScreen.Build(menu);
         Make.Placeholders(menu);
 
