@@ -75,6 +75,16 @@ public class CreditsTests : GameTest
         Assert.Contains("Log OpenURL https://levels.example/featured/42", logs);
     }
 
+    [Fact]
+    public void TheMainMenuShowsTheFeedsFeaturedPicture()
+    {
+        using (new WebServer("events.example", Path.Combine(examples, "feed-menu")))
+            ToMainMenu();
+        ReadFileFromWeb feed = MainMenu.instance.readFile;
+        Assert.Equal(Vector3.one, feed.featureNode.localScale);
+        Assert.Equal((480f, 270f), (feed.featuredLevel.sprite.rect.width, feed.featuredLevel.sprite.rect.height));
+    }
+
     // The harmless mistake: a feed without the feature lines leaves the featured level hidden, and X opens nothing.
     [Fact]
     public void FeedWithoutFeatureLinesKeepsTheFeaturedLevelHidden()
@@ -96,6 +106,18 @@ public class CreditsTests : GameTest
         ToMainMenu();
         Play("+1 load " + CutsceneScene.End + "\n+1s tap S", Engine.frame + 120);
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+    }
+
+    // Solo, Story, the sixth and last level: to the second room, a hop into the flag above it; Continue on the slate.
+    [Fact]
+    public void ContinueAfterTheLastStoryLevelRollsTheEndCreditsWithTheirSong()
+    {
+        ToMainMenu();
+        Play("+0.5s tap S\n+1.5s tap S\n" + string.Concat(Enumerable.Repeat("+0.2s tap DownArrow\n", 5)) + "+0.2s tap S\n+1.5s hold A 0.3s"
+            + "\n+4.2s hold S 0.2s\n+3.3s tap S", 0, 60);
+        Assert.Equal(new[] { 105 }, Save.completedLevels);
+        Assert.Equal(CutsceneScene.End, SceneManager.GetActiveScene().name);
+        Assert.True(CreditsManager.instance.creditsSong.isPlaying);
     }
 
     // Solo, Story, the third level (open once the first two are completed): its cutscene comes first.
