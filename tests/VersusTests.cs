@@ -123,7 +123,9 @@ public class VersusTests : GameTest
         int end = input.LastFrame;
         Until(() => Save.versusFalls[1] == 1, input);
         Assert.Contains(At(1), KingHillManager.instance.playerRespawnList);
+        Assert.Equal(Vector2.zero, Player(1).GetComponent<Rigidbody2D>().velocity);
         Until(() => Engine.frame > end + 60, input);
+        Assert.Equal(1, Save.versusFalls[1]);
         LeaderboardUser score = KingHillManager.instance.leaderboardUsers.Single(u => u.playerIndex == 0);
         float before = score.usrScore;
         Frames(30);
@@ -135,6 +137,11 @@ public class VersusTests : GameTest
         before = score.usrScore;
         Frames(30);
         Assert.Equal(before, score.usrScore);
+        // Sent off the block by the right edge: the wall there stops it.
+        Player(1).transform.position = new Vector2(8f, 6f);
+        Player(1).GetComponent<Rigidbody2D>().velocity = new Vector2(30f, 0f);
+        Frames(60);
+        Assert.InRange(At(1).x, 5f, 9.1f);
         Player(1).transform.position = new Vector2(-18.5f, 0f);
 
         bool moved = false;

@@ -18,7 +18,13 @@ namespace UnityEngine
         public float angularDrag = 0.05f;
         public float gravityScale = 1f;
         public bool isKinematic;
-        public RigidbodyConstraints2D constraints;
+        RigidbodyConstraints2D frozen;
+        // Setting them stops the frozen axes at once.
+        public RigidbodyConstraints2D constraints
+        {
+            get { return frozen; }
+            set { frozen = value; ApplyConstraints(); }
+        }
         // Forces wait for the next physics step; impulses change the velocity at once.
         [System.NonSerialized] internal Vector2 force;
         [System.NonSerialized] internal float torque;
