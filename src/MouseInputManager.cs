@@ -252,7 +252,10 @@ public class MouseInputManager : MonoBehaviour
             if (sortingOrder != 0 && go.GetComponent<SpriteRenderer>() != null)
                 go.GetComponent<SpriteRenderer>().sortingOrder = sortingOrder;
         }
-        MatPreviewManager.instance.SetSprite(go, beingPasted);
+        // A paste keeps the values its buffer copy cloned; reading the variant back from the root's
+        // sprite would lose one shown on a child, as the grass's is.
+        if (!beingPasted)
+            MatPreviewManager.instance.SetSprite(go, false);
         return go;
     }
 
