@@ -134,6 +134,8 @@ public class Script
                 break;
             case "mouse":
                 if (w[1] == "press" || w[1] == "release") InputDevice.mouseButtons[int.Parse(w[2])] = w[1] == "press";
+                // wheel N: N notches this frame, up positive.
+                else if (w[1] == "wheel") InputDevice.mouseScroll = float.Parse(w[2], CultureInfo.InvariantCulture);
                 else
                 {
                     InputDevice.mouseX = float.Parse(w[1], CultureInfo.InvariantCulture);

@@ -5,7 +5,8 @@ using UnityEngine;
 /// <summary>
 /// The level editor's mouse. It hovers and presses the editor buttons under the cursor, and in the
 /// world it places the picked palette asset, selects, drags (move mode), groups (group mode) and
-/// deletes (delete mode) level objects, each change through an undo command.
+/// deletes (delete mode) level objects, each change through an undo command. Its wheel zooms the
+/// camera.
 /// </summary>
 public class MouseInputManager : MonoBehaviour
 {
@@ -59,6 +60,8 @@ public class MouseInputManager : MonoBehaviour
         {
             return;
         }
+
+        Zoom();
 
         // Shift+Z undoes and Shift+X redoes; the palette preview leaves Z and X alone while Shift is held.
         if (Input.GetKey(KeyCode.LeftShift) && Input.GetKeyDown(KeyCode.Z))
@@ -150,6 +153,25 @@ public class MouseInputManager : MonoBehaviour
             panFrom = mousePos;
         if (Input.GetMouseButton(2))
             cam.position += (Vector3)(panFrom - mousePos);
+    }
+
+    /// <summary>
+    /// A wheel notch zooms to the next of the editor's zoom levels, up in and down out, one tween at
+    /// a time. The next is the one past the camera's size, so a zoom kept from the last visit goes
+    /// on from there.
+    /// </summary>
+    void Zoom()
+    {
+        float wheel = Input.mouseScrollDelta.y;
+        if (wheel == 0f || LevelEditor.instance.zoomBusy)
+            return;
+        float size = LevelEditor.instance.myCam.orthographicSize;
+        List<float> levels = LevelEditor.instance.zoomLevels;
+        int index = wheel > 0f ? levels.FindLastIndex(z => z < size) : levels.FindIndex(z => z > size);
+        if (index == -1)
+            return;
+        LevelEditor.instance.zoomIndex = index;
+        StartCoroutine(EditorExtras.instance.ZoomCamera());
     }
 
     Vector2 MouseWorldPosition()

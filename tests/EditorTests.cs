@@ -379,4 +379,47 @@ public class EditorTests : GameTest
         ClickAt(5f, -5f);
         Assert.Equal(2, Boxes.Count);
     }
+
+    // The grass shows its variant on its light grass, not its own sprite; a paste keeps the copy's.
+    [Fact]
+    public void PastedGrassKeepsItsVariant()
+    {
+        IntoEditor();
+        Pick(4, 0);
+        Play("+1 tap X\n+2 tap X");
+        ClickAt(-5f, -10f);
+        Drop();
+        ClickAt(-5f, -10f);
+        Keys("LeftControl", "C V");
+        Assert.Equal(2f, Boxes.Last().GetComponent<AssetData>().objValue[0]);
+    }
+
+    // One that takes the camera shows the view at its zoom, 30 as placed.
+    [Fact]
+    public void AStaticCameraEventShowsItsViewInTheEditor()
+    {
+        IntoEditor();
+        Pick(3, 9);
+        ClickAt(10f, 5f);
+        GameObject marker = Box("StaticCamera").GetComponent<EventStaticCameraTrigger>().markerObject;
+        Assert.True(marker.activeSelf);
+        Assert.Equal(new Vector3(60f * 16f / 9f, 60f, 0f), marker.transform.localScale);
+    }
+
+    // A wheel notch zooms one level (none while it tweens); back from a test the zoom is kept and the wheel goes on from it.
+    [Fact]
+    public void TheWheelZoomsALevelANotchAndGoesOnFromTheZoomKeptBackFromATest()
+    {
+        IntoEditor();
+        Play("+0 mouse wheel -1\n+10 mouse wheel -1", Engine.frame + 40);
+        Assert.Equal(32f, Camera.main.orthographicSize);
+        Tool(Test);
+        SaveAs("Zoom");
+        Tool(Test);
+        Play("", Engine.frame + 90);
+        PauseBackToEditor();
+        Assert.Equal(32f, Camera.main.orthographicSize);
+        Play("+0 mouse wheel 1", Engine.frame + 40);
+        Assert.Equal(27f, Camera.main.orthographicSize);
+    }
 }

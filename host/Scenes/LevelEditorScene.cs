@@ -32,6 +32,9 @@ public static class LevelEditorScene
         editor.dataScript = ScriptableObject.CreateInstance<DataScript>();
         editor.scaleUpCurve = Make.Curve(0f, 1f);
         editor.scaleDownCurve = Make.Curve(1f, 0f);
+        // The wheel's zoom levels, 5 apart around the camera's start.
+        editor.zoomLevels.AddRange(new[] { 12f, 17f, 22f, 27f, 32f, 37f, 42f });
+        editor.zoomCurve = Make.Curve(0f, 1f);
         editor.hoverColor = Color.white;
         editor.nonHoverColor = Color.gray;
         editor.toggleColor = new Color(1f, 1f, 1f, 0.4f);

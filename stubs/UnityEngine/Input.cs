@@ -12,5 +12,7 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) => InputDevice.MouseUp(button);
 
         public static Vector3 mousePosition => new Vector3(InputDevice.mouseX, InputDevice.mouseY, 0f);
+        // The wheel's notches this frame, up positive.
+        public static Vector2 mouseScrollDelta => new Vector2(0f, InputDevice.mouseScroll);
     }
 }
