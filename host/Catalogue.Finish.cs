@@ -8,10 +8,8 @@ public static partial class Catalogue
     static GameObject Goal()
     {
         GameObject go = Asset("Goal", TriggerLayer);
-        go.GetComponent<AssetData>().objValue.Add(0f);
-        go.GetComponent<AssetData>().useObjectProperties = true;
         Trigger(go, 2f, 4f);
-        LevelReset goal = go.AddComponent<LevelReset>();
+        LevelReset goal = Values(go.AddComponent<LevelReset>(), Toggle("Floating"));
         goal.flagObject = Make.Object<SpriteRenderer>("Flag", go.transform, 0f, 1.5f);
         goal.poleObj = Make.Object("Pole", go.transform);
         goal.objectSprites = new[] { new Sprite { name = "Flag on pole" }, new Sprite { name = "Floating flag" } };

@@ -1,6 +1,7 @@
 // The level objects that act on the player (pickups, zones, moving things, interactables, events) and the decoration, in
 // AssetHolder's lists after the terrain and the first triggers. An object that reads AssetData.objValue has its values
-// as the editor starts them; a level file's objectProperty overrides them one by one.
+// as rows of the editor's object properties window, each as the editor starts it; a level file's objectProperty
+// overrides them one by one. Objects without a collider of their own have a trigger box the editor picks them by.
 using TMPro;
 using UnityEngine;
 
@@ -8,22 +9,95 @@ public static partial class Catalogue
 {
     static void LevelObjects(AssetHolder holder)
     {
+        Links();
         holder.objectObjects.AddRange(new[] { Jetpack(), ZeroGravity(), Token(), UnlockPickup(), FakeWood(), Fan(), Turret(), RotatingBlock(),
             GrowingPlatform(), BouncyHang(), BouncyWall(), QuestItemMarker(), PressButton(), Ghost(), TutorialText(), GlitchPortal() });
-        holder.triggerObjects.AddRange(new[] { Event<EventEnterTrigger>("EnterTrigger", 0f, 0f), Event<EventDelayTrigger>("DelayTrigger", 0f, 1f, 0f),
-            Event<EventLoopTrigger>("LoopTrigger", 0f, 1f, 2f, 0f, 0f), Event<EventOnStartTrigger>("OnStartTrigger", 0f),
-            Event<EventMovePlayerTrigger>("MovePlayerTrigger", 0f, 0f), StaticCamera(),
-            Event<EventCutsceneTrigger>("CutsceneTrigger", 0f, 0f, 2f, 1f), Narration() });
+        // An event's Id is the id that starts it (a button's Id, another event's Target id); the enter and on-start triggers
+        // start the objects of their own Id.
+        holder.triggerObjects.AddRange(new[] { Event<EventEnterTrigger>("EnterTrigger", Toggle("Once"), Id()),
+            Event<EventDelayTrigger>("DelayTrigger", Id(), Number("Delay", 1f, 0f, 60f, 0.5f), Id("Target id")),
+            Event<EventLoopTrigger>("LoopTrigger", Id(), Toggle("On", 1f), Number("Every", 2f, 0.5f, 60f, 0.5f), Id("Target id"),
+                Number("Times", 0f, 0f, 99f)),
+            Event<EventOnStartTrigger>("OnStartTrigger", Id()), Event<EventMovePlayerTrigger>("MovePlayerTrigger", Id(), Id("Target id")),
+            StaticCamera(),
+            Event<EventCutsceneTrigger>("CutsceneTrigger", Id(), Id("Target id"), Number("Length", 2f, 0f, 30f, 0.5f), Number("Delay", 1f, 0f, 30f, 0.5f)),
+            Narration() });
         holder.decorationObjects.AddRange(new[] { BackgroundHill(), Windmill(), Cloud(), Sign(), Bird() });
         holder.vegetationObjects.AddRange(new[] { Tree(), Vine() });
         holder.foregroundObjects.Add(ForegroundRock());
+        // After the lists' first entries, so that level files keep their objects.
+        holder.terrainObjects.Add(Rock());
+        holder.decorationObjects.Add(Gradient());
     }
 
-    static T Values<T>(T script, params float[] values) where T : Component
+    // A row of the object properties window: its label (blank hides the row), the value it starts at, the range its - and
+    // + keep it in and their step; a toggle shows 1 as on, or 0 when inverted.
+    struct Row
+    {
+        public string label;
+        public float value, min, max, step;
+        public bool toggle, inverted;
+    }
+
+    static Row Number(string label, float value, float min, float max, float step = 1f) =>
+        new Row { label = label, value = value, min = min, max = max, step = step };
+
+    static Row Toggle(string label, float value = 0f, bool inverted = false) =>
+        new Row { label = label, value = value, max = 1f, step = 1f, toggle = true, inverted = inverted };
+
+    static Row Id(string label = "Id") => Number(label, 0f, 0f, 99f);
+
+    static readonly Row Unused = new Row { label = "" };
+
+    // The editor's id label and its link lines: between objects that share an id, from an event to the objects it starts,
+    // and from a ghost or the on-start event to the quest items of its id.
+    static GameObject idLabel, link, startLink, itemLink;
+
+    static void Links()
+    {
+        idLabel = Engine.Prefab("IdVisualizer");
+        idLabel.AddComponent<IdVisualizer>().idText = idLabel.AddComponent<TextMeshPro>();
+        link = Line("Link", Color.white);
+        startLink = Line("StartLink", Color.yellow);
+        itemLink = Line("ItemLink", new Color(0.2f, 0.8f, 0.2f));
+    }
+
+    static GameObject Line(string name, Color color)
+    {
+        GameObject go = Engine.Prefab(name);
+        LineRenderer line = go.AddComponent<LineRenderer>();
+        line.positionCount = 2;
+        line.startColor = line.endColor = color;
+        return go;
+    }
+
+    // The window's five rows, the ones not given blank. The row named Id is the id the editor shows and links by (an
+    // object without one reads its id from a blank row: 0); a button, ghost or event links on by its Target id, else its Id.
+    static T Values<T>(T script, params Row[] rows) where T : Component
     {
         AssetData data = script.GetComponent<AssetData>();
         data.useObjectProperties = true;
-        data.objValue.AddRange(values);
+        for (int i = 0; i < 5; i++)
+        {
+            Row row = i < rows.Length ? rows[i] : Unused;
+            data.objString.Add(row.label);
+            data.objValue.Add(row.value);
+            data.objMin.Add(row.min);
+            data.objMax.Add(row.max);
+            data.objButtonPositiveValue.Add(row.step);
+            data.objButtonNegativeValue.Add(-row.step);
+            data.objBool.Add(row.toggle);
+            data.invertedBool.Add(row.inverted);
+            data.customPropertyEvent.Add(false);
+        }
+        data.myObjectId = data.objString.IndexOf(data.objString.Contains("Id") ? "Id" : "");
+        data.updateConnectionIndex = data.objString.Contains("Target id") ? data.objString.IndexOf("Target id") : data.myObjectId;
+        if (data.objString.Contains("Id"))
+        {
+            data.useConnections = true;
+            data.linerenderPrefab = link;
+            data.idVizObject = idLabel;
+        }
         return script;
     }
 
@@ -34,12 +108,12 @@ public static partial class Catalogue
         return sprites;
     }
 
-    // Values: seconds of fuel (0 endless), seconds until it is back.
+    // Seconds of fuel (0 endless), seconds until it is back.
     static GameObject Jetpack()
     {
         GameObject go = Asset("Jetpack");
         Trigger(go, 2f, 2f);
-        Values(go.AddComponent<JetpackScript>(), 3f, 5f);
+        Values(go.AddComponent<JetpackScript>(), Number("Fuel", 3f, 0f, 10f, 0.5f), Number("Back after", 5f, 0f, 30f));
         return go;
     }
 
@@ -53,33 +127,34 @@ public static partial class Catalogue
         return go;
     }
 
-    // Values: unused, 1 = no sprite.
+    // Hidden: no sprite in play.
     static GameObject Token()
     {
         GameObject go = Asset("Token");
         Trigger(go, 2f, 2f);
-        Values(go.AddComponent<TokenScript>(), 0f, 0f).pickupSfx = Make.Sound("Token");
+        Values(go.AddComponent<TokenScript>(), Unused, Toggle("Hidden")).pickupSfx = Make.Sound("Token");
         return go;
     }
 
-    // Values: the item it unlocks.
+    // The item it unlocks, by the items' ids (up to 64).
     static GameObject UnlockPickup()
     {
         GameObject go = Asset("UnlockPickup");
         Trigger(go, 2f, 2f);
-        UnlockPickupScript pickup = Values(go.AddComponent<UnlockPickupScript>(), 32f);
+        UnlockPickupScript pickup = Values(go.AddComponent<UnlockPickupScript>(), Number("Item", 32f, 0f, 64f));
         pickup.childArt = Make.Object<SpriteRenderer>("Item", go.transform).transform;
         pickup.offset = new Vector2(0f, 3f);
         pickup.touchPlayerSfx = Make.Sound("Unlock pickup");
         return go;
     }
 
-    // Values: id, 1 = breaks, seconds until it grows back, seconds it holds.
+    // Seconds until it grows back (0 never), seconds it holds.
     static GameObject FakeWood()
     {
         GameObject go = Asset("FakeWood", GroundLayer);
         go.AddComponent<BoxCollider2D>();
-        FakeWoodScript wood = Values(go.AddComponent<FakeWoodScript>(), 0f, 1f, 3f, 0.5f);
+        FakeWoodScript wood = Values(go.AddComponent<FakeWoodScript>(), Id(), Toggle("Breaks", 1f), Number("Regrows", 3f, 0f, 30f, 0.5f),
+            Number("Holds", 0.5f, 0f, 5f, 0.1f));
         wood.scaleDownCurve = Make.Curve(0f, 1f);
         wood.scaleUpCurve = Make.Curve(0f, 1f);
         wood.acendSfx = Make.Sound("Wood up");
@@ -87,11 +162,12 @@ public static partial class Catalogue
         return go;
     }
 
-    // The editor's marker; play spawns the fan. Values: id, 1 = on, force.
+    // The editor's marker; play spawns the fan.
     static GameObject Fan()
     {
         GameObject go = Asset("Fan");
-        Values(go.AddComponent<ObjectSpawnAtStart>(), 0f, 1f, 2f).objectToSpawnAtStart = FanBody();
+        Trigger(go, 2f, 2f);
+        Values(go.AddComponent<ObjectSpawnAtStart>(), Id(), Toggle("On", 1f), Number("Force", 2f, 0f, 10f, 0.5f)).objectToSpawnAtStart = FanBody();
         return go;
     }
 
@@ -109,11 +185,13 @@ public static partial class Catalogue
         return go;
     }
 
-    // The editor's marker; play spawns the turret. Values: seconds between shots, 1 = halted, id.
+    // The editor's marker; play spawns the turret: seconds between shots, shooting while its value is 0.
     static GameObject Turret()
     {
         GameObject go = Asset("Turret");
-        Values(go.AddComponent<ObjectSpawnAtStart>(), 2f, 0f, 0f).objectToSpawnAtStart = TurretBody();
+        Trigger(go, 2f, 2f);
+        Values(go.AddComponent<ObjectSpawnAtStart>(), Number("Fire every", 2f, 0.5f, 10f, 0.5f), Toggle("Shooting", 0f, true), Id()).objectToSpawnAtStart
+            = TurretBody();
         return go;
     }
 
@@ -138,14 +216,14 @@ public static partial class Catalogue
         return go;
     }
 
-    // A kinematic block. Values: degrees a second, id, 1 = still (a trigger toggles), degrees a trigger turns it, 1 = the
-    // other way.
+    // A kinematic block: degrees a second, spinning while its value is 0 (a trigger toggles), degrees a trigger turns it.
     static GameObject RotatingBlock()
     {
         GameObject go = Asset("RotatingBlock", GroundLayer);
         go.AddComponent<BoxCollider2D>();
         go.AddComponent<Rigidbody2D>().isKinematic = true;
-        Values(go.AddComponent<RotateMe>(), 45f, 0f, 0f, 0f, 0f).pivotPoint = Make.Object<SpriteRenderer>("Pivot", go.transform).transform;
+        Values(go.AddComponent<RotateMe>(), Number("Speed", 45f, -360f, 360f, 15f), Id(), Toggle("Spinning", 0f, true), Number("Turn", 0f, 0f, 360f, 15f),
+            Toggle("Other way")).pivotPoint = Make.Object<SpriteRenderer>("Pivot", go.transform).transform;
         return go;
     }
 
@@ -161,11 +239,12 @@ public static partial class Catalogue
         return go;
     }
 
-    // A rope from the object up to the ground above it. Values: the rope's material.
+    // A rope from the object up to the ground above it, of one of two materials.
     static GameObject BouncyHang()
     {
         GameObject go = Asset("BouncyHang");
-        BouncyHangScript hang = Values(go.AddComponent<BouncyHangScript>(), 0f);
+        Trigger(go, 2f, 2f);
+        BouncyHangScript hang = Values(go.AddComponent<BouncyHangScript>(), Number("Rope", 0f, 0f, 1f));
         hang.fakeBot = Make.Object("Bottom", go.transform).transform;
         hang.fakeTop = Make.Object("Top", go.transform, 0f, 2f).transform;
         hang.topObj = Make.Object<SpriteRenderer>("TopArt", go.transform, 0f, 2f).gameObject;
@@ -190,11 +269,13 @@ public static partial class Catalogue
         return go;
     }
 
-    // The editor's marker (the code knows it by this name); play spawns the item with the marker's id as its quest.
+    // The editor's marker (the code knows it by this name); play spawns the item with the marker's id (its ghost's) as its
+    // quest.
     static GameObject QuestItemMarker()
     {
         GameObject go = Asset("QuestItemEditor_Pf");
-        go.AddComponent<ObjectSpawnAtStart>().objectToSpawnAtStart = QuestItem();
+        Trigger(go, 2f, 2f);
+        Values(go.AddComponent<ObjectSpawnAtStart>(), Id()).objectToSpawnAtStart = QuestItem();
         return go;
     }
 
@@ -216,25 +297,26 @@ public static partial class Catalogue
         return go;
     }
 
-    // Pressed when a player or a pushable thing runs into it, or a leg touches it. Values: 1 = once, id of its targets,
-    // seconds before it can be pressed again.
+    // Pressed when a player or a pushable thing runs into it, or a leg touches it; it starts the objects of its id, then
+    // waits its cooldown (seconds).
     static GameObject PressButton()
     {
         GameObject go = Asset("Button", TriggerLayer);
         go.AddComponent<BoxCollider2D>();
-        ButtonInteract button = Values(go.AddComponent<ButtonInteract>(), 0f, 0f, 0f);
+        ButtonInteract button = Values(go.AddComponent<ButtonInteract>(), Toggle("Once"), Id(), Number("Cooldown", 0f, 0f, 30f, 0.5f));
         button.pressedWobble = Make.Curve(0f, 1f);
         button.darkColor = Color.gray;
         button.pressSfx = Make.Sound("Button");
         return go;
     }
 
-    // Wants the quest items of its id brought near. Values: its id, id of its targets, 1 = delivered items shrink away.
+    // Wants the quest items of its id brought near, then starts the objects of its target id; delivered items shrink away.
     static GameObject Ghost()
     {
         GameObject go = Asset("Ghost");
         go.AddComponent<BoxCollider2D>().size = new Vector2(3f, 3f);
-        NpcScript npc = Values(go.AddComponent<NpcScript>(), 0f, 0f, 1f);
+        NpcScript npc = Values(go.AddComponent<NpcScript>(), Id(), Id("Target id"), Toggle("Items shrink", 1f));
+        npc.questItemLinerenderer = itemLink;
         npc.anim = go.AddComponent<Animator>();
         npc.dialogNode = Make.Object("SpeechBubble", go.transform, 0f, 5f);
         npc.speechBubbleRen = npc.dialogNode.AddComponent<SpriteRenderer>();
@@ -251,23 +333,25 @@ public static partial class Catalogue
         return go;
     }
 
-    // Values: unused, the text (0 follows the player, 1 stays).
+    // One of its two texts: the first follows the player, the second stays.
     static GameObject TutorialText()
     {
         GameObject go = Asset("TutorialText");
-        TutorialTextScript tutorial = Values(go.AddComponent<TutorialTextScript>(), 0f, 0f);
+        Trigger(go, 2f, 2f);
+        TutorialTextScript tutorial = Values(go.AddComponent<TutorialTextScript>(), Unused, Number("Text", 0f, 0f, 1f));
         tutorial.myText = Make.Object<TextMeshPro>("Text", go.transform);
         tutorial.tutorialTexts = new[] { "Tutorial_Rotate", "Tutorial_Legs" };
         tutorial.offsetFromPlayer = new Vector2(0f, 4f);
         return go;
     }
 
-    // Takes a player who enters to a story level. Values: seconds until it goes, the level's place in the story.
+    // Takes a player who enters to a story level (its place in the story); it goes after its seconds.
     static GameObject GlitchPortal()
     {
         GameObject go = Asset("GlitchPortal");
         Trigger(go, 3f, 3f);
-        GlitchPortalScript portal = Values(go.AddComponent<GlitchPortalScript>(), 60f, 0f);
+        GlitchPortalScript portal = Values(go.AddComponent<GlitchPortalScript>(), Number("Lasts", 60f, 5f, 300f, 5f),
+            Number("Level", 0f, 0f, Story.Holder.lvlHolders.Count - 1));
         portal.levelHolders.AddRange(Story.Holder.lvlHolders);
         portal.scaleDownCurve = Make.Curve(0f, 1f);
         portal.enterPortalSf = Make.Sound("Portal");
@@ -275,66 +359,80 @@ public static partial class Catalogue
         return go;
     }
 
-    // An event linked to others by id; the enter trigger is a 1 x 1 zone that levels scale, the rest are markers.
-    static GameObject Event<T>(string name, params float[] values) where T : InteractBase
+    // An event linked to others by id; the enter trigger is a 1 x 1 zone that levels scale, the rest are markers. Those
+    // that start a target id draw their own line to it.
+    static GameObject Event<T>(string name, params Row[] rows) where T : InteractBase
     {
         GameObject go = Asset(name);
-        if (typeof(T) == typeof(EventEnterTrigger)) Trigger(go, 1f, 1f);
-        Values(go.AddComponent<T>(), values);
+        float size = typeof(T) == typeof(EventEnterTrigger) ? 1f : 2f;
+        Trigger(go, size, size);
+        T script = Values(go.AddComponent<T>(), rows);
+        if (script is EventDelayTrigger delay) delay.customLinerender = startLink;
+        if (script is EventLoopTrigger loop) loop.customLinerender = startLink;
+        if (script is EventCutsceneTrigger cutscene) cutscene.customLinerender = startLink;
+        if (script is EventStaticCameraTrigger camera) camera.customLinerender = startLink;
+        if (script is EventOnStartTrigger onStart) onStart.questItemLinerenderer = itemLink;
         return go;
     }
 
-    // Values: its id, id of its targets, zoom, 1 = takes the camera (else gives it back).
+    // Its zoom, and whether it takes the camera (else gives it back).
     static GameObject StaticCamera()
     {
-        GameObject go = Event<EventStaticCameraTrigger>("StaticCameraTrigger", 0f, 0f, 30f, 1f);
+        GameObject go = Event<EventStaticCameraTrigger>("StaticCameraTrigger", Id(), Id("Target id"), Number("Zoom", 30f, 26f, 40f),
+            Toggle("Takes camera", 1f));
         go.GetComponent<EventStaticCameraTrigger>().camTriggerType = EventStaticCameraTrigger.StaticCameraTriggerTypes.exit;
         return go;
     }
 
-    // Played once a level run, when a player enters or its id is triggered. Values: its id, the dialog.
+    // Played once a level run, when a player enters or its id is triggered; the editor plays the dialog picked.
     static GameObject Narration()
     {
         GameObject go = Asset("AudioTrigger");
         Trigger(go, 1f, 1f);
-        EventAudioTrigger audio = Values(go.AddComponent<EventAudioTrigger>(), 0f, 0f);
+        EventAudioTrigger audio = Values(go.AddComponent<EventAudioTrigger>(), Id(), Number("Dialog", 0f, 0f, 0f));
+        go.GetComponent<AssetData>().customPropertyEvent[1] = true;
         audio.narratorDialogs.Add(new NarratorDialog { ids = new[] { "Narrator_Objects1", "Narrator_Objects2" }, textTimers = new[] { 2f, 2f },
             narratorDialog = Make.Sound("Narration") });
         return go;
     }
 
-    // Two layers behind it, on one of the camera's parallax layers. Values: sorting order, parallax layer.
+    // Two layers behind it, on one of the camera's parallax layers.
     static GameObject BackgroundHill()
     {
         GameObject go = Asset("BackgroundHill");
-        Values(go.AddComponent<SortOrderCheck>(), -10f, 1f).sprRen = go.GetComponent<SpriteRenderer>();
+        Trigger(go, 2f, 2f);
+        Values(go.AddComponent<SortOrderCheck>(), Number("Order", -10f, -50f, 50f), Number("Layer", 1f, 0f, TestScene.ParallaxLayers - 1)).sprRen
+            = go.GetComponent<SpriteRenderer>();
         BackgroundObject hill = go.AddComponent<BackgroundObject>();
         for (int i = 1; i <= 2; i++) hill.childList.Add(Make.Object<SpriteRenderer>("Layer " + i, go.transform).transform);
         hill.useParallax = true;
         return go;
     }
 
-    // Values: unused, unused, 1 = no blades.
+    // Its blades show while the value is 0.
     static GameObject Windmill()
     {
         GameObject go = Asset("Windmill");
+        Trigger(go, 2f, 2f);
         go.AddComponent<HoldChildren>();
-        Values(go.AddComponent<WindmillScript>(), 0f, 0f, 0f).spinSprite = new Sprite { name = "Blades" };
+        Values(go.AddComponent<WindmillScript>(), Unused, Unused, Toggle("Blades", 0f, true)).spinSprite = new Sprite { name = "Blades" };
         return go;
     }
 
     static GameObject Cloud()
     {
         GameObject go = Asset("Cloud");
+        Trigger(go, 2f, 2f);
         go.AddComponent<CloudScript>().cloudMaterials = new[] { new Material { name = "Cloud" } };
         return go;
     }
 
-    // Values: the sign.
+    // One of three signs.
     static GameObject Sign()
     {
         GameObject go = Asset("Sign");
-        Values(go.AddComponent<SignScript>(), 0f).signSprites.AddRange(Sprites("Sign", 3));
+        Trigger(go, 2f, 2f);
+        Values(go.AddComponent<SignScript>(), Number("Variant", 0f, 0f, 2f)).signSprites.AddRange(Sprites("Sign", 3));
         return go;
     }
 
@@ -342,6 +440,7 @@ public static partial class Catalogue
     static GameObject Bird()
     {
         GameObject go = Asset("Bird");
+        Trigger(go, 2f, 2f);
         BirdScript bird = go.AddComponent<BirdScript>();
         bird.anim = new[] { go.AddComponent<Animator>() };
         bird.scaredCurve = Make.Curve(0.2f, 0f);
@@ -349,21 +448,23 @@ public static partial class Catalogue
         return go;
     }
 
-    // Values: the grass.
+    // One of three trees, at random.
     static GameObject Tree()
     {
         GameObject go = Asset("Tree");
+        Trigger(go, 2f, 2f);
         go.AddComponent<TreeGenerator>().treeVariations = Sprites("Tree", 3);
         return go;
     }
 
-    // Five points laid out from a fixed root, each on a hinge to the one before.
+    // Five points laid out from a fixed root, each on a hinge to the one before; the window's Value lengthens it.
     static GameObject Vine()
     {
         GameObject go = Asset("HangingVine");
+        Trigger(go, 2f, 2f);
         Rigidbody2D previous = go.AddComponent<Rigidbody2D>();
         previous.isKinematic = true;
-        HangingVine vine = go.AddComponent<HangingVine>();
+        HangingVine vine = Values(go.AddComponent<HangingVine>());
         for (int i = 1; i <= 5; i++)
         {
             GameObject point = Make.Object("VinePoint" + i, go.transform);
@@ -377,14 +478,36 @@ public static partial class Catalogue
         return go;
     }
 
-    // Values: the look (its sprite and collider).
+    // One of two looks (its sprite and collider).
     static GameObject ForegroundRock()
     {
         GameObject go = Asset("ForegroundRock");
         Trigger(go, 1f, 1f);
-        ForegroundScript rock = Values(go.AddComponent<ForegroundScript>(), 0f);
+        ForegroundScript rock = Values(go.AddComponent<ForegroundScript>(), Number("Variant", 0f, 0f, 1f));
         rock.mySprites.AddRange(Sprites("Foreground rock", 2));
         foreach (Sprite sprite in rock.mySprites) rock.variationDatas.Add(new VariationData { variationSprite = sprite, colSize = new Vector2(4f, 2f) });
+        return go;
+    }
+
+    // Ground in three looks, each with the collider that fits it; X and Z pick the look before placing, as for grass.
+    static GameObject Rock()
+    {
+        GameObject go = Block("Rock", GroundMaterial.GroundMaterials.dirt);
+        go.AddComponent<MatSwapPreview>();
+        ObjectMaterialSwapper rock = Values(go.AddComponent<ObjectMaterialSwapper>(), Number("Variant", 0f, 0f, 2f));
+        rock.spriteList.AddRange(Sprites("Rock", 3));
+        Vector2[] sizes = { new Vector2(1f, 1f), new Vector2(2f, 1f), new Vector2(1f, 2f) };
+        for (int i = 0; i < 3; i++) rock.variationDatas.Add(new VariationData { variationSprite = rock.spriteList[i], colSize = sizes[i] });
+        return go;
+    }
+
+    // In play the background gradient follows the camera's height between the marker and its end, Height above it; one a
+    // level, hidden in play.
+    static GameObject Gradient()
+    {
+        GameObject go = Asset("Gradient");
+        Trigger(go, 2f, 2f);
+        Values(go.AddComponent<GradientScript>(), Number("Height", 40f, 5f, 200f, 5f)).endPos = Make.Object<SpriteRenderer>("End", go.transform).transform;
         return go;
     }
 }

@@ -339,13 +339,14 @@ public static class LevelEditorScene
             AssetData data = go.GetComponent<AssetData>();
             Transform t = go.transform;
             Color color = go.GetComponent<SpriteRenderer>().color;
+            Collider2D collider = go.GetComponent<Collider2D>();
             Console.WriteLine("  object " + go.name + " tab " + data.tabIndex + " asset " + data.assetIndex + " at " + (Vector2)t.position
                 + " turn " + t.eulerAngles.z.ToString("0.#", CultureInfo.InvariantCulture) + " scale " + (Vector2)t.lossyScale
                 + (t.parent != null ? " in " + t.parent.name : "")
                 + (data.objValue.Count > 0 ? " values [" + string.Join(",", data.objValue.Select(v => v.ToString(CultureInfo.InvariantCulture))) + "]" : "")
                 + (data == LevelEditor.instance.selectedAssetData ? " selected" : "")
                 + (color != Color.white ? " colour " + color : "")
-                + (go.GetComponent<Collider2D>().enabled ? "" : " collision off"));
+                + (collider == null ? " no collider" : collider.enabled ? "" : " collision off"));
         }
     }
 }
