@@ -379,4 +379,68 @@ public class EditorTests : GameTest
         ClickAt(5f, -5f);
         Assert.Equal(2, Boxes.Count);
     }
+
+    // Objects without a collider of their own are picked by a box: the fan is selected, and keys 2, 3 and 5 lock the
+    // tree's, the cloud's and the loop event's layers.
+    [Fact]
+    public void ObjectsWithoutAColliderOfTheirOwnAreSelectedAndLockedByTheirBox()
+    {
+        IntoEditor();
+        foreach ((int tab, int slot, float x) in new[] { (2, 5, -10f), (4, 1, -5f), (1, 2, 5f), (3, 6, 10f) })
+        {
+            Pick(tab, slot);
+            ClickAt(x, 5f);
+        }
+        Drop();
+        ClickAt(-10f, 5f);
+        Assert.Equal("Fan(Clone)", LevelEditor.instance.selectedAssetData.name);
+        Play("+1 tap Alpha2\n+3 tap Alpha3\n+3 tap Alpha5");
+        Assert.Equal(new[] { false, true, false, false, false }, Boxes.Select(b => b.GetComponent<Collider2D>().enabled));
+    }
+
+    // Ids set in the properties window link a button to a move-player event (a line and an id label each); pressed in
+    // the tested level, the button moves the box there.
+    [Fact]
+    public void AButtonLinkedByIdInThePropertiesWindowStartsItsEventInTheTestedLevel()
+    {
+        IntoEditor();
+        Pick(0, 0);
+        ClickAt(0f, -3f);
+        Click(60f, 590f);
+        Play("", Engine.frame + 30);
+        Click(280f, 820f);
+        ClickAt(4f, -2f);
+        Pick(3, 8);
+        ClickAt(-3f, 0f);
+        Drop();
+        foreach ((float x, float y, float row) in new[] { (4f, -2f, 147f), (-3f, 0f, 187f) })
+        {
+            ClickAt(x, y);
+            Play("", Engine.frame + 20);
+            Click(790f, row);
+        }
+        Play("", Engine.frame + 20);
+        AssetData button = Box("Button").GetComponent<AssetData>();
+        Assert.Equal(new[] { Box("MovePlayerTrigger") }, button.storedConnectionObjects);
+        Assert.Equal(new[] { "1", "1" }, new[] { button, Box("MovePlayerTrigger").GetComponent<AssetData>() }.Select(a => a.myIdViz.idText.text));
+
+        WidenTheFloorAndTest("Link");
+        Play("+90 hold A 0.3s", Engine.frame + 180);
+        Assert.Equal((-3f, -1.5f), (MathF.Round(PlayerAt.x), MathF.Round(PlayerAt.y, 1)));
+    }
+
+    // The rock's look picked with X before placing gives its collider; the gradient's end is Height above it.
+    [Fact]
+    public void TheRocksLookGivesItsColliderAndTheGradientEndsItsHeightAboveIt()
+    {
+        IntoEditor();
+        Pick(0, 3);
+        Play("+1 tap X");
+        ClickAt(5f, -5f);
+        Pick(1, 5);
+        ClickAt(-5f, -5f);
+        Play("", Engine.frame + 2);
+        Assert.Equal(new Vector2(2f, 1f), Box("Rock").GetComponent<BoxCollider2D>().size);
+        Assert.Equal(new Vector2(-5f, 35f), (Vector2)Box("Gradient").GetComponent<GradientScript>().endPos.position);
+    }
 }
