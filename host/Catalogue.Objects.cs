@@ -375,7 +375,7 @@ public static partial class Catalogue
         return go;
     }
 
-    // Its zoom, and whether it takes the camera (else gives it back).
+    // Values: its id, id of its targets, zoom, 1 = takes the camera (else gives it back).
     static GameObject StaticCamera()
     {
         GameObject go = Event<EventStaticCameraTrigger>("StaticCameraTrigger", Id(), Id("Target id"), Number("Zoom", 30f, 26f, 40f),

@@ -364,22 +364,6 @@ public class EditorTests : GameTest
         Assert.Equal(new[] { new Vector2(5f, -5f), new Vector2(10f, -5f) }, Boxes.Skip(1).Select(At));
     }
 
-    // Locked layers' objects have no collision, so the mouse passes through them.
-    [Fact]
-    public void ObjectsOnALockedLayerCanBeNeitherSelectedNorDeleted()
-    {
-        IntoEditor();
-        Pick(0, 0);
-        ClickAt(5f, -5f);
-        Drop();
-        Play("+1 tap Alpha1");
-        ClickAt(5f, -5f);
-        Assert.Null(LevelEditor.instance.selectedAssetData);
-        Tool(Delete);
-        ClickAt(5f, -5f);
-        Assert.Equal(2, Boxes.Count);
-    }
-
     // Objects without a collider of their own are picked by a box: the fan is selected, and keys 2, 3 and 5 lock the
     // tree's, the cloud's and the loop event's layers.
     [Fact]
@@ -442,5 +426,21 @@ public class EditorTests : GameTest
         Play("", Engine.frame + 2);
         Assert.Equal(new Vector2(2f, 1f), Box("Rock").GetComponent<BoxCollider2D>().size);
         Assert.Equal(new Vector2(-5f, 35f), (Vector2)Box("Gradient").GetComponent<GradientScript>().endPos.position);
+    }
+
+    // Locked layers' objects have no collision, so the mouse passes through them.
+    [Fact]
+    public void ObjectsOnALockedLayerCanBeNeitherSelectedNorDeleted()
+    {
+        IntoEditor();
+        Pick(0, 0);
+        ClickAt(5f, -5f);
+        Drop();
+        Play("+1 tap Alpha1");
+        ClickAt(5f, -5f);
+        Assert.Null(LevelEditor.instance.selectedAssetData);
+        Tool(Delete);
+        ClickAt(5f, -5f);
+        Assert.Equal(2, Boxes.Count);
     }
 }
