@@ -72,7 +72,7 @@ public static partial class Catalogue
     }
 
     // The window's five rows, the ones not given blank. The row named Id is the id the editor shows and links by (an
-    // object without one reads its id from a blank row: 0); a button, ghost or event links on by its Target id, else its Id.
+    // object without one reads its id from its last blank row: 0); a button, ghost or event links on by its Target id, else its Id.
     static T Values<T>(T script, params Row[] rows) where T : Component
     {
         AssetData data = script.GetComponent<AssetData>();
@@ -90,7 +90,7 @@ public static partial class Catalogue
             data.invertedBool.Add(row.inverted);
             data.customPropertyEvent.Add(false);
         }
-        data.myObjectId = data.objString.IndexOf(data.objString.Contains("Id") ? "Id" : "");
+        data.myObjectId = data.objString.Contains("Id") ? data.objString.IndexOf("Id") : data.objString.LastIndexOf("");
         data.updateConnectionIndex = data.objString.Contains("Target id") ? data.objString.IndexOf("Target id") : data.myObjectId;
         if (data.objString.Contains("Id"))
         {
@@ -136,12 +136,13 @@ public static partial class Catalogue
         return go;
     }
 
-    // The item it unlocks, by the items' ids (up to 64).
+    // The item it unlocks, by the items' ids: the level file's. The editor shows no row for it, so a placed pickup can't
+    // hand out an unlock code's reward.
     static GameObject UnlockPickup()
     {
         GameObject go = Asset("UnlockPickup");
         Trigger(go, 2f, 2f);
-        UnlockPickupScript pickup = Values(go.AddComponent<UnlockPickupScript>(), Number("Item", 32f, 0f, 64f));
+        UnlockPickupScript pickup = Values(go.AddComponent<UnlockPickupScript>(), Number("", 32f, 32f, 32f));
         pickup.childArt = Make.Object<SpriteRenderer>("Item", go.transform).transform;
         pickup.offset = new Vector2(0f, 3f);
         pickup.touchPlayerSfx = Make.Sound("Unlock pickup");

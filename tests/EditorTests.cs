@@ -169,6 +169,20 @@ public class EditorTests : GameTest
     }
 
     [Fact]
+    public void APlacedUnlockPickupHasNoItemRowAndTheIdButtonsLeaveItsItem()
+    {
+        IntoEditor();
+        Pick(2, 3);
+        ClickAt(5f, 0f);
+        Drop();
+        ClickAt(5f, 0f);
+        Play("", Engine.frame + 20);
+        Assert.All(LevelEditor.instance.objectProperties.objRows, r => Assert.Equal("", r.propText.text));
+        Click(1410f, 147f);
+        Assert.Equal(32f, Box("UnlockPickup").GetComponent<AssetData>().objValue[0]);
+    }
+
+    [Fact]
     public void LevelPropertiesAreSavedAndLocksCollisionAndGridActOnTheLevelsObjects()
     {
         IntoEditor();
