@@ -376,14 +376,14 @@ public static partial class Catalogue
         return go;
     }
 
-    // Values: its id, id of its targets, zoom, 1 = takes the camera (else gives it back). In the editor one that takes it
-    // shows the view at its zoom: a 1 x 1 marker scaled to the 16:9 view of zoom 26, 27, ... 40.
+    // Takes the camera (or gives it back). In the editor one that takes it shows the view at its zoom: a 1 x 1 marker
+    // scaled to the 16:9 view of zoom 26, 27, ... 40.
     static GameObject StaticCamera()
     {
         GameObject go = Event<EventStaticCameraTrigger>("StaticCameraTrigger", Id(), Id("Target id"), Number("Zoom", 30f, 26f, 40f),
             Toggle("Takes camera", 1f));
-        go.GetComponent<EventStaticCameraTrigger>().camTriggerType = EventStaticCameraTrigger.StaticCameraTriggerTypes.exit;
         EventStaticCameraTrigger cam = go.GetComponent<EventStaticCameraTrigger>();
+        cam.camTriggerType = EventStaticCameraTrigger.StaticCameraTriggerTypes.exit;
         cam.markerObject = Make.Object<SpriteRenderer>("Marker", go.transform).gameObject;
         cam.markerObject.SetActive(false);
         for (int zoom = 26; zoom <= 40; zoom++) cam.markerSizes.Add(new Vector2(zoom * 2f * 16f / 9f, zoom * 2f));

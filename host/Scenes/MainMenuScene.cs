@@ -70,10 +70,7 @@ public static class MainMenuScene
         menu.leaderboardObject = Make.Object("Leaderboard", popup);
         menu.crowdControlMng = Make.Object("CrowdControl", canvas);
         menu.globalFriendsText = Make.Label("GlobalFriends", menu.leaderboardObject.transform, "Menu_Global").GetComponent<TextMeshProUGUI>();
-        // The events feed's featured level: hidden until the feed's picture arrives.
-        menu.readFile = menu.gameObject.AddComponent<ReadFileFromWeb>();
-        menu.readFile.featureNode = Make.Object("FeatureNode", canvas, 600f, -100f).transform;
-        menu.readFile.featuredLevel = Make.Object<Image>("FeaturedLevel", menu.readFile.featureNode);
+        menu.readFile = Feed(menu, canvas, 600f, -100f);
         UnlockScreen.Build(menu);
         Make.Placeholders(menu);
 
@@ -126,5 +123,14 @@ public static class MainMenuScene
         MenuScaler scaler = Make.Object<MenuScaler>(name, node.transform);
         scaler.ignoreNavigation = true;
         return scaler.transform;
+    }
+
+    // The events feed on the owner's object, and the featured level it fills: hidden until the feed's picture arrives.
+    public static ReadFileFromWeb Feed(Component owner, Transform canvas, float x, float y)
+    {
+        ReadFileFromWeb feed = owner.gameObject.AddComponent<ReadFileFromWeb>();
+        feed.featureNode = Make.Object("FeatureNode", canvas, x, y).transform;
+        feed.featuredLevel = Make.Object<Image>("FeaturedLevel", feed.featureNode);
+        return feed;
     }
 }

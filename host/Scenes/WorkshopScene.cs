@@ -17,11 +17,8 @@ public static class WorkshopScene
         menu.browseLevelNode = MainMenuScene.Node("BrowseLevelNode", canvas);
         menu.browseTransform = menu.browseLevelNode.transform;
 
-        // The featured level: hidden until the feed's picture arrives; X opens its link.
-        ReadFileFromWeb feed = menu.gameObject.AddComponent<ReadFileFromWeb>();
-        menu.readFromFile = feed;
-        feed.featureNode = Make.Object("FeatureNode", canvas, 400f, 0f).transform;
-        feed.featuredLevel = Make.Object<Image>("FeaturedLevel", feed.featureNode);
+        // The featured level; X opens its link.
+        ReadFileFromWeb feed = menu.readFromFile = MainMenuScene.Feed(menu, canvas, 400f, 0f);
         menu.featureBtnIcon = Make.Object<Text>("FeatureButton", feed.featureNode, -100f, -150f);
         Make.Label("FeatureText", feed.featureNode, "Custom_Featured", 0f, -150f);
         Make.Placeholders(menu, feed);
