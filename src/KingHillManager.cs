@@ -88,6 +88,7 @@ public class KingHillManager : MonoBehaviour
         if (h.Length == 0)
         {
             gameObject.SetActive(false);
+            return;
         }
         for (int i = 0; i < h.Length; i++)
         {
@@ -104,7 +105,7 @@ public class KingHillManager : MonoBehaviour
 
             LeaderboardUser l = new LeaderboardUser();
             // Names are drawn at random and may repeat. RemovePlayer looks players up by this
-            // name.
+            // name and their playerId.
             l.usrName = FakeName();
             p[i].userName = l.usrName;
             l.usrBox = p[i].GetComponent<PlayerOutfit>().bodyArt;
@@ -295,9 +296,11 @@ public class KingHillManager : MonoBehaviour
     {
         for (int i = 0; i < leaderboardUsers.Count; i++)
         {
-            if (leaderboardUsers[i].usrName == userName)
+            if (leaderboardUsers[i].usrName == userName && leaderboardUsers[i].playerIndex == playerObject.playerId)
             {
                 leaderboardUsers.RemoveAt(i);
+                barImgList.RemoveAt(i);
+                break;
             }
         }
         if (currentHill.playersInHill.Contains(playerObject))

@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Rewired;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 // Local versus parties, through the start program's launch, the main menu's party screens and the TestScene builder,
@@ -152,6 +154,42 @@ public class VersusTests : GameTest
         Assert.Equal(1, Save.versusRoundsPlayed);
         Until(() => Engine.sceneLoads == loads + 1);
         Assert.Single(Save.versusLevels);
+    }
+
+    [Fact]
+    public void KingOfTheHillRemovesOnlyThePlayerGivenAndKeepsEachBarOnItsPlayer()
+    {
+        Party(2, 200, 201, 204);
+        KingHillManager hill = KingHillManager.instance;
+        // The names are drawn at random: here all three the same. Bar i is the i-th player's.
+        hill.leaderboardUsers.ForEach(u => u.usrName = "Hopper");
+        PlayerMovement[] players = hill.playerList.ToArray();
+        Image[] bars = hill.barImgList.ToArray();
+        hill.RemovePlayer("Hopper", players[1]);
+        Assert.Equal(new[] { players[0].playerId, players[2].playerId }, hill.leaderboardUsers.Select(u => u.playerIndex));
+        hill.leaderboardUsers[1].usrScore = 4f;
+        Frames(1);
+        Assert.Equal(0.4f, bars[2].transform.localScale.x, 2);
+    }
+
+    [Fact]
+    public void KingOfTheHillInALevelWithoutAHillTurnsItsManagerOff()
+    {
+        // Level 202 (Last Box Standing: no hill) played as King of the Hill.
+        LevelHolder level = Story.LevelFile(202);
+        level.myLevelAsset = new TextAsset(level.myLevelAsset.text.Replace("\"gameMode\": 3", "\"gameMode\": 2"));
+        ToJoinScreen(1);
+        Join(1);
+        Ready();
+        Ready(0);
+        MainMenu.instance.versusLevelList = new List<LevelHolder> { level, level, level };
+        int errors = 0;
+        Application.logMessageReceived += (message, stack, type) => errors += type == LogType.Exception ? 1 : 0;
+        Play("+0s tap S");
+        Until(() => SceneManager.GetActiveScene().name == "TestScene");
+        Frames(30);
+        Assert.False(KingHillManager.instance.gameObject.activeSelf);
+        Assert.Equal(0, errors);
     }
 
     [Fact]
