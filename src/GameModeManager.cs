@@ -98,15 +98,14 @@ public class GameModeManager : MonoBehaviour
                 scaleTimer = scaleRate;
             }
             scalePerc = scaleTimer / scaleRate;
+            // Once a frame, however many entries scale.
+            shineObj.Rotate(0f, 0f, 20f * Time.deltaTime);
+            shineTimer += Time.deltaTime;
+            shineObj.localScale = Vector2.LerpUnclamped(Vector2.zero, Vector2.one, shineCurve.Evaluate(shineTimer));
         }
         for (int i = 0; i < scalingEntries.Count; i++)
         {
             scalingEntries[i].localScale = Vector2.LerpUnclamped(Vector2.zero, Vector2.one, scaleUpCurve.Evaluate(scalePerc));
-            // Inside the loop, so the shine rotates and its timer advances once per scaling entry
-            // each frame.
-            shineObj.Rotate(0f, 0f, 20f * Time.deltaTime);
-            shineTimer += Time.deltaTime;
-            shineObj.localScale = Vector2.LerpUnclamped(Vector2.zero, Vector2.one, shineCurve.Evaluate(shineTimer));
         }
     }
 
