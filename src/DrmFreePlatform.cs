@@ -31,6 +31,7 @@ public class DrmFreePlatform : IManager
         if (File.Exists(Application.persistentDataPath + "/HoplegsAlphaSavefile.dat"))
         {
             BinaryFormatter bf = new BinaryFormatter();
+            bf.Binder = new SaveFileBinder();
             FileStream file = File.Open(Application.persistentDataPath + "/HoplegsAlphaSavefile.dat", FileMode.Open);
 
             PlayerData data = (PlayerData)bf.Deserialize(file);
@@ -69,6 +70,7 @@ public class DrmFreePlatform : IManager
         if (File.Exists(Application.persistentDataPath + "/SettingsDevFile.dat"))
         {
             BinaryFormatter bf = new BinaryFormatter();
+            bf.Binder = new SaveFileBinder();
             FileStream file = File.Open(Application.persistentDataPath + "/SettingsDevFile.dat", FileMode.Open);
 
             SettingsData data = (SettingsData)bf.Deserialize(file);

@@ -54,6 +54,7 @@ public class IosPlatform : IManager
         if (File.Exists(Application.persistentDataPath + "/TaniNaniSave.dat"))
         {
             BinaryFormatter bf = new BinaryFormatter();
+            bf.Binder = new SaveFileBinder();
             FileStream file = File.Open(Application.persistentDataPath + "/TaniNaniSave.dat", FileMode.Open);
 
             PlayerData data = (PlayerData)bf.Deserialize(file);
@@ -92,6 +93,7 @@ public class IosPlatform : IManager
         if (File.Exists(Application.persistentDataPath + "/SettingsDev.dat"))
         {
             BinaryFormatter bf = new BinaryFormatter();
+            bf.Binder = new SaveFileBinder();
             FileStream file = File.Open(Application.persistentDataPath + "/SettingsDev.dat", FileMode.Open);
 
             SettingsData data = (SettingsData)bf.Deserialize(file);

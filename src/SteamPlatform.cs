@@ -33,6 +33,7 @@ public class SteamPlatform : IManager
         if (File.Exists(Application.persistentDataPath + "/HoplegsSavefile.dat"))
         {
 			BinaryFormatter bf = new BinaryFormatter();
+			bf.Binder = new SaveFileBinder();
             FileStream file = File.Open(Application.persistentDataPath + "/HoplegsSavefile.dat", FileMode.Open);
 
             PlayerData data = (PlayerData)bf.Deserialize(file);
@@ -77,6 +78,7 @@ public class SteamPlatform : IManager
         if (File.Exists(Application.persistentDataPath + "/Settings.dat"))
         {
             BinaryFormatter bf = new BinaryFormatter();
+            bf.Binder = new SaveFileBinder();
             FileStream file = File.Open(Application.persistentDataPath + "/Settings.dat", FileMode.Open);
 
             SettingsData data = (SettingsData)bf.Deserialize(file);

@@ -1,4 +1,6 @@
 using System.IO;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -51,6 +53,10 @@ public class StartupTests : GameTest
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
         Assert.Equal(1, SystemSaveSettings.instance.firstControllerMode);
         Assert.Equal(new[] { 100 }, SaveManager.instance.completedLevels);
+
+        // A file that names a type the progress file never holds (the outfits' data) is refused, not built.
+        using (FileStream file = File.Create(Progress)) new BinaryFormatter().Serialize(file, new OutfitData());
+        Assert.Throws<SerializationException>(() => PlatformScript.instance.Load());
     }
 
     [Fact]
