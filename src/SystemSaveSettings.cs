@@ -72,6 +72,8 @@ public class SystemSaveSettings : MonoBehaviour
     {
         if (instance == null)
         {
+            // DontDestroyOnLoad keeps only a root object, so a child is taken out of its parent first.
+            transform.parent = null;
             DontDestroyOnLoad(gameObject);
             instance = this;
         }

@@ -81,6 +81,17 @@ public class SettingsTests : GameTest
     }
 
     [Fact]
+    public void SettingsPlacedUnderAnotherObjectOutliveASceneChange()
+    {
+        FirstLaunch();
+        SystemSaveSettings.instance = null;
+        SystemSaveSettings settings = Make.Object<SystemSaveSettings>("Settings", new GameObject("Holder").transform);
+        Play("+1 load MainMenu", 0, 2);
+        Assert.False(settings == null);
+        Assert.Same(settings, SystemSaveSettings.instance);
+    }
+
+    [Fact]
     public void ResolutionWaitsForConfirmLeavingKeepsItPendingAndReturnAppliesIt()
     {
         FirstLaunch();
