@@ -21,6 +21,8 @@ public class AutoSplit : MonoBehaviour
     public bool isConnected;
     public Socket _client;
     public bool running;
+    // Set when the connect ends without a connection (no timer listening), so Start stops waiting.
+    bool connectFailed;
     private void Awake()
     {
         // Create Singleton, kept alive while moving through scenes
@@ -42,31 +44,39 @@ public class AutoSplit : MonoBehaviour
         socketEventArg.RemoteEndPoint = new IPEndPoint(ipAddress, 16834);
         socketEventArg.UserToken = socketEventArg;
         socketEventArg.Completed += new EventHandler<SocketAsyncEventArgs>(ConnectComplete);
-        _client.ConnectAsync(socketEventArg);
+        // A connect that finishes at once returns false and raises no Completed event.
+        if (!_client.ConnectAsync(socketEventArg)) ConnectComplete(_client, socketEventArg);
     }
 
     void ConnectComplete(object sender, SocketAsyncEventArgs e)
     {
+        // Raised for a failed connect too.
+        if (e.SocketError != SocketError.Success)
+        {
+            connectFailed = true;
+            return;
+        }
         Debug.LogError("Should be connected");
         isConnected = true;
     }
     // Start is called before the first frame update
     IEnumerator Start()
     {
-        // The socket is created here, so SplitTime, Pause and UnPause throw if called before Start
-        // has run.
+        // The socket is created here; SplitTime, Pause and UnPause send nothing until it is connected.
         _client = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
         var ipAddress = IPAddress.Parse("127.0.0.1");
         var socketEventArg = new SocketAsyncEventArgs();
         socketEventArg.RemoteEndPoint = new IPEndPoint(ipAddress, 16834);
         socketEventArg.UserToken = socketEventArg;
         socketEventArg.Completed += new EventHandler<SocketAsyncEventArgs>(ConnectComplete);
-        _client.ConnectAsync(socketEventArg);
+        // A connect that finishes at once returns false and raises no Completed event.
+        if (!_client.ConnectAsync(socketEventArg)) ConnectComplete(_client, socketEventArg);
         Debug.LogError("Start connect");
         // Waits a frame at a time until the async connect callback sets isConnected; the reset is
-        // sent only after that.
+        // sent only after that, and never if the connect failed.
         while (!isConnected)
         {
+            if (connectFailed) yield break;
             Debug.LogError("Not connected yet");
             yield return null;
         }
@@ -98,7 +108,7 @@ public class AutoSplit : MonoBehaviour
         string message = "split" + "\r\n";
 
         var data = Encoding.UTF8.GetBytes(message);
-        _client.Send(data);
+        if ((_client != null) && (_client.Connected)) _client.Send(data);
     }
     public void Pause()
     {
@@ -109,7 +119,7 @@ public class AutoSplit : MonoBehaviour
         string message = "pause" + "\r\n";
 
         var data = Encoding.UTF8.GetBytes(message);
-        _client.Send(data);
+        if ((_client != null) && (_client.Connected)) _client.Send(data);
     }
     Stopwatch _globalStopwatch = new Stopwatch();
 
@@ -120,6 +130,6 @@ public class AutoSplit : MonoBehaviour
         string message = "resume" + "\r\n";
 
         var data = Encoding.UTF8.GetBytes(message);
-        _client.Send(data);
+        if ((_client != null) && (_client.Connected)) _client.Send(data);
     }
 }

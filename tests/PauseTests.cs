@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -52,6 +53,22 @@ public class PauseTests : GameTest
         Assert.False(Pause.pauseActive);
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(1, Splitter("isRunning"));
+    }
+
+    [Fact]
+    public void WithNoTimerProgramRunningTheTimerLinkStaysUnconnectedAndItsPauseResumeAndSplitSendNothing()
+    {
+        FirstLaunch();
+        AutoSplit link = Make.Object<AutoSplit>("AutoSplit");
+        link.SplitTime();
+        Frames(1);
+        // The refused connect ends on another thread.
+        Thread.Sleep(500);
+        Frames(2);
+        Assert.False(link.isConnected);
+        link.Pause();
+        link.UnPause();
+        link.SplitTime();
     }
 
     [Fact]
