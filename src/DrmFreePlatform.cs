@@ -32,7 +32,7 @@ public class DrmFreePlatform : IManager
         {
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new SaveFileBinder();
-            FileStream file = File.Open(Application.persistentDataPath + "/HoplegsAlphaSavefile.dat", FileMode.Open);
+            using FileStream file = File.Open(Application.persistentDataPath + "/HoplegsAlphaSavefile.dat", FileMode.Open);
 
             PlayerData data = (PlayerData)bf.Deserialize(file);
             file.Close();
@@ -71,7 +71,7 @@ public class DrmFreePlatform : IManager
         {
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new SaveFileBinder();
-            FileStream file = File.Open(Application.persistentDataPath + "/SettingsDevFile.dat", FileMode.Open);
+            using FileStream file = File.Open(Application.persistentDataPath + "/SettingsDevFile.dat", FileMode.Open);
 
             SettingsData data = (SettingsData)bf.Deserialize(file);
             file.Close();

@@ -55,7 +55,7 @@ public class IosPlatform : IManager
         {
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new SaveFileBinder();
-            FileStream file = File.Open(Application.persistentDataPath + "/TaniNaniSave.dat", FileMode.Open);
+            using FileStream file = File.Open(Application.persistentDataPath + "/TaniNaniSave.dat", FileMode.Open);
 
             PlayerData data = (PlayerData)bf.Deserialize(file);
             file.Close();
@@ -94,7 +94,7 @@ public class IosPlatform : IManager
         {
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new SaveFileBinder();
-            FileStream file = File.Open(Application.persistentDataPath + "/SettingsDev.dat", FileMode.Open);
+            using FileStream file = File.Open(Application.persistentDataPath + "/SettingsDev.dat", FileMode.Open);
 
             SettingsData data = (SettingsData)bf.Deserialize(file);
             file.Close();

@@ -35,8 +35,10 @@ public static class SteamImages
                 ret.LoadRawTextureData(Image);
                 ret.Apply();
                 // Steam rows start at the top while Unity textures start at the bottom, so the
-                // image is mirrored vertically.
-                return FlipTexture(ret);
+                // image is mirrored vertically; the unflipped texture is then no longer needed.
+                Texture2D flipped = FlipTexture(ret);
+                Object.Destroy(ret);
+                return flipped;
             }
             else
             {

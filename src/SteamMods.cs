@@ -257,10 +257,11 @@ public static class SteamMods
         var call = new CallResult<SteamUGCQueryCompleted_t>();
         call.Set(apiCall, delegate(SteamUGCQueryCompleted_t callRes, bool isFail)
         {
-            // On failure the callback never fires and the query handle is not released.
+            // On failure the callback never fires.
             if (isFail || callRes.m_eResult != EResult.k_EResultOK)
             {
                 Debug.LogErrorFormat("MOD: Could not query data, result is failure: {0}, {1}", isFail, callRes.m_eResult);
+                SteamUGC.ReleaseQueryUGCRequest(callRes.m_handle);
                 return;
             }
             // The callback runs before release, so it must read results from m_handle
@@ -352,6 +353,7 @@ public static class SteamMods
         {
             yield return new WaitForSeconds(0.05f);
         }
+        SteamUGC.ReleaseQueryUGCRequest(detailsReq);
 
         // If we have a queri'd response, go ahead and process the items, downloading if needs be
         while (DownloadQueue.Count > 0)

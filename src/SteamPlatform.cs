@@ -34,7 +34,7 @@ public class SteamPlatform : IManager
         {
 			BinaryFormatter bf = new BinaryFormatter();
 			bf.Binder = new SaveFileBinder();
-            FileStream file = File.Open(Application.persistentDataPath + "/HoplegsSavefile.dat", FileMode.Open);
+            using FileStream file = File.Open(Application.persistentDataPath + "/HoplegsSavefile.dat", FileMode.Open);
 
             PlayerData data = (PlayerData)bf.Deserialize(file);
             file.Close();
@@ -79,7 +79,7 @@ public class SteamPlatform : IManager
         {
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new SaveFileBinder();
-            FileStream file = File.Open(Application.persistentDataPath + "/Settings.dat", FileMode.Open);
+            using FileStream file = File.Open(Application.persistentDataPath + "/Settings.dat", FileMode.Open);
 
             SettingsData data = (SettingsData)bf.Deserialize(file);
             file.Close();
