@@ -54,7 +54,8 @@ public class AndroidPlatform : IManager
         if (File.Exists(Application.persistentDataPath + "/TaniNaniSave.dat"))
         {
 			BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Open(Application.persistentDataPath + "/TaniNaniSave.dat", FileMode.Open);
+			bf.Binder = new SaveFileBinder();
+            using FileStream file = File.Open(Application.persistentDataPath + "/TaniNaniSave.dat", FileMode.Open);
 
             PlayerData data = (PlayerData)bf.Deserialize(file);
             file.Close();
@@ -92,7 +93,8 @@ public class AndroidPlatform : IManager
         if (File.Exists(Application.persistentDataPath + "/SettingsDev.dat"))
         {
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Open(Application.persistentDataPath + "/SettingsDev.dat", FileMode.Open);
+            bf.Binder = new SaveFileBinder();
+            using FileStream file = File.Open(Application.persistentDataPath + "/SettingsDev.dat", FileMode.Open);
 
             SettingsData data = (SettingsData)bf.Deserialize(file);
             file.Close();

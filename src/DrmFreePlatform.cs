@@ -31,7 +31,8 @@ public class DrmFreePlatform : IManager
         if (File.Exists(Application.persistentDataPath + "/HoplegsAlphaSavefile.dat"))
         {
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Open(Application.persistentDataPath + "/HoplegsAlphaSavefile.dat", FileMode.Open);
+            bf.Binder = new SaveFileBinder();
+            using FileStream file = File.Open(Application.persistentDataPath + "/HoplegsAlphaSavefile.dat", FileMode.Open);
 
             PlayerData data = (PlayerData)bf.Deserialize(file);
             file.Close();
@@ -69,7 +70,8 @@ public class DrmFreePlatform : IManager
         if (File.Exists(Application.persistentDataPath + "/SettingsDevFile.dat"))
         {
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Open(Application.persistentDataPath + "/SettingsDevFile.dat", FileMode.Open);
+            bf.Binder = new SaveFileBinder();
+            using FileStream file = File.Open(Application.persistentDataPath + "/SettingsDevFile.dat", FileMode.Open);
 
             SettingsData data = (SettingsData)bf.Deserialize(file);
             file.Close();

@@ -33,7 +33,8 @@ public class SteamPlatform : IManager
         if (File.Exists(Application.persistentDataPath + "/HoplegsSavefile.dat"))
         {
 			BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Open(Application.persistentDataPath + "/HoplegsSavefile.dat", FileMode.Open);
+			bf.Binder = new SaveFileBinder();
+            using FileStream file = File.Open(Application.persistentDataPath + "/HoplegsSavefile.dat", FileMode.Open);
 
             PlayerData data = (PlayerData)bf.Deserialize(file);
             file.Close();
@@ -77,7 +78,8 @@ public class SteamPlatform : IManager
         if (File.Exists(Application.persistentDataPath + "/Settings.dat"))
         {
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Open(Application.persistentDataPath + "/Settings.dat", FileMode.Open);
+            bf.Binder = new SaveFileBinder();
+            using FileStream file = File.Open(Application.persistentDataPath + "/Settings.dat", FileMode.Open);
 
             SettingsData data = (SettingsData)bf.Deserialize(file);
             file.Close();
