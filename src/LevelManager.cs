@@ -381,8 +381,8 @@ public class LevelManager : MonoBehaviour
             && InputManager.instance.rbBtnDwn
             && SaveManager.instance.uLevelName == ""))
         {
-            // Entering screenshot mode freezes the game with timeScale 0, but leaving it does not
-            // restore timeScale in this code.
+            // Entering screenshot mode freezes the game with timeScale 0; leaving it restores 1,
+            // unless the pause menu is open and keeps it at 0.
             inScreenshotMode = !inScreenshotMode;
             PlayerMovement.instance.gameObject.GetComponent<PlayerAccessibility>().HideButtons(!inScreenshotMode);
 
@@ -410,6 +410,9 @@ public class LevelManager : MonoBehaviour
                 {
                     textsInScreenshot[i].transform.localScale = Vector2.zero;
                 }
+
+                if (!PauseManager.instance.pauseActive)
+                    Time.timeScale = 1;
 
                 // Leaving the mode re-enables every player sprite so a hidden player (toggled with
                 // LeftControl) does not stay hidden.

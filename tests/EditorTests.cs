@@ -303,6 +303,30 @@ public class EditorTests : GameTest
         Assert.Equal(new Vector3(4f, 4f, -10f), Camera.main.transform.position);
     }
 
+    // Two pads join and are ready for co-op, b on the co-op list goes back to the main menu and the editor is opened;
+    // out of screenshot mode the tested level runs again.
+    [Fact]
+    public void LeavingScreenshotModeWithTwoPlayersJoinedLetsTheTestedLevelRunAgain()
+    {
+        FirstLaunch("@6.5s tap S", 420);
+        string both(string at, string command) => $"{at} pad 0 {command}\n{at} pad 1 {command}\n";
+        string down = "+0.2s pad 0 axis LY -1\n+0.1s pad 0 axis LY 0\n";
+        LaterLaunch("@3s pad 0 tap A\n@4s pad 0 axis LY -1\n@4.1s pad 0 axis LY 0\n@4.5s pad 0 tap A\n@5s pad 1 tap A\n"
+            + both("@6.5s", "tap Start") + both("@7s", "axis LY -1") + both("@7.1s", "axis LY 0") + both("@7.3s", "axis LY -1")
+            + both("@7.4s", "axis LY 0") + both("@7.6s", "tap A") + "@9s pad 0 tap B\n" + down + down + down + "+0.2s pad 0 tap A",
+            0, Launch.GenericPad, Launch.GenericPad);
+        Play("", Engine.frame + 90);
+        Pick(0, 0);
+        ClickAt(0f, -3f);
+        Drop();
+        Tool(Test);
+        SaveAs("Duo");
+        Tool(Test);
+        Play("", Engine.frame + 90);
+        Play("+1 tap Tab\n+10 tap Tab");
+        Assert.Equal(1f, Time.timeScale);
+    }
+
     // The goal is the triggers tab's 13th entry, in the palette's second column; the box pushed into it ends the
     // tested level, and the end slate's Continue reopens the level in the editor.
     [Fact]
