@@ -70,31 +70,33 @@ public class MatPreviewManager : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.Z) && !Input.GetKey(KeyCode.LeftShift) && fakeIndex > 0)
             fakeIndex -= 1;
 
-        // maxIndex is set after indexing, so it follows the current list; with several variant
-        // components on one asset, the last block here decides the shown sprite.
+        // maxIndex is set after indexing, to the shortest list's end, so fakeIndex stays inside every
+        // list; with several variant components on one asset, the last block here decides the shown sprite.
+        if (grass != null || sign != null || swapper != null || foreground != null)
+            maxIndex = int.MaxValue;
         if (grass != null)
         {
             LevelEditor.instance.matSwapImage.sprite = grass.grassSprites[fakeIndex];
             // For example, 4 grass sprites give a maxIndex of 3.
-            maxIndex = grass.grassSprites.Count - 1;
+            maxIndex = Mathf.Min(maxIndex, grass.grassSprites.Count - 1);
             ghostSprite = LevelEditor.instance.matSwapImage.sprite;
         }
         if (sign != null)
         {
             LevelEditor.instance.matSwapImage.sprite = sign.signSprites[fakeIndex];
-            maxIndex = sign.signSprites.Count - 1;
+            maxIndex = Mathf.Min(maxIndex, sign.signSprites.Count - 1);
             ghostSprite = LevelEditor.instance.matSwapImage.sprite;
         }
         if (swapper != null)
         {
             LevelEditor.instance.matSwapImage.sprite = swapper.spriteList[fakeIndex];
-            maxIndex = swapper.spriteList.Count - 1;
+            maxIndex = Mathf.Min(maxIndex, swapper.spriteList.Count - 1);
             ghostSprite = LevelEditor.instance.matSwapImage.sprite;
         }
         if (foreground != null)
         {
             LevelEditor.instance.matSwapImage.sprite = foreground.mySprites[fakeIndex];
-            maxIndex = foreground.mySprites.Count - 1;
+            maxIndex = Mathf.Min(maxIndex, foreground.mySprites.Count - 1);
             ghostSprite = LevelEditor.instance.matSwapImage.sprite;
         }
     }
