@@ -209,7 +209,7 @@ public class MatPreviewManager : MonoBehaviour
 
     /// <summary>
     /// Saves the current fakeIndex into the object's objValue slot; when pasting, the index is
-    /// first read back from the object's sprite.
+    /// first read back from the object's sprite, and the open preview's index is kept.
     /// </summary>
     public void SetSprite(GameObject go, bool beingPasted)
     {
@@ -217,6 +217,7 @@ public class MatPreviewManager : MonoBehaviour
         {
             AssetData ad = go.GetComponent<AssetData>();
             int objIndex = ad.GetComponent<MatSwapPreview>().objIndex;
+            int previewIndex = fakeIndex;
 
             if (beingPasted)
                 FindFakeIndex(go);
@@ -224,20 +225,22 @@ public class MatPreviewManager : MonoBehaviour
             // Nothing is written unless the object has one of the four variant components.
             if (ad.GetComponent<GrassPlacer>() != null || ad.GetComponent<SignScript>() != null || ad.GetComponent<ObjectMaterialSwapper>() != null || ad.GetComponent<ForegroundScript>() != null)
                 ad.objValue[objIndex] = fakeIndex;
+            fakeIndex = previewIndex;
         }
     }
 
     /// <summary>
     /// Sets fakeIndex to the position of the renderer's current sprite in the variant list; if the
-    /// sprite isn't in the list, fakeIndex keeps its previous value.
+    /// sprite isn't in the list, fakeIndex keeps its previous value. The pasted object's components
+    /// are held in locals, so the open preview's fields are left alone.
     /// </summary>
     void FindFakeIndex(GameObject go)
     {
         SpriteRenderer sr = go.GetComponent<SpriteRenderer>();
-        ad = go.GetComponent<AssetData>();
+        AssetData ad = go.GetComponent<AssetData>();
         if (ad.GetComponent<GrassPlacer>() != null)
         {
-            grass = ad.GetComponent<GrassPlacer>();
+            GrassPlacer grass = ad.GetComponent<GrassPlacer>();
             for (int i = 0; i < grass.grassSprites.Count; i++)
             {
                 if (sr.sprite == grass.grassSprites[i])
@@ -249,7 +252,7 @@ public class MatPreviewManager : MonoBehaviour
         }
         if (ad.GetComponent<SignScript>() != null)
         {
-            sign = ad.GetComponent<SignScript>();
+            SignScript sign = ad.GetComponent<SignScript>();
             for (int i = 0; i < sign.signSprites.Count; i++)
             {
                 if (sr.sprite == sign.signSprites[i])
@@ -260,7 +263,7 @@ public class MatPreviewManager : MonoBehaviour
         }
         if (ad.GetComponent<ObjectMaterialSwapper>() != null)
         {
-            swapper = ad.GetComponent<ObjectMaterialSwapper>();
+            ObjectMaterialSwapper swapper = ad.GetComponent<ObjectMaterialSwapper>();
             for (int i = 0; i < swapper.spriteList.Count; i++)
             {
                 if (sr.sprite == swapper.spriteList[i])
@@ -271,7 +274,7 @@ public class MatPreviewManager : MonoBehaviour
         }
         if (ad.GetComponent<ForegroundScript>() != null)
         {
-            foreground = ad.GetComponent<ForegroundScript>();
+            ForegroundScript foreground = ad.GetComponent<ForegroundScript>();
             for (int i = 0; i < foreground.mySprites.Count; i++)
             {
                 if (sr.sprite == foreground.mySprites[i])
