@@ -127,6 +127,7 @@ public class EditorAssetButton : UiButton
         buttonName = "";
         buttonDesc = "";
         myImage.sprite = defaultImage;
+        realAssetIndex = -1;
 
         // The tab index picks the asset list; the count check skips slots beyond that tab's size.
         if(LevelEditor.instance.tabIndex == 0 && myIndex < AssetHolder.instance.terrainObjects.Count)
