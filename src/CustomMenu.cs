@@ -145,8 +145,9 @@ public class CustomMenu : MonoBehaviour
 				}
 				else
 				{
-					SaveManager.instance.customLevelPath.Remove(customLevelsJasonList[navIndex]);
-					SaveManager.instance.customLevelNames.Remove(customLevelsNameList[navIndex]);
+					int queued=SaveManager.instance.customLevelPath.IndexOf(customLevelsJasonList[navIndex]);
+					SaveManager.instance.customLevelPath.RemoveAt(queued);
+					SaveManager.instance.customLevelNames.RemoveAt(queued);
 					SoundEffectManager.instance.PlaySound(sfConfirm);
 				}
 				SetQueueNumber();
