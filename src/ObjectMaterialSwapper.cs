@@ -82,10 +82,10 @@ public class ObjectMaterialSwapper : MonoBehaviour
                 sprRen.sprite = spriteList[(int)ad.objValue[objValueIndex]];
             }
         }
-        if(overrideObject != null)
+        // An override object takes its sprite from variationDatas, so it changes nothing while that
+        // list is empty.
+        if(overrideObject != null && variationDatas.Count > 0)
         {
-            // This indexes variationDatas without checking its count, so an override object needs
-            // at least one variation.
             overrideSprRen.sprite = variationDatas[(int)ad.objValue[objValueIndex]].variationSprite;
             if (variationDatas.Count > 0 && overrideCol != null)
             {
