@@ -214,7 +214,10 @@ public class PropertyUiButton : UiButton
             }
             case PropertyTypes.toggleCollision:
             {
-                // Assumes the selection has a Collider2D, and flips whatever state it has now.
+                // Flips whatever state the selection's Collider2D has now; no selection or no
+                // Collider2D, nothing to flip.
+                if (LevelEditor.instance.selectedAssetData == null || LevelEditor.instance.selectedAssetData.GetComponent<Collider2D>() == null)
+                    break;
                 bool isOn = LevelEditor.instance.selectedAssetData.gameObject.GetComponent<Collider2D>().enabled;
                 EditorExtras.instance.ToggleCollisionOnObject(!isOn, LevelEditor.instance.selectedAssetData.gameObject);
                     break;
