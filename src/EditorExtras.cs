@@ -897,7 +897,6 @@ public class EditorExtras : MonoBehaviour
                     SetMinMaxObjectValues(1);
                 }
                 LevelEditor.instance.ConnectionsUpdate();
-                CheckPropertyChangeEvent();
                 if(LevelEditor.instance.selectedAssetData.customPropertyEvent.Count > 0)
                 {
                     if(LevelEditor.instance.selectedAssetData.customPropertyEvent[1])
@@ -916,7 +915,6 @@ public class EditorExtras : MonoBehaviour
                     SetMinMaxObjectValues(2);
                 }
                 LevelEditor.instance.ConnectionsUpdate();
-                CheckPropertyChangeEvent();
                 if(LevelEditor.instance.selectedAssetData.customPropertyEvent.Count > 0)
                 {
                     
@@ -936,7 +934,6 @@ public class EditorExtras : MonoBehaviour
                     SetMinMaxObjectValues(3);
                 }
                 LevelEditor.instance.ConnectionsUpdate();
-                CheckPropertyChangeEvent();
                 if(LevelEditor.instance.selectedAssetData.customPropertyEvent.Count > 0)
                 {
                     if(LevelEditor.instance.selectedAssetData.customPropertyEvent[3])
@@ -955,7 +952,6 @@ public class EditorExtras : MonoBehaviour
                     SetMinMaxObjectValues(4);
                 }
                 LevelEditor.instance.ConnectionsUpdate();
-                CheckPropertyChangeEvent();
                 if(LevelEditor.instance.selectedAssetData.customPropertyEvent.Count > 0)
                 {
                     
