@@ -70,31 +70,33 @@ public class MatPreviewManager : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.Z) && !Input.GetKey(KeyCode.LeftShift) && fakeIndex > 0)
             fakeIndex -= 1;
 
-        // maxIndex is set after indexing, so it follows the current list; with several variant
-        // components on one asset, the last block here decides the shown sprite.
+        // maxIndex is set after indexing, to the shortest list's end, so fakeIndex stays inside every
+        // list; with several variant components on one asset, the last block here decides the shown sprite.
+        if (grass != null || sign != null || swapper != null || foreground != null)
+            maxIndex = int.MaxValue;
         if (grass != null)
         {
             LevelEditor.instance.matSwapImage.sprite = grass.grassSprites[fakeIndex];
             // For example, 4 grass sprites give a maxIndex of 3.
-            maxIndex = grass.grassSprites.Count - 1;
+            maxIndex = Mathf.Min(maxIndex, grass.grassSprites.Count - 1);
             ghostSprite = LevelEditor.instance.matSwapImage.sprite;
         }
         if (sign != null)
         {
             LevelEditor.instance.matSwapImage.sprite = sign.signSprites[fakeIndex];
-            maxIndex = sign.signSprites.Count - 1;
+            maxIndex = Mathf.Min(maxIndex, sign.signSprites.Count - 1);
             ghostSprite = LevelEditor.instance.matSwapImage.sprite;
         }
         if (swapper != null)
         {
             LevelEditor.instance.matSwapImage.sprite = swapper.spriteList[fakeIndex];
-            maxIndex = swapper.spriteList.Count - 1;
+            maxIndex = Mathf.Min(maxIndex, swapper.spriteList.Count - 1);
             ghostSprite = LevelEditor.instance.matSwapImage.sprite;
         }
         if (foreground != null)
         {
             LevelEditor.instance.matSwapImage.sprite = foreground.mySprites[fakeIndex];
-            maxIndex = foreground.mySprites.Count - 1;
+            maxIndex = Mathf.Min(maxIndex, foreground.mySprites.Count - 1);
             ghostSprite = LevelEditor.instance.matSwapImage.sprite;
         }
     }
@@ -207,7 +209,7 @@ public class MatPreviewManager : MonoBehaviour
 
     /// <summary>
     /// Saves the current fakeIndex into the object's objValue slot; when pasting, the index is
-    /// first read back from the object's sprite.
+    /// first read back from the object's sprite, and the open preview's index is kept.
     /// </summary>
     public void SetSprite(GameObject go, bool beingPasted)
     {
@@ -215,6 +217,7 @@ public class MatPreviewManager : MonoBehaviour
         {
             AssetData ad = go.GetComponent<AssetData>();
             int objIndex = ad.GetComponent<MatSwapPreview>().objIndex;
+            int previewIndex = fakeIndex;
 
             if (beingPasted)
                 FindFakeIndex(go);
@@ -222,20 +225,22 @@ public class MatPreviewManager : MonoBehaviour
             // Nothing is written unless the object has one of the four variant components.
             if (ad.GetComponent<GrassPlacer>() != null || ad.GetComponent<SignScript>() != null || ad.GetComponent<ObjectMaterialSwapper>() != null || ad.GetComponent<ForegroundScript>() != null)
                 ad.objValue[objIndex] = fakeIndex;
+            fakeIndex = previewIndex;
         }
     }
 
     /// <summary>
     /// Sets fakeIndex to the position of the renderer's current sprite in the variant list; if the
-    /// sprite isn't in the list, fakeIndex keeps its previous value.
+    /// sprite isn't in the list, fakeIndex keeps its previous value. The pasted object's components
+    /// are held in locals, so the open preview's fields are left alone.
     /// </summary>
     void FindFakeIndex(GameObject go)
     {
         SpriteRenderer sr = go.GetComponent<SpriteRenderer>();
-        ad = go.GetComponent<AssetData>();
+        AssetData ad = go.GetComponent<AssetData>();
         if (ad.GetComponent<GrassPlacer>() != null)
         {
-            grass = ad.GetComponent<GrassPlacer>();
+            GrassPlacer grass = ad.GetComponent<GrassPlacer>();
             for (int i = 0; i < grass.grassSprites.Count; i++)
             {
                 if (sr.sprite == grass.grassSprites[i])
@@ -247,7 +252,7 @@ public class MatPreviewManager : MonoBehaviour
         }
         if (ad.GetComponent<SignScript>() != null)
         {
-            sign = ad.GetComponent<SignScript>();
+            SignScript sign = ad.GetComponent<SignScript>();
             for (int i = 0; i < sign.signSprites.Count; i++)
             {
                 if (sr.sprite == sign.signSprites[i])
@@ -258,7 +263,7 @@ public class MatPreviewManager : MonoBehaviour
         }
         if (ad.GetComponent<ObjectMaterialSwapper>() != null)
         {
-            swapper = ad.GetComponent<ObjectMaterialSwapper>();
+            ObjectMaterialSwapper swapper = ad.GetComponent<ObjectMaterialSwapper>();
             for (int i = 0; i < swapper.spriteList.Count; i++)
             {
                 if (sr.sprite == swapper.spriteList[i])
@@ -269,7 +274,7 @@ public class MatPreviewManager : MonoBehaviour
         }
         if (ad.GetComponent<ForegroundScript>() != null)
         {
-            foreground = ad.GetComponent<ForegroundScript>();
+            ForegroundScript foreground = ad.GetComponent<ForegroundScript>();
             for (int i = 0; i < foreground.mySprites.Count; i++)
             {
                 if (sr.sprite == foreground.mySprites[i])
