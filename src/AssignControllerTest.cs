@@ -226,8 +226,8 @@ public class AssignControllerTest : MonoBehaviour
     }
 
     /// <summary>
-    /// Each button press from a device not already used adds the next party player in join order.
-    /// The same press hands out at most one slot for that device.
+    /// Each button press from a device not already used adds the next party player in join order,
+    /// while a player slot is free. The same press hands out at most one slot for that device.
     /// </summary>
     public void FindParty()
     {
@@ -237,6 +237,11 @@ public class AssignControllerTest : MonoBehaviour
             if (ctrl.GetAnyButtonDown()) // player pressed a button on this Controller
             {
                 if (ctrl.name == "Mouse")
+                {
+                    return;
+                }
+
+                if (currentPlayerAssigning >= ReInput.players.playerCount)
                 {
                     return;
                 }

@@ -69,11 +69,14 @@ public class VersusTests : GameTest
     }
 
     [Fact]
-    public void FourPlayersJoinSetTheirOptionsReadyUpAndTheLongPartyQueuesAllFiveLevels()
+    public void FourPlayersJoinButNotAFifthSetTheirOptionsReadyUpAndTheLongPartyQueuesAllFiveLevels()
     {
-        ToJoinScreen(3);
+        ToJoinScreen(4);
         Join(3);
+        // A fifth device finds every slot taken.
+        Play("+0s pad 3 tap A");
         Assert.Equal(4, AssignControllerTest.instance.currentPlayerAssigning);
+        Assert.Equal(4, AssignControllerTest.instance.controllerIds.Count);
         Assert.Equal(4, Save.amountOfActivePlayers);
         Assert.All(MainMenu.instance.menuPlayerPartyEntries, e => Assert.True(e.active));
         Assert.Equal(new[] { "Pad 1", "Pad 2", "Pad 3" }, Enumerable.Range(1, 3).Select(i => ReInput.players.GetPlayer(i).controllers.Joysticks.Single().name));
