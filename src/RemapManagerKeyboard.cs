@@ -188,19 +188,19 @@ public class RemapManagerKeyboard : UnityEngine.MonoBehaviour
 			this.bindButtons[j].Refresh(this.currentPlayer, this.GetBindMap(RemapManagerKeyboard.BindState.Primary));
 			this.remapIcons.Add(this.bindButtons[j].myRemapIcon);
 		}
-		bool flag = false;
+		bool flag = this.bindButtons.Count > 0;
 		for (int k = 0; k < this.bindButtons.Count; k++)
 		{
-			if (this.bindButtons[k].primaryLabel.text == "None")
+			if (this.bindButtons[k].primaryLabel.text != "None")
 			{
-				flag = true;
+				flag = false;
 			}
 		}
-		// A single unbound row reloads the default keyboard maps for the current player and saves
-		// them, which discards every custom binding, not just the empty one.
+		// Only a map with no row bound at all is reloaded from the default keyboard maps and saved; a
+		// row left unbound by a remap keeps the other custom bindings.
 		if (flag)
 		{
-			Debug.LogError("Keyboard: Resetting remap because one or more buttons wasn't mapped to anything");
+			Debug.LogError("Keyboard: Resetting remap because no button was mapped to anything");
 			this.SetDefault();
 			ReInput.userDataStore.Save();
 			for (int l = 0; l < this.bindButtons.Count; l++)

@@ -546,15 +546,15 @@ public class RemapManagerT : MonoBehaviour
             remapIcons.Add(bindButtons[i].myRemapIcon);
         }
 
-        //check if any of the buttons has no binding
-        keepGoing = false;
-        // One unbound entry is enough to reset every binding of this controller type to defaults,
-        // dropping all custom assignments, not only the missing one.
+        //check if none of the buttons has a binding
+        keepGoing = bindButtons.Count > 0;
+        // Only when no entry is bound are the bindings of this controller type reset to defaults;
+        // an entry left unbound by a remap keeps the other custom assignments.
         for (int i = 0; i < bindButtons.Count; i++)
         {
-            if (bindButtons[i].primaryLabel.text == "None")
+            if (bindButtons[i].primaryLabel.text != "None")
             {
-                keepGoing = true;
+                keepGoing = false;
             }
         }
 

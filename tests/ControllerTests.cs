@@ -118,7 +118,7 @@ public class ControllerTests : GameTest
     }
 
     [Fact]
-    public void ATakenKeyIsClearedFromItsRowAndAnUnboundRowResetsTheMapAtTheNextJoin()
+    public void ATakenKeyIsClearedFromItsRowAndTheNextJoinKeepsTheNewKeys()
     {
         Start();
         Play("+0s tap S");
@@ -127,9 +127,9 @@ public class ControllerTests : GameTest
         Assert.Equal("D", Bound("aButton"));
         Assert.Equal("", Bound("bButton"));
         Start();
-        Play("+0s tap S");
-        Assert.Equal("S", Bound("aButton"));
-        Assert.Equal("D", Bound("bButton"));
+        Play("+0s tap D");
+        Assert.Equal("D", Bound("aButton"));
+        Assert.Equal("", Bound("bButton"));
     }
 
     [Fact]
@@ -165,7 +165,7 @@ public class ControllerTests : GameTest
     }
 
     [Fact]
-    public void APadRowTakesTheNextButtonAndBackSkipsIt()
+    public void APadRowTakesTheNextButtonBackSkipsItAndTheNextJoinKeepsTheNewButtons()
     {
         Start(Launch.GenericPad);
         Play("+0s pad 0 tap A\n+1s pad 0 axis LY -1\n+0.9s pad 0 axis LY 0\n+0.3s pad 0 tap A\n+1s pad 0 tap A\n+1s pad 0 tap A");
@@ -173,5 +173,9 @@ public class ControllerTests : GameTest
         Assert.Equal("Y", Bound("aButton"));
         Assert.Equal("B", Bound("bButton"));
         Assert.Equal("Ⓒ", AssignControllerTest.instance.plIcons[0].iconStrings[0]);
+        // Leg Y's row, cleared when Y went to Leg A, stays unbound at the next join and the new button stays.
+        Start(Launch.GenericPad);
+        Play("+0s pad 0 tap Y");
+        Assert.Equal("Y", Bound("aButton"));
     }
 }
