@@ -99,10 +99,9 @@ public class AssignControllerTest : MonoBehaviour
         // joins instead.
         if ((lookForPlayerTwo && currentPlayerAssigning == 1) || (MainMenu.instance != null && MainMenu.instance.waitingForPlayerTwo))
             {
-                if (MainMenu.instance != null && MainMenu.instance.insideUnlock) {
-                    return;
+                if (MainMenu.instance == null || !MainMenu.instance.insideUnlock) {
+                    FindSecondPlayer();
                 }
-            FindSecondPlayer();
 
             }
 

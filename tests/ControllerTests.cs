@@ -53,6 +53,17 @@ public class ControllerTests : GameTest
     }
 
     [Fact]
+    public void WhileASecondPlayerIsLookedForAPadJoinsOnTheUnlockScreen()
+    {
+        Start(Launch.GenericPad);
+        Play("+0s tap S");
+        AssignControllerTest.instance.lookForPlayerTwo = true;
+        Play("+0.3s tap DownArrow\n+0.2s tap DownArrow\n+0.2s tap DownArrow\n+0.2s tap DownArrow\n+0.2s tap S\n+1.2s pad 0 tap A");
+        Assert.Equal(2, AssignControllerTest.instance.currentPlayerAssigning);
+        Assert.True(MainMenu.instance.unlockMenus[1].gameObject.activeSelf);
+    }
+
+    [Fact]
     public void TwoPadsReadyPlayTheFirstCoopLevelEachMovingItsOwnBoxAndBothInTheGoalFinishIt()
     {
         Start(Launch.GenericPad, Launch.GenericPad);
