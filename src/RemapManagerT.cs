@@ -603,7 +603,7 @@ public class RemapManagerT : MonoBehaviour
         //set the text to Press New Button for [Action]
         pressNewButtonText.text = string.Format(pressNewButtonText.GetComponent<LabelLocalization>().translatedText, currentButton.actionLabel.text);
         //this keeps looping until we have a successfull button press via elementAssignmentChange.pollingInfo.success
-        Rewired.Joystick joystick;
+        Rewired.Controller joystick;
 
         // A successful poll is the only normal way out. "Menu Back" breaks with success still
         // false, so nothing is applied below, but the label reset, duplicate clearing, save and
@@ -616,9 +616,8 @@ public class RemapManagerT : MonoBehaviour
                 break;
             }
 
-            // Always reads the player's first joystick, so the player needs at least one joystick
-            // assigned while this runs.
-            joystick = player.controllers.Joysticks[0];
+            // Reads the controller the change is for: the player's joystick, or the keyboard.
+            joystick = ReInput.controllers.GetController(elementAssignmentChange.controllerType, elementAssignmentChange.controllerId);
 
             for (int j = 0; j < joystick.buttonCount; j++){
 
@@ -632,11 +631,8 @@ public class RemapManagerT : MonoBehaviour
                     inputDelay = 0.2f;
                     latestPressedButton = j;
                     //Add the pollingInfo to the element assignment?
-                    if (elementAssignmentChange.controllerType == ControllerType.Joystick)
-                    {
-                        //Create a new poller and touch a button
-                        elementAssignmentChange.pollingInfo = ReInput.players.Players[elementAssignmentChange.playerId].controllers.polling.PollControllerForFirstElementDown(ControllerType.Joystick, elementAssignmentChange.controllerId);
-                    }
+                    //Create a new poller and touch a button
+                    elementAssignmentChange.pollingInfo = ReInput.players.Players[elementAssignmentChange.playerId].controllers.polling.PollControllerForFirstElementDown(elementAssignmentChange.controllerType, elementAssignmentChange.controllerId);
                 }
                 
             }

@@ -157,6 +157,8 @@ namespace Rewired
             public IList<Joystick> Joysticks => controllerList.OfType<Joystick>().ToList().AsReadOnly();
             public Keyboard Keyboard => (Keyboard)controllerList[0];
             public Joystick GetJoystick(int joystickId) => controllerList.OfType<Joystick>().FirstOrDefault(j => j.id == joystickId);
+            public Controller GetController(ControllerType controllerType, int controllerId) =>
+                controllerList.FirstOrDefault(c => c.identifier.controllerType == controllerType && c.id == controllerId);
             public bool IsJoystickAssigned(Joystick joystick) => playerList.Any(p => p.controllers.ContainsController(joystick));
         }
     }
