@@ -375,13 +375,13 @@ public class RemapManagerKeyboard : UnityEngine.MonoBehaviour
 	{
 		// mapCategories is indexed by BindState, so the enum order must match it: Primary gives
 		// "Primary" and Alt gives "Alternate".
-		ControllerMap map = ReInput.players.Players[this.currentPlayer].controllers.maps.GetMap(this.GetCurrentControllerType(), this.currentPlayer, this.mapCategories[(int)state], "Default");
+		ControllerMap map = ReInput.players.Players[this.currentPlayer].controllers.maps.GetMap(this.GetCurrentControllerType(), ReInput.controllers.Keyboard.id, this.mapCategories[(int)state], "Default");
 		// A missing map is added empty and then fetched again, so a player with no keyboard map
 		// still gets a map to refresh against.
 		if (map == null)
 		{
-			ReInput.players.Players[this.currentPlayer].controllers.maps.AddEmptyMap(this.GetCurrentControllerType(), this.currentPlayer, this.mapCategories[(int)state], "Default");
-			map = ReInput.players.Players[this.currentPlayer].controllers.maps.GetMap(this.GetCurrentControllerType(), this.currentPlayer, this.mapCategories[(int)state], "Default");
+			ReInput.players.Players[this.currentPlayer].controllers.maps.AddEmptyMap(this.GetCurrentControllerType(), ReInput.controllers.Keyboard.id, this.mapCategories[(int)state], "Default");
+			map = ReInput.players.Players[this.currentPlayer].controllers.maps.GetMap(this.GetCurrentControllerType(), ReInput.controllers.Keyboard.id, this.mapCategories[(int)state], "Default");
 		}
 		return map;
 	}
