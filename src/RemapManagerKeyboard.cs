@@ -64,6 +64,12 @@ public class RemapManagerKeyboard : UnityEngine.MonoBehaviour
 		}
 	}
 
+	private void OnDestroy()
+	{
+		ReInput.ControllerConnectedEvent -= new Action<ControllerStatusChangedEventArgs>(this.OnControllerChange);
+		ReInput.ControllerDisconnectedEvent -= new Action<ControllerStatusChangedEventArgs>(this.OnControllerChange);
+	}
+
 	private void OnControllerConnected(ControllerStatusChangedEventArgs args)
 	{
 	}
@@ -88,6 +94,8 @@ public class RemapManagerKeyboard : UnityEngine.MonoBehaviour
 	{
 		this.currentPlayer = plIndex;
 		Debug.Log("Initializing keybaord");
+		ReInput.ControllerConnectedEvent -= new Action<ControllerStatusChangedEventArgs>(this.OnControllerChange);
+		ReInput.ControllerDisconnectedEvent -= new Action<ControllerStatusChangedEventArgs>(this.OnControllerChange);
 		ReInput.ControllerConnectedEvent += new Action<ControllerStatusChangedEventArgs>(this.OnControllerChange);
 		ReInput.ControllerDisconnectedEvent += new Action<ControllerStatusChangedEventArgs>(this.OnControllerChange);
 		this.initialized = true;

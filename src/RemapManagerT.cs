@@ -319,6 +319,12 @@ public class RemapManagerT : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        ReInput.ControllerConnectedEvent -= OnControllerChange;
+        ReInput.ControllerDisconnectedEvent -= OnControllerChange;
+    }
+
     void OnControllerChange(ControllerStatusChangedEventArgs args)
     {
         ControllerMap controllerMap = GetBindMap(BindState.Primary);
@@ -389,6 +395,8 @@ public class RemapManagerT : MonoBehaviour
 
         Debug.LogError("initilizing conrtoll for player " + plIndex);
 
+        ReInput.ControllerConnectedEvent -= OnControllerChange;
+        ReInput.ControllerDisconnectedEvent -= OnControllerChange;
         ReInput.ControllerConnectedEvent += OnControllerChange;
         ReInput.ControllerDisconnectedEvent += OnControllerChange;
 
