@@ -280,7 +280,7 @@ public class RemapManagerKeyboard : UnityEngine.MonoBehaviour
 				Debug.Log("breakade");
 				break;
 			}
-            Keyboard keyboard = player.controllers.Keyboard;
+            Keyboard keyboard = ReInput.players.Players[elementAssignmentChange.playerId].controllers.Keyboard;
             for (int i = 0; i < keyboard.buttonCount; i++)
             {
                 // A key counts only when it is down, its index is not in pressedButtons and
