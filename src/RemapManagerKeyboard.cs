@@ -64,6 +64,12 @@ public class RemapManagerKeyboard : UnityEngine.MonoBehaviour
 		}
 	}
 
+	private void OnDestroy()
+	{
+		ReInput.ControllerConnectedEvent -= new Action<ControllerStatusChangedEventArgs>(this.OnControllerChange);
+		ReInput.ControllerDisconnectedEvent -= new Action<ControllerStatusChangedEventArgs>(this.OnControllerChange);
+	}
+
 	private void OnControllerConnected(ControllerStatusChangedEventArgs args)
 	{
 	}
@@ -88,6 +94,8 @@ public class RemapManagerKeyboard : UnityEngine.MonoBehaviour
 	{
 		this.currentPlayer = plIndex;
 		Debug.Log("Initializing keybaord");
+		ReInput.ControllerConnectedEvent -= new Action<ControllerStatusChangedEventArgs>(this.OnControllerChange);
+		ReInput.ControllerDisconnectedEvent -= new Action<ControllerStatusChangedEventArgs>(this.OnControllerChange);
 		ReInput.ControllerConnectedEvent += new Action<ControllerStatusChangedEventArgs>(this.OnControllerChange);
 		ReInput.ControllerDisconnectedEvent += new Action<ControllerStatusChangedEventArgs>(this.OnControllerChange);
 		this.initialized = true;
@@ -188,19 +196,19 @@ public class RemapManagerKeyboard : UnityEngine.MonoBehaviour
 			this.bindButtons[j].Refresh(this.currentPlayer, this.GetBindMap(RemapManagerKeyboard.BindState.Primary));
 			this.remapIcons.Add(this.bindButtons[j].myRemapIcon);
 		}
-		bool flag = false;
+		bool flag = this.bindButtons.Count > 0;
 		for (int k = 0; k < this.bindButtons.Count; k++)
 		{
-			if (this.bindButtons[k].primaryLabel.text == "None")
+			if (this.bindButtons[k].primaryLabel.text != "None")
 			{
-				flag = true;
+				flag = false;
 			}
 		}
-		// A single unbound row reloads the default keyboard maps for the current player and saves
-		// them, which discards every custom binding, not just the empty one.
+		// Only a map with no row bound at all is reloaded from the default keyboard maps and saved; a
+		// row left unbound by a remap keeps the other custom bindings.
 		if (flag)
 		{
-			Debug.LogError("Keyboard: Resetting remap because one or more buttons wasn't mapped to anything");
+			Debug.LogError("Keyboard: Resetting remap because no button was mapped to anything");
 			this.SetDefault();
 			ReInput.userDataStore.Save();
 			for (int l = 0; l < this.bindButtons.Count; l++)
@@ -272,7 +280,7 @@ public class RemapManagerKeyboard : UnityEngine.MonoBehaviour
 				Debug.Log("breakade");
 				break;
 			}
-            Keyboard keyboard = player.controllers.Keyboard;
+            Keyboard keyboard = ReInput.players.Players[elementAssignmentChange.playerId].controllers.Keyboard;
             for (int i = 0; i < keyboard.buttonCount; i++)
             {
                 // A key counts only when it is down, its index is not in pressedButtons and
@@ -375,13 +383,13 @@ public class RemapManagerKeyboard : UnityEngine.MonoBehaviour
 	{
 		// mapCategories is indexed by BindState, so the enum order must match it: Primary gives
 		// "Primary" and Alt gives "Alternate".
-		ControllerMap map = ReInput.players.Players[this.currentPlayer].controllers.maps.GetMap(this.GetCurrentControllerType(), this.currentPlayer, this.mapCategories[(int)state], "Default");
+		ControllerMap map = ReInput.players.Players[this.currentPlayer].controllers.maps.GetMap(this.GetCurrentControllerType(), ReInput.controllers.Keyboard.id, this.mapCategories[(int)state], "Default");
 		// A missing map is added empty and then fetched again, so a player with no keyboard map
 		// still gets a map to refresh against.
 		if (map == null)
 		{
-			ReInput.players.Players[this.currentPlayer].controllers.maps.AddEmptyMap(this.GetCurrentControllerType(), this.currentPlayer, this.mapCategories[(int)state], "Default");
-			map = ReInput.players.Players[this.currentPlayer].controllers.maps.GetMap(this.GetCurrentControllerType(), this.currentPlayer, this.mapCategories[(int)state], "Default");
+			ReInput.players.Players[this.currentPlayer].controllers.maps.AddEmptyMap(this.GetCurrentControllerType(), ReInput.controllers.Keyboard.id, this.mapCategories[(int)state], "Default");
+			map = ReInput.players.Players[this.currentPlayer].controllers.maps.GetMap(this.GetCurrentControllerType(), ReInput.controllers.Keyboard.id, this.mapCategories[(int)state], "Default");
 		}
 		return map;
 	}

@@ -319,6 +319,12 @@ public class RemapManagerT : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        ReInput.ControllerConnectedEvent -= OnControllerChange;
+        ReInput.ControllerDisconnectedEvent -= OnControllerChange;
+    }
+
     void OnControllerChange(ControllerStatusChangedEventArgs args)
     {
         ControllerMap controllerMap = GetBindMap(BindState.Primary);
@@ -389,6 +395,8 @@ public class RemapManagerT : MonoBehaviour
 
         Debug.LogError("initilizing conrtoll for player " + plIndex);
 
+        ReInput.ControllerConnectedEvent -= OnControllerChange;
+        ReInput.ControllerDisconnectedEvent -= OnControllerChange;
         ReInput.ControllerConnectedEvent += OnControllerChange;
         ReInput.ControllerDisconnectedEvent += OnControllerChange;
 
@@ -546,15 +554,15 @@ public class RemapManagerT : MonoBehaviour
             remapIcons.Add(bindButtons[i].myRemapIcon);
         }
 
-        //check if any of the buttons has no binding
-        keepGoing = false;
-        // One unbound entry is enough to reset every binding of this controller type to defaults,
-        // dropping all custom assignments, not only the missing one.
+        //check if none of the buttons has a binding
+        keepGoing = bindButtons.Count > 0;
+        // Only when no entry is bound are the bindings of this controller type reset to defaults;
+        // an entry left unbound by a remap keeps the other custom assignments.
         for (int i = 0; i < bindButtons.Count; i++)
         {
-            if (bindButtons[i].primaryLabel.text == "None")
+            if (bindButtons[i].primaryLabel.text != "None")
             {
-                keepGoing = true;
+                keepGoing = false;
             }
         }
 
@@ -603,7 +611,7 @@ public class RemapManagerT : MonoBehaviour
         //set the text to Press New Button for [Action]
         pressNewButtonText.text = string.Format(pressNewButtonText.GetComponent<LabelLocalization>().translatedText, currentButton.actionLabel.text);
         //this keeps looping until we have a successfull button press via elementAssignmentChange.pollingInfo.success
-        Rewired.Joystick joystick;
+        Rewired.Controller joystick;
 
         // A successful poll is the only normal way out. "Menu Back" breaks with success still
         // false, so nothing is applied below, but the label reset, duplicate clearing, save and
@@ -616,9 +624,8 @@ public class RemapManagerT : MonoBehaviour
                 break;
             }
 
-            // Always reads the player's first joystick, so the player needs at least one joystick
-            // assigned while this runs.
-            joystick = player.controllers.Joysticks[0];
+            // Reads the controller the change is for: the player's joystick, or the keyboard.
+            joystick = ReInput.controllers.GetController(elementAssignmentChange.controllerType, elementAssignmentChange.controllerId);
 
             for (int j = 0; j < joystick.buttonCount; j++){
 
@@ -632,11 +639,8 @@ public class RemapManagerT : MonoBehaviour
                     inputDelay = 0.2f;
                     latestPressedButton = j;
                     //Add the pollingInfo to the element assignment?
-                    if (elementAssignmentChange.controllerType == ControllerType.Joystick)
-                    {
-                        //Create a new poller and touch a button
-                        elementAssignmentChange.pollingInfo = ReInput.players.Players[elementAssignmentChange.playerId].controllers.polling.PollControllerForFirstElementDown(ControllerType.Joystick, elementAssignmentChange.controllerId);
-                    }
+                    //Create a new poller and touch a button
+                    elementAssignmentChange.pollingInfo = ReInput.players.Players[elementAssignmentChange.playerId].controllers.polling.PollControllerForFirstElementDown(elementAssignmentChange.controllerType, elementAssignmentChange.controllerId);
                 }
                 
             }
