@@ -75,13 +75,13 @@ public class CreditsManager : MonoBehaviour
         string[] lines = myTextFile.text.Split("\n"[0]);
         foreach (string line in lines) {
             // A line with an empty first field shows its second field as body text. Otherwise the
-            // first field is a translation key shown as a header. An empty line with no comma
-            // would make myStrings[1] go out of range.
+            // first field is a translation key shown as a header. An empty line, with no comma,
+            // shows as an empty body line.
             string[] myStrings = line.Split(new string[] { "," }, 3, StringSplitOptions.None);
             string[] nameLine = line.Split(new string[] { "," }, 2, StringSplitOptions.None);
             fullIds.Add(nameLine[0]);
             if (nameLine[0] == "") {
-                string str = textColor + myStrings[1] + "</color>";
+                string str = textColor + (myStrings.Length > 1 ? myStrings[1] : "") + "</color>";
                 stringOutputs.Add(str);
             } else {     
                 string outp = TranslationsManager.instance.FindOutput(nameLine[0]);

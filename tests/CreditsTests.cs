@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -46,6 +47,20 @@ public class CreditsTests : GameTest
         Play("+1 tap S", Engine.frame + 2);
         Assert.Equal(-400f, CreditsY, 1f);
         Assert.DoesNotContain(logs, l => l.StartsWith("Exception"));
+    }
+
+    // A blank line in the credits file (or the newline that ends it) is an empty body line.
+    [Fact]
+    public void ABlankCreditsLineIsAnEmptyLine()
+    {
+        ToMainMenu();
+        OpenOptionsEntry(true);
+        typeof(CreditsManager).GetField("myTextFile", BindingFlags.NonPublic | BindingFlags.Instance)
+            .SetValue(CreditsManager.instance, new TextAsset("Credits_Design,\n\n,And you\n"));
+        CreditsManager.instance.ResetPosition();
+        Play("", Engine.frame + 30);
+        Assert.Equal("\n<color=#FFD040>Design</color>\n<color=#FFFFFF></color>\n<color=#FFFFFF>And you</color>\n<color=#FFFFFF></color>",
+            CreditsManager.instance.creditsText.text);
     }
 
     [Fact]
