@@ -148,8 +148,7 @@ public class LogoAnalyticsScript : MonoBehaviour
 			this.ColorText(this.allTexts);
 			this.delay = 0.2f;
 		}
-		// This confirm check ignores delay.
-		if (InputManager.instance.aBtnDwn || Input.GetKeyDown(KeyCode.Return))
+		if ((InputManager.instance.aBtnDwn || Input.GetKeyDown(KeyCode.Return)) && this.delay < 0f)
 		{
 			if (this.index == 0)
 			{

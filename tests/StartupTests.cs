@@ -26,6 +26,15 @@ public class StartupTests : GameTest
         Assert.Equal("DifficultyMode", SceneManager.GetActiveScene().name);
     }
 
+    // A second confirm while the consent rows are still hidden chooses none of them.
+    [Fact]
+    public void ConfirmRightAfterTheLanguageChoosesNoConsent()
+    {
+        Launch.Start(data);
+        Play("@1s tap Return\n@1.3s tap Return", 100);
+        Assert.Equal(0, SystemSaveSettings.instance.analyticsFirstStartup);
+    }
+
     [Fact]
     public void CasualModeSetsEveryPlayerAndIsSaved()
     {
