@@ -177,13 +177,12 @@ public class MenuNodeScript : MonoBehaviour
         }
         timer = 0;
         perc = 0;
-        // Removing in a forward loop skips the item after each removal, so two null entries in a
-        // row leave one behind.
+        // The index steps back after each removal, so the entry moved into its place is checked too.
         for (int i = 0; i < myScalerChildren.Count; i++)
         {
             if (myScalerChildren[i] == null)
             {
-                myScalerChildren.RemoveAt(i);
+                myScalerChildren.RemoveAt(i--);
                 Debug.Log("Removed an empty child");
             }
         }

@@ -88,6 +88,21 @@ public class StartupTests : GameTest
         Assert.Equal(MainMenu.instance.mainNode, MainMenu.instance.currentMenuNode);
     }
 
+    // Two destroyed buttons side by side both leave a node's list when it scales.
+    [Fact]
+    public void ScalingANodeDropsEveryDestroyedButton()
+    {
+        FirstLaunch();
+        ChooseCasual();
+        MenuNodeScript node = MainMenu.instance.soloNode;
+        UnityEngine.Object.Destroy(node.myScalerChildren[0].gameObject);
+        UnityEngine.Object.Destroy(node.myScalerChildren[1].gameObject);
+        Frames(1);
+        MainMenu.instance.StartCoroutine(node.ScaleChildren(node.scaleUpCurve));
+        Frames(30);
+        Assert.All(node.myScalerChildren, c => Assert.True(c != null));
+    }
+
     [Fact]
     public void HoldingStartFiveSecondsDeletesTheProgressSaveAndLessDoesNot()
     {
