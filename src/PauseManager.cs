@@ -108,6 +108,7 @@ public class PauseManager : MonoBehaviour
         for (int i = 0; i < storedPauseBtnList.Count; i++)
         {
             pauseBtnList.Add(storedPauseBtnList[i]);
+            storedPauseBtnList[i].gameObject.SetActive(true);
         }
 
         for (int i = 0; i < pauseBtnList.Count; i++)
@@ -134,9 +135,9 @@ public class PauseManager : MonoBehaviour
             pos.y -= 20f;
         }
 
-        // textList is filled only once, so afterwards it shrinks only through
-        // RemoveButtonFromList. ColorText indexes both lists by the same position, so they must
-        // stay in step.
+        // textList is filled again from the visible buttons each time. ColorText indexes both
+        // lists by the same position, so they must stay in step.
+        textList.Clear();
         if (textList.Count == 0)
         {
             for (int i = 0; i < pauseBtnList.Count; i++)

@@ -159,6 +159,19 @@ public class PauseTests : GameTest
         Assert.Equal("WorkshopTest", SceneManager.GetActiveScene().name);
     }
 
+    // A button hidden on one pause and available on the next is shown again, and its row is lit when selected.
+    [Fact]
+    public void AButtonHiddenOnAnEarlierPauseComesBackOnALaterOne()
+    {
+        IntoLevel();
+        Play("+1 tap Escape\n+15 tap D", Engine.frame + 16);
+        SaveManager.instance.usingLevelEditor = true;
+        Play("+13 tap Escape" + string.Concat(Enumerable.Repeat("\n+12 tap DownArrow", 6)), Engine.frame + 1);
+        Assert.Contains(PauseButton.PauseButtonTypes.backToEditor, Shown);
+        Assert.True(Pause.pauseBtnList[3].gameObject.activeSelf);
+        Assert.Equal(Color.white, Pause.pauseBtnList[6].GetComponent<TMPro.TextMeshProUGUI>().color);
+    }
+
     [Fact]
     public void YTurnsTheInGameTimerOnInThePauseMenuButNotOnATimeTrialLevel()
     {
