@@ -24,12 +24,13 @@ public class SoundEffectManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Reassigning instance here overrides the Awake guard, so a duplicate whose Start runs before
-    /// its destroy completes would take over.
+    /// Keeps the Awake guard: a duplicate whose Start runs before its destroy completes does not
+    /// take over.
     /// </summary>
     void Start()
     {
-        instance = this;
+        if (instance == null)
+            instance = this;
         transform.position = Camera.main.gameObject.transform.position;
     }
 

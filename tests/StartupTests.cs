@@ -103,6 +103,17 @@ public class StartupTests : GameTest
         Assert.All(node.myScalerChildren, c => Assert.True(c != null));
     }
 
+    // A second sound manager, as a scene that holds one brings, is destroyed and leaves the kept one in place.
+    [Fact]
+    public void ASecondSoundManagerLeavesTheKeptOneInPlace()
+    {
+        FirstLaunch();
+        SoundEffectManager kept = SoundEffectManager.instance;
+        new GameObject("SoundEffectManager").AddComponent<SoundEffectManager>();
+        Frames(2);
+        Assert.True(SoundEffectManager.instance == kept);
+    }
+
     [Fact]
     public void HoldingStartFiveSecondsDeletesTheProgressSaveAndLessDoesNot()
     {
