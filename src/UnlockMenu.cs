@@ -513,13 +513,14 @@ public class UnlockMenu : MonoBehaviour
 		if (axis > 0.2f && inputDelay < 0f)
 		{
 			this.yIndex--;
-			if (this.yIndex < 0 && this.pageIndex > 0)
+			// A page turns only once the last fill is done (allowTabChange), as a tab does.
+			if (this.yIndex < 0 && this.pageIndex > 0 && allowTabChange)
 			{
 				this.yIndex = this.unlockRows.Count - 1;
 				this.pageIndex--;
 				base.StartCoroutine(this.SwapArt());
 			}
-			else if (this.yIndex < 0 && this.pageIndex <= 0)
+			else if (this.yIndex < 0)
 			{
 				this.yIndex = 0;
 			}
@@ -529,13 +530,13 @@ public class UnlockMenu : MonoBehaviour
 		{
 			this.yIndex++;
 			int num = this.FindMaxPages();
-			if (this.yIndex >= this.unlockRows.Count && this.pageIndex < num)
+			if (this.yIndex >= this.unlockRows.Count && this.pageIndex < num && allowTabChange)
 			{
 				this.pageIndex++;
 				this.yIndex = 0;
 				base.StartCoroutine(this.SwapArt());
 			}
-			else if (this.yIndex >= this.unlockRows.Count && this.pageIndex >= num)
+			else if (this.yIndex >= this.unlockRows.Count)
 			{
 				this.yIndex = this.unlockRows.Count - 1;
 			}

@@ -55,6 +55,21 @@ public class CosmeticsTests : GameTest
         Assert.Equal(0, Menu.tabIndex);
     }
 
+    // A page turn waits for the fill of the page before it, so the tiles show the page turned to.
+    [Fact]
+    public void APageTurnWaitsForTheFillBeforeIt()
+    {
+        FirstLaunch();
+        LaterLaunch();
+        OpenUnlocks();
+        Play("+1 tap DownArrow\n+0.3s tap DownArrow\n+0.3s tap DownArrow\n+14 tap UpArrow", 0, 60);
+        Assert.Equal(new[] { 63, 64 }, Menu.navList.Where(t => t.myItem != null).Select(t => t.myItem.itemId));
+        Assert.Equal((1, 0), (Menu.pageIndex, Menu.yIndex));
+        Play("+1 tap UpArrow", 0, 60);
+        Assert.Equal(0, Menu.pageIndex);
+        Assert.Equal(Enumerable.Range(48, 15), Menu.navList.Select(t => t.myItem.itemId));
+    }
+
     [Fact]
     public void TokensBuyALockedItemAndTheProgressIsSavedButTooFewChangeNothing()
     {
