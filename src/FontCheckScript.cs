@@ -42,12 +42,12 @@ public class FontCheckScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Public so it can be rerun when settings change; with dyslexiaIndex nonzero and languageIndex
-    /// 6 to 9, the font is left as it is.
+    /// Public so it can be rerun when settings change; the dyslexia font is not used for
+    /// languageIndex 6 to 9, which get the scene's own (or the Korean) font.
     /// </summary>
     public void CheckFont()
     {
-        if (SystemSaveSettings.instance.dyslexiaIndex == 0)
+        if (SystemSaveSettings.instance.dyslexiaIndex == 0 || (SystemSaveSettings.instance.languageIndex >= 6 && SystemSaveSettings.instance.languageIndex <= 9))
         {
             if (textMeshComponent != null)
             {
@@ -64,7 +64,7 @@ public class FontCheckScript : MonoBehaviour
                 textComponent.font = font;
             }
         }
-        else if (SystemSaveSettings.instance.languageIndex != 6 && SystemSaveSettings.instance.languageIndex != 7 && SystemSaveSettings.instance.languageIndex != 8 && SystemSaveSettings.instance.languageIndex != 9)
+        else
         {
             if (textMeshComponent != null)
             {

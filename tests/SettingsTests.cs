@@ -64,6 +64,22 @@ public class SettingsTests : GameTest
         Assert.Equal("Press any button", Shown("PressAnyButton"));
     }
 
+    // The dyslexia font gives way to the scene's own font in languages 6 to 9.
+    [Fact]
+    public void TheDyslexiaFontGivesWayInLanguagesSixToNine()
+    {
+        FirstLaunch();
+        LaterLaunch();
+        TextMeshProUGUI row = Engine.AllObjects.First(go => go.name == "Settings_Dyslexia").GetComponent<TextMeshProUGUI>();
+        TMP_FontAsset own = row.font;
+        SystemSaveSettings.instance.dyslexiaIndex = 1;
+        TranslationsManager.instance.ReplaceFontOnAllTexts();
+        Assert.Same(TranslationsManager.instance.tmpDyslexiaFont, row.font);
+        SystemSaveSettings.instance.languageIndex = 7;
+        TranslationsManager.instance.ReplaceFontOnAllTexts();
+        Assert.Same(own, row.font);
+    }
+
     [Fact]
     public void CameraShakeOffAndRotationStrengthSurviveARelaunchAndApplyInALevel()
     {
