@@ -472,16 +472,16 @@ public class MainMenu : MonoBehaviour
 
     /// <summary>
     /// Formats seconds as hh:mm:ss.ms. For example, 3725.5 gives "01:02:05.500". The milliseconds
-    /// use at least two digits, so a value of 5 ms shows as "05". The seconds field is rounded by
-    /// ToString rather than floored, so 59.6 seconds can show as "60".
+    /// use three digits, so a value of 5 ms shows as "005", and the seconds are floored, so 59.6
+    /// seconds shows as "59".
     /// </summary>
     public string ConvertTimer(float curTime)
     {
         string hourS = Mathf.Floor((curTime) / 3600).ToString("00");
         string minS = Mathf.Floor((curTime) / 60 % 60).ToString("00");
-        string secS = (curTime % 60).ToString("00");
+        string secS = Mathf.Floor(curTime % 60).ToString("00");
         float ms = Mathf.Floor((curTime * 1000) % 1000);
-        string milliseconds = ms.ToString("00");
+        string milliseconds = ms.ToString("000");
         return string.Format("{0}:{1}:{2}.{3}", hourS, minS, secS, milliseconds);
     }
 
