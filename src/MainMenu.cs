@@ -621,6 +621,10 @@ public class MainMenu : MonoBehaviour
                         leavePartyTimer = 0;
                     }
                 }
+                else
+                {
+                    leavePartyTimer = 0;
+                }
 
                 int countReady = 0;
                 for (int i = 0; i < AssignControllerTest.instance.currentPlayerAssigning; i++)
@@ -680,6 +684,10 @@ public class MainMenu : MonoBehaviour
                             
                             leavePartyTimer = 0;
                         }
+                    }
+                    else
+                    {
+                        leavePartyTimer = 0;
                     }
 
                     // A join prompt stays visible for every slot that does not yet have a player.
