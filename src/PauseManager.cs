@@ -157,10 +157,10 @@ public class PauseManager : MonoBehaviour
         delay -= Time.unscaledDeltaTime;
         btnDelay -= Time.unscaledDeltaTime;
 
-        if (!pauseActive && !lockInput)
+        if (!pauseActive || lockInput)
         {
-            // lockInput keeps input alive after a scene change has started, even with pauseActive
-            // cleared.
+            // lockInput shuts input out once a scene change has started, even with pauseActive
+            // still set.
             return;
         }
 
@@ -366,7 +366,7 @@ public class PauseManager : MonoBehaviour
 
     public void ReturnToEditor()
     {
-        // lockInput is set before the fade so Update keeps running and TogglePause refuses during
+        // lockInput is set before the fade so Update takes no input and TogglePause refuses during
         // the scene transition.
         lockInput = true;
         pauseActive = false;
