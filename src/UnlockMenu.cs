@@ -575,27 +575,26 @@ public class UnlockMenu : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Whole-number division happens before Ceil, so this is the floor: 31 items gives 2, 30 gives
-	/// 2 as well.
+	/// The last page's index, 15 items a page: 31 items give 2, 30 give 1.
 	/// </summary>
 	private int FindMaxPages()
 	{
 		float num = 0f;
 		if (tabIndex == 0)
 		{
-			num = CosmeticHolder.instance.legSprites.Count / 15;
+			num = (CosmeticHolder.instance.legSprites.Count - 1) / 15;
 		}
 		if (tabIndex == 1)
 		{
-			num = CosmeticHolder.instance.faceItems.Count / 15;
+			num = (CosmeticHolder.instance.faceItems.Count - 1) / 15;
 		}
 		if (tabIndex == 2)
 		{
-			num = CosmeticHolder.instance.boxSprites.Count / 15;
+			num = (CosmeticHolder.instance.boxSprites.Count - 1) / 15;
 		}
 		if (tabIndex == 3)
 		{
-			num = CosmeticHolder.instance.hatSprites.Count / 15;
+			num = (CosmeticHolder.instance.hatSprites.Count - 1) / 15;
 		}
 		num = Mathf.Ceil(num);
 		return (int)num;
