@@ -186,7 +186,7 @@ public class CreditsManager : MonoBehaviour
         creditsActive = true;
     }
 
-    private void OnGizmos()
+    private void OnDrawGizmos()
     {
         Gizmos.color = Color.red;
         Gizmos.DrawCube(bottomOfCreditsPosition.transform.position, Vector3.one);
