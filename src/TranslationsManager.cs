@@ -194,13 +194,13 @@ public class TranslationsManager : MonoBehaviour
         for (int i = 0; i < tempLines.Length; i++)
         {
             // The limit of 3 keeps commas inside the text, e.g. "Menu_Play,x,Play, now" gives
-            // "Play, now". A line with fewer than two commas, including an empty last line, has no
-            // index 2 and throws.
+            // "Play, now". A line with fewer than two commas, such as an empty last line, has an
+            // empty text.
             string[] linesMid = tempLines[i].Split(new string[] { "," }, 3, StringSplitOptions.None);
             string[] linesFull = tempLines[i].Split(new string[] { "," }, 2, StringSplitOptions.None);
 
             fullIds.Add(linesFull[0]);
-            stringOutputs.Add(linesMid[2]);
+            stringOutputs.Add(linesMid.Length > 2 ? linesMid[2] : "");
         }
     }
 

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using TMPro;
 using UnityEngine;
 using Xunit;
@@ -78,6 +79,18 @@ public class SettingsTests : GameTest
         SystemSaveSettings.instance.languageIndex = 7;
         TranslationsManager.instance.ReplaceFontOnAllTexts();
         Assert.Same(own, row.font);
+    }
+
+    // A blank line in a translation file, or the newline that ends it, leaves the lines after it translated.
+    [Fact]
+    public void ABlankTranslationLineLeavesTheOthers()
+    {
+        FirstLaunch();
+        TranslationsManager t = TranslationsManager.instance;
+        BindingFlags own = BindingFlags.NonPublic | BindingFlags.Instance;
+        typeof(TranslationsManager).GetField("myTextFile", own).SetValue(t, new TextAsset("Menu_Play,,Play\n\nMenu_Quit,,Quit\n"));
+        typeof(TranslationsManager).GetMethod("SplitAllLines", own).Invoke(t, null);
+        Assert.Equal("Quit", t.FindOutput("Menu_Quit"));
     }
 
     [Fact]
