@@ -513,13 +513,14 @@ public class UnlockMenu : MonoBehaviour
 		if (axis > 0.2f && inputDelay < 0f)
 		{
 			this.yIndex--;
-			if (this.yIndex < 0 && this.pageIndex > 0)
+			// A page turns only once the last fill is done (allowTabChange), as a tab does.
+			if (this.yIndex < 0 && this.pageIndex > 0 && allowTabChange)
 			{
 				this.yIndex = this.unlockRows.Count - 1;
 				this.pageIndex--;
 				base.StartCoroutine(this.SwapArt());
 			}
-			else if (this.yIndex < 0 && this.pageIndex <= 0)
+			else if (this.yIndex < 0)
 			{
 				this.yIndex = 0;
 			}
@@ -529,13 +530,13 @@ public class UnlockMenu : MonoBehaviour
 		{
 			this.yIndex++;
 			int num = this.FindMaxPages();
-			if (this.yIndex >= this.unlockRows.Count && this.pageIndex < num)
+			if (this.yIndex >= this.unlockRows.Count && this.pageIndex < num && allowTabChange)
 			{
 				this.pageIndex++;
 				this.yIndex = 0;
 				base.StartCoroutine(this.SwapArt());
 			}
-			else if (this.yIndex >= this.unlockRows.Count && this.pageIndex >= num)
+			else if (this.yIndex >= this.unlockRows.Count)
 			{
 				this.yIndex = this.unlockRows.Count - 1;
 			}
@@ -574,27 +575,26 @@ public class UnlockMenu : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Whole-number division happens before Ceil, so this is the floor: 31 items gives 2, 30 gives
-	/// 2 as well.
+	/// The last page's index, 15 items a page: 31 items give 2, 30 give 1.
 	/// </summary>
 	private int FindMaxPages()
 	{
 		float num = 0f;
 		if (tabIndex == 0)
 		{
-			num = CosmeticHolder.instance.legSprites.Count / 15;
+			num = (CosmeticHolder.instance.legSprites.Count - 1) / 15;
 		}
 		if (tabIndex == 1)
 		{
-			num = CosmeticHolder.instance.faceItems.Count / 15;
+			num = (CosmeticHolder.instance.faceItems.Count - 1) / 15;
 		}
 		if (tabIndex == 2)
 		{
-			num = CosmeticHolder.instance.boxSprites.Count / 15;
+			num = (CosmeticHolder.instance.boxSprites.Count - 1) / 15;
 		}
 		if (tabIndex == 3)
 		{
-			num = CosmeticHolder.instance.hatSprites.Count / 15;
+			num = (CosmeticHolder.instance.hatSprites.Count - 1) / 15;
 		}
 		num = Mathf.Ceil(num);
 		return (int)num;

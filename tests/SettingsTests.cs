@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using TMPro;
 using UnityEngine;
 using Xunit;
@@ -62,6 +63,34 @@ public class SettingsTests : GameTest
         LaterLaunch();
         Assert.Equal(0, SystemSaveSettings.instance.languageIndex);
         Assert.Equal("Press any button", Shown("PressAnyButton"));
+    }
+
+    // The dyslexia font gives way to the scene's own font in languages 6 to 9.
+    [Fact]
+    public void TheDyslexiaFontGivesWayInLanguagesSixToNine()
+    {
+        FirstLaunch();
+        LaterLaunch();
+        TextMeshProUGUI row = Engine.AllObjects.First(go => go.name == "Settings_Dyslexia").GetComponent<TextMeshProUGUI>();
+        TMP_FontAsset own = row.font;
+        SystemSaveSettings.instance.dyslexiaIndex = 1;
+        TranslationsManager.instance.ReplaceFontOnAllTexts();
+        Assert.Same(TranslationsManager.instance.tmpDyslexiaFont, row.font);
+        SystemSaveSettings.instance.languageIndex = 7;
+        TranslationsManager.instance.ReplaceFontOnAllTexts();
+        Assert.Same(own, row.font);
+    }
+
+    // A blank line in a translation file, or the newline that ends it, leaves the lines after it translated.
+    [Fact]
+    public void ABlankTranslationLineLeavesTheOthers()
+    {
+        FirstLaunch();
+        TranslationsManager t = TranslationsManager.instance;
+        BindingFlags own = BindingFlags.NonPublic | BindingFlags.Instance;
+        typeof(TranslationsManager).GetField("myTextFile", own).SetValue(t, new TextAsset("Menu_Play,,Play\n\nMenu_Quit,,Quit\n"));
+        typeof(TranslationsManager).GetMethod("SplitAllLines", own).Invoke(t, null);
+        Assert.Equal("Quit", t.FindOutput("Menu_Quit"));
     }
 
     [Fact]

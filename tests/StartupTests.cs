@@ -28,6 +28,15 @@ public class StartupTests : GameTest
         Assert.Equal("DifficultyMode", SceneManager.GetActiveScene().name);
     }
 
+    // A second confirm while the consent rows are still hidden chooses none of them.
+    [Fact]
+    public void ConfirmRightAfterTheLanguageChoosesNoConsent()
+    {
+        Launch.Start(data);
+        Play("@1s tap Return\n@1.3s tap Return", 100);
+        Assert.Equal(0, SystemSaveSettings.instance.analyticsFirstStartup);
+    }
+
     [Fact]
     public void CasualModeSetsEveryPlayerAndIsSaved()
     {
@@ -83,6 +92,32 @@ public class StartupTests : GameTest
         Assert.Equal(MainMenu.instance.soloNode, MainMenu.instance.currentMenuNode);
         Play("+1s pad 0 tap B", Engine.frame + 70);
         Assert.Equal(MainMenu.instance.mainNode, MainMenu.instance.currentMenuNode);
+    }
+
+    // Two destroyed buttons side by side both leave a node's list when it scales.
+    [Fact]
+    public void ScalingANodeDropsEveryDestroyedButton()
+    {
+        FirstLaunch();
+        ChooseCasual();
+        MenuNodeScript node = MainMenu.instance.soloNode;
+        UnityEngine.Object.Destroy(node.myScalerChildren[0].gameObject);
+        UnityEngine.Object.Destroy(node.myScalerChildren[1].gameObject);
+        Frames(1);
+        MainMenu.instance.StartCoroutine(node.ScaleChildren(node.scaleUpCurve));
+        Frames(30);
+        Assert.All(node.myScalerChildren, c => Assert.True(c != null));
+    }
+
+    // A second sound manager, as a scene that holds one brings, is destroyed and leaves the kept one in place.
+    [Fact]
+    public void ASecondSoundManagerLeavesTheKeptOneInPlace()
+    {
+        FirstLaunch();
+        SoundEffectManager kept = SoundEffectManager.instance;
+        new GameObject("SoundEffectManager").AddComponent<SoundEffectManager>();
+        Frames(2);
+        Assert.True(SoundEffectManager.instance == kept);
     }
 
     [Fact]
