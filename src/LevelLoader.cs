@@ -113,9 +113,8 @@ public class LevelLoader : MonoBehaviour
         {
             CameraScript cameraScript = FindObjectOfType<CameraScript>();
 
-            // Loops over the camera's parallax count, so the saved list needs at least that many
-            // entries.
-            for (int i = 0; i < cameraScript.parallaxes.Count; i++)
+            // Layers past the end of the saved list keep their own effect.
+            for (int i = 0; i < cameraScript.parallaxes.Count && i < laodedLevel.parallaxVectors.Count; i++)
             {
                 cameraScript.parallaxes[i].parallaxEffect = laodedLevel.parallaxVectors[i];
             }

@@ -39,6 +39,19 @@ public class PlayTests : GameTest
     }
 
     [Fact]
+    public void ALevelSavedWithFewerParallaxLayersThanTheCameraHasSetsThoseAndTheRestOfTheLevelUp()
+    {
+        IntoLevel(3);
+        LevelData level = JsonUtility.FromJson<LevelData>(SaveManager.instance.currentLevel.ToString());
+        level.parallaxVectors.RemoveRange(1, level.parallaxVectors.Count - 1);
+        SaveManager.instance.currentLevel = new TextAsset(JsonUtility.ToJson(level, true));
+        Play("+0s load TestScene", Engine.frame + 30);
+        Assert.Equal(level.parallaxVectors[0], CameraScript.instance.parallaxes[0].parallaxEffect);
+        // The level's mood (3) sets the background.
+        Assert.Equal("Background 3", LevelManager.instance.bgObject.sprite.name);
+    }
+
+    [Fact]
     public void LockedLevelsStayShutUntilTheOneBeforeIsCompletedAndTheFirstNeverLocks()
     {
         ToLevelList();
