@@ -105,8 +105,8 @@ public class PushBox : InteractBase
     {
         if(other.gameObject.layer == 9 || other.gameObject.layer == 20)
         {
-            // Bodies are added once; a collider without Rigidbody2D adds a null entry.
-            if (!myBodies.Contains(other.gameObject.GetComponent<Rigidbody2D>()))
+            // Bodies are added once; a collider without its own Rigidbody2D adds nothing.
+            if (other.gameObject.GetComponent<Rigidbody2D>() != null && !myBodies.Contains(other.gameObject.GetComponent<Rigidbody2D>()))
             {
                 myBodies.Add(other.gameObject.GetComponent<Rigidbody2D>());
             }

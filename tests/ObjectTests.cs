@@ -119,6 +119,24 @@ public class ObjectTests : GameTest
     }
 
     [Fact]
+    public void AColliderWithoutItsOwnBodyInTheFansWindIsNotTakenAndTheFanPushesOn()
+    {
+        int errors = 0;
+        IntoLevel(4, () => Application.logMessageReceived += (message, stack, type) => errors += type == LogType.Exception ? 1 : 0);
+        At(3);
+        // A trigger on the player layer under the box, which it moves with.
+        GameObject part = new GameObject("Part");
+        part.layer = 9;
+        part.transform.SetParent(Box, false);
+        part.AddComponent<BoxCollider2D>().isTrigger = true;
+        At(6);
+        Assert.Equal(new[] { Body }, Find<PushBox>().myBodies);
+        At(48);
+        Assert.InRange(Body.velocity.x, 25f, 35f);
+        Assert.Equal(0, errors);
+    }
+
+    [Fact]
     public void EventsFireTheObjectsOfTheirIdInTurnAndTheGhostTakesTheCrateBeforeThePortal()
     {
         IntoLevel(5);
