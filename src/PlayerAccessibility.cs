@@ -65,7 +65,7 @@ public class PlayerAccessibility : MonoBehaviour
 			SystemSaveSettings.instance.plRotBtnAlong[this.plIndex] = 1;
 			LevelManager.instance.targetIcon = LevelManager.instance.rotIcon;
 		}
-		PlayerMovement.instance.ResetButtonPositions();
+		base.GetComponent<PlayerMovement>().ResetButtonPositions();
 		// Unless instantSwap is set, a LevelManager coroutine handles the change and the sprite is
 		// not assigned here.
 		if (!instantSwap)
@@ -117,7 +117,7 @@ public class PlayerAccessibility : MonoBehaviour
 				Time.timeScale = 0.7f;
 			}
 		}
-		if (PlayerMovement.instance.rewiredPlayer.GetButtonDown(PlayerMovement.instance.lbButtonInt) && SystemSaveSettings.instance.hotSwap == 1 && !PauseManager.instance.pauseActive && LevelManager.instance.allowedToSwap)
+		if (base.GetComponent<PlayerMovement>().rewiredPlayer.GetButtonDown(base.GetComponent<PlayerMovement>().lbButtonInt) && SystemSaveSettings.instance.hotSwap == 1 && !PauseManager.instance.pauseActive && LevelManager.instance.allowedToSwap)
 		{
 			this.SetLbIcon(false);
 		}

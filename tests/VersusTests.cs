@@ -97,6 +97,20 @@ public class VersusTests : GameTest
     }
 
     [Fact]
+    public void WithHotSwapOnEachPlayersModeButtonSwitchesOnlyItsOwnButtonsTurning()
+    {
+        Party(1, 202, 203, 202);
+        // Q is the keyboard player's mode button, LB the pad player's.
+        SystemSaveSettings.instance.hotSwap = 1;
+        System.Collections.Generic.List<int> turning = SystemSaveSettings.instance.plRotBtnAlong;
+        int first = turning[0], second = turning[1];
+        Play("+0s tap Q");
+        Assert.Equal(new[] { 1 - first, second }, turning.Take(2));
+        Play("+0.5s pad 0 tap LB");
+        Assert.Equal(new[] { 1 - first, 1 - second }, turning.Take(2));
+    }
+
+    [Fact]
     public void APlayerReadyAloneOrOneOfTwoReadyDoesNotStartAParty()
     {
         ToJoinScreen(1);
