@@ -974,8 +974,8 @@ public class EndSlateScript : MonoBehaviour
             AchievementManager.instance.CheckAchievement("AllParCoop");
         }
         
-        // This check needs only 5 time trial clears, unlike the list-based check above.
-        if(tttAmount >= 5)
+        // 12 is the size of the 300–311 id range, so every time trial must count.
+        if(tttAmount >= 12)
         {
             AchievementManager.instance.CheckAchievement("AllTimeTrials");
         }

@@ -129,6 +129,28 @@ public class FinishTests : GameTest
     }
 
     [Fact]
+    public void AllTimeTrialsIsGivenOnlyWhenEveryTimeTrialIsCleared()
+    {
+        ToMainMenu();
+        IntoTimeTrial();
+        // Eleven more time trials, four of them cleared before: with this one, five of twelve.
+        for (int id = 301; id <= 311; id++)
+        {
+            LevelHolder level = ScriptableObject.CreateInstance<LevelHolder>();
+            level.levelId = id;
+            level.ttMedalTimes.AddRange(new[] { 4f, 2.5f, 1.05f });
+            AchievementManager.instance.timeTrialLevels.Add(level);
+        }
+        Save.completedLevels.AddRange(new[] { 301, 302, 303, 304 });
+        Save.completedTimer.AddRange(new[] { 3f, 3f, 3f, 3f });
+        int given = 0;
+        Application.logMessageReceived += (message, stack, type) => given += message == "Achievement: AllTimeTrials" ? 1 : 0;
+        Finish(story: false);
+        Assert.Equal(new[] { 301, 302, 303, 304, 300 }, Save.completedLevels);
+        Assert.Equal(0, given);
+    }
+
+    [Fact]
     public void TheExperienceBarMovesTheRewardIntoCurExpAndAt100AddsASavedToken()
     {
         ToMainMenu();
