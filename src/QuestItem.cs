@@ -55,9 +55,9 @@ public class QuestItem : InteractBase
                     if (!closeEnough)
                     {
                         closeEnough = true;
-                        // The spring attaches to PlayerMovement.instance, which may differ from
-                        // the player found in range that the line and distance use.
-                        mySpring.connectedBody = PlayerMovement.instance.GetComponent<Rigidbody2D>();
+                        // The spring attaches to the player found in range, which the line and
+                        // distance use too.
+                        mySpring.connectedBody = CameraScript.instance.playerTargetList[i].GetComponent<Rigidbody2D>();
                         SoundEffectManager.instance.PlaySoundAtPosition(attachSfx).position = transform.position;
                         attachedPlayer = CameraScript.instance.playerTargetList[i];
                         attachedPlayed = true;
@@ -122,6 +122,7 @@ public class QuestItem : InteractBase
     public void ResetPosition()
     {
         ReleaseConnection(false);
+        closeEnough = false;
         transform.position = startPos;
     }
 

@@ -111,6 +111,22 @@ public class VersusTests : GameTest
     }
 
     [Fact]
+    public void ACrateTethersToThePlayerThatCameNearAndAfterAResetToItsPlaceTethersAgain()
+    {
+        Party(1, 202, 203, 202);
+        // On the ledge by player 2, out of player 1's reach.
+        Player(1).transform.position = new Vector2(0f, 10f);
+        GameObject crate = AssetHolder.instance.objectObjects.Single(o => o.name == "QuestItemEditor_Pf").GetComponent<ObjectSpawnAtStart>().objectToSpawnAtStart;
+        crate = UnityEngine.Object.Instantiate(crate, new Vector2(-3f, 10f), Quaternion.identity);
+        Frames(2);
+        Rigidbody2D second = Player(1).GetComponent<Rigidbody2D>();
+        Assert.Equal(second, crate.GetComponent<SpringJoint2D>().connectedBody);
+        crate.GetComponent<QuestItem>().ResetPosition();
+        Frames(2);
+        Assert.Equal(second, crate.GetComponent<SpringJoint2D>().connectedBody);
+    }
+
+    [Fact]
     public void APlayerReadyAloneOrOneOfTwoReadyDoesNotStartAParty()
     {
         ToJoinScreen(1);
