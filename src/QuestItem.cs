@@ -39,6 +39,8 @@ public class QuestItem : InteractBase
 
     private void Update()
     {
+        effectTimer -= Time.deltaTime;
+
         if (!allowConnection)
         {
             return;
@@ -92,8 +94,6 @@ public class QuestItem : InteractBase
                 closeEnough = false;
             }
         }
-
-        effectTimer -= Time.deltaTime;
     }
 
     /// <summary>
