@@ -1218,6 +1218,7 @@ public class PlayerMovement : MonoBehaviour {
 				StartCoroutine(playerOutfit.ChangeFace(playerOutfit.pushFace, 0.3f));
 			}
 			//Add force to rigidbody
+			Vector2 legDir = dir;
 			dir = Rotate(dir,legAdjust);
 			dir *= forceValue;
 			Vector3 newDir = transform.TransformVector(dir);
@@ -1226,7 +1227,7 @@ public class PlayerMovement : MonoBehaviour {
 			if (CameraScript.instance != null) {
 				CameraScript.instance.ShakeCam(newDir);
 			}
-			SpawnJumpParticle(dir);
+			SpawnJumpParticle(legDir);
 			// Random.Range with ints excludes the maximum, so 14 to 19 of 0 to 19 plays the voice:
 			// 30 percent.
 			if (Random.Range(0,20) > 13) {

@@ -79,6 +79,17 @@ public class PlayTests : GameTest
     }
 
     [Fact]
+    public void ThePushParticleStartsAtTheEndOfTheLegThatPushed()
+    {
+        IntoLevel();
+        // x pushes off the wall on the box's left.
+        Play("+0s hold A 0.3s", Engine.frame + 12);
+        Vector2 particle = Engine.AllObjects.Single(go => go.name == "Jump particle(Clone)").transform.position;
+        Assert.InRange(particle.x, -12f, -9.5f);
+        Assert.Equal(0f, particle.y, 0);
+    }
+
+    [Fact]
     public void ALegPressedInTheAirPushesOffNothing()
     {
         IntoLevel();
