@@ -530,8 +530,8 @@ public class PlayerMovement : MonoBehaviour {
 		    }
         }
 
-        if (instance.loopingSlide != null) {
-			instance.loopingSlide.Stop();
+        if (loopingSlide != null) {
+			loopingSlide.Stop();
 		}
 
 		// In versus mode the fall is counted and handed to the game mode; the flag is cleared so
@@ -694,8 +694,8 @@ public class PlayerMovement : MonoBehaviour {
     }
 
     void OnDestroy() {
-    	if (instance.loopingSlide != null) {
-			instance.loopingSlide.Stop();
+    	if (loopingSlide != null) {
+			loopingSlide.Stop();
 		}
     }
 
