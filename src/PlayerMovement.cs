@@ -1451,8 +1451,8 @@ public class PlayerMovement : MonoBehaviour {
 		} else {
 			if (playerOutfit.falling) {
 				playerOutfit.StopFalling();
-				fallingTimer = 0;
 			}
+			fallingTimer = 0;
 		}
 
 		// Leg art positions are copied into the recorder's next frame after this step's leg
