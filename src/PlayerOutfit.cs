@@ -224,8 +224,7 @@ public class PlayerOutfit : MonoBehaviour
 
     private void Update()
     {
-        // fallTimer keeps growing even when not falling, so fallCurve is sampled at a time that
-        // depends on how long the object has existed.
+        // fallTimer starts again at each StartFalling, so fallCurve plays from its start.
         fallTimer += 7f * Time.deltaTime;
         if (reallyFalling)
         {
@@ -364,6 +363,7 @@ public class PlayerOutfit : MonoBehaviour
             recorder.nextFrame.newFace = fallFace;
         }
         SoundEffectManager.instance.PlaySound(fallSfx);
+        fallTimer = 0;
         
         faceBusy = true;
         falling = true;
