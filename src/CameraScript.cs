@@ -164,6 +164,7 @@ public class CameraScript : MonoBehaviour
             {
                 playerTargetList[i].transform.position = SaveManager.instance.latestCheckpoint;
             }
+            targetObject.transform.position = SaveManager.instance.latestCheckpoint;
 
             transform.position = new Vector3(targetObject.transform.position.x, targetObject.transform.position.y, -10f);
 
