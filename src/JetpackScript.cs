@@ -15,12 +15,15 @@ public class JetpackScript : MonoBehaviour
 
     private BoxCollider2D col;
 
+    private Vector3 startScale;
+
     private void Start()
     {
         ad = GetComponent<AssetData>();
         fuelTime = ad.objValue[0];
         respawnTime = ad.objValue[1];
         col = GetComponent<BoxCollider2D>();
+        startScale = base.transform.localScale;
     }
 
     private void Update()
@@ -31,7 +34,7 @@ public class JetpackScript : MonoBehaviour
         }
         else if (timer <= 0f && base.transform.localScale.x == 0f)
         {
-            base.transform.localScale = Vector3.one;
+            base.transform.localScale = startScale;
             col.enabled = true;
         }
     }
