@@ -206,6 +206,7 @@ public class LevelReset : MonoBehaviour
         // experience or save.
         if (SaveManager.instance.uLevelName != "")
         {
+            SaveManager.instance.currentTokenGrabbed = false;
             StartCoroutine(EndSlateUploader.instance.ShowEndSlate());
             FadeManager.instance.endGameDelay = 0.5f;
             FadeManager.instance.SetNewFade(false, "");
