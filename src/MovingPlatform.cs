@@ -31,6 +31,7 @@ public class MovingPlatform : MonoBehaviour
 
     public void ScaleDown()
     {
+        StopAllCoroutines();
         StartCoroutine(Scale(scaleDownCurve));
     }
 
