@@ -99,8 +99,7 @@ public class PulseOverTime : MonoBehaviour
             }
 
             perc = timer / rate;
-            // Only xDown is evaluated, so both axes share one curve.
-            transform.localScale = new Vector2(xDown.Evaluate(perc), xDown.Evaluate(perc));
+            transform.localScale = new Vector2(xDown.Evaluate(perc), yDown.Evaluate(perc));
 
             yield return null;
         }
