@@ -77,7 +77,10 @@ public class RecordGameplay : MonoBehaviour
     {
         if(clear)
         {
-            currentRecordFrame.frames.Clear();
+            if(currentRecordFrame != null)
+            {
+                currentRecordFrame.frames.Clear();
+            }
             clear = false;
         }
 
@@ -91,7 +94,7 @@ public class RecordGameplay : MonoBehaviour
             nextFrame = new Frame();
         }
 
-        if(play)
+        if(play && recordFrames[(int)recIndex].frames.Count > 0)
         {
             // Playback loops to frame 0 at the end of the recording.
             if(playFrame >= recordFrames[(int)recIndex].frames.Count)
