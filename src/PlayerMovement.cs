@@ -530,8 +530,8 @@ public class PlayerMovement : MonoBehaviour {
 		    }
         }
 
-        if (instance.loopingSlide != null) {
-			instance.loopingSlide.Stop();
+        if (loopingSlide != null) {
+			loopingSlide.Stop();
 		}
 
 		// In versus mode the fall is counted and handed to the game mode; the flag is cleared so
@@ -694,8 +694,8 @@ public class PlayerMovement : MonoBehaviour {
     }
 
     void OnDestroy() {
-    	if (instance.loopingSlide != null) {
-			instance.loopingSlide.Stop();
+    	if (loopingSlide != null) {
+			loopingSlide.Stop();
 		}
     }
 
@@ -1218,6 +1218,7 @@ public class PlayerMovement : MonoBehaviour {
 				StartCoroutine(playerOutfit.ChangeFace(playerOutfit.pushFace, 0.3f));
 			}
 			//Add force to rigidbody
+			Vector2 legDir = dir;
 			dir = Rotate(dir,legAdjust);
 			dir *= forceValue;
 			Vector3 newDir = transform.TransformVector(dir);
@@ -1226,7 +1227,7 @@ public class PlayerMovement : MonoBehaviour {
 			if (CameraScript.instance != null) {
 				CameraScript.instance.ShakeCam(newDir);
 			}
-			SpawnJumpParticle(dir);
+			SpawnJumpParticle(legDir);
 			// Random.Range with ints excludes the maximum, so 14 to 19 of 0 to 19 plays the voice:
 			// 30 percent.
 			if (Random.Range(0,20) > 13) {
@@ -1450,8 +1451,8 @@ public class PlayerMovement : MonoBehaviour {
 		} else {
 			if (playerOutfit.falling) {
 				playerOutfit.StopFalling();
-				fallingTimer = 0;
 			}
+			fallingTimer = 0;
 		}
 
 		// Leg art positions are copied into the recorder's next frame after this step's leg

@@ -39,6 +39,19 @@ public class PlayTests : GameTest
     }
 
     [Fact]
+    public void ALevelSavedWithFewerParallaxLayersThanTheCameraHasSetsThoseAndTheRestOfTheLevelUp()
+    {
+        IntoLevel(3);
+        LevelData level = JsonUtility.FromJson<LevelData>(SaveManager.instance.currentLevel.ToString());
+        level.parallaxVectors.RemoveRange(1, level.parallaxVectors.Count - 1);
+        SaveManager.instance.currentLevel = new TextAsset(JsonUtility.ToJson(level, true));
+        Play("+0s load TestScene", Engine.frame + 30);
+        Assert.Equal(level.parallaxVectors[0], CameraScript.instance.parallaxes[0].parallaxEffect);
+        // The level's mood (3) sets the background.
+        Assert.Equal("Background 3", LevelManager.instance.bgObject.sprite.name);
+    }
+
+    [Fact]
     public void LockedLevelsStayShutUntilTheOneBeforeIsCompletedAndTheFirstNeverLocks()
     {
         ToLevelList();
@@ -63,6 +76,17 @@ public class PlayTests : GameTest
         Assert.Equal(1, Splitter("isRunning"));
         // Counted from the frame of the press.
         Assert.Equal(11f / 60f, (float)Splitter("inGameTime"), 3);
+    }
+
+    [Fact]
+    public void ThePushParticleStartsAtTheEndOfTheLegThatPushed()
+    {
+        IntoLevel();
+        // x pushes off the wall on the box's left.
+        Play("+0s hold A 0.3s", Engine.frame + 12);
+        Vector2 particle = Engine.AllObjects.Single(go => go.name == "Jump particle(Clone)").transform.position;
+        Assert.InRange(particle.x, -12f, -9.5f);
+        Assert.Equal(0f, particle.y, 0);
     }
 
     [Fact]

@@ -102,6 +102,36 @@ public class VersusTests : GameTest
     }
 
     [Fact]
+    public void WithHotSwapOnEachPlayersModeButtonSwitchesOnlyItsOwnButtonsTurning()
+    {
+        Party(1, 202, 203, 202);
+        // Q is the keyboard player's mode button, LB the pad player's.
+        SystemSaveSettings.instance.hotSwap = 1;
+        System.Collections.Generic.List<int> turning = SystemSaveSettings.instance.plRotBtnAlong;
+        int first = turning[0], second = turning[1];
+        Play("+0s tap Q");
+        Assert.Equal(new[] { 1 - first, second }, turning.Take(2));
+        Play("+0.5s pad 0 tap LB");
+        Assert.Equal(new[] { 1 - first, 1 - second }, turning.Take(2));
+    }
+
+    [Fact]
+    public void ACrateTethersToThePlayerThatCameNearAndAfterAResetToItsPlaceTethersAgain()
+    {
+        Party(1, 202, 203, 202);
+        // On the ledge by player 2, out of player 1's reach.
+        Player(1).transform.position = new Vector2(0f, 10f);
+        GameObject crate = AssetHolder.instance.objectObjects.Single(o => o.name == "QuestItemEditor_Pf").GetComponent<ObjectSpawnAtStart>().objectToSpawnAtStart;
+        crate = UnityEngine.Object.Instantiate(crate, new Vector2(-3f, 10f), Quaternion.identity);
+        Frames(2);
+        Rigidbody2D second = Player(1).GetComponent<Rigidbody2D>();
+        Assert.Equal(second, crate.GetComponent<SpringJoint2D>().connectedBody);
+        crate.GetComponent<QuestItem>().ResetPosition();
+        Frames(2);
+        Assert.Equal(second, crate.GetComponent<SpringJoint2D>().connectedBody);
+    }
+
+    [Fact]
     public void APlayerReadyAloneOrOneOfTwoReadyDoesNotStartAParty()
     {
         ToJoinScreen(1);
