@@ -138,12 +138,9 @@ public class PauseManager : MonoBehaviour
         // textList is filled again from the visible buttons each time. ColorText indexes both
         // lists by the same position, so they must stay in step.
         textList.Clear();
-        if (textList.Count == 0)
+        for (int i = 0; i < pauseBtnList.Count; i++)
         {
-            for (int i = 0; i < pauseBtnList.Count; i++)
-            {
-                textList.Add(pauseBtnList[i].GetComponent<TextMeshProUGUI>());
-            }
+            textList.Add(pauseBtnList[i].GetComponent<TextMeshProUGUI>());
         }
 
         ColorText();

@@ -107,7 +107,7 @@ public class VersusTests : GameTest
         Party(1, 202, 203, 202);
         // Q is the keyboard player's mode button, LB the pad player's.
         SystemSaveSettings.instance.hotSwap = 1;
-        System.Collections.Generic.List<int> turning = SystemSaveSettings.instance.plRotBtnAlong;
+        List<int> turning = SystemSaveSettings.instance.plRotBtnAlong;
         int first = turning[0], second = turning[1];
         Play("+0s tap Q");
         Assert.Equal(new[] { 1 - first, second }, turning.Take(2));
