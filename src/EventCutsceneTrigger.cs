@@ -71,7 +71,7 @@ public class EventCutsceneTrigger : InteractBase
     private IEnumerator Cutscene()
     {
         Debug.Log("Cutscene");
-        PlayerMovement[] allPlayers = FindObjectsOfType<PlayerMovement>() as PlayerMovement[];
+        PlayerMovement[] allPlayers = FindObjectsOfType<PlayerMovement>();
         for (int x = 0; x < allPlayers.Length; x++)
         {
             allPlayers[x].freezeInput = true;

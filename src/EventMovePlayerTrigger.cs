@@ -29,7 +29,7 @@ public class EventMovePlayerTrigger : InteractBase
         }
     }
     private void MovePlayer() {
-        PlayerMovement[] allPlayers = FindObjectsOfType<PlayerMovement>() as PlayerMovement[];
+        PlayerMovement[] allPlayers = FindObjectsOfType<PlayerMovement>();
         foreach (PlayerMovement plr in allPlayers)
         {
             plr.transform.position = transform.position;

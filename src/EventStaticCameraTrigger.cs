@@ -122,7 +122,7 @@ public class EventStaticCameraTrigger : InteractBase
         }
 
         // get players
-        PlayerMovement[] allPlayers = FindObjectsOfType<PlayerMovement>() as PlayerMovement[];
+        PlayerMovement[] allPlayers = FindObjectsOfType<PlayerMovement>();
         for (int p = 0; p < allPlayers.Length; p++)
         {
             // Players are added to the list without clearing it first, so every new search adds
