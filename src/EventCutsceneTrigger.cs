@@ -78,13 +78,13 @@ public class EventCutsceneTrigger : InteractBase
         }
         
         // The previous follow mode and target are saved here and put back once the cutscene ends.
-        CameraScript.CameraFollowTypes cmType = CameraScript.instance.camFollowType;
+        CameraScript.CameraFollowTypes oldFollowType = CameraScript.instance.camFollowType;
         CameraScript.instance.camFollowType = CameraScript.CameraFollowTypes.cutsceneMode;
         Transform oldTarget = CameraScript.instance.targetObject;
         CameraScript.instance.targetObject = transform;
         yield return new WaitForSeconds(cutsceneTime);
         CameraScript.instance.targetObject = oldTarget;
-        CameraScript.instance.camFollowType = cmType;
+        CameraScript.instance.camFollowType = oldFollowType;
         
         for (int y = 0; y < allPlayers.Length; y++)
         {

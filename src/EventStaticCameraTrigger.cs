@@ -20,7 +20,7 @@ public class EventStaticCameraTrigger : InteractBase
 
     public bool staticCameraActive;
 
-    private CameraScript.CameraFollowTypes oldCm;
+    private CameraScript.CameraFollowTypes oldFollowType;
     private Transform oldTarget;
     public List<Vector2> markerSizes = new List<Vector2>();
     public GameObject customLinerender;
@@ -86,7 +86,7 @@ public class EventStaticCameraTrigger : InteractBase
     }
     private void PrepareStaticCamera()
     {
-        oldCm = CameraScript.instance.camFollowType;
+        oldFollowType = CameraScript.instance.camFollowType;
         CameraScript.instance.camFollowType = CameraScript.CameraFollowTypes.cutsceneMode;
         oldTarget = CameraScript.instance.targetObject;
         CameraScript.instance.targetObject = transform;
@@ -95,9 +95,9 @@ public class EventStaticCameraTrigger : InteractBase
     }
     private void EndStaticCamera()
     {
-        // Restores the follow mode saved by this same object's enter trigger; oldCm is only set if
+        // Restores the follow mode saved by this same object's enter trigger; oldFollowType is only set if
         // this object was itself triggered on enter.
-        CameraScript.instance.camFollowType = oldCm;
+        CameraScript.instance.camFollowType = oldFollowType;
         CameraScript.instance.targetZoom = targetCameraZoom;
         CameraScript.instance.targetObject = null;
     }
