@@ -29,13 +29,13 @@ public class GlitchPortalScript : MonoBehaviour
         // checkpoint at x 0 still shows it.
         if (LevelEditor.instance == null && SaveManager.instance.latestCheckpoint.x != 0f)
         {
-            base.gameObject.SetActive(value: false);
+            gameObject.SetActive(false);
         }
     }
 
     private void Update()
     {
-        if (!(LevelEditor.instance != null))
+        if (LevelEditor.instance == null)
         {
             deleteTimer -= Time.deltaTime;
             // teleportPlayer doubles as a "busy" flag so removal and teleport never both start.
@@ -64,11 +64,11 @@ public class GlitchPortalScript : MonoBehaviour
                 timer = rate;
             }
             perc = timer / rate;
-            base.transform.localScale = Vector2.Lerp(Vector2.one, Vector2.zero, scaleDownCurve.Evaluate(perc));
+            transform.localScale = Vector2.Lerp(Vector2.one, Vector2.zero, scaleDownCurve.Evaluate(perc));
             loopingSound.volume = Mathf.Lerp(audioVolume, 0f, perc);
             yield return null;
         }
-        base.gameObject.SetActive(value: false);
+        gameObject.SetActive(false);
     }
 
     private void OnTriggerEnter2D(Collider2D other)
@@ -92,10 +92,10 @@ public class GlitchPortalScript : MonoBehaviour
         SaveManager.instance.currentLevel = SaveManager.instance.currentHolder.myLevelAsset;
         SaveManager.instance.customSoundFilesPlayed.Clear();
         CameraScript.instance.timerActive = false;
-        ((Component)PlayerMovement.instance).gameObject.GetComponent<PlayerAccessibility>().HideButtons(visibility: false);
+        PlayerMovement.instance.gameObject.GetComponent<PlayerAccessibility>().HideButtons(visibility: false);
         // Clearing the checkpoint makes the next level start fresh and keeps its portals visible.
         SaveManager.instance.latestCheckpoint = Vector2.zero;
-        CameraScript.instance.customFollowTarget = base.transform;
+        CameraScript.instance.customFollowTarget = transform;
         StartCoroutine(MusicManager.instance.FadeDownSong());
         // The player eases toward the portal at 5x deltaTime per frame while spinning 30 degrees a
         // second and shrinking.
@@ -107,9 +107,9 @@ public class GlitchPortalScript : MonoBehaviour
                 timer = rate;
             }
             perc = timer / rate;
-            ((Component)PlayerMovement.instance).transform.position = Vector2.Lerp(((Component)PlayerMovement.instance).transform.position, base.transform.position, 5f * Time.deltaTime);
-            ((Component)PlayerMovement.instance).transform.Rotate(0f, 0f, 30f * Time.deltaTime);
-            ((Component)PlayerMovement.instance).transform.localScale = Vector2.Lerp(Vector2.one, Vector2.zero, scaleDownCurve.Evaluate(perc));
+            PlayerMovement.instance.transform.position = Vector2.Lerp(PlayerMovement.instance.transform.position, transform.position, 5f * Time.deltaTime);
+            PlayerMovement.instance.transform.Rotate(0f, 0f, 30f * Time.deltaTime);
+            PlayerMovement.instance.transform.localScale = Vector2.Lerp(Vector2.one, Vector2.zero, scaleDownCurve.Evaluate(perc));
             yield return null;
         }
         // The scene loads only after the one second shrink.
