@@ -21,7 +21,7 @@ public class GradientScript : MonoBehaviour
 
     private float dist;
 
-    private float plDist;
+    private float camDist;
 
     private void Awake()
     {
@@ -32,7 +32,7 @@ public class GradientScript : MonoBehaviour
         }
         else if (instance != this)
         {
-            base.gameObject.SetActive(value: false);
+            gameObject.SetActive(false);
         }
     }
 
@@ -43,14 +43,14 @@ public class GradientScript : MonoBehaviour
         // one.
         endPos.SetParent(null);
         endPos.transform.localScale = Vector3.one;
-        if (!(LevelEditor.instance != null))
+        if (LevelEditor.instance == null)
         {
             endPos.transform.position = new Vector2(endPos.transform.position.x, endPos.transform.position.y + ad.objValue[0]);
             GetComponent<SpriteRenderer>().enabled = false;
             endPos.GetComponent<SpriteRenderer>().enabled = false;
             GetComponent<BoxCollider2D>().enabled = false;
             camObj = Camera.main.transform;
-            LevelManager.instance.bgGradient.gameObject.SetActive(value: true);
+            LevelManager.instance.bgGradient.gameObject.SetActive(true);
         }
     }
 
@@ -59,26 +59,26 @@ public class GradientScript : MonoBehaviour
         endPos.transform.localScale = Vector3.one;
         if (LevelEditor.instance != null)
         {
-            endPos.transform.position = new Vector2(base.transform.position.x, base.transform.position.y + ad.objValue[0]);
+            endPos.transform.position = new Vector2(transform.position.x, transform.position.y + ad.objValue[0]);
             return;
         }
-        dist = Vector2.Distance(base.transform.position, endPos.position);
-        Vector2 vector = new Vector2(base.transform.position.x, camObj.position.y);
-        plDist = Vector2.Distance(base.transform.position, vector);
+        dist = Vector2.Distance(transform.position, endPos.position);
+        Vector2 camPoint = new Vector2(transform.position.x, camObj.position.y);
+        camDist = Vector2.Distance(transform.position, camPoint);
         // perc is camera height over the span, e.g. a 20 high camera on a 40 span gives 0.5,
         // clamped to 0 below and 1 above.
-        perc = plDist / dist;
-        if (vector.y < base.transform.position.y)
+        perc = camDist / dist;
+        if (camPoint.y < transform.position.y)
         {
             perc = 0f;
         }
-        if (vector.y > endPos.position.y)
+        if (camPoint.y > endPos.position.y)
         {
             perc = 1f;
         }
         // The gradient sits 35 below the camera at perc 1 and 35 above at perc 0, at z 30.
-        Vector3 a = new Vector3(LevelManager.instance.bgGradient.position.x, vector.y + minY, 30f);
-        Vector3 b = new Vector3(LevelManager.instance.bgGradient.position.x, vector.y + maxY, 30f);
-        LevelManager.instance.bgGradient.position = Vector3.Lerp(b, a, perc);
+        Vector3 lowPos = new Vector3(LevelManager.instance.bgGradient.position.x, camPoint.y + minY, 30f);
+        Vector3 highPos = new Vector3(LevelManager.instance.bgGradient.position.x, camPoint.y + maxY, 30f);
+        LevelManager.instance.bgGradient.position = Vector3.Lerp(highPos, lowPos, perc);
     }
 }
