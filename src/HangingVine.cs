@@ -30,7 +30,7 @@ public class HangingVine : MonoBehaviour
             GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeAll;
             for (int i = 0; i < hangingPoints.Count; i++)
             {
-                hangingPoints[i].gameObject.SetActive(value: false);
+                hangingPoints[i].gameObject.SetActive(false);
             }
             return;
         }
@@ -48,22 +48,22 @@ public class HangingVine : MonoBehaviour
                     xDistance = internalDistance;
                 }
                 // hangingPoints must not be empty, or this divides by zero.
-                xMiniDist = xDistance / (float)hangingPoints.Count;
-                for (int l = 0; l < hangingPoints.Count; l++)
+                xMiniDist = xDistance / hangingPoints.Count;
+                for (int i = 0; i < hangingPoints.Count; i++)
                 {
-                    if (l == 0)
+                    if (i == 0)
                     {
                         // Each point follows the previous one, the first follows this object.
-                        hangingPoints[l].targetPoint = base.transform;
+                        hangingPoints[i].targetPoint = transform;
                     }
                     else
                     {
-                        hangingPoints[l].targetPoint = hangingPoints[l - 1].transform;
+                        hangingPoints[i].targetPoint = hangingPoints[i - 1].transform;
                     }
                     // Points are spaced evenly to the right, e.g. length 7 with 7 points puts them
                     // 1 apart, keeping their own height.
-                    hangingPoints[l].transform.position = new Vector2(base.transform.position.x + (float)(l + 1) * xMiniDist, hangingPoints[l].transform.position.y);
-                    hangingPoints[l].FillPoint();
+                    hangingPoints[i].transform.position = new Vector2(transform.position.x + (i + 1) * xMiniDist, hangingPoints[i].transform.position.y);
+                    hangingPoints[i].FillPoint();
                 }
                 break;
             case VineTypes.straight:
@@ -77,14 +77,14 @@ public class HangingVine : MonoBehaviour
                     {
                         xDistance = internalDistance;
                     }
-                    xMiniDist = xDistance / (float)hangingPoints.Count;
+                    xMiniDist = xDistance / hangingPoints.Count;
                     // Straight vines get one random sideways offset shared by all points.
-                    float num = Random.Range(-1.2f, 1.2f);
+                    float sideOffset = Random.Range(-1.2f, 1.2f);
                     for (int j = 0; j < hangingPoints.Count; j++)
                     {
                         if (j == 0)
                         {
-                            hangingPoints[j].targetPoint = base.transform;
+                            hangingPoints[j].targetPoint = transform;
                         }
                         else
                         {
@@ -92,7 +92,7 @@ public class HangingVine : MonoBehaviour
                         }
                         // Straight vine points drop below the root by xMiniDist each and skip
                         // FillPoint.
-                        hangingPoints[j].transform.position = new Vector2(base.transform.position.x + num, base.transform.position.y - (float)(j + 1) * xMiniDist);
+                        hangingPoints[j].transform.position = new Vector2(transform.position.x + sideOffset, transform.position.y - (j + 1) * xMiniDist);
                     }
                     break;
                 }
