@@ -38,8 +38,8 @@ public class ForegroundScript : MonoBehaviour
         if (LevelEditor.instance == null)
         {
             myCam = Camera.main;
-            startPos = base.transform.position;
-            base.transform.SetParent(CameraScript.instance.foregroundParallax.transform);
+            startPos = transform.position;
+            transform.SetParent(CameraScript.instance.foregroundParallax.transform);
         }
     }
 

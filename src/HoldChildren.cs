@@ -13,7 +13,7 @@ public class HoldChildren : MonoBehaviour
 	{
 		for (int i = 0; i < children.Count; i++)
 		{
-			children[i].SetParent(base.transform);
+			children[i].SetParent(transform);
 		}
 	}
 }

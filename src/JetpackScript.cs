@@ -23,7 +23,7 @@ public class JetpackScript : MonoBehaviour
         fuelTime = ad.objValue[0];
         respawnTime = ad.objValue[1];
         col = GetComponent<BoxCollider2D>();
-        startScale = base.transform.localScale;
+        startScale = transform.localScale;
     }
 
     private void Update()
@@ -32,9 +32,9 @@ public class JetpackScript : MonoBehaviour
         {
             timer -= Time.deltaTime;
         }
-        else if (timer <= 0f && base.transform.localScale.x == 0f)
+        else if (timer <= 0f && transform.localScale.x == 0f)
         {
-            base.transform.localScale = startScale;
+            transform.localScale = startScale;
             col.enabled = true;
         }
     }
@@ -46,7 +46,7 @@ public class JetpackScript : MonoBehaviour
             other.gameObject.GetComponent<PlayerMovement>().FillJetPack(fuelTime);
             col.enabled = false;
             // Hidden by scale zero instead of being disabled so Update keeps counting down.
-            base.transform.localScale = Vector3.zero;
+            transform.localScale = Vector3.zero;
             timer = respawnTime;
         }
     }

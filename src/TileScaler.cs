@@ -21,8 +21,8 @@ public class TileScaler : MonoBehaviour
     /// </summary>
     private IEnumerator StartScale()
     {
-        targetScale = base.transform.localScale;
-        base.transform.localScale = Vector2.zero;
+        targetScale = transform.localScale;
+        transform.localScale = Vector2.zero;
         while (perc < 1f)
         {
             timer += Time.deltaTime;
@@ -31,7 +31,7 @@ public class TileScaler : MonoBehaviour
                 timer = rate;
             }
             perc = timer / rate;
-            base.transform.localScale = Vector2.LerpUnclamped(Vector2.zero, targetScale, scaleUp.Evaluate(perc));
+            transform.localScale = Vector2.LerpUnclamped(Vector2.zero, targetScale, scaleUp.Evaluate(perc));
             yield return null;
         }
     }
