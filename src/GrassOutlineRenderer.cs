@@ -32,8 +32,8 @@ public sealed class GrassOutlineRenderer : PostProcessEffectRenderer<GrassOutlin
             // check only guards against divide by zero.
             if (settings.downscale.value != 0)
             {
-                lowResDesc.width /= (int)settings.downscale.value;
-                lowResDesc.height /= (int)settings.downscale.value;
+                lowResDesc.width /= settings.downscale.value;
+                lowResDesc.height /= settings.downscale.value;
             }
 
             // The copy only feeds a shader sample, so it gets no mips and no depth.

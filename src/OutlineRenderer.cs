@@ -30,8 +30,8 @@ public sealed class OutlineRenderer : PostProcessEffectRenderer<OutlinePostProce
             // Truncating division: 1080 / 4 gives 270, 1080 / 7 gives 154.
             if (settings.downscale.value != 0)
             {
-                lowResDesc.width /= (int)settings.downscale.value;
-                lowResDesc.height /= (int)settings.downscale.value;
+                lowResDesc.width /= settings.downscale.value;
+                lowResDesc.height /= settings.downscale.value;
             }
             
             // No mips and no depth, since the copy is only sampled as a colour texture.

@@ -31,8 +31,8 @@ public sealed class StoneBgOutlineRenderer : PostProcessEffectRenderer<StoneBgOu
             // Width and height use integer division: 1920 / 4 gives 480.
             if (settings.downscale.value != 0)
             {
-                lowResDesc.width /= (int)settings.downscale.value;
-                lowResDesc.height /= (int)settings.downscale.value;
+                lowResDesc.width /= settings.downscale.value;
+                lowResDesc.height /= settings.downscale.value;
             }
 
             // Drop mips and depth on the copy because it is only sampled by the shader.

@@ -30,8 +30,8 @@ public sealed class StoneOutlineRenderer : PostProcessEffectRenderer<StoneOutlin
             // Division truncates: 720 / 4 gives 180, and 720 / 5 gives 144.
             if (settings.downscale.value != 0)
             {
-                lowResDesc.width /= (int)settings.downscale.value;
-                lowResDesc.height /= (int)settings.downscale.value;
+                lowResDesc.width /= settings.downscale.value;
+                lowResDesc.height /= settings.downscale.value;
             }
 
             // The copy is colour only, with no mip chain and no depth buffer.
