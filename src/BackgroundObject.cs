@@ -59,7 +59,7 @@ public class BackgroundObject : MonoBehaviour
             offset = offset * -1;
             for (int i = 0; i < childList.Count; i++)
             {
-                childList[i].transform.position = new Vector2(transform.position.x + offset.x * (float)i, transform.position.y + offset.y * (float)i);
+                childList[i].transform.position = new Vector2(transform.position.x + offset.x * i, transform.position.y + offset.y * i);
             }
         }
         // In the editor the sort order is reapplied every frame, so changes made while editing

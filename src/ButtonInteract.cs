@@ -111,7 +111,7 @@ public class ButtonInteract : InteractBase
                 timer = rate;
             }
             perc = timer / rate;
-            transform.localScale = Vector2.LerpUnclamped(endScale, startScale, pressedWobble.Evaluate(perc)); ;
+            transform.localScale = Vector2.LerpUnclamped(endScale, startScale, pressedWobble.Evaluate(perc));
             yield return null;
         }
     }

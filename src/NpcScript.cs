@@ -292,7 +292,7 @@ public class NpcScript : InteractBase
                 }
 
                 // objValue[2] equal to 1 makes delivered quest items shrink away.
-                if((float)ad.objValue[2] == 1)
+                if(ad.objValue[2] == 1)
                 {
                     StartCoroutine(quest.GetComponent<QuestItem>().ScaleMeDown());
                 }
