@@ -167,13 +167,13 @@ public class NpcScript : InteractBase
             speechBubbleItems.Add(speechBubbleItem);
         }
 
-        // The name says half, but this holds count minus one; shifting by 4 per extra item (half
-        // the 8 spacing) keeps the row centred, e.g. 3 items shift left by 8.
-        int halfQuestItemsNumber = listOfMyQuestItems.Count - 1;
+        // Shifting by 4 per extra item (half the 8 spacing) keeps the row centred, e.g. 3 items
+        // shift left by 8.
+        int extraQuestItems = listOfMyQuestItems.Count - 1;
 
-        moveNode.localPosition = new Vector2(moveNode.localPosition.x - (halfQuestItemsNumber * 4), moveNode.localPosition.y);
+        moveNode.localPosition = new Vector2(moveNode.localPosition.x - (extraQuestItems * 4), moveNode.localPosition.y);
 
-        Debug.Log(halfQuestItemsNumber + " list");
+        Debug.Log(extraQuestItems + " list");
     }
 
     void Update()
