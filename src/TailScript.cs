@@ -18,9 +18,9 @@ public class TailScript : MonoBehaviour
     public float endSize = 0.5f;
 
 
-    float t;
-    float r = 0.5f;
-    float p;
+    float timer;
+    float rate = 0.5f;
+    float perc;
 
     int rainbowIndex;
 
@@ -65,27 +65,27 @@ public class TailScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Each blend takes r = 0.5 s and reads three consecutive colors, so colors needs at least
+    /// Each blend takes rate = 0.5 s and reads three consecutive colors, so colors needs at least
     /// three entries. rainbowIndex wraps once it reaches Length - 3, e.g. with 6 colors it runs 0,
     /// 1, 2, 0.
     /// </summary>
     void ColorSwap()
     {
-        t += Time.deltaTime;
+        timer += Time.deltaTime;
 
-        if (t >= r)
+        if (timer >= rate)
         {
-            t = r;
+            timer = rate;
         }
 
-        p = t / r;
+        perc = timer / rate;
 
-        lineRenderer.startColor = Color.Lerp(colors[rainbowIndex], colors[rainbowIndex + 1], p);
-        lineRenderer.endColor = Color.Lerp(colors[rainbowIndex + 1], colors[rainbowIndex + 2], p);
+        lineRenderer.startColor = Color.Lerp(colors[rainbowIndex], colors[rainbowIndex + 1], perc);
+        lineRenderer.endColor = Color.Lerp(colors[rainbowIndex + 1], colors[rainbowIndex + 2], perc);
 
-        if (p >= 1)
+        if (perc >= 1)
         {
-            t = 0;
+            timer = 0;
             rainbowIndex++;
 
             if (rainbowIndex >= colors.Length - 3)
