@@ -20,7 +20,7 @@ public class TurretScript : InteractBase
     float offset;
 
     public float distance = 90f;
-    float latestDistance = 100000f;
+    float nearestDistance = 100000f;
 
     public GameObject boxObject;
     /// <summary>
@@ -80,7 +80,7 @@ public class TurretScript : InteractBase
             return;
         }
 
-        latestDistance = 100000;
+        nearestDistance = 100000;
         seePlayer = false;
 
         // The aim angle uses the target kept from last frame, because the nearest target is only
@@ -99,16 +99,16 @@ public class TurretScript : InteractBase
 
         for (int i = 0; i < CameraScript.instance.playerTargetList.Count; i++)
         {
-            float p = Vector2.Distance(transform.position, CameraScript.instance.playerTargetList[i].position);
-            if (p < latestDistance)
+            float playerDistance = Vector2.Distance(transform.position, CameraScript.instance.playerTargetList[i].position);
+            if (playerDistance < nearestDistance)
             {
                 target = CameraScript.instance.playerTargetList[i];
-                latestDistance = p;
+                nearestDistance = playerDistance;
             }
 
             // Sight needs the first hit to be a PlayerMovement and the current list entry to be
             // closer than 100.
-            if (hit.collider != null && hit.collider.gameObject.GetComponent<PlayerMovement>() != null && p < 100)
+            if (hit.collider != null && hit.collider.gameObject.GetComponent<PlayerMovement>() != null && playerDistance < 100)
             {
                 seePlayer = true;
             }
@@ -148,8 +148,8 @@ public class TurretScript : InteractBase
 
         newBullet.GetComponent<Rigidbody2D>().AddForce(transform.right * 90, ForceMode2D.Impulse);
 
-        Transform newPlayer = SoundEffectManager.instance.PlaySoundAtPosition(fireAudio);
-        newPlayer.position = transform.position;
+        Transform fireSound = SoundEffectManager.instance.PlaySoundAtPosition(fireAudio);
+        fireSound.position = transform.position;
         
     }
 
