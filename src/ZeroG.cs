@@ -108,8 +108,8 @@ public class ZeroG : MonoBehaviour
 
             Gizmos.color = debugColor;
             // Inner cube is 0.2 smaller per axis, e.g. scale 3×2 draws 2.8×1.8 inside the outline.
-            Vector3 cubeColor = new Vector3(transform.localScale.x - 0.2f, transform.localScale.y - 0.2f, 1);
-            Gizmos.DrawCube(transform.localPosition, cubeColor);
+            Vector3 innerSize = new Vector3(transform.localScale.x - 0.2f, transform.localScale.y - 0.2f, 1);
+            Gizmos.DrawCube(transform.localPosition, innerSize);
         }
     }
 }
