@@ -2,12 +2,12 @@ using UnityEngine;
 
 public class WindTrail : MonoBehaviour 
 {
-	Vector2 starPos;
+	Vector2 startPos;
 	// Use this for initialization
 	void Start () 
 	{
 		// Records the spawn position once; nothing here reads it again.
-		starPos = transform.position;
+		startPos = transform.position;
 	}
 	
 	// Update is called once per frame
