@@ -25,11 +25,11 @@ public class PushBox : InteractBase
     /// <summary>
     /// objValue holds id in [0], start state in [1] (1 is on) and force in [2].
     /// </summary>
-    public void SetupMe(AssetData asData)
+    public void SetupMe(AssetData assetData)
     {
         // Top blade speed becomes the inspector rotSpeed, replacing the 800 default.
         maxRotSpeed = rotSpeed;
-        ad = asData;
+        ad = assetData;
         ad.idIndex = (int)ad.objValue[0];
         GetComponent<AssetData>().idIndex = ad.idIndex;
         GetComponent<AssetData>().objValue[0] = ad.idIndex;
