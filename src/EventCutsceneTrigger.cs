@@ -71,20 +71,20 @@ public class EventCutsceneTrigger : InteractBase
     private IEnumerator Cutscene()
     {
         Debug.Log("Cutscene");
-        PlayerMovement[] allPlayers = FindObjectsOfType<PlayerMovement>() as PlayerMovement[];
+        PlayerMovement[] allPlayers = FindObjectsOfType<PlayerMovement>();
         for (int x = 0; x < allPlayers.Length; x++)
         {
             allPlayers[x].freezeInput = true;
         }
         
         // The previous follow mode and target are saved here and put back once the cutscene ends.
-        CameraScript.CameraFollowTypes cmType = CameraScript.instance.camFollowType;
+        CameraScript.CameraFollowTypes oldFollowType = CameraScript.instance.camFollowType;
         CameraScript.instance.camFollowType = CameraScript.CameraFollowTypes.cutsceneMode;
         Transform oldTarget = CameraScript.instance.targetObject;
         CameraScript.instance.targetObject = transform;
         yield return new WaitForSeconds(cutsceneTime);
         CameraScript.instance.targetObject = oldTarget;
-        CameraScript.instance.camFollowType = cmType;
+        CameraScript.instance.camFollowType = oldFollowType;
         
         for (int y = 0; y < allPlayers.Length; y++)
         {
