@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using TMPro;
+using Rewired;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -23,7 +24,7 @@ public class UnlockMenu : MonoBehaviour
 	/// </summary>
 	public List<SpriteRenderer> legList = new List<SpriteRenderer>();
 
-	private Rewired.Player rewiredPlayer;
+	private Player rewiredPlayer;
 
 	public Transform myMenuNode;
 
@@ -166,7 +167,7 @@ public class UnlockMenu : MonoBehaviour
 		unlockText.SetActive(false);
 		unlockIcon.SetActive(false);
 		unlockByGameplayText.SetActive(false);
-		rewiredPlayer = Rewired.ReInput.players.GetPlayer(plIndex);
+		rewiredPlayer = ReInput.players.GetPlayer(plIndex);
 		pageIndex = 0;
 		UpdateArt();
 		StartCoroutine(SwapArt());
@@ -194,8 +195,8 @@ public class UnlockMenu : MonoBehaviour
 			return;
 		}
 		inputDelay -= Time.deltaTime;
-		bool buttonDown = rewiredPlayer.GetButtonDown(InputManager.instance.lbInt);
-		bool buttonDown2 = rewiredPlayer.GetButtonDown(InputManager.instance.rbInt);
+		bool lbDown = rewiredPlayer.GetButtonDown(InputManager.instance.lbInt);
+		bool rbDown = rewiredPlayer.GetButtonDown(InputManager.instance.rbInt);
 		// Start leaves the menu, either back to the party entry or to the main node, and saves
 		// both the platform data and the outfit.
 		if (rewiredPlayer.GetButtonDown(InputManager.instance.startButton) && inputDelay < 0f)
@@ -222,12 +223,12 @@ public class UnlockMenu : MonoBehaviour
 			PlatformScript.instance.Save();
 			if (PlatformScript.instance.versionIndex != 5)
 			{
-				global::SaveManager.instance.SaveOutfit();
+				SaveManager.instance.SaveOutfit();
 			}
 		}
 		// Tab changes are ignored while SwapArt is still filling tiles (allowTabChange is false),
 		// so two fills never run on the same tiles. The tab index range is 0–3.
-		if (buttonDown && tabIndex > 0 && allowTabChange)
+		if (lbDown && tabIndex > 0 && allowTabChange)
 		{
 			tabIndex--;
 			pageIndex = 0;
@@ -235,7 +236,7 @@ public class UnlockMenu : MonoBehaviour
 			lTimer = 0f;
 			SoundEffectManager.instance.PlaySound(toggleTabSfx);
 		}
-		if (buttonDown2 && tabIndex < 3 && allowTabChange)
+		if (rbDown && tabIndex < 3 && allowTabChange)
 		{
 			tabIndex++;
 			pageIndex = 0;
@@ -252,8 +253,8 @@ public class UnlockMenu : MonoBehaviour
 			}
 			else
 			{
-				Vector2 target2 = new Vector2(tabList[i].transform.localPosition.x, tabOrigin.y + tabUpHeight);
-				tabList[i].transform.localPosition = Vector2.Lerp(tabList[i].transform.localPosition, target2, 5f * Time.deltaTime);
+				Vector2 target = new Vector2(tabList[i].transform.localPosition.x, tabOrigin.y + tabUpHeight);
+				tabList[i].transform.localPosition = Vector2.Lerp(tabList[i].transform.localPosition, target, 5f * Time.deltaTime);
 			}
 		}
 		// Order matters: the status text is read from the tile selected last frame, then the
@@ -276,16 +277,14 @@ public class UnlockMenu : MonoBehaviour
 			lTimer = rate;
 		}
 		lPerc = lTimer / rate;
-		Vector2 localScale = new Vector2(xCurve.Evaluate(lPerc), yCurve.Evaluate(lPerc));
-		lbObj.transform.localScale = localScale;
+		lbObj.transform.localScale = new Vector2(xCurve.Evaluate(lPerc), yCurve.Evaluate(lPerc));
 		rTimer += Time.deltaTime;
 		if (rTimer >= rate)
 		{
 			rTimer = rate;
 		}
 		rPerc = rTimer / rate;
-		Vector2 localScale2 = new Vector2(xCurve.Evaluate(rPerc) * -1f, yCurve.Evaluate(rPerc));
-		rbObj.transform.localScale = localScale2;
+		rbObj.transform.localScale = new Vector2(xCurve.Evaluate(rPerc) * -1f, yCurve.Evaluate(rPerc));
 	}
 
 	/// <summary>
@@ -320,8 +319,7 @@ public class UnlockMenu : MonoBehaviour
 				yield return null;
 			}
 			yield return new WaitForSeconds(0.01f);
-			int i2 = i + 1;
-			i = i2;
+			i++;
 		}
 		for (int j = 0; j < navList.Count; j++)
 		{
@@ -341,7 +339,7 @@ public class UnlockMenu : MonoBehaviour
 	/// </summary>
 	private bool CanShowItem(int itemIndex)
 	{
-		if ((tabIndex == 0 && itemIndex < CosmeticHolder.instance.legSprites.Count && !CosmeticHolder.instance.legSprites[itemIndex].hiddenIfNowOwned) || (tabIndex == 0 && itemIndex < CosmeticHolder.instance.legSprites.Count && CosmeticHolder.instance.legSprites[itemIndex].hiddenIfNowOwned && global::SaveManager.instance.unlockedItems.Contains(CosmeticHolder.instance.legSprites[itemIndex].itemId)))
+		if ((tabIndex == 0 && itemIndex < CosmeticHolder.instance.legSprites.Count && !CosmeticHolder.instance.legSprites[itemIndex].hiddenIfNowOwned) || (tabIndex == 0 && itemIndex < CosmeticHolder.instance.legSprites.Count && CosmeticHolder.instance.legSprites[itemIndex].hiddenIfNowOwned && SaveManager.instance.unlockedItems.Contains(CosmeticHolder.instance.legSprites[itemIndex].itemId)))
 		{
 			return true;
 		}
@@ -349,7 +347,7 @@ public class UnlockMenu : MonoBehaviour
 		{
 			endOfList = true;
 		}
-		if ((tabIndex == 1 && itemIndex < CosmeticHolder.instance.faceItems.Count && !CosmeticHolder.instance.faceItems[itemIndex].hiddenIfNowOwned) || (tabIndex == 1 && itemIndex < CosmeticHolder.instance.faceItems.Count && CosmeticHolder.instance.faceItems[itemIndex].hiddenIfNowOwned && global::SaveManager.instance.unlockedItems.Contains(CosmeticHolder.instance.faceItems[itemIndex].itemId)))
+		if ((tabIndex == 1 && itemIndex < CosmeticHolder.instance.faceItems.Count && !CosmeticHolder.instance.faceItems[itemIndex].hiddenIfNowOwned) || (tabIndex == 1 && itemIndex < CosmeticHolder.instance.faceItems.Count && CosmeticHolder.instance.faceItems[itemIndex].hiddenIfNowOwned && SaveManager.instance.unlockedItems.Contains(CosmeticHolder.instance.faceItems[itemIndex].itemId)))
 		{
 			return true;
 		}
@@ -357,7 +355,7 @@ public class UnlockMenu : MonoBehaviour
 		{
 			endOfList = true;
 		}
-		if ((tabIndex == 2 && itemIndex < CosmeticHolder.instance.boxSprites.Count && !CosmeticHolder.instance.boxSprites[itemIndex].hiddenIfNowOwned) || (tabIndex == 2 && itemIndex < CosmeticHolder.instance.boxSprites.Count && CosmeticHolder.instance.boxSprites[itemIndex].hiddenIfNowOwned && global::SaveManager.instance.unlockedItems.Contains(CosmeticHolder.instance.boxSprites[itemIndex].itemId)))
+		if ((tabIndex == 2 && itemIndex < CosmeticHolder.instance.boxSprites.Count && !CosmeticHolder.instance.boxSprites[itemIndex].hiddenIfNowOwned) || (tabIndex == 2 && itemIndex < CosmeticHolder.instance.boxSprites.Count && CosmeticHolder.instance.boxSprites[itemIndex].hiddenIfNowOwned && SaveManager.instance.unlockedItems.Contains(CosmeticHolder.instance.boxSprites[itemIndex].itemId)))
 		{
 			return true;
 		}
@@ -365,7 +363,7 @@ public class UnlockMenu : MonoBehaviour
 		{
 			endOfList = true;
 		}
-		if ((tabIndex == 3 && itemIndex < CosmeticHolder.instance.hatSprites.Count && !CosmeticHolder.instance.hatSprites[itemIndex].hiddenIfNowOwned) || (tabIndex == 3 && itemIndex < CosmeticHolder.instance.hatSprites.Count && CosmeticHolder.instance.hatSprites[itemIndex].hiddenIfNowOwned && global::SaveManager.instance.unlockedItems.Contains(CosmeticHolder.instance.hatSprites[itemIndex].itemId)))
+		if ((tabIndex == 3 && itemIndex < CosmeticHolder.instance.hatSprites.Count && !CosmeticHolder.instance.hatSprites[itemIndex].hiddenIfNowOwned) || (tabIndex == 3 && itemIndex < CosmeticHolder.instance.hatSprites.Count && CosmeticHolder.instance.hatSprites[itemIndex].hiddenIfNowOwned && SaveManager.instance.unlockedItems.Contains(CosmeticHolder.instance.hatSprites[itemIndex].itemId)))
 		{
 			return true;
 		}
@@ -373,7 +371,7 @@ public class UnlockMenu : MonoBehaviour
 		{
 			endOfList = true;
 		}
-		if ((tabIndex == 4 && itemIndex < CosmeticHolder.instance.uiSprites.Count && !CosmeticHolder.instance.uiSprites[itemIndex].hiddenIfNowOwned) || (tabIndex == 4 && itemIndex < CosmeticHolder.instance.uiSprites.Count && CosmeticHolder.instance.uiSprites[itemIndex].hiddenIfNowOwned && global::SaveManager.instance.unlockedItems.Contains(CosmeticHolder.instance.uiSprites[itemIndex].itemId)))
+		if ((tabIndex == 4 && itemIndex < CosmeticHolder.instance.uiSprites.Count && !CosmeticHolder.instance.uiSprites[itemIndex].hiddenIfNowOwned) || (tabIndex == 4 && itemIndex < CosmeticHolder.instance.uiSprites.Count && CosmeticHolder.instance.uiSprites[itemIndex].hiddenIfNowOwned && SaveManager.instance.unlockedItems.Contains(CosmeticHolder.instance.uiSprites[itemIndex].itemId)))
 		{
 			return true;
 		}
@@ -391,45 +389,45 @@ public class UnlockMenu : MonoBehaviour
 	/// </summary>
 	private void UpdateArt()
 	{
-		int num = global::SaveManager.instance.outfitDatas[plIndex].plBox;
-		int num2 = global::SaveManager.instance.outfitDatas[plIndex].plFace;
-		int num3 = global::SaveManager.instance.outfitDatas[plIndex].plHat;
-		int itemId = 8;
-		int num4 = global::SaveManager.instance.outfitDatas[plIndex].plLegs[0];
-		int num5 = global::SaveManager.instance.outfitDatas[plIndex].plLegs[1];
-		int num6 = global::SaveManager.instance.outfitDatas[plIndex].plLegs[2];
-		int num7 = global::SaveManager.instance.outfitDatas[plIndex].plLegs[3];
-		if (!global::SaveManager.instance.unlockedItems.Contains(num))
+		int boxId = SaveManager.instance.outfitDatas[plIndex].plBox;
+		int faceId = SaveManager.instance.outfitDatas[plIndex].plFace;
+		int hatId = SaveManager.instance.outfitDatas[plIndex].plHat;
+		int uiId = 8;
+		int legId0 = SaveManager.instance.outfitDatas[plIndex].plLegs[0];
+		int legId1 = SaveManager.instance.outfitDatas[plIndex].plLegs[1];
+		int legId2 = SaveManager.instance.outfitDatas[plIndex].plLegs[2];
+		int legId3 = SaveManager.instance.outfitDatas[plIndex].plLegs[3];
+		if (!SaveManager.instance.unlockedItems.Contains(boxId))
 		{
-			num = 19;
+			boxId = 19;
 		}
-		if (!global::SaveManager.instance.unlockedItems.Contains(num2))
+		if (!SaveManager.instance.unlockedItems.Contains(faceId))
 		{
-			num2 = 23;
+			faceId = 23;
 		}
-		if (!global::SaveManager.instance.unlockedItems.Contains(num3))
+		if (!SaveManager.instance.unlockedItems.Contains(hatId))
 		{
-			num3 = 31;
+			hatId = 31;
 		}
-		if (!global::SaveManager.instance.unlockedItems.Contains(num4))
+		if (!SaveManager.instance.unlockedItems.Contains(legId0))
 		{
-			num4 = 48;
+			legId0 = 48;
 		}
-		if (!global::SaveManager.instance.unlockedItems.Contains(num5))
+		if (!SaveManager.instance.unlockedItems.Contains(legId1))
 		{
-			num5 = 56;
+			legId1 = 56;
 		}
-		if (!global::SaveManager.instance.unlockedItems.Contains(num6))
+		if (!SaveManager.instance.unlockedItems.Contains(legId2))
 		{
-			num6 = 57;
+			legId2 = 57;
 		}
-		if (!global::SaveManager.instance.unlockedItems.Contains(num7))
+		if (!SaveManager.instance.unlockedItems.Contains(legId3))
 		{
-			num7 = 58;
+			legId3 = 58;
 		}
 		for (int i = 0; i < CosmeticHolder.instance.boxSprites.Count; i++)
 		{
-			if (CosmeticHolder.instance.boxSprites[i].itemId == num)
+			if (CosmeticHolder.instance.boxSprites[i].itemId == boxId)
 			{
 				box.sprite = CosmeticHolder.instance.boxSprites[i].itemSprite;
 				box.sharedMaterial = CosmeticHolder.instance.boxSprites[i].itemMat;
@@ -437,22 +435,22 @@ public class UnlockMenu : MonoBehaviour
 		}
 		for (int j = 0; j < CosmeticHolder.instance.legSprites.Count; j++)
 		{
-			if (CosmeticHolder.instance.legSprites[j].itemId == num4)
+			if (CosmeticHolder.instance.legSprites[j].itemId == legId0)
 			{
 				legList[0].sprite = CosmeticHolder.instance.legSprites[j].itemSprite;
 				legList[0].sharedMaterial = CosmeticHolder.instance.legSprites[j].itemMat;
 			}
-			if (CosmeticHolder.instance.legSprites[j].itemId == num5)
+			if (CosmeticHolder.instance.legSprites[j].itemId == legId1)
 			{
 				legList[1].sprite = CosmeticHolder.instance.legSprites[j].itemSprite;
 				legList[1].sharedMaterial = CosmeticHolder.instance.legSprites[j].itemMat;
 			}
-			if (CosmeticHolder.instance.legSprites[j].itemId == num6)
+			if (CosmeticHolder.instance.legSprites[j].itemId == legId2)
 			{
 				legList[2].sprite = CosmeticHolder.instance.legSprites[j].itemSprite;
 				legList[2].sharedMaterial = CosmeticHolder.instance.legSprites[j].itemMat;
 			}
-			if (CosmeticHolder.instance.legSprites[j].itemId == num7)
+			if (CosmeticHolder.instance.legSprites[j].itemId == legId3)
 			{
 				legList[3].sprite = CosmeticHolder.instance.legSprites[j].itemSprite;
 				legList[3].sharedMaterial = CosmeticHolder.instance.legSprites[j].itemMat;
@@ -460,7 +458,7 @@ public class UnlockMenu : MonoBehaviour
 		}
 		for (int k = 0; k < CosmeticHolder.instance.faceItems.Count; k++)
 		{
-			if (CosmeticHolder.instance.faceItems[k].itemId == num2)
+			if (CosmeticHolder.instance.faceItems[k].itemId == faceId)
 			{
 				face.sprite = CosmeticHolder.instance.faceItems[k].faceSprites[0];
 				face.sharedMaterial = CosmeticHolder.instance.faceItems[k].itemMat;
@@ -468,26 +466,26 @@ public class UnlockMenu : MonoBehaviour
 				// leaves two beards behind.
 				if (beardObj != null)
 				{
-					UnityEngine.Object.Destroy(beardObj);
+					Destroy(beardObj);
 				}
 				if (CosmeticHolder.instance.faceItems[k].beard != null)
 				{
-					GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(CosmeticHolder.instance.faceItems[k].beard, Vector2.zero, Quaternion.identity);
-					gameObject.transform.SetParent(plNode.transform);
-					gameObject.transform.localPosition = Vector2.zero;
-					beardObj = gameObject;
+					GameObject beard = Instantiate(CosmeticHolder.instance.faceItems[k].beard, Vector2.zero, Quaternion.identity);
+					beard.transform.SetParent(plNode.transform);
+					beard.transform.localPosition = Vector2.zero;
+					beardObj = beard;
 					// Tails on the new beard follow the preview node.
-					TailScript[] componentsInChildren = gameObject.GetComponentsInChildren<TailScript>();
-					for (int l = 0; l < componentsInChildren.Length; l++)
+					TailScript[] tails = beard.GetComponentsInChildren<TailScript>();
+					for (int l = 0; l < tails.Length; l++)
 					{
-						componentsInChildren[l].obj = plNode.transform;
+						tails[l].obj = plNode.transform;
 					}
 				}
 			}
 		}
 		for (int m = 0; m < CosmeticHolder.instance.hatSprites.Count; m++)
 		{
-			if (CosmeticHolder.instance.hatSprites[m].itemId == num3)
+			if (CosmeticHolder.instance.hatSprites[m].itemId == hatId)
 			{
 				hat.sprite = CosmeticHolder.instance.hatSprites[m].itemSprite;
 				hat.sharedMaterial = CosmeticHolder.instance.hatSprites[m].itemMat;
@@ -495,7 +493,7 @@ public class UnlockMenu : MonoBehaviour
 		}
 		for (int n = 0; n < CosmeticHolder.instance.uiSprites.Count; n++)
 		{
-			if (CosmeticHolder.instance.uiSprites[n].itemId == itemId)
+			if (CosmeticHolder.instance.uiSprites[n].itemId == uiId)
 			{
 				uiImage.sprite = CosmeticHolder.instance.uiSprites[n].itemSprite;
 			}
@@ -508,44 +506,44 @@ public class UnlockMenu : MonoBehaviour
 	/// </summary>
 	private void HorVertNav()
 	{
-		float axis = rewiredPlayer.GetAxis(InputManager.instance.verticalInt);
-		float axis2 = rewiredPlayer.GetAxis(InputManager.instance.horizontalInt);
-		if (axis > 0.2f && inputDelay < 0f)
+		float vertical = rewiredPlayer.GetAxis(InputManager.instance.verticalInt);
+		float horizontal = rewiredPlayer.GetAxis(InputManager.instance.horizontalInt);
+		if (vertical > 0.2f && inputDelay < 0f)
 		{
-			this.yIndex--;
+			yIndex--;
 			// A page turns only once the last fill is done (allowTabChange), as a tab does.
-			if (this.yIndex < 0 && this.pageIndex > 0 && allowTabChange)
+			if (yIndex < 0 && pageIndex > 0 && allowTabChange)
 			{
-				this.yIndex = this.unlockRows.Count - 1;
-				this.pageIndex--;
-				base.StartCoroutine(this.SwapArt());
+				yIndex = unlockRows.Count - 1;
+				pageIndex--;
+				StartCoroutine(SwapArt());
 			}
-			else if (this.yIndex < 0)
+			else if (yIndex < 0)
 			{
-				this.yIndex = 0;
+				yIndex = 0;
 			}
-			this.inputDelay = 0.2f;
+			inputDelay = 0.2f;
 		}
-		else if (axis < -0.2f && this.inputDelay < 0f)
+		else if (vertical < -0.2f && inputDelay < 0f)
 		{
-			this.yIndex++;
-			int num = this.FindMaxPages();
-			if (this.yIndex >= this.unlockRows.Count && this.pageIndex < num && allowTabChange)
+			yIndex++;
+			int maxPage = FindMaxPages();
+			if (yIndex >= unlockRows.Count && pageIndex < maxPage && allowTabChange)
 			{
-				this.pageIndex++;
-				this.yIndex = 0;
-				base.StartCoroutine(this.SwapArt());
+				pageIndex++;
+				yIndex = 0;
+				StartCoroutine(SwapArt());
 			}
-			else if (this.yIndex >= this.unlockRows.Count)
+			else if (yIndex >= unlockRows.Count)
 			{
-				this.yIndex = this.unlockRows.Count - 1;
+				yIndex = unlockRows.Count - 1;
 			}
-			this.inputDelay = 0.2f;
+			inputDelay = 0.2f;
 		}
-		int num2 = this.FindMaxPages();
-		if (this.pageIndex < num2)
+		int lastPage = FindMaxPages();
+		if (pageIndex < lastPage)
 		{
-			this.arrowDown.SetActive(true);
+			arrowDown.SetActive(true);
 		}
 		else
 		{
@@ -561,12 +559,12 @@ public class UnlockMenu : MonoBehaviour
         }
 		// Horizontal moves count only while the vertical axis is in its ±0.2 dead zone, so a
 		// diagonal stick moves rows, not columns.
-		if (axis2 > 0.2f && axis < 0.2f && axis > -0.2f && inputDelay < 0f && xIndex < unlockRows[yIndex].rowNav.Count - 1)
+		if (horizontal > 0.2f && vertical < 0.2f && vertical > -0.2f && inputDelay < 0f && xIndex < unlockRows[yIndex].rowNav.Count - 1)
 		{
 			xIndex++;
 			inputDelay = 0.2f;
 		}
-		else if (axis2 < -0.2f && axis < 0.2f && axis > -0.2f && inputDelay < 0f && xIndex > 0)
+		else if (horizontal < -0.2f && vertical < 0.2f && vertical > -0.2f && inputDelay < 0f && xIndex > 0)
 		{
 			xIndex--;
 			inputDelay = 0.2f;
@@ -579,25 +577,25 @@ public class UnlockMenu : MonoBehaviour
 	/// </summary>
 	private int FindMaxPages()
 	{
-		float num = 0f;
+		float lastPage = 0f;
 		if (tabIndex == 0)
 		{
-			num = (CosmeticHolder.instance.legSprites.Count - 1) / 15;
+			lastPage = (CosmeticHolder.instance.legSprites.Count - 1) / 15;
 		}
 		if (tabIndex == 1)
 		{
-			num = (CosmeticHolder.instance.faceItems.Count - 1) / 15;
+			lastPage = (CosmeticHolder.instance.faceItems.Count - 1) / 15;
 		}
 		if (tabIndex == 2)
 		{
-			num = (CosmeticHolder.instance.boxSprites.Count - 1) / 15;
+			lastPage = (CosmeticHolder.instance.boxSprites.Count - 1) / 15;
 		}
 		if (tabIndex == 3)
 		{
-			num = (CosmeticHolder.instance.hatSprites.Count - 1) / 15;
+			lastPage = (CosmeticHolder.instance.hatSprites.Count - 1) / 15;
 		}
-		num = Mathf.Ceil(num);
-		return (int)num;
+		lastPage = Mathf.Ceil(lastPage);
+		return (int)lastPage;
 	}
 
 	/// <summary>
@@ -656,11 +654,11 @@ public class UnlockMenu : MonoBehaviour
 	/// </summary>
 	private void ManageClicks()
 	{
-		bool buttonDown = rewiredPlayer.GetButtonDown(InputManager.instance.aMenuButton);
-		bool buttonDown2 = rewiredPlayer.GetButtonDown(InputManager.instance.bMenuButton);
-		bool buttonDown3 = rewiredPlayer.GetButtonDown(InputManager.instance.yButton);
-		bool buttonDown4 = rewiredPlayer.GetButtonDown(InputManager.instance.xButton);
-		if (buttonDown || (AssignControllerTest.instance.playerInputType[plIndex] == "ae4830f9-63db-4d4c-90b3-1beb46ecaf49" && Input.GetKeyDown(KeyCode.Return)))
+		bool aDown = rewiredPlayer.GetButtonDown(InputManager.instance.aMenuButton);
+		bool bDown = rewiredPlayer.GetButtonDown(InputManager.instance.bMenuButton);
+		bool yDown = rewiredPlayer.GetButtonDown(InputManager.instance.yButton);
+		bool xDown = rewiredPlayer.GetButtonDown(InputManager.instance.xButton);
+		if (aDown || (AssignControllerTest.instance.playerInputType[plIndex] == "ae4830f9-63db-4d4c-90b3-1beb46ecaf49" && Input.GetKeyDown(KeyCode.Return)))
 		{
 			if (PlatformScript.instance.versionIndex != 5)
 			{
@@ -672,7 +670,7 @@ public class UnlockMenu : MonoBehaviour
 			}
 			UpdateArt();
 		}
-		if (buttonDown2)
+		if (bDown)
 		{
 			if (PlatformScript.instance.versionIndex != 5)
 			{
@@ -684,12 +682,12 @@ public class UnlockMenu : MonoBehaviour
 			}
 			UpdateArt();
 		}
-		if (buttonDown3)
+		if (yDown)
 		{
 			FindItem(2);
 			UpdateArt();
 		}
-		if (buttonDown4)
+		if (xDown)
 		{
 			FindItem(3);
 			UpdateArt();
@@ -708,40 +706,40 @@ public class UnlockMenu : MonoBehaviour
 			{
 				if (tabIndex == 0 && i < CosmeticHolder.instance.legSprites.Count)
 				{
-					global::SaveManager.instance.outfitDatas[plIndex].plLegs[buttonIndex] = unlockRows[yIndex].rowNav[xIndex].myItem.itemId;
+					SaveManager.instance.outfitDatas[plIndex].plLegs[buttonIndex] = unlockRows[yIndex].rowNav[xIndex].myItem.itemId;
 					SoundEffectManager.instance.PlaySound(equipSfx);
 				}
 				else if (tabIndex == 1 && i < CosmeticHolder.instance.faceItems.Count)
 				{
-					global::SaveManager.instance.outfitDatas[plIndex].plFace = unlockRows[yIndex].rowNav[xIndex].myItem.itemId;
+					SaveManager.instance.outfitDatas[plIndex].plFace = unlockRows[yIndex].rowNav[xIndex].myItem.itemId;
 					SoundEffectManager.instance.PlaySound(unlockRows[yIndex].rowNav[xIndex].myItem.jumpVoices);
 				}
 				else if (tabIndex == 2 && i < CosmeticHolder.instance.boxSprites.Count)
 				{
-					global::SaveManager.instance.outfitDatas[plIndex].plBox = unlockRows[yIndex].rowNav[xIndex].myItem.itemId;
+					SaveManager.instance.outfitDatas[plIndex].plBox = unlockRows[yIndex].rowNav[xIndex].myItem.itemId;
 					SoundEffectManager.instance.PlaySound(equipSfx);
 				}
 				else if (tabIndex == 3 && i < CosmeticHolder.instance.hatSprites.Count)
 				{
-					global::SaveManager.instance.outfitDatas[plIndex].plHat = unlockRows[yIndex].rowNav[xIndex].myItem.itemId;
+					SaveManager.instance.outfitDatas[plIndex].plHat = unlockRows[yIndex].rowNav[xIndex].myItem.itemId;
 					SoundEffectManager.instance.PlaySound(equipSfx);
 				}
 				else if (tabIndex == 4 && i < CosmeticHolder.instance.uiSprites.Count)
 				{
-					global::SaveManager.instance.outfitDatas[plIndex].plUi = unlockRows[yIndex].rowNav[xIndex].myItem.itemId;
+					SaveManager.instance.outfitDatas[plIndex].plUi = unlockRows[yIndex].rowNav[xIndex].myItem.itemId;
 					SoundEffectManager.instance.PlaySound(equipSfx);
 				}
 				CheckRareStatus();
 			}
-			else if (navList[i].gameObject == unlockRows[yIndex].rowNav[xIndex].gameObject && unlockRows[yIndex].rowNav[xIndex].myItem != null && !unlockRows[yIndex].rowNav[xIndex].unlocked && unlockRows[yIndex].rowNav[xIndex].myItem.canBeUnlocked && global::SaveManager.instance.amountOfTokens >= unlockRows[yIndex].rowNav[xIndex].myItem.unlockCost)
+			else if (navList[i].gameObject == unlockRows[yIndex].rowNav[xIndex].gameObject && unlockRows[yIndex].rowNav[xIndex].myItem != null && !unlockRows[yIndex].rowNav[xIndex].unlocked && unlockRows[yIndex].rowNav[xIndex].myItem.canBeUnlocked && SaveManager.instance.amountOfTokens >= unlockRows[yIndex].rowNav[xIndex].myItem.unlockCost)
 			{
 				// The id is added before the tile is swapped, so the redraw sees it as unlocked.
 				// The tokens are then taken and saved at once.
-				global::SaveManager.instance.unlockedItems.Add(unlockRows[yIndex].rowNav[xIndex].myItem.itemId);
+				SaveManager.instance.unlockedItems.Add(unlockRows[yIndex].rowNav[xIndex].myItem.itemId);
 				StartCoroutine(unlockRows[yIndex].rowNav[xIndex].Swap(unlockRows[yIndex].rowNav[xIndex].myIndex));
 				Debug.Log("I unlocked an item");
 				SoundEffectManager.instance.PlaySound(unlockSfx);
-				global::SaveManager.instance.amountOfTokens -= unlockRows[yIndex].rowNav[xIndex].myItem.unlockCost;
+				SaveManager.instance.amountOfTokens -= unlockRows[yIndex].rowNav[xIndex].myItem.unlockCost;
 				PlatformScript.instance.Save();
 				SendUnlockAnalytics(unlockRows[yIndex].rowNav[xIndex].myItem.itemId);
 			}
@@ -758,44 +756,44 @@ public class UnlockMenu : MonoBehaviour
 	/// </summary>
 	private void CheckRareStatus()
 	{
-		int num = 0;
+		int rareFaces = 0;
 		for (int i = 0; i < CosmeticHolder.instance.faceItems.Count; i++)
 		{
-			if (CosmeticHolder.instance.faceItems[i].itemId == global::SaveManager.instance.outfitDatas[plIndex].plFace && CosmeticHolder.instance.faceItems[i].rare)
+			if (CosmeticHolder.instance.faceItems[i].itemId == SaveManager.instance.outfitDatas[plIndex].plFace && CosmeticHolder.instance.faceItems[i].rare)
 			{
-				num++;
+				rareFaces++;
 			}
 		}
-		int num2 = 0;
+		int rareHats = 0;
 		for (int j = 0; j < CosmeticHolder.instance.hatSprites.Count; j++)
 		{
-			if (CosmeticHolder.instance.hatSprites[j].itemId == global::SaveManager.instance.outfitDatas[plIndex].plHat && CosmeticHolder.instance.hatSprites[j].rare)
+			if (CosmeticHolder.instance.hatSprites[j].itemId == SaveManager.instance.outfitDatas[plIndex].plHat && CosmeticHolder.instance.hatSprites[j].rare)
 			{
-				num2++;
+				rareHats++;
 			}
 		}
-		int num3 = 0;
+		int rareBoxes = 0;
 		for (int k = 0; k < CosmeticHolder.instance.boxSprites.Count; k++)
 		{
-			if (CosmeticHolder.instance.boxSprites[k].itemId == global::SaveManager.instance.outfitDatas[plIndex].plBox && CosmeticHolder.instance.boxSprites[k].rare)
+			if (CosmeticHolder.instance.boxSprites[k].itemId == SaveManager.instance.outfitDatas[plIndex].plBox && CosmeticHolder.instance.boxSprites[k].rare)
 			{
-				num3++;
+				rareBoxes++;
 			}
 		}
-		int num4 = 0;
+		int rareLegs = 0;
 		for (int l = 0; l < CosmeticHolder.instance.legSprites.Count; l++)
 		{
 			// Counts each leg slot separately, so the same rare leg worn in all four slots reaches
 			// 4.
-			for (int m = 0; m < global::SaveManager.instance.outfitDatas[plIndex].plLegs.Count; m++)
+			for (int m = 0; m < SaveManager.instance.outfitDatas[plIndex].plLegs.Count; m++)
 			{
-				if (CosmeticHolder.instance.legSprites[l].itemId == global::SaveManager.instance.outfitDatas[plIndex].plLegs[m] && CosmeticHolder.instance.legSprites[l].rare)
+				if (CosmeticHolder.instance.legSprites[l].itemId == SaveManager.instance.outfitDatas[plIndex].plLegs[m] && CosmeticHolder.instance.legSprites[l].rare)
 				{
-					num4++;
+					rareLegs++;
 				}
 			}
 		}
-		if (num4 >= 4 && num2 >= 1 && num >= 1 && num3 >= 1)
+		if (rareLegs >= 4 && rareHats >= 1 && rareFaces >= 1 && rareBoxes >= 1)
 		{
 			Debug.LogError("ALL RARE EQUIPPED");
             AchievementManager.instance.CheckAchievement("AllRare");
