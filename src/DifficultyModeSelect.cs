@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Rewired;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -11,19 +12,17 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class DifficultyModeSelect : MonoBehaviour
 {
-	// Token: 0x06002B7E RID: 11134 RVA: 0x00174DB8 File Offset: 0x001733B8
 	private void Start()
 	{
 		// Rewired player 0 drives this screen, and the action ids are looked up once here so
 		// Update can poll them by id.
-		this.rewiredPlayer = global::Rewired.ReInput.players.GetPlayer(0);
-		this.horInt = global::Rewired.ReInput.mapping.GetActionId("Horizontal");
-		this.aInt = global::Rewired.ReInput.mapping.GetActionId("aButton");
+		this.rewiredPlayer = ReInput.players.GetPlayer(0);
+		this.horInt = ReInput.mapping.GetActionId("Horizontal");
+		this.aInt = ReInput.mapping.GetActionId("aButton");
 		// Sets delay to 0.2 as a side effect, so stick input is ignored for the first 0.2 s.
 		this.UpdateText();
 	}
 
-	// Token: 0x06002B7F RID: 11135 RVA: 0x00174E74 File Offset: 0x00173274
 	private void Update()
 	{
 		// Confirm is checked before navigation, so the mode that is applied is the one shown when
@@ -154,7 +153,6 @@ public class DifficultyModeSelect : MonoBehaviour
 		this.SetUiPos(aLeg, bLeg, xLeg, yLeg);
 	}
 
-	// Token: 0x06002B80 RID: 11136 RVA: 0x001752A8 File Offset: 0x001736A8
 	private void UpdateText()
 	{
 		// Restarts the 0.2 s input cooldown that Update counts down.
@@ -181,11 +179,9 @@ public class DifficultyModeSelect : MonoBehaviour
 		this.modeString.text = text;
 		text = TranslationsManager.instance.FindOutput(this.descStrings[this.horIndex]);
 		// In translated text '*' stands for a line break.
-		string text2 = text.Replace('*', '\n');
-		this.descString.text = text2;
+		this.descString.text = text.Replace('*', '\n');
 	}
 
-	// Token: 0x06002B81 RID: 11137 RVA: 0x001753C0 File Offset: 0x001737C0
 	public void SetUiPos(int aLeg, int bLeg, int yLeg, int xLeg)
 	{
 		if (aLeg == 0)
@@ -254,7 +250,6 @@ public class DifficultyModeSelect : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06002B82 RID: 11138 RVA: 0x00175580 File Offset: 0x00173980
 	private void ChangeToMenu()
 	{
 		// Mode 0 (casual) sets rotation and jump to 1 and 2 for every player. Other modes leave
@@ -281,78 +276,53 @@ public class DifficultyModeSelect : MonoBehaviour
 		SceneManager.LoadScene("MainMenu");
 	}
 
-	// Token: 0x04003017 RID: 12311
-	private global::Rewired.Player rewiredPlayer;
+	private Player rewiredPlayer;
 
-	// Token: 0x04003018 RID: 12312
 	private int horInt;
 
-	// Token: 0x04003019 RID: 12313
 	private int aInt;
 
-	// Token: 0x0400301A RID: 12314
 	private int horIndex;
 
-	// Token: 0x0400301B RID: 12315
 	private float delay;
 
-	// Token: 0x0400301C RID: 12316
 	public string[] modeStrings;
 
-	// Token: 0x0400301D RID: 12317
 	public TextMeshProUGUI modeString;
 
-	// Token: 0x0400301E RID: 12318
 	public string[] descStrings;
 
-	// Token: 0x0400301F RID: 12319
 	public TextMeshProUGUI descString;
 
-	// Token: 0x04003020 RID: 12320
 	public List<GameObject> uiIcons = new List<GameObject>();
 
-	// Token: 0x04003021 RID: 12321
 	public List<Transform> uiPosList = new List<Transform>();
 
-	// Token: 0x04003022 RID: 12322
 	public Transform cubeObj;
 
-	// Token: 0x04003023 RID: 12323
 	public Transform[] allLegBases;
 
-	// Token: 0x04003024 RID: 12324
 	private Vector2 topLeg;
 
-	// Token: 0x04003025 RID: 12325
 	private Vector2 rightLeg;
 
-	// Token: 0x04003026 RID: 12326
 	private Vector2 botLeg;
 
-	// Token: 0x04003027 RID: 12327
 	private Vector2 leftLeg;
 
-	// Token: 0x04003028 RID: 12328
 	public Transform topLegTr;
 
-	// Token: 0x04003029 RID: 12329
 	public Transform rightLegTr;
 
-	// Token: 0x0400302A RID: 12330
 	public Transform leftLegTr;
 
-	// Token: 0x0400302B RID: 12331
 	public Transform botLegTr;
 
-	// Token: 0x0400302C RID: 12332
 	public Transform aSlideCheck;
 
-	// Token: 0x0400302D RID: 12333
 	public Transform bSlideCheck;
 
-	// Token: 0x0400302E RID: 12334
 	public Transform xSlideCheck;
 
-	// Token: 0x0400302F RID: 12335
 	public Transform ySlideCheck;
 }
