@@ -401,8 +401,7 @@ public class EndSlateScript : MonoBehaviour
                 SaveManager.instance.showInGameTimer = 0;
             }
 
-            string s = string.Format(inGameTimerText.GetComponent<LabelLocalization>().translatedText, myLabel.multipleTranslations[SaveManager.instance.showInGameTimer + 4]);
-            inGameTimerText.text = s;
+            inGameTimerText.text = string.Format(inGameTimerText.GetComponent<LabelLocalization>().translatedText, myLabel.multipleTranslations[SaveManager.instance.showInGameTimer + 4]);
         }
 
         // Enter is read straight from the keyboard as well as the mapped confirm button; both obey
@@ -544,8 +543,7 @@ public class EndSlateScript : MonoBehaviour
             globalFriendsText.font = TranslationsManager.instance.tmpDyslexiaFont;
         }
 
-        string s = string.Format(inGameTimerText.GetComponent<LabelLocalization>().translatedText, myLabel.multipleTranslations[SaveManager.instance.showInGameTimer + 4]);
-        inGameTimerText.text = s;
+        inGameTimerText.text = string.Format(inGameTimerText.GetComponent<LabelLocalization>().translatedText, myLabel.multipleTranslations[SaveManager.instance.showInGameTimer + 4]);
 
         StartCoroutine(MusicManager.instance.FadeDownSong());
 
@@ -585,13 +583,13 @@ public class EndSlateScript : MonoBehaviour
         leaderboardObject.SetActive(false);
 
         curTimeText.text = string.Empty;
-        var heh = CameraScript.instance.timerText.text;
-        var heh2 = myLabel.multipleTranslations[3] + (" " + heh);
+        var runTime = CameraScript.instance.timerText.text;
+        var curTimeLabel = myLabel.multipleTranslations[3] + (" " + runTime);
         // Carriage returns from the translated label are replaced with spaces so the label stays
         // on one line.
-        heh2 = heh2.Replace('\r', ' ');
-        curTimeText.text = heh2;
-        tt_CurTimeText.text = heh;
+        curTimeLabel = curTimeLabel.Replace('\r', ' ');
+        curTimeText.text = curTimeLabel;
+        tt_CurTimeText.text = runTime;
 
         if (tt_BestTimeText != null && SaveManager.instance.currentHolder != null)
         {
@@ -608,10 +606,10 @@ public class EndSlateScript : MonoBehaviour
 
         if (SaveManager.instance.currentHolder != null)
         {
-            string s2 = ConvertTimer(SaveManager.instance.currentHolder.parTime);
-            string s3 = myLabel.multipleTranslations[2] + (" " + s2);
-            s3 = s3.Replace('\r', ' ');
-            parTimeText.text = s3;
+            string parTime = ConvertTimer(SaveManager.instance.currentHolder.parTime);
+            string parTimeLabel = myLabel.multipleTranslations[2] + (" " + parTime);
+            parTimeLabel = parTimeLabel.Replace('\r', ' ');
+            parTimeText.text = parTimeLabel;
         }
 
         // The note is shown when forced jump or a changed game speed was on.
@@ -680,7 +678,7 @@ public class EndSlateScript : MonoBehaviour
             PlatformScript.instance.Save();
             SaveManager.instance.currentLevelTimer = 0;
             // The scene load waits until after the tween so the panel finishes scaling down.
-            UnityEngine.SceneManagement.SceneManager.LoadScene(nextLevel);
+            SceneManager.LoadScene(nextLevel);
         }
     }
 
