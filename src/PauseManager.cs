@@ -221,11 +221,10 @@ public class PauseManager : MonoBehaviour
 
             // showInGameTimer (0 or 1) picks the on/off word inserted into the label's format
             // string.
-            string myWord = string.Format(inGameTimerText.GetComponent<LabelLocalization>().translatedText, myLabel.multipleTranslations[SaveManager.instance.showInGameTimer]);
-            inGameTimerText.text = myWord;
-            Font fo = AssignControllerTest.instance.GetIconFont(AssignControllerTest.instance.playerInputType[0]);
+            inGameTimerText.text = string.Format(inGameTimerText.GetComponent<LabelLocalization>().translatedText, myLabel.multipleTranslations[SaveManager.instance.showInGameTimer]);
+            Font iconFont = AssignControllerTest.instance.GetIconFont(AssignControllerTest.instance.playerInputType[0]);
             icon.text = AssignControllerTest.instance.plIcons[0].iconStrings[3];
-            icon.font = fo;
+            icon.font = iconFont;
         }
     }
 
@@ -262,11 +261,10 @@ public class PauseManager : MonoBehaviour
             return;
         }
 
-        string myWord = string.Format(inGameTimerText.GetComponent<LabelLocalization>().translatedText, myLabel.multipleTranslations[SaveManager.instance.showInGameTimer]);
-        inGameTimerText.text = myWord;
-        Font fo = AssignControllerTest.instance.GetIconFont(AssignControllerTest.instance.playerInputType[0]);
+        inGameTimerText.text = string.Format(inGameTimerText.GetComponent<LabelLocalization>().translatedText, myLabel.multipleTranslations[SaveManager.instance.showInGameTimer]);
+        Font iconFont = AssignControllerTest.instance.GetIconFont(AssignControllerTest.instance.playerInputType[0]);
         icon.text = AssignControllerTest.instance.plIcons[0].iconStrings[3];
-        icon.font = fo;
+        icon.font = iconFont;
 
         // Stops the same press that opened the menu from also confirming a button.
         btnDelay = 0.2f;
@@ -281,12 +279,12 @@ public class PauseManager : MonoBehaviour
         }
         else
         {
-            EventAudioTrigger[] eat = FindObjectsOfType<EventAudioTrigger>();
-            for (int i = 0; i < eat.Length; i++)
+            EventAudioTrigger[] audioTriggers = FindObjectsOfType<EventAudioTrigger>();
+            for (int i = 0; i < audioTriggers.Length; i++)
             {
-                if (eat[i].pausedNarrator)
+                if (audioTriggers[i].pausedNarrator)
                 {
-                    eat[i].ResumeNarrator();
+                    audioTriggers[i].ResumeNarrator();
                 }
 
             }
@@ -440,10 +438,9 @@ public class PauseManager : MonoBehaviour
 
     public void RemoveButtonFromList(PauseButton pb)
     {
-        GameObject deleteThis = pb.gameObject;
         pauseBtnList.Remove(pb);
         textList.Remove(pb.GetComponent<TextMeshProUGUI>());
-        deleteThis.SetActive(false);
+        pb.gameObject.SetActive(false);
     }
 
     /// <summary>
@@ -464,8 +461,6 @@ public class PauseManager : MonoBehaviour
     {
         setTimer = 0f;
         setPerc = 0f;
-        AnimationCurve myCurve;
-        myCurve = curve;
         // Direction is chosen by comparing the curve reference: settingSlideIn slides in from
         // y=1500, and any other curve slides out to it.
         if (curve == settingSlideIn)
@@ -492,7 +487,7 @@ public class PauseManager : MonoBehaviour
             setPerc = setTimer / setRate;
 
             // LerpUnclamped lets curve values beyond 0..1 overshoot the end position.
-            settingsNode.transform.localPosition = Vector2.LerpUnclamped(setStart, setEnd, myCurve.Evaluate(setPerc));
+            settingsNode.transform.localPosition = Vector2.LerpUnclamped(setStart, setEnd, curve.Evaluate(setPerc));
 
             yield return null;
         }
