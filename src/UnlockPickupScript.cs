@@ -29,28 +29,28 @@ public class UnlockPickupScript : MonoBehaviour
             // sprite wins, and without a match the sprite stays as it was.
             for (int i = 0; i < CosmeticHolder.instance.faceItems.Count; i++)
             {
-                if (itemUnlockId == (int)CosmeticHolder.instance.faceItems[i].itemId)
+                if (itemUnlockId == CosmeticHolder.instance.faceItems[i].itemId)
                 {
                     childArt.GetComponent<SpriteRenderer>().sprite = CosmeticHolder.instance.faceItems[i].itemSprite;
                 }
             }
             for (int i = 0; i < CosmeticHolder.instance.legSprites.Count; i++)
             {
-                if (itemUnlockId == (int)CosmeticHolder.instance.legSprites[i].itemId)
+                if (itemUnlockId == CosmeticHolder.instance.legSprites[i].itemId)
                 {
                     childArt.GetComponent<SpriteRenderer>().sprite = CosmeticHolder.instance.legSprites[i].itemSprite;
                 }
             }
             for (int i = 0; i < CosmeticHolder.instance.boxSprites.Count; i++)
             {
-                if (itemUnlockId == (int)CosmeticHolder.instance.boxSprites[i].itemId)
+                if (itemUnlockId == CosmeticHolder.instance.boxSprites[i].itemId)
                 {
                     childArt.GetComponent<SpriteRenderer>().sprite = CosmeticHolder.instance.boxSprites[i].itemSprite;
                 }
             }
             for (int i = 0; i < CosmeticHolder.instance.hatSprites.Count; i++)
             {
-                if (itemUnlockId == (int)CosmeticHolder.instance.hatSprites[i].itemId)
+                if (itemUnlockId == CosmeticHolder.instance.hatSprites[i].itemId)
                 {
                     childArt.GetComponent<SpriteRenderer>().sprite = CosmeticHolder.instance.hatSprites[i].itemSprite;
                 }
