@@ -15,7 +15,7 @@ public class CosmeticHolder : MonoBehaviour
     {
         if (instance == null)
         {
-            DontDestroyOnLoad(this.gameObject);
+            DontDestroyOnLoad(gameObject);
             instance = this;
         }
         else if (instance != this)
