@@ -89,31 +89,31 @@ public class ReadFileFromWeb : MonoBehaviour
     {
         // Splits on '\n' only, so CRLF lines keep a trailing '\r'; TrimLink and FeatureLevel strip
         // it.
-        foreach (string number in linesToSplit.Split("\n"[0]))
+        foreach (string line in linesToSplit.Split("\n"[0]))
         {
             // Every line is kept, including empty ones.
-            fullIds.Add(number);
+            fullIds.Add(line);
 
             if(featuredLevel != null)
             {
-                if (number.Contains("FeatureLevelImg"))
+                if (line.Contains("FeatureLevelImg"))
                 {
-                    FeatureLevel(number);
+                    FeatureLevel(line);
                 }
 
-                if (number.Contains("FeatureLevelLink"))
+                if (line.Contains("FeatureLevelLink"))
                 {
-                    featuredLink = TrimLink(number);
+                    featuredLink = TrimLink(line);
                 }
             }
         }
     }
 
-    string TrimLink(string myString)
+    string TrimLink(string line)
     {
         // Splitting into at most 2 parts keeps any later '=' in the value. Lines with no '=' throw
         // on words[1].
-        string[] words = myString.Split(new[] { "=" }, 2, System.StringSplitOptions.None);
+        string[] words = line.Split(new[] { "=" }, 2, System.StringSplitOptions.None);
         for (int i = 0; i < words.Length; i++)
         {
             Debug.Log(words[i]);
