@@ -129,9 +129,9 @@ public static class SteamMods
         var apiCall = SteamUGC.CreateItem(WorkshopAppId, EWorkshopFileType.k_EWorkshopFileTypeCommunity);
         var call = new CallResult<CreateItemResult_t>();
 
-        call.Set(apiCall, delegate(CreateItemResult_t callRes, bool isFail2)
+        call.Set(apiCall, delegate(CreateItemResult_t callRes, bool isFail)
         {
-            Debug.LogFormat("MOD: Got response from create item result: {0} (is fail {1})", callRes.m_eResult, isFail2);
+            Debug.LogFormat("MOD: Got response from create item result: {0} (is fail {1})", callRes.m_eResult, isFail);
 
             // The agreement flag is checked before the result code. The item id may exist, but
             // uploading is pointless until the user accepts, so the browser is opened and the flow
@@ -142,7 +142,7 @@ public static class SteamMods
                 Application.OpenURL("https://steamcommunity.com/workshop/workshoplegalagreement/");
                 return;
             }
-            else if (isFail2 || callRes.m_eResult != EResult.k_EResultOK)
+            else if (isFail || callRes.m_eResult != EResult.k_EResultOK)
             {
                 Debug.Log("Failed creating Steam Workshop item.");
                 return;
@@ -241,19 +241,19 @@ public static class SteamMods
 
         // Page 1 of the user's published items, newest first. Only that page is ever read, so
         // older items can be missed and a duplicate created.
-        UGCQueryHandle_t friendsPublishedQuery = SteamUGC.CreateQueryUserUGCRequest(SteamUser.GetSteamID().GetAccountID(), EUserUGCList.k_EUserUGCList_Published, EUGCMatchingUGCType.k_EUGCMatchingUGCType_Items, EUserUGCListSortOrder.k_EUserUGCListSortOrder_CreationOrderDesc, SteamStats.AppId, WorkshopAppId, 1);
-        SteamUGC.SetSearchText(friendsPublishedQuery, title);
-        SteamUGC.SetAllowCachedResponse(friendsPublishedQuery, 0);
+        UGCQueryHandle_t userPublishedQuery = SteamUGC.CreateQueryUserUGCRequest(SteamUser.GetSteamID().GetAccountID(), EUserUGCList.k_EUserUGCList_Published, EUGCMatchingUGCType.k_EUGCMatchingUGCType_Items, EUserUGCListSortOrder.k_EUserUGCListSortOrder_CreationOrderDesc, SteamStats.AppId, WorkshopAppId, 1);
+        SteamUGC.SetSearchText(userPublishedQuery, title);
+        SteamUGC.SetAllowCachedResponse(userPublishedQuery, 0);
 
         // The search text and cache setting are applied before this validity check, so they run
         // against the handle even when it is invalid.
-        if (friendsPublishedQuery == UGCQueryHandle_t.Invalid)
+        if (userPublishedQuery == UGCQueryHandle_t.Invalid)
         {
             Debug.LogErrorFormat("MOD: UGC query handle is invalid");
             return;
         }
 
-        SteamAPICall_t apiCall = SteamUGC.SendQueryUGCRequest(friendsPublishedQuery);
+        SteamAPICall_t apiCall = SteamUGC.SendQueryUGCRequest(userPublishedQuery);
         var call = new CallResult<SteamUGCQueryCompleted_t>();
         call.Set(apiCall, delegate(SteamUGCQueryCompleted_t callRes, bool isFail)
         {
@@ -287,9 +287,9 @@ public static class SteamMods
 
         // At most 1024 subscriptions are handled. Any beyond that are not queued.
         var subscribedItems = new PublishedFileId_t[1024];
-        uint n = SteamUGC.GetSubscribedItems(subscribedItems, 1024);
+        uint subscribedCount = SteamUGC.GetSubscribedItems(subscribedItems, 1024);
 
-        for (int i = 0; i < n; ++i)
+        for (int i = 0; i < subscribedCount; ++i)
         {
             PublishedFileId_t item = subscribedItems[i];
 
@@ -297,10 +297,10 @@ public static class SteamMods
 
         }
 
-        if (n > 0)
+        if (subscribedCount > 0)
         {
             // SteamStats.Instance only hosts the coroutine, which must run on a MonoBehaviour.
-            SteamStats.Instance.StartCoroutine(ProcessPendingDownloads(subscribedItems, n));
+            SteamStats.Instance.StartCoroutine(ProcessPendingDownloads(subscribedItems, subscribedCount));
         }
         else
         {
@@ -382,10 +382,10 @@ public static class SteamMods
             while ((state & EItemState.k_EItemStateNeedsUpdate) == EItemState.k_EItemStateNeedsUpdate
                    || (state & EItemState.k_EItemStateInstalled) != EItemState.k_EItemStateInstalled)
             {
-                ulong val, total;
-                if (SteamUGC.GetItemDownloadInfo(item, out val, out total))
+                ulong downloaded, total;
+                if (SteamUGC.GetItemDownloadInfo(item, out downloaded, out total))
                 {
-                    Debug.LogFormat("Downloaded {0}/{1} bytes of {2}", val, total, item.m_PublishedFileId);
+                    Debug.LogFormat("Downloaded {0}/{1} bytes of {2}", downloaded, total, item.m_PublishedFileId);
                 }
                 else
                 {
@@ -426,11 +426,11 @@ public static class SteamMods
             return;
         }
 
-        ulong n;
+        ulong sizeOnDisk;
         string fullFolderPath;
-        uint len;
+        uint timeStamp;
         // Requests up to 1024 characters for the install folder path.
-        if (SteamUGC.GetItemInstallInfo(item, out n, out fullFolderPath, 1024, out len))
+        if (SteamUGC.GetItemInstallInfo(item, out sizeOnDisk, out fullFolderPath, 1024, out timeStamp))
         {
             SteamUGCDetails_t details = SubscribedItems[item];
 
