@@ -255,7 +255,7 @@ public class SaveManager : MonoBehaviour
         if (File.Exists(Application.persistentDataPath + "/" + fileName + ".json"))
             File.Delete(Application.persistentDataPath + "/" + fileName + ".json");
 
-        OutfitData itemID = new OutfitData();
+        OutfitData outfitData = new OutfitData();
 
         List<PlayerOutfitData> playerOutfitData = new List<PlayerOutfitData>();
 
@@ -280,9 +280,9 @@ public class SaveManager : MonoBehaviour
 
             // JsonUtility cannot serialize a top-level array or list, so the outfits are wrapped
             // in OutfitData.
-            itemID.plOutfits = playerOutfitData.ToArray();
+            outfitData.plOutfits = playerOutfitData.ToArray();
 
-        string json = JsonUtility.ToJson(itemID, true);
+        string json = JsonUtility.ToJson(outfitData, true);
         File.WriteAllText(Application.persistentDataPath + "/" + fileName + ".json", json);
     }
 
@@ -299,21 +299,21 @@ public class SaveManager : MonoBehaviour
         Debug.Log("Load outfit");
 
         string json = File.ReadAllText(Application.persistentDataPath + "/" + fileName + ".json");
-        OutfitData itemId = JsonUtility.FromJson<OutfitData>(json);
+        OutfitData outfitData = JsonUtility.FromJson<OutfitData>(json);
 
         // Writes into existing entries by index, so outfitDatas must already hold at least as many
         // players, each with at least as many legs, as the file; otherwise the index throws. Extra
         // local entries are left unchanged.
-        for (int i = 0; i < itemId.plOutfits.Length; i++)
+        for (int i = 0; i < outfitData.plOutfits.Length; i++)
         {
-            instance.outfitDatas[i].plBox = itemId.plOutfits[i].plBox;
-            instance.outfitDatas[i].plFace = itemId.plOutfits[i].plFace;
-            instance.outfitDatas[i].plHat = itemId.plOutfits[i].plHat;
-            instance.outfitDatas[i].plUi = itemId.plOutfits[i].plUi;
+            instance.outfitDatas[i].plBox = outfitData.plOutfits[i].plBox;
+            instance.outfitDatas[i].plFace = outfitData.plOutfits[i].plFace;
+            instance.outfitDatas[i].plHat = outfitData.plOutfits[i].plHat;
+            instance.outfitDatas[i].plUi = outfitData.plOutfits[i].plUi;
 
-            for (int j = 0; j < itemId.plOutfits[i].plLegs.Count; j++)
+            for (int j = 0; j < outfitData.plOutfits[i].plLegs.Count; j++)
             {
-                instance.outfitDatas[i].plLegs[j] = itemId.plOutfits[i].plLegs[j];
+                instance.outfitDatas[i].plLegs[j] = outfitData.plOutfits[i].plLegs[j];
             }
         }
     }
