@@ -58,14 +58,14 @@ public static class SteamImages
     {
         // The copy uses the default texture format, not the RGBA32 of the source.
         Texture2D flipped = new Texture2D(original.width, original.height);
-        int xN = original.width;
-        int yN = original.height;
-        for (int i = 0; i < xN; i++)
+        int width = original.width;
+        int height = original.height;
+        for (int i = 0; i < width; i++)
         {
-            for (int j = 0; j < yN; j++)
+            for (int j = 0; j < height; j++)
             {
                 // Row j moves to row height-1-j; e.g. with height 32, row 0 goes to row 31.
-                flipped.SetPixel(i, yN - j - 1, original.GetPixel(i, j));
+                flipped.SetPixel(i, height - j - 1, original.GetPixel(i, j));
             }
         }
         flipped.Apply();

@@ -52,8 +52,8 @@ namespace HeathenEngineering.UIX
             {
                 // Keeps the newest maxLines lines, e.g. 205 lines with a limit of 200 cuts before
                 // line 5.
-                var lastLine = text.cachedTextGenerator.lines[text.cachedTextGenerator.lineCount - maxLines];
-                text.text = text.text.Substring(lastLine.startCharIdx);
+                var firstKeptLine = text.cachedTextGenerator.lines[text.cachedTextGenerator.lineCount - maxLines];
+                text.text = text.text.Substring(firstKeptLine.startCharIdx);
             }
 
             // Rebuilds after trimming so scrolling to 0, the bottom, uses the final height.

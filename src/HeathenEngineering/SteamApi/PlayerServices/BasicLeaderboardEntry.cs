@@ -45,19 +45,19 @@ namespace HeathenEngineering.SteamApi.PlayerServices
         /// <summary>
         /// medalSprites needs at least three sprites, in order first, second, third.
         /// </summary>
-        private void SetMedal(string scoreText)
+        private void SetMedal(string rankText)
         {
-            if (scoreText == "1")
+            if (rankText == "1")
             {
                 medalImage.sprite = medalSprites[0];
             }
 
-            if (scoreText == "2")
+            if (rankText == "2")
             {
                 medalImage.sprite = medalSprites[1];
             }
 
-            if (scoreText == "3")
+            if (rankText == "3")
             {
                 medalImage.sprite = medalSprites[2];
             }
