@@ -7,11 +7,10 @@ public static class SteamImages
 
     public static Texture2D GetSteamFriendImage(string fName, CSteamID friend)
     {
-        //Image is an index into the img* database used by steam to refer to images.
-        int Image = SteamFriends.GetSmallFriendAvatar(friend);
+        //The avatar is an index into the img* database used by steam to refer to images.
+        int imageIndex = SteamFriends.GetSmallFriendAvatar(friend);
 
-        Texture2D returnTexture = GetSteamImageAsTexture2D(Image);
-        return returnTexture;
+        return GetSteamImageAsTexture2D(imageIndex);
     }
 
     public static Texture2D GetSteamImageAsTexture2D(int image)
