@@ -161,8 +161,8 @@ public class ReadFileFromWeb : MonoBehaviour
             // image with a centered pivot.
             Texture2D texture = new Texture2D(1, 1);
             www.LoadImageIntoTexture(texture);
-            Sprite testSprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.one / 2);
-            featuredLevel.sprite = testSprite;
+            Sprite featuredSprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.one / 2);
+            featuredLevel.sprite = featuredSprite;
             canLoadFeatureLevel = true;
 
             if (featureNode != null)
