@@ -89,31 +89,31 @@ public class ReadFileFromWeb : MonoBehaviour
     {
         // Splits on '\n' only, so CRLF lines keep a trailing '\r'; TrimLink and FeatureLevel strip
         // it.
-        foreach (string number in linesToSplit.Split("\n"[0]))
+        foreach (string line in linesToSplit.Split("\n"[0]))
         {
             // Every line is kept, including empty ones.
-            fullIds.Add(number);
+            fullIds.Add(line);
 
             if(featuredLevel != null)
             {
-                if (number.Contains("FeatureLevelImg"))
+                if (line.Contains("FeatureLevelImg"))
                 {
-                    FeatureLevel(number);
+                    FeatureLevel(line);
                 }
 
-                if (number.Contains("FeatureLevelLink"))
+                if (line.Contains("FeatureLevelLink"))
                 {
-                    featuredLink = TrimLink(number);
+                    featuredLink = TrimLink(line);
                 }
             }
         }
     }
 
-    string TrimLink(string myString)
+    string TrimLink(string line)
     {
         // Splitting into at most 2 parts keeps any later '=' in the value. Lines with no '=' throw
         // on words[1].
-        string[] words = myString.Split(new[] { "=" }, 2, System.StringSplitOptions.None);
+        string[] words = line.Split(new[] { "=" }, 2, System.StringSplitOptions.None);
         for (int i = 0; i < words.Length; i++)
         {
             Debug.Log(words[i]);
@@ -161,8 +161,8 @@ public class ReadFileFromWeb : MonoBehaviour
             // image with a centered pivot.
             Texture2D texture = new Texture2D(1, 1);
             www.LoadImageIntoTexture(texture);
-            Sprite testSprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.one / 2);
-            featuredLevel.sprite = testSprite;
+            Sprite featuredSprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), Vector2.one / 2);
+            featuredLevel.sprite = featuredSprite;
             canLoadFeatureLevel = true;
 
             if (featureNode != null)
