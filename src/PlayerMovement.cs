@@ -7,7 +7,7 @@ using Rewired;
 using UnityEngine.Audio;
 
 public class PlayerMovement : MonoBehaviour {
-	public float aFloat;
+	public float aPushAngle;
 	[HideInInspector]
 	public bool usedRotation;
 	private float jetpackTimer;
@@ -100,9 +100,9 @@ public class PlayerMovement : MonoBehaviour {
 
 	[Header("Adjustable Variables")]
 	public float rotationSpeed = 90;
-	public float bFloat = -5f;
-	public float xFloat = -1f;
-	public float yFloat = -5f;
+	public float bPushAngle = -5f;
+	public float xPushAngle = -1f;
+	public float yPushAngle = -5f;
 	private float legAdjust;
 	public float extendSpeed = 6;
 	public float retractSpeed = 9;
@@ -452,11 +452,11 @@ public class PlayerMovement : MonoBehaviour {
 		yLegPerc = yLegTimer/legRate;
 		yLegArt.transform.localScale = new Vector2(xLegCurve.Evaluate(yLegPerc),yLegCurve.Evaluate(yLegPerc));
 
-		bool bTempBool = rewiredPlayer.GetButtonDown(startBtnInt);
-		bool bTempBool2 = rewiredPlayer.GetButtonDown(bButtonInt);
+		bool startPressed = rewiredPlayer.GetButtonDown(startBtnInt);
+		bool bPressed = rewiredPlayer.GetButtonDown(bButtonInt);
 		// && binds tighter than ||: Start toggles pause whenever btnDelay has run out, B only
 		// while already paused.
-		if (bTempBool && PauseManager.instance.btnDelay <= 0 || bTempBool2 && PauseManager.instance.pauseActive && PauseManager.instance.btnDelay <= 0) {
+		if (startPressed && PauseManager.instance.btnDelay <= 0 || bPressed && PauseManager.instance.pauseActive && PauseManager.instance.btnDelay <= 0) {
 			Debug.Log("pressing start from pl code: " + PauseManager.instance.pauseActive);
 			PauseManager.instance.TogglePause(playerId);
 		}
@@ -915,11 +915,11 @@ public class PlayerMovement : MonoBehaviour {
 			// Coyote push: once a contact is seen while the leg is still short of full length,
 			// losing that contact before the leg has pushed fires a forced push right away, so
 			// leaving the ground mid-extension still jumps.
-			bool aTouchering = Physics2D.Linecast(aChecks[0].position, aLegCoyoteCheck.position,collisionLayers.value);
-			if (aTouchering && aLegLength <maxLegLength) {
+			bool aTouching = Physics2D.Linecast(aChecks[0].position, aLegCoyoteCheck.position,collisionLayers.value);
+			if (aTouching && aLegLength <maxLegLength) {
 				aCoyBool = true;
 			}
-			if (aCoyBool && !aTouchering && !aPushed) {
+			if (aCoyBool && !aTouching && !aPushed) {
 				aPush = true;
 				PushDirection(Vector2.down,aChecks, extendPushForce*forceMultiplier, true, false);
 			} 
@@ -960,11 +960,11 @@ public class PlayerMovement : MonoBehaviour {
 				bInPush = true;
 			}
 			
-			bool bTouchering = Physics2D.Linecast(bChecks[0].position, bLegCoyoteCheck.position,collisionLayers.value);
-			if (bTouchering && bLegLength <maxLegLength) {
+			bool bTouching = Physics2D.Linecast(bChecks[0].position, bLegCoyoteCheck.position,collisionLayers.value);
+			if (bTouching && bLegLength <maxLegLength) {
 				bCoyBool = true;
 			}
-			if (bCoyBool && !bTouchering && !bPushed) {
+			if (bCoyBool && !bTouching && !bPushed) {
 				bPush = true;
 				PushDirection(Vector2.right,bChecks, extendPushForce*forceMultiplier, true, false);
 			} 
@@ -1003,11 +1003,11 @@ public class PlayerMovement : MonoBehaviour {
 				xInPush = true;
 			}
 			
-			bool xTouchering = Physics2D.Linecast(xChecks[0].position, xLegCoyoteCheck.position,collisionLayers.value);
-			if (xTouchering && xLegLength <maxLegLength) {
+			bool xTouching = Physics2D.Linecast(xChecks[0].position, xLegCoyoteCheck.position,collisionLayers.value);
+			if (xTouching && xLegLength <maxLegLength) {
 				xCoyBool = true;
 			}
-			if (xCoyBool && !xTouchering && !xPushed) {
+			if (xCoyBool && !xTouching && !xPushed) {
 				xPush = true;
 				PushDirection(Vector2.left,xChecks, extendPushForce*forceMultiplier, true, false);
 			} 
@@ -1046,11 +1046,11 @@ public class PlayerMovement : MonoBehaviour {
 				yInPush = true;
 			}
 			
-			bool yTouchering = Physics2D.Linecast(yChecks[0].position, yLegCoyoteCheck.position,collisionLayers.value);
-			if (yTouchering && yLegLength <maxLegLength) {
+			bool yTouching = Physics2D.Linecast(yChecks[0].position, yLegCoyoteCheck.position,collisionLayers.value);
+			if (yTouching && yLegLength <maxLegLength) {
 				yCoyBool = true;
 			}
-			if (yCoyBool && !yTouchering && !yPushed) {
+			if (yCoyBool && !yTouching && !yPushed) {
 				yPush = true;
 				PushDirection(Vector2.up,yChecks, extendPushForce*forceMultiplier, true, false);
 			} 
@@ -1188,25 +1188,25 @@ public class PlayerMovement : MonoBehaviour {
 			//Quick save info
 			if (dir.x == 0 && dir.y == -1) {
 				aPushed = true;
-				legAdjust = aFloat;
+				legAdjust = aPushAngle;
 				playerWobble.x = 0.9f;
 				aLegTimer = 0;
 			}
 			if (dir.x == 0 && dir.y == 1) {
 				yPushed = true;
-				legAdjust = yFloat;
+				legAdjust = yPushAngle;
 				playerWobble.x = 0.9f;
 				yLegTimer = 0;
 			}
 			if (dir.x == 1 && dir.y == 0) {
 				bPushed = true;
-				legAdjust = bFloat;
+				legAdjust = bPushAngle;
 				playerWobble.y = 0.9f;
 				bLegTimer = 0;
 			}
 			if (dir.x == -1 && dir.y == 0) {
 				xPushed = true;
-				legAdjust = xFloat;
+				legAdjust = xPushAngle;
 				playerWobble.y = 0.9f;
 				xLegTimer = 0;
 			}
