@@ -11,7 +11,7 @@ public class LevelManager : MonoBehaviour
 {
     public static LevelManager instance;
 
-    Rewired.Player rewiredPlayer;
+    Player rewiredPlayer;
     public int leftStick;
 
     public GameObject controllerHint;

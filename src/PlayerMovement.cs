@@ -26,7 +26,7 @@ public class PlayerMovement : MonoBehaviour {
 
 	public static PlayerMovement instance;
 
-	public Rewired.Player rewiredPlayer;
+	public Player rewiredPlayer;
 
 	[HideInInspector]
 	public int aButtonInt;
@@ -544,7 +544,7 @@ public class PlayerMovement : MonoBehaviour {
 		}
 
         Scene scene = SceneManager.GetActiveScene();
-        FadeManager.instance.SetNewFade(false, scene.name.ToString());
+        FadeManager.instance.SetNewFade(false, scene.name);
     }
 
 	//Any sliding or stuff on the leg, this is where we put it. Pretty basic currently
@@ -1094,10 +1094,10 @@ public class PlayerMovement : MonoBehaviour {
 		for (int i = 0; i < dirChecks.Length; i++) {
 			// Cast along the body's up for every leg, 0.1 units, and Trigger is called on every
 			// frame the ray hits while the leg is extended.
-			RaycastHit2D newInt = Physics2D.Raycast(dirChecks[i].transform.position, transform.up, 0.1f, triggerLayers.value);
-			if ((newInt.collider != null)) {
-				if (newInt.collider.gameObject.GetComponent<InteractBase>() != null) {
-					newInt.collider.gameObject.GetComponent<InteractBase>().Trigger();
+			RaycastHit2D interactHit = Physics2D.Raycast(dirChecks[i].transform.position, transform.up, 0.1f, triggerLayers.value);
+			if (interactHit.collider != null) {
+				if (interactHit.collider.gameObject.GetComponent<InteractBase>() != null) {
+					interactHit.collider.gameObject.GetComponent<InteractBase>().Trigger();
 				}
 			}
 		}
@@ -1149,19 +1149,19 @@ public class PlayerMovement : MonoBehaviour {
 			newGood.GetComponent<GoodJumpScript>().myOwner = transform;
 		}
 
-		bool newBool = false;
+		bool touching = false;
 		if (!ignoreTouchCollision) {
-			newBool = TouchingCollision(dirChecks);
+			touching = TouchingCollision(dirChecks);
 		}
 
 		if (forcePush) {
-			newBool = true;
+			touching = true;
 		}
 
 		// forcePush is applied after TouchingCollision has run, so its side effects (shoving
 		// another player, knocking a layer 20 object, the spring sound) still happen on a forced
 		// push; only ignoreTouchCollision skips them.
-		if (!newBool) {
+		if (!touching) {
 			//Quick retract
 			if (dir.x == 0 && dir.y == -1) {
 				aPushed = false;
@@ -1245,21 +1245,21 @@ public class PlayerMovement : MonoBehaviour {
 	}
 
 	private void SpawnJumpParticle(Vector2 dir) {
-		Transform aSpawn = aLegOutsideCheck;
+		Transform spawnPoint = aLegOutsideCheck;
 		if (dir.x == 0 && dir.y == -1) {
-			aSpawn = aLegOutsideCheck;
+			spawnPoint = aLegOutsideCheck;
 		}
 		if (dir.x == 0 && dir.y == 1) {
-			aSpawn = yLegOutsideCheck;
+			spawnPoint = yLegOutsideCheck;
 		}
 		if (dir.x == 1 && dir.y == 0) {
-			aSpawn = bLegOutsideCheck;
+			spawnPoint = bLegOutsideCheck;
 		}
 		if (dir.x == -1 && dir.y == 0) {
-			aSpawn = xLegOutsideCheck;
+			spawnPoint = xLegOutsideCheck;
 		}
 
-		GameObject newParticle = Instantiate(jumpParticle,aSpawn.position,transform.rotation);
+		Instantiate(jumpParticle,spawnPoint.position,transform.rotation);
 	}
 
 	/// <summary>
@@ -1297,24 +1297,24 @@ public class PlayerMovement : MonoBehaviour {
 
 			// Rays go along world up for every leg, 0.1 units long, and the first hit ends the
 			// scan with true.
-			RaycastHit2D newDat = Physics2D.Raycast(myChecks[i].position, Vector2.up, 0.1f, collisionLayers.value);
-			if (newDat.collider != null) {
+			RaycastHit2D hit = Physics2D.Raycast(myChecks[i].position, Vector2.up, 0.1f, collisionLayers.value);
+			if (hit.collider != null) {
 
-				if (newDat.collider.GetComponentInParent<PlayerMovement>() != null) {
+				if (hit.collider.GetComponentInParent<PlayerMovement>() != null) {
 
 					// Uses the parent of the hit collider as the other player's position, so the
 					// other player's collider needs a parent. The other player gets 20 times the
 					// offset, this one 4 times it in reverse.
-					Vector2 dirFromMe = (Vector2)(newDat.collider.transform.parent.transform.position - transform.position);
+					Vector2 dirFromMe = hit.collider.transform.parent.transform.position - transform.position;
 					Vector2 sendForce = dirFromMe * 20;
-					Vector2 sendForce2 = dirFromMe * 4;
+					Vector2 recoilForce = dirFromMe * 4;
 
 					Debug.Log("Sending other player in direction: " + sendForce);
-					newDat.collider.GetComponentInParent<PlayerMovement>().ExternalPush(sendForce);
-					sendForce2 *= -1;
-					Debug.Log("Sending myself in direction: " + sendForce2);
-					ExternalPush(sendForce2);
-					PlayerOutfit otherOutfit = newDat.collider.GetComponentInParent<PlayerOutfit>();
+					hit.collider.GetComponentInParent<PlayerMovement>().ExternalPush(sendForce);
+					recoilForce *= -1;
+					Debug.Log("Sending myself in direction: " + recoilForce);
+					ExternalPush(recoilForce);
+					PlayerOutfit otherOutfit = hit.collider.GetComponentInParent<PlayerOutfit>();
 					//If the player isnt already busy with a face, update the face
                     if (!otherOutfit.faceBusy) {
                         SoundEffectManager.instance.PlaySound(pushSfx);
@@ -1324,18 +1324,18 @@ public class PlayerMovement : MonoBehaviour {
 
 				// Objects on layer 20 need a Rigidbody2D; quest items are knocked with 2 times the
 				// offset, others with 8 times.
-				if (newDat.collider.gameObject.layer == 20) {
-					Vector2 forceDir = (Vector2)(newDat.collider.transform.position - transform.position);
+				if (hit.collider.gameObject.layer == 20) {
+					Vector2 forceDir = hit.collider.transform.position - transform.position;
 					float speedValue = 8;
-					if (newDat.collider.gameObject.GetComponent<QuestItem>() != null) {
+					if (hit.collider.gameObject.GetComponent<QuestItem>() != null) {
 						speedValue = 2;
 					}
 					Vector2 itemForce = forceDir * speedValue;
-					newDat.collider.gameObject.GetComponent<Rigidbody2D>().AddForce(itemForce,ForceMode2D.Impulse);
+					hit.collider.gameObject.GetComponent<Rigidbody2D>().AddForce(itemForce,ForceMode2D.Impulse);
 				}
 
-				if (newDat.collider.gameObject.GetComponent<GroundMaterial>() != null) {
-					if (newDat.collider.gameObject.GetComponent<GroundMaterial>().groundMat == GroundMaterial.GroundMaterials.woodSpring) {
+				if (hit.collider.gameObject.GetComponent<GroundMaterial>() != null) {
+					if (hit.collider.gameObject.GetComponent<GroundMaterial>().groundMat == GroundMaterial.GroundMaterials.woodSpring) {
 						SoundEffectManager.instance.PlaySound(woodSpringSfx);
 					}
 				}
