@@ -548,7 +548,7 @@ public class LevelManager : MonoBehaviour
     /// Flashes the countdown text and plays a tick. ttTicks is shared by all running ticks, which
     /// limits how many fire before the reset.
     /// </summary>
-    IEnumerator TimeTick(int mymyIndex)
+    IEnumerator TimeTick(int medalIndex)
     {
         // Decrementing here tightens the threshold used above. With 5, ticks start 5 s out; after
         // one tick they need the gap to be under 4 s, and so on.
@@ -631,7 +631,7 @@ public class LevelManager : MonoBehaviour
     public void ChangeMood(int moodIndex)
     {
         ///Temp settings:
-        ///float temperature, int colIndex, float hueValue, float redMixBlue, float redMixRed, float blueMixBlue, float saturationValue
+        ///float temperature, int colIndex, float hueValue, float redMixRed, float redMixBlue, float blueMixRed, float saturationValue
 
         if(moodIndex == 0)
         {
@@ -671,10 +671,9 @@ public class LevelManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Parameter names do not match the fields they set. redMixRed goes to mixerRedOutBlueIn and
-    /// redMixBlue goes to mixerRedOutRedIn. colIndex must be a valid index into colorFilters.
+    /// colIndex must be a valid index into colorFilters.
     /// </summary>
-    void ChangeColor(bool enableIt, float temperature, int colIndex, float hueValue, float redMixBlue, float redMixRed, float blueMixBlue, float saturationValue)
+    void ChangeColor(bool enableIt, float temperature, int colIndex, float hueValue, float redMixRed, float redMixBlue, float blueMixRed, float saturationValue)
     {
         colorGrading.enabled.value = enableIt;
 
@@ -683,9 +682,9 @@ public class LevelManager : MonoBehaviour
         colorGrading.hueShift.value = hueValue;
         colorGrading.saturation.value = saturationValue;
 
-        colorGrading.mixerRedOutBlueIn.value = redMixRed;
-        colorGrading.mixerRedOutRedIn.value = redMixBlue;
-        colorGrading.mixerBlueOutRedIn.value = blueMixBlue;
+        colorGrading.mixerRedOutBlueIn.value = redMixBlue;
+        colorGrading.mixerRedOutRedIn.value = redMixRed;
+        colorGrading.mixerBlueOutRedIn.value = blueMixRed;
     }
     #endregion
 
