@@ -12,40 +12,40 @@ public class PlayerAccessibility : MonoBehaviour
 {
 	private void Start()
 	{
-		this.plIndex = base.GetComponent<PlayerMovement>().playerId;
-		this.myCam = Camera.main;
-		this.myCanvas = LevelManager.instance.realCanvas.GetComponent<Canvas>();
-		this.UpdateIcons();
+		plIndex = GetComponent<PlayerMovement>().playerId;
+		myCam = Camera.main;
+		myCanvas = LevelManager.instance.realCanvas.GetComponent<Canvas>();
+		UpdateIcons();
 	}
 
 	public void UpdateIcons()
 	{
 		// Prompts from an earlier call are destroyed first so that repeated calls do not stack
 		// duplicates on the canvas.
-		for (int i = 0; i < this.spawnedUiButtons.Count; i++)
+		for (int i = 0; i < spawnedUiButtons.Count; i++)
 		{
-			UnityEngine.Object.Destroy(this.spawnedUiButtons[i].gameObject);
+			Destroy(spawnedUiButtons[i].gameObject);
 		}
-		this.spawnedUiButtons.Clear();
+		spawnedUiButtons.Clear();
 		for (int j = 0; j < CosmeticHolder.instance.uiSprites.Count; j++)
 		{
 			// The index j is used both in the cosmetic sprite list and in uiVersions, so the two
 			// lists must stay in the same order and uiVersions must be at least as long.
-			if (CosmeticHolder.instance.uiSprites[j].itemId == SaveManager.instance.outfitDatas[this.plIndex].plUi)
+			if (CosmeticHolder.instance.uiSprites[j].itemId == SaveManager.instance.outfitDatas[plIndex].plUi)
 			{
-				this.uiIndex = j;
-				for (int k = 0; k < this.uiVersions[j].uiButtonsToSpawn.Count; k++)
+				uiIndex = j;
+				for (int k = 0; k < uiVersions[j].uiButtonsToSpawn.Count; k++)
 				{
-					GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.uiVersions[j].uiButtonsToSpawn[k], base.transform.position, Quaternion.identity);
-					gameObject.transform.SetParent(this.myCanvas.transform);
-					gameObject.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
-					this.spawnedUiButtons.Add(gameObject);
+					GameObject uiButton = Instantiate(uiVersions[j].uiButtonsToSpawn[k], transform.position, Quaternion.identity);
+					uiButton.transform.SetParent(myCanvas.transform);
+					uiButton.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
+					spawnedUiButtons.Add(uiButton);
 					// buttonIdList is read by the same index k as the spawned prompts, so it needs
 					// at least as many entries as the longest uiButtonsToSpawn list.
-					this.SetupText(gameObject, this.buttonIdList[k]);
+					SetupText(uiButton, buttonIdList[k]);
 					// Putting each prompt first among the canvas children makes it draw behind the
 					// other canvas UI.
-					gameObject.transform.SetAsFirstSibling();
+					uiButton.transform.SetAsFirstSibling();
 				}
 			}
 		}
@@ -55,22 +55,22 @@ public class PlayerAccessibility : MonoBehaviour
 	{
 		// Switches the saved rotate-along flag between 0 and 1 and picks the matching mode icon.
 		// Any value other than 1 is treated as 0 and becomes 1.
-		if (SystemSaveSettings.instance.plRotBtnAlong[this.plIndex] == 1)
+		if (SystemSaveSettings.instance.plRotBtnAlong[plIndex] == 1)
 		{
-			SystemSaveSettings.instance.plRotBtnAlong[this.plIndex] = 0;
+			SystemSaveSettings.instance.plRotBtnAlong[plIndex] = 0;
 			LevelManager.instance.targetIcon = LevelManager.instance.staticIcon;
 		}
 		else
 		{
-			SystemSaveSettings.instance.plRotBtnAlong[this.plIndex] = 1;
+			SystemSaveSettings.instance.plRotBtnAlong[plIndex] = 1;
 			LevelManager.instance.targetIcon = LevelManager.instance.rotIcon;
 		}
-		base.GetComponent<PlayerMovement>().ResetButtonPositions();
+		GetComponent<PlayerMovement>().ResetButtonPositions();
 		// Unless instantSwap is set, a LevelManager coroutine handles the change and the sprite is
 		// not assigned here.
 		if (!instantSwap)
 		{
-			base.StartCoroutine(LevelManager.instance.ChangedLbMode());
+			StartCoroutine(LevelManager.instance.ChangedLbMode());
 			return;
 		}
 		LevelManager.instance.lbMode.sprite = LevelManager.instance.targetIcon;
@@ -82,7 +82,7 @@ public class PlayerAccessibility : MonoBehaviour
 	/// </summary>
 	public void CheckIcons()
 	{
-		if (SystemSaveSettings.instance.plRotBtnAlong[this.plIndex] == 0)
+		if (SystemSaveSettings.instance.plRotBtnAlong[plIndex] == 0)
 		{
 			LevelManager.instance.targetIcon = LevelManager.instance.staticIcon;
 		}
@@ -117,9 +117,9 @@ public class PlayerAccessibility : MonoBehaviour
 				Time.timeScale = 0.7f;
 			}
 		}
-		if (base.GetComponent<PlayerMovement>().rewiredPlayer.GetButtonDown(base.GetComponent<PlayerMovement>().lbButtonInt) && SystemSaveSettings.instance.hotSwap == 1 && !PauseManager.instance.pauseActive && LevelManager.instance.allowedToSwap)
+		if (GetComponent<PlayerMovement>().rewiredPlayer.GetButtonDown(GetComponent<PlayerMovement>().lbButtonInt) && SystemSaveSettings.instance.hotSwap == 1 && !PauseManager.instance.pauseActive && LevelManager.instance.allowedToSwap)
 		{
-			this.SetLbIcon(false);
+			SetLbIcon(false);
 		}
 	}
 
@@ -127,7 +127,7 @@ public class PlayerAccessibility : MonoBehaviour
 	{
 		if (AssignControllerTest.instance != null)
 		{
-			gameObj.GetComponent<Text>().font = AssignControllerTest.instance.GetIconFont(AssignControllerTest.instance.playerInputType[this.plIndex]);
+			gameObj.GetComponent<Text>().font = AssignControllerTest.instance.GetIconFont(AssignControllerTest.instance.playerInputType[plIndex]);
 		}
 		else
 		{
@@ -138,16 +138,16 @@ public class PlayerAccessibility : MonoBehaviour
 			gameObj.GetComponent<Text>().text = "Ⓐ";
 			if (AssignControllerTest.instance != null)
 			{
-				gameObj.GetComponent<Text>().text = AssignControllerTest.instance.plIcons[this.plIndex].iconStrings[0];
+				gameObj.GetComponent<Text>().text = AssignControllerTest.instance.plIcons[plIndex].iconStrings[0];
 				// For these input types the code forces a fixed glyph or sets the colour, which
 				// takes priority over the per-player icon string.
-				if (AssignControllerTest.instance.playerInputType[this.plIndex] == "00000000-0000-0000-0000-000000000000")
+				if (AssignControllerTest.instance.playerInputType[plIndex] == "00000000-0000-0000-0000-000000000000")
 				{
 					gameObj.GetComponent<Text>().text = "Ⓐ";
 				}
-				if (AssignControllerTest.instance.playerInputType[this.plIndex] == "ae4830f9-63db-4d4c-90b3-1beb46ecaf49")
+				if (AssignControllerTest.instance.playerInputType[plIndex] == "ae4830f9-63db-4d4c-90b3-1beb46ecaf49")
 				{
-					gameObj.GetComponent<Text>().color = this.keyboardLegColors[0];
+					gameObj.GetComponent<Text>().color = keyboardLegColors[0];
 				}
 			}
 		}
@@ -156,14 +156,14 @@ public class PlayerAccessibility : MonoBehaviour
 			gameObj.GetComponent<Text>().text = "Ⓑ";
 			if (AssignControllerTest.instance != null)
 			{
-				gameObj.GetComponent<Text>().text = AssignControllerTest.instance.plIcons[this.plIndex].iconStrings[1];
-				if (AssignControllerTest.instance.playerInputType[this.plIndex] == "00000000-0000-0000-0000-000000000000")
+				gameObj.GetComponent<Text>().text = AssignControllerTest.instance.plIcons[plIndex].iconStrings[1];
+				if (AssignControllerTest.instance.playerInputType[plIndex] == "00000000-0000-0000-0000-000000000000")
 				{
 					gameObj.GetComponent<Text>().text = "Ⓑ";
 				}
-				if (AssignControllerTest.instance.playerInputType[this.plIndex] == "ae4830f9-63db-4d4c-90b3-1beb46ecaf49")
+				if (AssignControllerTest.instance.playerInputType[plIndex] == "ae4830f9-63db-4d4c-90b3-1beb46ecaf49")
 				{
-					gameObj.GetComponent<Text>().color = this.keyboardLegColors[1];
+					gameObj.GetComponent<Text>().color = keyboardLegColors[1];
 				}
 			}
 		}
@@ -172,16 +172,16 @@ public class PlayerAccessibility : MonoBehaviour
 			gameObj.GetComponent<Text>().text = "Ⓓ";
 			if (AssignControllerTest.instance != null)
 			{
-				gameObj.GetComponent<Text>().text = AssignControllerTest.instance.plIcons[this.plIndex].iconStrings[2];
-				if (AssignControllerTest.instance.playerInputType[this.plIndex] == "00000000-0000-0000-0000-000000000000")
+				gameObj.GetComponent<Text>().text = AssignControllerTest.instance.plIcons[plIndex].iconStrings[2];
+				if (AssignControllerTest.instance.playerInputType[plIndex] == "00000000-0000-0000-0000-000000000000")
 				{
 					gameObj.GetComponent<Text>().text = "Ⓓ";
 				}
-				if (AssignControllerTest.instance.playerInputType[this.plIndex] == "ae4830f9-63db-4d4c-90b3-1beb46ecaf49")
+				if (AssignControllerTest.instance.playerInputType[plIndex] == "ae4830f9-63db-4d4c-90b3-1beb46ecaf49")
 				{
 					// The x and y buttons read keyboardLegColors at indices 3 and 2, so this list
 					// is not in button order.
-					gameObj.GetComponent<Text>().color = this.keyboardLegColors[3];
+					gameObj.GetComponent<Text>().color = keyboardLegColors[3];
 				}
 			}
 		}
@@ -190,14 +190,14 @@ public class PlayerAccessibility : MonoBehaviour
 			gameObj.GetComponent<Text>().text = "Ⓒ";
 			if (AssignControllerTest.instance != null)
 			{
-				gameObj.GetComponent<Text>().text = AssignControllerTest.instance.plIcons[this.plIndex].iconStrings[3];
-				if (AssignControllerTest.instance.playerInputType[this.plIndex] == "00000000-0000-0000-0000-000000000000")
+				gameObj.GetComponent<Text>().text = AssignControllerTest.instance.plIcons[plIndex].iconStrings[3];
+				if (AssignControllerTest.instance.playerInputType[plIndex] == "00000000-0000-0000-0000-000000000000")
 				{
 					gameObj.GetComponent<Text>().text = "Ⓒ";
 				}
-				if (AssignControllerTest.instance.playerInputType[this.plIndex] == "ae4830f9-63db-4d4c-90b3-1beb46ecaf49")
+				if (AssignControllerTest.instance.playerInputType[plIndex] == "ae4830f9-63db-4d4c-90b3-1beb46ecaf49")
 				{
-					gameObj.GetComponent<Text>().color = this.keyboardLegColors[2];
+					gameObj.GetComponent<Text>().color = keyboardLegColors[2];
 				}
 			}
 		}
@@ -205,7 +205,7 @@ public class PlayerAccessibility : MonoBehaviour
 
 	private void SwitchController(Text tObj, string btnId)
 	{
-		if (AssignControllerTest.instance.playerInputType[this.plIndex] == "605dc720-1b38-473d-a459-67d5857aa6ea")
+		if (AssignControllerTest.instance.playerInputType[plIndex] == "605dc720-1b38-473d-a459-67d5857aa6ea")
 		{
 			if (btnId == "aButton")
 			{
@@ -225,7 +225,7 @@ public class PlayerAccessibility : MonoBehaviour
 				return;
 			}
 		}
-		else if (AssignControllerTest.instance.playerInputType[this.plIndex] == "3eb01142-da0e-4a86-8ae8-a15c2b1f2a04")
+		else if (AssignControllerTest.instance.playerInputType[plIndex] == "3eb01142-da0e-4a86-8ae8-a15c2b1f2a04")
 		{
 			if (btnId == "aButton")
 			{
@@ -268,42 +268,42 @@ public class PlayerAccessibility : MonoBehaviour
 
 	private void LateUpdate()
 	{
-		for (int i = 0; i < this.spawnedUiButtons.Count; i++)
+		for (int i = 0; i < spawnedUiButtons.Count; i++)
 		{
 			// uiPosList entries are matched to spawned prompts by index, so the chosen version
 			// needs at least as many positions as prompts it spawns.
-			Vector2 a = this.myCam.WorldToScreenPoint(this.uiVersions[this.uiIndex].uiPosList[i].position);
-			Vector2 vector = this.myCam.WorldToScreenPoint(base.transform.position);
+			Vector2 promptScreenPos = myCam.WorldToScreenPoint(uiVersions[uiIndex].uiPosList[i].position);
+			Vector2 playerScreenPos = myCam.WorldToScreenPoint(transform.position);
 			// The prompt's distance from the character is measured in screen space so it can be
 			// scaled without moving the anchor transforms in the world.
-			Vector2 b = a - vector;
-			if (SystemSaveSettings.instance.plBigBtn[this.plIndex] == 0)
+			Vector2 promptOffset = promptScreenPos - playerScreenPos;
+			if (SystemSaveSettings.instance.plBigBtn[plIndex] == 0)
 			{
-				this.offset = 1f;
-				this.spawnedUiButtons[i].transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
+				offset = 1f;
+				spawnedUiButtons[i].transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
 			}
 			else
 			{
-				this.offset = 1.4f;
-				this.spawnedUiButtons[i].transform.localScale = new Vector3(0.2f, 0.2f, 0.2f);
+				offset = 1.4f;
+				spawnedUiButtons[i].transform.localScale = new Vector3(0.2f, 0.2f, 0.2f);
 			}
 			// In big mode the 1.4 factor pushes prompts further out to make room for the doubled
 			// size. For example, a 50-pixel offset becomes 70 pixels.
-			b *= this.offset;
-			this.spawnedUiButtons[i].transform.position = vector + b;
-			if (this.uiVersions[this.uiIndex].rotateWithPlayer)
+			promptOffset *= offset;
+			spawnedUiButtons[i].transform.position = playerScreenPos + promptOffset;
+			if (uiVersions[uiIndex].rotateWithPlayer)
 			{
-				this.spawnedUiButtons[i].transform.localRotation = base.transform.localRotation;
+				spawnedUiButtons[i].transform.localRotation = transform.localRotation;
 			}
 			// This overrides HideButtons every frame, so a prompt hidden there is shown again on
 			// the next LateUpdate unless invisible is above zero.
 			if (CcMng.instance.invisible > 0f)
 			{
-				this.spawnedUiButtons[i].SetActive(false);
+				spawnedUiButtons[i].SetActive(false);
 			}
 			else
 			{
-				this.spawnedUiButtons[i].SetActive(true);
+				spawnedUiButtons[i].SetActive(true);
 			}
 		}
 	}
@@ -317,67 +317,67 @@ public class PlayerAccessibility : MonoBehaviour
 	{
 		if (aLeg == 0)
 		{
-			this.uiVersions[this.uiIndex].uiPosList[0] = this.uiPosList[0];
+			uiVersions[uiIndex].uiPosList[0] = uiPosList[0];
 		}
 		if (aLeg == 1)
 		{
-			this.uiVersions[this.uiIndex].uiPosList[0] = this.uiPosList[1];
+			uiVersions[uiIndex].uiPosList[0] = uiPosList[1];
 		}
 		if (aLeg == 2)
 		{
-			this.uiVersions[this.uiIndex].uiPosList[0] = this.uiPosList[2];
+			uiVersions[uiIndex].uiPosList[0] = uiPosList[2];
 		}
 		if (aLeg == 3)
 		{
-			this.uiVersions[this.uiIndex].uiPosList[0] = this.uiPosList[3];
+			uiVersions[uiIndex].uiPosList[0] = uiPosList[3];
 		}
 		if (bLeg == 0)
 		{
-			this.uiVersions[this.uiIndex].uiPosList[1] = this.uiPosList[0];
+			uiVersions[uiIndex].uiPosList[1] = uiPosList[0];
 		}
 		if (bLeg == 1)
 		{
-			this.uiVersions[this.uiIndex].uiPosList[1] = this.uiPosList[1];
+			uiVersions[uiIndex].uiPosList[1] = uiPosList[1];
 		}
 		if (bLeg == 2)
 		{
-			this.uiVersions[this.uiIndex].uiPosList[1] = this.uiPosList[2];
+			uiVersions[uiIndex].uiPosList[1] = uiPosList[2];
 		}
 		if (bLeg == 3)
 		{
-			this.uiVersions[this.uiIndex].uiPosList[1] = this.uiPosList[3];
+			uiVersions[uiIndex].uiPosList[1] = uiPosList[3];
 		}
 		if (xLeg == 0)
 		{
-			this.uiVersions[this.uiIndex].uiPosList[2] = this.uiPosList[0];
+			uiVersions[uiIndex].uiPosList[2] = uiPosList[0];
 		}
 		if (xLeg == 1)
 		{
-			this.uiVersions[this.uiIndex].uiPosList[2] = this.uiPosList[1];
+			uiVersions[uiIndex].uiPosList[2] = uiPosList[1];
 		}
 		if (xLeg == 2)
 		{
-			this.uiVersions[this.uiIndex].uiPosList[2] = this.uiPosList[2];
+			uiVersions[uiIndex].uiPosList[2] = uiPosList[2];
 		}
 		if (xLeg == 3)
 		{
-			this.uiVersions[this.uiIndex].uiPosList[2] = this.uiPosList[3];
+			uiVersions[uiIndex].uiPosList[2] = uiPosList[3];
 		}
 		if (yLeg == 0)
 		{
-			this.uiVersions[this.uiIndex].uiPosList[3] = this.uiPosList[0];
+			uiVersions[uiIndex].uiPosList[3] = uiPosList[0];
 		}
 		if (yLeg == 1)
 		{
-			this.uiVersions[this.uiIndex].uiPosList[3] = this.uiPosList[1];
+			uiVersions[uiIndex].uiPosList[3] = uiPosList[1];
 		}
 		if (yLeg == 2)
 		{
-			this.uiVersions[this.uiIndex].uiPosList[3] = this.uiPosList[2];
+			uiVersions[uiIndex].uiPosList[3] = uiPosList[2];
 		}
 		if (yLeg == 3)
 		{
-			this.uiVersions[this.uiIndex].uiPosList[3] = this.uiPosList[3];
+			uiVersions[uiIndex].uiPosList[3] = uiPosList[3];
 		}
 	}
 
@@ -386,9 +386,9 @@ public class PlayerAccessibility : MonoBehaviour
 	/// </summary>
 	public void HideButtons(bool visibility)
 	{
-		for (int i = 0; i < this.spawnedUiButtons.Count; i++)
+		for (int i = 0; i < spawnedUiButtons.Count; i++)
 		{
-			this.spawnedUiButtons[i].SetActive(visibility);
+			spawnedUiButtons[i].SetActive(visibility);
 		}
 	}
 
