@@ -92,8 +92,7 @@ public class CameraScript : MonoBehaviour
                 Debug.Log("Set a player to false. Index " + i);
             }
         }
-        GameObject newTargetFind = new GameObject();
-        spawnedTargetPos = newTargetFind;
+        spawnedTargetPos = new GameObject();
         targetObject = spawnedTargetPos.transform;
         if(playerTargetList.Count > 1)
         {
@@ -211,10 +210,10 @@ public class CameraScript : MonoBehaviour
         float seconds = timer % 60;
         float milliseconds = (int)(timer * 1000f) % 1000;
         float hours = minutes / 60;
-        float remaininMinutes = minutes % 60;
+        float remainingMinutes = minutes % 60;
         
         int hoursInt = (int)hours;
-        int minutesInt = (int)remaininMinutes;
+        int minutesInt = (int)remainingMinutes;
         int secondsInt = (int)seconds;
         int millisecondsInt = (int)milliseconds;
         timerText.text = hoursInt.ToString("D2") + ":" + minutesInt.ToString("D2") + ":" + secondsInt.ToString("D2") + ":" + millisecondsInt.ToString("D3");
@@ -335,7 +334,7 @@ public class CameraScript : MonoBehaviour
             overlayTextures[i].SetVector("CameraScreenPosition", converter);
         }
 
-        Vector3 stoneOverlayPos = ((new Vector3 (Mathf.Round(transform.position.x / snap) * snap, Mathf.Round(transform.position.y / snap) * snap, 0f)));
+        Vector3 stoneOverlayPos = new Vector3 (Mathf.Round(transform.position.x / snap) * snap, Mathf.Round(transform.position.y / snap) * snap, 0f);
 
         for (int i = 0; i < stoneOverlays.Length; i++)
         {

@@ -36,16 +36,16 @@ public class GoodJumpScript : MonoBehaviour
             timer = rate;
         }
         perc = timer / rate;
-        base.transform.localScale = Vector2.LerpUnclamped(Vector2.zero, Vector2.one, scaleUpCurve.Evaluate(perc));
+        transform.localScale = Vector2.LerpUnclamped(Vector2.zero, Vector2.one, scaleUpCurve.Evaluate(perc));
         mySprRen.color = Color.Lerp(fullColor, clearColor, colorCurve.Evaluate(perc));
         if (myOwner != null)
         {
-            base.transform.position = myOwner.position;
+            transform.position = myOwner.position;
         }
         // Destroyed on the frame perc reaches 1, so the last scale and color are shown once.
         if (perc >= 1f)
         {
-            Object.Destroy(base.gameObject);
+            Destroy(gameObject);
         }
     }
 }

@@ -10,8 +10,8 @@ public class SortOrderCheck : MonoBehaviour
     /// </summary>
     void Start()
     {
-        ad = this.GetComponent<AssetData>();
-        sprRen = this.GetComponent<SpriteRenderer>();
+        ad = GetComponent<AssetData>();
+        sprRen = GetComponent<SpriteRenderer>();
         sprRen.sortingOrder = (int)ad.objValue[objValueIndex];
     }
 
