@@ -7,7 +7,7 @@ using Rewired;
 using UnityEngine.Audio;
 
 public class PlayerMovement : MonoBehaviour {
-	public float aFloat;
+	public float aPushAngle;
 	[HideInInspector]
 	public bool usedRotation;
 	private float jetpackTimer;
@@ -26,7 +26,7 @@ public class PlayerMovement : MonoBehaviour {
 
 	public static PlayerMovement instance;
 
-	public Rewired.Player rewiredPlayer;
+	public Player rewiredPlayer;
 
 	[HideInInspector]
 	public int aButtonInt;
@@ -100,9 +100,9 @@ public class PlayerMovement : MonoBehaviour {
 
 	[Header("Adjustable Variables")]
 	public float rotationSpeed = 90;
-	public float bFloat = -5f;
-	public float xFloat = -1f;
-	public float yFloat = -5f;
+	public float bPushAngle = -5f;
+	public float xPushAngle = -1f;
+	public float yPushAngle = -5f;
 	private float legAdjust;
 	public float extendSpeed = 6;
 	public float retractSpeed = 9;
@@ -452,11 +452,11 @@ public class PlayerMovement : MonoBehaviour {
 		yLegPerc = yLegTimer/legRate;
 		yLegArt.transform.localScale = new Vector2(xLegCurve.Evaluate(yLegPerc),yLegCurve.Evaluate(yLegPerc));
 
-		bool bTempBool = rewiredPlayer.GetButtonDown(startBtnInt);
-		bool bTempBool2 = rewiredPlayer.GetButtonDown(bButtonInt);
+		bool startPressed = rewiredPlayer.GetButtonDown(startBtnInt);
+		bool bPressed = rewiredPlayer.GetButtonDown(bButtonInt);
 		// && binds tighter than ||: Start toggles pause whenever btnDelay has run out, B only
 		// while already paused.
-		if (bTempBool && PauseManager.instance.btnDelay <= 0 || bTempBool2 && PauseManager.instance.pauseActive && PauseManager.instance.btnDelay <= 0) {
+		if (startPressed && PauseManager.instance.btnDelay <= 0 || bPressed && PauseManager.instance.pauseActive && PauseManager.instance.btnDelay <= 0) {
 			Debug.Log("pressing start from pl code: " + PauseManager.instance.pauseActive);
 			PauseManager.instance.TogglePause(playerId);
 		}
@@ -544,7 +544,7 @@ public class PlayerMovement : MonoBehaviour {
 		}
 
         Scene scene = SceneManager.GetActiveScene();
-        FadeManager.instance.SetNewFade(false, scene.name.ToString());
+        FadeManager.instance.SetNewFade(false, scene.name);
     }
 
 	//Any sliding or stuff on the leg, this is where we put it. Pretty basic currently
@@ -915,11 +915,11 @@ public class PlayerMovement : MonoBehaviour {
 			// Coyote push: once a contact is seen while the leg is still short of full length,
 			// losing that contact before the leg has pushed fires a forced push right away, so
 			// leaving the ground mid-extension still jumps.
-			bool aTouchering = Physics2D.Linecast(aChecks[0].position, aLegCoyoteCheck.position,collisionLayers.value);
-			if (aTouchering && aLegLength <maxLegLength) {
+			bool aTouching = Physics2D.Linecast(aChecks[0].position, aLegCoyoteCheck.position,collisionLayers.value);
+			if (aTouching && aLegLength <maxLegLength) {
 				aCoyBool = true;
 			}
-			if (aCoyBool && !aTouchering && !aPushed) {
+			if (aCoyBool && !aTouching && !aPushed) {
 				aPush = true;
 				PushDirection(Vector2.down,aChecks, extendPushForce*forceMultiplier, true, false);
 			} 
@@ -960,11 +960,11 @@ public class PlayerMovement : MonoBehaviour {
 				bInPush = true;
 			}
 			
-			bool bTouchering = Physics2D.Linecast(bChecks[0].position, bLegCoyoteCheck.position,collisionLayers.value);
-			if (bTouchering && bLegLength <maxLegLength) {
+			bool bTouching = Physics2D.Linecast(bChecks[0].position, bLegCoyoteCheck.position,collisionLayers.value);
+			if (bTouching && bLegLength <maxLegLength) {
 				bCoyBool = true;
 			}
-			if (bCoyBool && !bTouchering && !bPushed) {
+			if (bCoyBool && !bTouching && !bPushed) {
 				bPush = true;
 				PushDirection(Vector2.right,bChecks, extendPushForce*forceMultiplier, true, false);
 			} 
@@ -1003,11 +1003,11 @@ public class PlayerMovement : MonoBehaviour {
 				xInPush = true;
 			}
 			
-			bool xTouchering = Physics2D.Linecast(xChecks[0].position, xLegCoyoteCheck.position,collisionLayers.value);
-			if (xTouchering && xLegLength <maxLegLength) {
+			bool xTouching = Physics2D.Linecast(xChecks[0].position, xLegCoyoteCheck.position,collisionLayers.value);
+			if (xTouching && xLegLength <maxLegLength) {
 				xCoyBool = true;
 			}
-			if (xCoyBool && !xTouchering && !xPushed) {
+			if (xCoyBool && !xTouching && !xPushed) {
 				xPush = true;
 				PushDirection(Vector2.left,xChecks, extendPushForce*forceMultiplier, true, false);
 			} 
@@ -1046,11 +1046,11 @@ public class PlayerMovement : MonoBehaviour {
 				yInPush = true;
 			}
 			
-			bool yTouchering = Physics2D.Linecast(yChecks[0].position, yLegCoyoteCheck.position,collisionLayers.value);
-			if (yTouchering && yLegLength <maxLegLength) {
+			bool yTouching = Physics2D.Linecast(yChecks[0].position, yLegCoyoteCheck.position,collisionLayers.value);
+			if (yTouching && yLegLength <maxLegLength) {
 				yCoyBool = true;
 			}
-			if (yCoyBool && !yTouchering && !yPushed) {
+			if (yCoyBool && !yTouching && !yPushed) {
 				yPush = true;
 				PushDirection(Vector2.up,yChecks, extendPushForce*forceMultiplier, true, false);
 			} 
@@ -1094,10 +1094,10 @@ public class PlayerMovement : MonoBehaviour {
 		for (int i = 0; i < dirChecks.Length; i++) {
 			// Cast along the body's up for every leg, 0.1 units, and Trigger is called on every
 			// frame the ray hits while the leg is extended.
-			RaycastHit2D newInt = Physics2D.Raycast(dirChecks[i].transform.position, transform.up, 0.1f, triggerLayers.value);
-			if ((newInt.collider != null)) {
-				if (newInt.collider.gameObject.GetComponent<InteractBase>() != null) {
-					newInt.collider.gameObject.GetComponent<InteractBase>().Trigger();
+			RaycastHit2D interactHit = Physics2D.Raycast(dirChecks[i].transform.position, transform.up, 0.1f, triggerLayers.value);
+			if (interactHit.collider != null) {
+				if (interactHit.collider.gameObject.GetComponent<InteractBase>() != null) {
+					interactHit.collider.gameObject.GetComponent<InteractBase>().Trigger();
 				}
 			}
 		}
@@ -1149,19 +1149,19 @@ public class PlayerMovement : MonoBehaviour {
 			newGood.GetComponent<GoodJumpScript>().myOwner = transform;
 		}
 
-		bool newBool = false;
+		bool touching = false;
 		if (!ignoreTouchCollision) {
-			newBool = TouchingCollision(dirChecks);
+			touching = TouchingCollision(dirChecks);
 		}
 
 		if (forcePush) {
-			newBool = true;
+			touching = true;
 		}
 
 		// forcePush is applied after TouchingCollision has run, so its side effects (shoving
 		// another player, knocking a layer 20 object, the spring sound) still happen on a forced
 		// push; only ignoreTouchCollision skips them.
-		if (!newBool) {
+		if (!touching) {
 			//Quick retract
 			if (dir.x == 0 && dir.y == -1) {
 				aPushed = false;
@@ -1188,25 +1188,25 @@ public class PlayerMovement : MonoBehaviour {
 			//Quick save info
 			if (dir.x == 0 && dir.y == -1) {
 				aPushed = true;
-				legAdjust = aFloat;
+				legAdjust = aPushAngle;
 				playerWobble.x = 0.9f;
 				aLegTimer = 0;
 			}
 			if (dir.x == 0 && dir.y == 1) {
 				yPushed = true;
-				legAdjust = yFloat;
+				legAdjust = yPushAngle;
 				playerWobble.x = 0.9f;
 				yLegTimer = 0;
 			}
 			if (dir.x == 1 && dir.y == 0) {
 				bPushed = true;
-				legAdjust = bFloat;
+				legAdjust = bPushAngle;
 				playerWobble.y = 0.9f;
 				bLegTimer = 0;
 			}
 			if (dir.x == -1 && dir.y == 0) {
 				xPushed = true;
-				legAdjust = xFloat;
+				legAdjust = xPushAngle;
 				playerWobble.y = 0.9f;
 				xLegTimer = 0;
 			}
@@ -1245,21 +1245,21 @@ public class PlayerMovement : MonoBehaviour {
 	}
 
 	private void SpawnJumpParticle(Vector2 dir) {
-		Transform aSpawn = aLegOutsideCheck;
+		Transform spawnPoint = aLegOutsideCheck;
 		if (dir.x == 0 && dir.y == -1) {
-			aSpawn = aLegOutsideCheck;
+			spawnPoint = aLegOutsideCheck;
 		}
 		if (dir.x == 0 && dir.y == 1) {
-			aSpawn = yLegOutsideCheck;
+			spawnPoint = yLegOutsideCheck;
 		}
 		if (dir.x == 1 && dir.y == 0) {
-			aSpawn = bLegOutsideCheck;
+			spawnPoint = bLegOutsideCheck;
 		}
 		if (dir.x == -1 && dir.y == 0) {
-			aSpawn = xLegOutsideCheck;
+			spawnPoint = xLegOutsideCheck;
 		}
 
-		GameObject newParticle = Instantiate(jumpParticle,aSpawn.position,transform.rotation);
+		Instantiate(jumpParticle,spawnPoint.position,transform.rotation);
 	}
 
 	/// <summary>
@@ -1297,24 +1297,24 @@ public class PlayerMovement : MonoBehaviour {
 
 			// Rays go along world up for every leg, 0.1 units long, and the first hit ends the
 			// scan with true.
-			RaycastHit2D newDat = Physics2D.Raycast(myChecks[i].position, Vector2.up, 0.1f, collisionLayers.value);
-			if (newDat.collider != null) {
+			RaycastHit2D hit = Physics2D.Raycast(myChecks[i].position, Vector2.up, 0.1f, collisionLayers.value);
+			if (hit.collider != null) {
 
-				if (newDat.collider.GetComponentInParent<PlayerMovement>() != null) {
+				if (hit.collider.GetComponentInParent<PlayerMovement>() != null) {
 
 					// Uses the parent of the hit collider as the other player's position, so the
 					// other player's collider needs a parent. The other player gets 20 times the
 					// offset, this one 4 times it in reverse.
-					Vector2 dirFromMe = (Vector2)(newDat.collider.transform.parent.transform.position - transform.position);
+					Vector2 dirFromMe = hit.collider.transform.parent.transform.position - transform.position;
 					Vector2 sendForce = dirFromMe * 20;
-					Vector2 sendForce2 = dirFromMe * 4;
+					Vector2 recoilForce = dirFromMe * 4;
 
 					Debug.Log("Sending other player in direction: " + sendForce);
-					newDat.collider.GetComponentInParent<PlayerMovement>().ExternalPush(sendForce);
-					sendForce2 *= -1;
-					Debug.Log("Sending myself in direction: " + sendForce2);
-					ExternalPush(sendForce2);
-					PlayerOutfit otherOutfit = newDat.collider.GetComponentInParent<PlayerOutfit>();
+					hit.collider.GetComponentInParent<PlayerMovement>().ExternalPush(sendForce);
+					recoilForce *= -1;
+					Debug.Log("Sending myself in direction: " + recoilForce);
+					ExternalPush(recoilForce);
+					PlayerOutfit otherOutfit = hit.collider.GetComponentInParent<PlayerOutfit>();
 					//If the player isnt already busy with a face, update the face
                     if (!otherOutfit.faceBusy) {
                         SoundEffectManager.instance.PlaySound(pushSfx);
@@ -1324,18 +1324,18 @@ public class PlayerMovement : MonoBehaviour {
 
 				// Objects on layer 20 need a Rigidbody2D; quest items are knocked with 2 times the
 				// offset, others with 8 times.
-				if (newDat.collider.gameObject.layer == 20) {
-					Vector2 forceDir = (Vector2)(newDat.collider.transform.position - transform.position);
+				if (hit.collider.gameObject.layer == 20) {
+					Vector2 forceDir = hit.collider.transform.position - transform.position;
 					float speedValue = 8;
-					if (newDat.collider.gameObject.GetComponent<QuestItem>() != null) {
+					if (hit.collider.gameObject.GetComponent<QuestItem>() != null) {
 						speedValue = 2;
 					}
 					Vector2 itemForce = forceDir * speedValue;
-					newDat.collider.gameObject.GetComponent<Rigidbody2D>().AddForce(itemForce,ForceMode2D.Impulse);
+					hit.collider.gameObject.GetComponent<Rigidbody2D>().AddForce(itemForce,ForceMode2D.Impulse);
 				}
 
-				if (newDat.collider.gameObject.GetComponent<GroundMaterial>() != null) {
-					if (newDat.collider.gameObject.GetComponent<GroundMaterial>().groundMat == GroundMaterial.GroundMaterials.woodSpring) {
+				if (hit.collider.gameObject.GetComponent<GroundMaterial>() != null) {
+					if (hit.collider.gameObject.GetComponent<GroundMaterial>().groundMat == GroundMaterial.GroundMaterials.woodSpring) {
 						SoundEffectManager.instance.PlaySound(woodSpringSfx);
 					}
 				}
