@@ -144,7 +144,7 @@ public class MainMenu : MonoBehaviour
     public TextMeshProUGUI beatenLevelsCodeText;
     public TextMeshProUGUI beatenParTimeCodeText;
     public TextMeshProUGUI beatLevelText;
-    public TextMeshProUGUI bearTimeText;
+    public TextMeshProUGUI beatTimeText;
     public TextMeshProUGUI popupPromptText;
 
     [Space]
@@ -553,7 +553,7 @@ public class MainMenu : MonoBehaviour
         // directly, up to index 6, so plIcons[0] has to hold at least 7 entries.
         if (AssignControllerTest.instance.playerInputType.Count > 0)
         {
-            Font popups = AssignControllerTest.instance.GetIconFont(AssignControllerTest.instance.playerInputType[0]);
+            Font popupFont = AssignControllerTest.instance.GetIconFont(AssignControllerTest.instance.playerInputType[0]);
 
             for (int i = 0; i < popupIcons.Length; i++)
             {
@@ -569,7 +569,7 @@ public class MainMenu : MonoBehaviour
                 if (i == 8) popupIcons[i].text = AssignControllerTest.instance.plIcons[0].iconStrings[5];
                 if (i == 9) popupIcons[i].text = AssignControllerTest.instance.plIcons[0].iconStrings[5];
 
-                popupIcons[i].font = popups;
+                popupIcons[i].font = popupFont;
             }
 
             Font plFont = AssignControllerTest.instance.GetIconFont(AssignControllerTest.instance.playerInputType[0]);
@@ -796,8 +796,8 @@ public class MainMenu : MonoBehaviour
                             // controlling the settings.
                             for (int i = 0; i < AssignControllerTest.instance.currentPlayerAssigning-1; i++)
                             {
-                                int roomshooterfeature = Rewired.ReInput.mapping.GetActionId("aButton");
-                                if (ReInput.players.GetPlayer(i).GetButtonDown(roomshooterfeature))
+                                int aButtonActionId = ReInput.mapping.GetActionId("aButton");
+                                if (ReInput.players.GetPlayer(i).GetButtonDown(aButtonActionId))
                                 {
                                     if (navigationList[yIndex].GetComponent<MenuButton>().menuBtnType == MenuButton.MenuButtonTypes.options)
                                     {
