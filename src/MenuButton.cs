@@ -290,18 +290,15 @@ public class MenuButton : MenuButtonBase
 
         // The first two fields come from the whole-minute count divided into hours and leftover
         // minutes.
-        float minutesFloat = minutes / 60;
-        float secondsFloat = minutes % 60f;
+        float hoursFloat = minutes / 60;
+        float minutesLeftFloat = minutes % 60f;
 
-        int minutesInt = (int)minutesFloat;
-        int secondsInt = (int)secondsFloat;
+        int hoursInt = (int)hoursFloat;
+        int minutesLeft = (int)minutesLeftFloat;
         int secondsLeft = (int)seconds;
         int millisecondsInt = (int)milliseconds;
 
-        string s = "";
-
-        s = minutesInt.ToString("D2") + ":" + secondsInt.ToString("D2") + ":" + secondsLeft.ToString("D2") + "." + millisecondsInt.ToString("D3");
-        return s;
+        return hoursInt.ToString("D2") + ":" + minutesLeft.ToString("D2") + ":" + secondsLeft.ToString("D2") + "." + millisecondsInt.ToString("D3");
     }
     /// <summary>
     /// Runs the action for this button type, then resets the button to its unselected curve so it
@@ -459,10 +456,10 @@ public class MenuButton : MenuButtonBase
                 // level is equally likely in each slot.
                 for (int i = 0; i < addList.Count; i++)
                 {
-                    LevelHolder lic = addList[i];
+                    LevelHolder swapped = addList[i];
                     int randomIndex = Random.Range(i, addList.Count);
                     addList[i] = addList[randomIndex];
-                    addList[randomIndex] = lic;
+                    addList[randomIndex] = swapped;
                 }
                 // Takes the first three shuffled levels; versusLevelList must hold at least three.
                 // versusLevels is appended to, not cleared, here.
@@ -482,10 +479,10 @@ public class MenuButton : MenuButtonBase
                 }
                 for (int i = 0; i < addListMed.Count; i++)
                 {
-                    LevelHolder lic = addListMed[i];
+                    LevelHolder swapped = addListMed[i];
                     int randomIndex = Random.Range(i, addListMed.Count);
                     addListMed[i] = addListMed[randomIndex];
-                    addListMed[randomIndex] = lic;
+                    addListMed[randomIndex] = swapped;
                 }
                 // Medium party takes five levels, so versusLevelList needs at least five entries.
                 for (int i = 0; i < 5; i++)
