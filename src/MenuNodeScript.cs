@@ -8,8 +8,8 @@ using UnityEngine;
 /// </summary>
 public class MenuNodeScript : MonoBehaviour
 {
-    public UnityEngine.AnimationCurve scaleUpCurve;
-    public UnityEngine.AnimationCurve scaleDownCurve;
+    public AnimationCurve scaleUpCurve;
+    public AnimationCurve scaleDownCurve;
 
     public bool horizontalNavigation;
     public bool verticalNavigation;
@@ -75,16 +75,16 @@ public class MenuNodeScript : MonoBehaviour
         myScalerChildren.Clear();
         nonNavChildren.Clear();
 
-        MenuScaler[] childrn = GetComponentsInChildren<MenuScaler>();
-        for (int i = 0; i < childrn.Length; i++)
+        MenuScaler[] childScalers = GetComponentsInChildren<MenuScaler>();
+        for (int i = 0; i < childScalers.Length; i++)
         {
-            if (!childrn[i].ignoreNavigation)
+            if (!childScalers[i].ignoreNavigation)
             {
-                myScalerChildren.Add(childrn[i]);
+                myScalerChildren.Add(childScalers[i]);
             }
             else
             {
-                nonNavChildren.Add(childrn[i]);
+                nonNavChildren.Add(childScalers[i]);
             }
         }
         // These buttons are taken out of navigation and hidden.
@@ -121,10 +121,10 @@ public class MenuNodeScript : MonoBehaviour
         moveNode.localPosition = Vector2.zero;
         targetMove = Vector2.zero;
         Debug.Log("Resetting move");
-        MenuScaler[] variablesToReset = moveNode.GetComponentsInChildren<MenuScaler>();
-        for (int i = 0; i < variablesToReset.Length; i++)
+        MenuScaler[] scalersToReset = moveNode.GetComponentsInChildren<MenuScaler>();
+        for (int i = 0; i < scalersToReset.Length; i++)
         {
-            variablesToReset[i].SetCurve(variablesToReset[i].nonSelectedCurve, true);
+            scalersToReset[i].SetCurve(scalersToReset[i].nonSelectedCurve, true);
         }
     }
     void LateUpdate()
