@@ -70,15 +70,15 @@ public class SettingsButton : MenuButtonBase
 
         if (valueTextObject != null)
         {
-            GameObject no = Instantiate(valueTextObject, transform.position, Quaternion.identity) as GameObject;
-            no.transform.SetParent(transform.parent);
-            no.transform.localScale = transform.parent.transform.localScale;
+            GameObject valueTextInstance = Instantiate(valueTextObject, transform.position, Quaternion.identity);
+            valueTextInstance.transform.SetParent(transform.parent);
+            valueTextInstance.transform.localScale = transform.parent.transform.localScale;
 
             // The value text shares this button's parent and row: x is fixed at 285 in the
             // parent's local space and y copies this button's local y.
-            no.transform.localPosition = new Vector2(285, transform.localPosition.y);
+            valueTextInstance.transform.localPosition = new Vector2(285, transform.localPosition.y);
 
-            myValueText = no.GetComponent<Text>();
+            myValueText = valueTextInstance.GetComponent<Text>();
 
             // The first value fill is delayed 0.1 s and runs only when a value text was created,
             // so buttons without valueTextObject never touch myValueText. The delay gives
@@ -360,12 +360,12 @@ public class SettingsButton : MenuButtonBase
                 Rewired.ReInput.userDataStore.Save();
 
                 //add back first buttons
-                List<MenuScaler> lol = new List<MenuScaler>();
+                List<MenuScaler> keptButtonsKeyboard = new List<MenuScaler>();
                 // Only the first two scalers of the page survive the rebuild. The page must hold
                 // at least two entries, or the index throws.
                 for (int i = 0; i < 2; i++)
                 {
-                    lol.Add(SettingsScript.instance.controllerNode.myScalerChildren[i]);
+                    keptButtonsKeyboard.Add(SettingsScript.instance.controllerNode.myScalerChildren[i]);
                 }
 
                 SettingsScript.instance.controllerNode.myScalerChildren.Clear();
@@ -373,10 +373,10 @@ public class SettingsButton : MenuButtonBase
                 // first, then the bind buttons.
                 SettingsScript.instance.navigationList.Clear();
 
-                for (int i = 0; i < lol.Count; i++)
+                for (int i = 0; i < keptButtonsKeyboard.Count; i++)
                 {
-                    SettingsScript.instance.controllerNode.myScalerChildren.Add(lol[i]);
-                    SettingsScript.instance.navigationList.Add(lol[i].GetComponent<SettingsButton>());
+                    SettingsScript.instance.controllerNode.myScalerChildren.Add(keptButtonsKeyboard[i]);
+                    SettingsScript.instance.navigationList.Add(keptButtonsKeyboard[i].GetComponent<SettingsButton>());
                 }
 
                 //remove remap buttons
@@ -416,19 +416,19 @@ public class SettingsButton : MenuButtonBase
                 Rewired.ReInput.userDataStore.Save();
 
                 //add back first buttons
-                List<MenuScaler> lel = new List<MenuScaler>();
+                List<MenuScaler> keptButtonsController = new List<MenuScaler>();
                 for (int i = 0; i < 2; i++)
                 {
-                    lel.Add(SettingsScript.instance.controllerNode.myScalerChildren[i]);
+                    keptButtonsController.Add(SettingsScript.instance.controllerNode.myScalerChildren[i]);
                 }
 
                 SettingsScript.instance.controllerNode.myScalerChildren.Clear();
                 SettingsScript.instance.navigationList.Clear();
 
-                for (int i = 0; i < lel.Count; i++)
+                for (int i = 0; i < keptButtonsController.Count; i++)
                 {
-                    SettingsScript.instance.controllerNode.myScalerChildren.Add(lel[i]);
-                    SettingsScript.instance.navigationList.Add(lel[i].GetComponent<SettingsButton>());
+                    SettingsScript.instance.controllerNode.myScalerChildren.Add(keptButtonsController[i]);
+                    SettingsScript.instance.navigationList.Add(keptButtonsController[i].GetComponent<SettingsButton>());
                 }
 
                 RemapManagerT.instance.Initialize(SettingsScript.instance.curPlIndexNav);
