@@ -46,7 +46,7 @@ public class SettingsScript : MonoBehaviour
     int bButtonInt;
     int xButtonInt;
     int yButtonInt;
-    float vertMode;
+    float verticalAxis;
     bool aBtnDwn;
     bool bBtnDwn;
     bool xBtnDwn;
@@ -220,7 +220,7 @@ public class SettingsScript : MonoBehaviour
     private void Update()
     {
         rewiredPlayer = ReInput.players.GetPlayer(playerId);
-        vertMode = rewiredPlayer.GetAxis(verticalInt);
+        verticalAxis = rewiredPlayer.GetAxis(verticalInt);
         aBtnDwn = rewiredPlayer.GetButtonDown(aButtonInt);
         bBtnDwn = rewiredPlayer.GetButtonDown(bButtonInt);
         xBtnDwn = rewiredPlayer.GetButtonDown(xButtonInt);
@@ -388,7 +388,6 @@ public class SettingsScript : MonoBehaviour
             // Waits one frame per check so the player's key presses can reach the bind buttons.
             yield return null;
         }
-        yield break;
     }
 
     /// <summary>
@@ -427,7 +426,6 @@ public class SettingsScript : MonoBehaviour
             
             yield return null;
         }
-        yield break;
     }
 
     /// <summary>
