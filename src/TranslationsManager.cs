@@ -196,11 +196,11 @@ public class TranslationsManager : MonoBehaviour
             // The limit of 3 keeps commas inside the text, e.g. "Menu_Play,x,Play, now" gives
             // "Play, now". A line with fewer than two commas, such as an empty last line, has an
             // empty text.
-            string[] linesMid = tempLines[i].Split(new string[] { "," }, 3, StringSplitOptions.None);
-            string[] linesFull = tempLines[i].Split(new string[] { "," }, 2, StringSplitOptions.None);
+            string[] fields = tempLines[i].Split(new string[] { "," }, 3, StringSplitOptions.None);
+            string[] idAndRest = tempLines[i].Split(new string[] { "," }, 2, StringSplitOptions.None);
 
-            fullIds.Add(linesFull[0]);
-            stringOutputs.Add(linesMid.Length > 2 ? linesMid[2] : "");
+            fullIds.Add(idAndRest[0]);
+            stringOutputs.Add(fields.Length > 2 ? fields[2] : "");
         }
     }
 
@@ -237,22 +237,22 @@ public class TranslationsManager : MonoBehaviour
         {
             RemapButtonT[] remapButtons = SettingsScript.instance.controllerNode.GetComponentsInChildren<RemapButtonT>();
 
-            for (int ss = 0; ss < remapButtons.Length; ss++)
+            for (int i = 0; i < remapButtons.Length; i++)
             {
                 // Labels are assigned by child position: children 0 and 2 take positiveId, 1 and 3
                 // take negativeId, the rest take descriptiveId. Reordering the children in the
                 // hierarchy changes which label each one gets.
-                if (ss == 0 || ss == 2)
+                if (i == 0 || i == 2)
                 {
-                    remapButtons[ss].actionLabel.text = instance.FindOutput(remapButtons[ss].positiveId);
+                    remapButtons[i].actionLabel.text = instance.FindOutput(remapButtons[i].positiveId);
                 }
-                else if (ss == 1 || ss == 3)
+                else if (i == 1 || i == 3)
                 {
-                    remapButtons[ss].actionLabel.text = instance.FindOutput(remapButtons[ss].negativeId);
+                    remapButtons[i].actionLabel.text = instance.FindOutput(remapButtons[i].negativeId);
                 }
                 else
                 {
-                    remapButtons[ss].actionLabel.text = instance.FindOutput(remapButtons[ss].descriptiveId);
+                    remapButtons[i].actionLabel.text = instance.FindOutput(remapButtons[i].descriptiveId);
                 }
             }
 
@@ -381,9 +381,7 @@ public class TranslationsManager : MonoBehaviour
     {
         char myChar;
 
-        string _myString = myString;
-
-        foreach (char curChar in _myString)
+        foreach (char curChar in myString)
         {
             if (curChar == 'Ⓑ' ||
                 curChar == 'Ⓓ' ||
