@@ -72,20 +72,20 @@ public class CreditsManager : MonoBehaviour
         fullIds.Clear();
         stringOutputs.Clear();
         // Splits on '\n' only, so a trailing '\r' stays at the end of each line.
-        string[] lines = myTextFile.text.Split("\n"[0]);
+        string[] lines = myTextFile.text.Split('\n');
         foreach (string line in lines) {
             // A line with an empty first field shows its second field as body text. Otherwise the
             // first field is a translation key shown as a header. An empty line, with no comma,
             // shows as an empty body line.
-            string[] myStrings = line.Split(new string[] { "," }, 3, StringSplitOptions.None);
-            string[] nameLine = line.Split(new string[] { "," }, 2, StringSplitOptions.None);
-            fullIds.Add(nameLine[0]);
-            if (nameLine[0] == "") {
-                string str = textColor + (myStrings.Length > 1 ? myStrings[1] : "") + "</color>";
+            string[] fields = line.Split(new string[] { "," }, 3, StringSplitOptions.None);
+            string[] idAndRest = line.Split(new string[] { "," }, 2, StringSplitOptions.None);
+            fullIds.Add(idAndRest[0]);
+            if (idAndRest[0] == "") {
+                string str = textColor + (fields.Length > 1 ? fields[1] : "") + "</color>";
                 stringOutputs.Add(str);
             } else {     
-                string outp = TranslationsManager.instance.FindOutput(nameLine[0]);
-                string str = headerColor + outp + "</color>";
+                string headerText = TranslationsManager.instance.FindOutput(idAndRest[0]);
+                string str = headerColor + headerText + "</color>";
                 stringOutputs.Add(str);
             }
         }
@@ -173,11 +173,9 @@ public class CreditsManager : MonoBehaviour
         // Language indices 6 to 9 use the alternate font.
         if (SystemSaveSettings.instance.languageIndex == 6 || SystemSaveSettings.instance.languageIndex == 7 || SystemSaveSettings.instance.languageIndex == 8 || SystemSaveSettings.instance.languageIndex == 9)
         {
-            TMP_FontAsset font = TranslationsManager.instance.tmpAltFont;
-            creditsText.font = font;
+            creditsText.font = TranslationsManager.instance.tmpAltFont;
         } else {
-            TMP_FontAsset font = TranslationsManager.instance.tmpNormalFont;
-            creditsText.font = font;
+            creditsText.font = TranslationsManager.instance.tmpNormalFont;
         }
 
     }
