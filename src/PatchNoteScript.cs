@@ -67,13 +67,13 @@ public class PatchNoteScript : MonoBehaviour
         creditsText.text = "";
         
         bottomOfCreditsPosition.localPosition = initialBottomCredPos;
-        float myScrollThickness = 30;
+        float textHeight = 30;
         for(int i = 0; i < stringOutputs.Count; i++)
         {
 
             // The text box grows 30 units per line, starting from 60, so three lines give a height
             // of 150.
-            creditsText.rectTransform.sizeDelta = new Vector2(580, myScrollThickness += 30);
+            creditsText.rectTransform.sizeDelta = new Vector2(580, textHeight += 30);
             // The bottom marker drops 30 units per line, so its final position tracks the text
             // length.
             bottomOfCreditsPosition.transform.localPosition = new Vector2(0, bottomOfCreditsPosition.transform.localPosition.y - 30);
@@ -86,7 +86,7 @@ public class PatchNoteScript : MonoBehaviour
         }
 
         // One extra line of height leaves room after the last entry.
-        creditsText.rectTransform.sizeDelta = new Vector2(580, myScrollThickness += 30);
+        creditsText.rectTransform.sizeDelta = new Vector2(580, textHeight += 30);
 
         topScroll = credObject.transform.localPosition;
         // botDist is the upward scroll limit, the distance from the text's rest position down to
