@@ -51,14 +51,14 @@ public class TutorialTextScript : MonoBehaviour
                     SystemSaveSettings.instance.languageIndex != 6 &&
                     SystemSaveSettings.instance.languageIndex != 3)
                 {
-                    string txt1 = TranslationsManager.instance.FindOutput("Remap_Left");
-                    string txt2 = TranslationsManager.instance.FindOutput("Remap_Right");
+                    string leftLabel = TranslationsManager.instance.FindOutput("Remap_Left");
+                    string rightLabel = TranslationsManager.instance.FindOutput("Remap_Right");
 
-                    string tText = TranslationsManager.instance.FindOutput(tutorialTexts[(int)ad.objValue[1]]);
+                    string tutorialText = TranslationsManager.instance.FindOutput(tutorialTexts[(int)ad.objValue[1]]);
 
-                    tText = tText + " " + txt1 + " / " + txt2;
+                    tutorialText = tutorialText + " " + leftLabel + " / " + rightLabel;
 
-                    myText.text = tText.Replace('\r', ' ');
+                    myText.text = tutorialText.Replace('\r', ' ');
                 }
                 else
                 {
