@@ -10,7 +10,6 @@ using UnityEngine.UI;
 /// </summary>
 public class LabelLocalization : MonoBehaviour
 {
-	// Token: 0x060029F2 RID: 10738 RVA: 0x00153B0C File Offset: 0x00151F0C
 	private void Awake()
 	{
 		// Either text component may be present, or both, and every later step is null-checked for
@@ -25,7 +24,6 @@ public class LabelLocalization : MonoBehaviour
 		}
 	}
 
-	// Token: 0x060029F3 RID: 10739 RVA: 0x00153B4C File Offset: 0x00151F4C
 	private void Start()
 	{
 		// specialButton turns off the automatic pass. Otherwise it runs when an id and a text
@@ -38,7 +36,6 @@ public class LabelLocalization : MonoBehaviour
 		}
 	}
 
-	// Token: 0x060029F4 RID: 10740 RVA: 0x00153BCC File Offset: 0x00151FCC
 	private void CheckFontDelay()
 	{
 		// Language 6 and languages 7 to 9 switch fonts. Legacy Text always gets altFont, and only
@@ -55,7 +52,6 @@ public class LabelLocalization : MonoBehaviour
 		}
 	}
 
-	// Token: 0x060029F5 RID: 10741 RVA: 0x00153C40 File Offset: 0x00152040
 	public void AdjustFont(Font newFont, TMP_FontAsset tmpFont)
 	{
 		if (this.myText != null)
@@ -68,7 +64,6 @@ public class LabelLocalization : MonoBehaviour
 		}
 	}
 
-	// Token: 0x060029F6 RID: 10742 RVA: 0x00153C88 File Offset: 0x00152088
 	public void CustomStart()
 	{
 		// An empty result counts as "no translation" in the checks below.
@@ -111,7 +106,6 @@ public class LabelLocalization : MonoBehaviour
 		}
 	}
 
-	// Token: 0x060029F7 RID: 10743 RVA: 0x00153DF8 File Offset: 0x001521F8
 	public void CheckForSettings()
 	{
 		if (base.GetComponent<SettingsButton>() != null)
@@ -120,7 +114,6 @@ public class LabelLocalization : MonoBehaviour
 		}
 	}
 
-	// Token: 0x060029F8 RID: 10744 RVA: 0x00153E14 File Offset: 0x00152214
 	public void AdjustIcon()
 	{
 		// Applies only to legacy Text and only when a translation exists. It builds on
@@ -132,7 +125,6 @@ public class LabelLocalization : MonoBehaviour
 		}
 	}
 
-	// Token: 0x060029F9 RID: 10745 RVA: 0x00153E60 File Offset: 0x00152260
 	private string ReplaceIcon(string myString)
 	{
 		string text = myString;
@@ -150,7 +142,6 @@ public class LabelLocalization : MonoBehaviour
 		return myString;
 	}
 
-	// Token: 0x060029FA RID: 10746 RVA: 0x00153F10 File Offset: 0x00152310
 	private void GetAction(char myChar)
 	{
 		// Maps circled-letter glyphs to remap action names. Glyphs with no mapping leave
@@ -201,61 +192,44 @@ public class LabelLocalization : MonoBehaviour
 		}
 	}
 
-	// Token: 0x060029FB RID: 10747 RVA: 0x00153FE0 File Offset: 0x001523E0
 	public void RemapLabels()
 	{
 	}
 
-	// Token: 0x060029FC RID: 10748 RVA: 0x00153FE4 File Offset: 0x001523E4
 	public void RemapKeyboardLabels()
 	{
 	}
 
-	// Token: 0x04002E2F RID: 11823
 	[HideInInspector]
 	public int buttonInt;
 
-	// Token: 0x04002E30 RID: 11824
 	public string id;
 
-	// Token: 0x04002E31 RID: 11825
 	private TextAsset myTextFile;
 
-	// Token: 0x04002E32 RID: 11826
 	private string[] lines;
 
-	// Token: 0x04002E33 RID: 11827
 	private Text myText;
 
-	// Token: 0x04002E34 RID: 11828
 	private TextMeshProUGUI myProText;
 
-	// Token: 0x04002E35 RID: 11829
 	public string translatedText;
 
-	// Token: 0x04002E36 RID: 11830
 	public bool specialButton;
 
-	// Token: 0x04002E37 RID: 11831
 	public bool formatText;
 
-	// Token: 0x04002E38 RID: 11832
 	[Header("Switch Specific")]
 	public string switchId;
 
-	// Token: 0x04002E39 RID: 11833
 	[Header("Multiple Id's")]
 	public string[] multipleStrings;
 
-	// Token: 0x04002E3A RID: 11834
 	public float delayFirstCustomStart;
 
-	// Token: 0x04002E3B RID: 11835
 	public List<string> multipleTranslations = new List<string>();
 
-	// Token: 0x04002E3C RID: 11836
 	private char newIcon;
 
-	// Token: 0x04002E3D RID: 11837
 	private string actionString;
 }

@@ -5,10 +5,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-// Token: 0x02000723 RID: 1827
 public class LogoAnalyticsScript : MonoBehaviour
 {
-	// Token: 0x06002413 RID: 9235 RVA: 0x0011FF8C File Offset: 0x0011E38C
 	private void Start()
 	{
 		// The analytics panel starts off-screen 1280 units up and slides in later.
@@ -26,7 +24,6 @@ public class LogoAnalyticsScript : MonoBehaviour
 		PlatformScript.instance.Load();
 	}
 
-	// Token: 0x06002414 RID: 9236 RVA: 0x00120030 File Offset: 0x0011E430
 	private void LateStart()
 	{
 		// analyticsFirstStartup 0 means first launch. The player then picks a language and the
@@ -48,7 +45,6 @@ public class LogoAnalyticsScript : MonoBehaviour
 		base.StartCoroutine(this.ScaleLetters(1.3f));
 	}
 
-	// Token: 0x06002415 RID: 9237 RVA: 0x001200C8 File Offset: 0x0011E4C8
 	private void CheckAnalytics()
 	{
 		this.insideAnalytics = true;
@@ -62,7 +58,6 @@ public class LogoAnalyticsScript : MonoBehaviour
 		base.StartCoroutine(this.Slide(true));
 	}
 
-	// Token: 0x06002416 RID: 9238 RVA: 0x00120138 File Offset: 0x0011E538
 	private IEnumerator ScaleLetters(float delay)
 	{
 		yield return new WaitForSeconds(delay);
@@ -84,7 +79,6 @@ public class LogoAnalyticsScript : MonoBehaviour
 		yield break;
 	}
 
-	// Token: 0x06002417 RID: 9239 RVA: 0x00120154 File Offset: 0x0011E554
 	private void Update()
 	{
 		this.delay -= Time.deltaTime;
@@ -98,7 +92,6 @@ public class LogoAnalyticsScript : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06002418 RID: 9240 RVA: 0x00120190 File Offset: 0x0011E590
 	private void LanguageManager()
 	{
 		// Stick steps are limited by the 0.2 s delay, but the arrow keys bypass it. Both stop at
@@ -132,7 +125,6 @@ public class LogoAnalyticsScript : MonoBehaviour
 		}
 	}
 
-	// Token: 0x06002419 RID: 9241 RVA: 0x00120310 File Offset: 0x0011E710
 	private void AnalyticsManager()
 	{
 		// Three options: 0 opts in, 1 opts out, 2 opens the privacy page.
@@ -193,7 +185,6 @@ public class LogoAnalyticsScript : MonoBehaviour
 		}
 	}
 
-	// Token: 0x0600241A RID: 9242 RVA: 0x00120584 File Offset: 0x0011E984
 	private void ColorText(TextMeshProUGUI[] texts)
 	{
 		for (int i = 0; i < texts.Length; i++)
@@ -205,19 +196,16 @@ public class LogoAnalyticsScript : MonoBehaviour
 		texts[this.index].color = Color.white;
 	}
 
-	// Token: 0x0600241B RID: 9243 RVA: 0x001205C4 File Offset: 0x0011E9C4
 	private void OnFailure(string reason)
 	{
 		Debug.Log("Failed to get data privacy page URL: " + reason);
 	}
 
-	// Token: 0x0600241C RID: 9244 RVA: 0x001205D8 File Offset: 0x0011E9D8
 	private void OnURLReceived(string url)
 	{
 		Application.OpenURL(url);
 	}
 
-	// Token: 0x0600241D RID: 9245 RVA: 0x001205E0 File Offset: 0x0011E9E0
 	private IEnumerator ScaleLanguage(AnimationCurve curve)
 	{
 		float tempTimer = 0f;
@@ -241,7 +229,6 @@ public class LogoAnalyticsScript : MonoBehaviour
 		yield break;
 	}
 
-	// Token: 0x0600241E RID: 9246 RVA: 0x00120600 File Offset: 0x0011EA00
 	private IEnumerator Slide(bool slideIn)
 	{
 		this.timer = 0f;
@@ -275,7 +262,6 @@ public class LogoAnalyticsScript : MonoBehaviour
 		yield break;
 	}
 
-	// Token: 0x0600241F RID: 9247 RVA: 0x00120624 File Offset: 0x0011EA24
 	private void CalculateScreenSize()
 	{
 		float screenWidth = (float)Screen.width;
@@ -295,7 +281,6 @@ public class LogoAnalyticsScript : MonoBehaviour
 		this.ScreenSize(this.size);
 	}
 
-	// Token: 0x06002420 RID: 9248 RVA: 0x001206AC File Offset: 0x0011EAAC
 	private void ScreenSize(int newSize)
 	{
 		// fullScreen is only ever set true here. A nonzero fullscreenIndex leaves the field at its
@@ -318,66 +303,45 @@ public class LogoAnalyticsScript : MonoBehaviour
 		}
 	}
 
-	// Token: 0x040023A1 RID: 9121
 	public PulseOverTime[] letters;
 
-	// Token: 0x040023A2 RID: 9122
 	private int index;
 
-	// Token: 0x040023A3 RID: 9123
 	public List<TextMeshProUGUI> languageTextList = new List<TextMeshProUGUI>();
 
-	// Token: 0x040023A4 RID: 9124
 	private float delay;
 
-	// Token: 0x040023A5 RID: 9125
 	public Transform analyticsNode;
 
-	// Token: 0x040023A6 RID: 9126
 	public AnimationCurve inCurve;
 
-	// Token: 0x040023A7 RID: 9127
 	public AnimationCurve outCurve;
 
-	// Token: 0x040023A8 RID: 9128
 	private AnimationCurve curve;
 
-	// Token: 0x040023A9 RID: 9129
 	private float rate = 0.5f;
 
-	// Token: 0x040023AA RID: 9130
 	private float timer;
 
-	// Token: 0x040023AB RID: 9131
 	private float perc;
 
-	// Token: 0x040023AC RID: 9132
 	private Vector2 outPos;
 
-	// Token: 0x040023AD RID: 9133
 	private Vector2 inPos;
 
-	// Token: 0x040023AE RID: 9134
 	public TextMeshProUGUI[] allTexts;
 
-	// Token: 0x040023AF RID: 9135
 	private bool insideAnalytics;
 
-	// Token: 0x040023B0 RID: 9136
 	private bool insideLanguage;
 
-	// Token: 0x040023B1 RID: 9137
 	public AnimationCurve langInCurve;
 
-	// Token: 0x040023B2 RID: 9138
 	public AnimationCurve langOutCurve;
 
-	// Token: 0x040023B3 RID: 9139
 	public TextMeshProUGUI[] analyticTexts;
 
-	// Token: 0x040023B4 RID: 9140
 	private int size;
 
-	// Token: 0x040023B5 RID: 9141
 	private bool fullScreen;
 }
