@@ -76,7 +76,6 @@ public class LogoAnalyticsScript : MonoBehaviour
 		{
 			SceneManager.LoadScene("MainMenu");
 		}
-		yield break;
 	}
 
 	private void Update()
@@ -153,9 +152,9 @@ public class LogoAnalyticsScript : MonoBehaviour
 				// prompts are skipped next time.
 				SystemSaveSettings.instance.analyticsFirstStartup = 1;
 				PlatformScript.instance.SaveSettings();
-				for (int j = 0; j < this.letters.Length; j++)
+				for (int i = 0; i < this.letters.Length; i++)
 				{
-					this.letters[j].gameObject.SetActive(true);
+					this.letters[i].gameObject.SetActive(true);
 				}
 				base.StartCoroutine(this.ScaleLetters(1.3f));
 				base.StartCoroutine(this.Slide(false));
@@ -163,16 +162,16 @@ public class LogoAnalyticsScript : MonoBehaviour
 			}
 			if (this.index == 1)
 			{
-				for (int k = 0; k < this.letters.Length; k++)
+				for (int i = 0; i < this.letters.Length; i++)
 				{
-					this.letters[k].gameObject.SetActive(true);
+					this.letters[i].gameObject.SetActive(true);
 				}
 				SystemSaveSettings.instance.localAnalyticsOptOut = 1;
 				SystemSaveSettings.instance.analyticsFirstStartup = 1;
 				PlatformScript.instance.SaveSettings();
-				for (int l = 0; l < this.letters.Length; l++)
+				for (int i = 0; i < this.letters.Length; i++)
 				{
-					this.letters[l].gameObject.SetActive(true);
+					this.letters[i].gameObject.SetActive(true);
 				}
 				base.StartCoroutine(this.ScaleLetters(1.3f));
 				base.StartCoroutine(this.Slide(false));
@@ -226,7 +225,6 @@ public class LogoAnalyticsScript : MonoBehaviour
 			}
 			yield return null;
 		}
-		yield break;
 	}
 
 	private IEnumerator Slide(bool slideIn)
@@ -259,13 +257,12 @@ public class LogoAnalyticsScript : MonoBehaviour
 			this.analyticsNode.transform.localPosition = Vector2.LerpUnclamped(this.inPos, this.outPos, this.curve.Evaluate(this.perc));
 			yield return null;
 		}
-		yield break;
 	}
 
 	private void CalculateScreenSize()
 	{
-		float screenWidth = (float)Screen.width;
-		float screenHeight = (float)Screen.height;
+		float screenWidth = Screen.width;
+		float screenHeight = Screen.height;
 		// The thresholds sit one pixel below 1280x720 and 1920x1080. Smaller screens keep size 0,
 		// which is 640x360.
 		if (screenWidth >= 1279f && screenHeight >= 719f)
