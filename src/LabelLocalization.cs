@@ -76,8 +76,7 @@ public class LabelLocalization : MonoBehaviour
 			this.multipleTranslations.Clear();
 			for (int i = 0; i < this.multipleStrings.Length; i++)
 			{
-				string item = TranslationsManager.instance.FindOutput(this.multipleStrings[i]);
-				this.multipleTranslations.Add(item);
+				this.multipleTranslations.Add(TranslationsManager.instance.FindOutput(this.multipleStrings[i]));
 			}
 		}
 		if (this.translatedText == "" && this.myText != null)
@@ -98,8 +97,7 @@ public class LabelLocalization : MonoBehaviour
 			// skips the plain assignment.
 			if (this.formatText)
 			{
-				string text = this.translatedText.Replace('*', '\n');
-				this.myProText.text = text;
+				this.myProText.text = this.translatedText.Replace('*', '\n');
 				return;
 			}
 			this.myProText.text = this.translatedText;
@@ -120,17 +118,15 @@ public class LabelLocalization : MonoBehaviour
 		// translatedText, not on the text currently shown.
 		if (this.translatedText != "" && this.myText != null)
 		{
-			string text = TranslationsManager.instance.ReplaceMyIcon(this.translatedText);
-			this.myText.text = text;
+			this.myText.text = TranslationsManager.instance.ReplaceMyIcon(this.translatedText);
 		}
 	}
 
 	private string ReplaceIcon(string myString)
 	{
-		string text = myString;
-		for (int i = 0; i < text.Length; i++)
+		for (int i = 0; i < myString.Length; i++)
 		{
-			char c = text[i];
+			char c = myString[i];
 			// Only the first circled-letter glyph found (Ⓐ to Ⓟ) is replaced, but every occurrence
 			// of that glyph becomes newIcon.
 			if (c == '\u24B6' || c == '\u24B7' || c == '\u24B8' || c == '\u24B9' || c == '\u24BA' || c == '\u24BB' || c == '\u24BC' || c == '\u24BD' || c == '\u24BE' || c == '\u24BF' || c == '\u24C0' || c == '\u24C1' || c == '\u24C2' || c == '\u24C3' || c == '\u24C4' || c == '\u24C5')
