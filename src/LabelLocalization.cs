@@ -14,13 +14,13 @@ public class LabelLocalization : MonoBehaviour
 	{
 		// Either text component may be present, or both, and every later step is null-checked for
 		// each.
-		if (base.GetComponent<Text>() != null)
+		if (GetComponent<Text>() != null)
 		{
-			this.myText = base.GetComponent<Text>();
+			myText = GetComponent<Text>();
 		}
-		if (base.GetComponent<TextMeshProUGUI>() != null)
+		if (GetComponent<TextMeshProUGUI>() != null)
 		{
-			this.myProText = base.GetComponent<TextMeshProUGUI>();
+			myProText = GetComponent<TextMeshProUGUI>();
 		}
 	}
 
@@ -28,11 +28,11 @@ public class LabelLocalization : MonoBehaviour
 	{
 		// specialButton turns off the automatic pass. Otherwise it runs when an id and a text
 		// component are present, or when a delay is set.
-		if (!this.specialButton && ((this.id != "" && this.myText != null) || (this.id != "" && this.myProText != null) || this.delayFirstCustomStart > 0f))
+		if (!specialButton && ((id != "" && myText != null) || (id != "" && myProText != null) || delayFirstCustomStart > 0f))
 		{
-			base.Invoke("CustomStart", this.delayFirstCustomStart);
+			Invoke("CustomStart", delayFirstCustomStart);
 			// The font pass uses the same delay, so it takes effect together with the text.
-			base.Invoke("CheckFontDelay", this.delayFirstCustomStart);
+			Invoke("CheckFontDelay", delayFirstCustomStart);
 		}
 	}
 
@@ -48,67 +48,67 @@ public class LabelLocalization : MonoBehaviour
 			{
 				tmpFont = TranslationsManager.instance.koreanFont;
 			}
-			this.AdjustFont(newFont, tmpFont);
+			AdjustFont(newFont, tmpFont);
 		}
 	}
 
 	public void AdjustFont(Font newFont, TMP_FontAsset tmpFont)
 	{
-		if (this.myText != null)
+		if (myText != null)
 		{
-			this.myText.font = newFont;
+			myText.font = newFont;
 		}
-		if (this.myProText != null)
+		if (myProText != null)
 		{
-			this.myProText.font = tmpFont;
+			myProText.font = tmpFont;
 		}
 	}
 
 	public void CustomStart()
 	{
 		// An empty result counts as "no translation" in the checks below.
-		this.translatedText = "";
-		this.translatedText = TranslationsManager.instance.FindOutput(this.id);
+		translatedText = "";
+		translatedText = TranslationsManager.instance.FindOutput(id);
 		// Extra ids are translated into multipleTranslations in the same order. It is cleared
 		// first so that repeated calls do not add duplicates.
-		if (this.multipleStrings.Length != 0)
+		if (multipleStrings.Length != 0)
 		{
-			this.multipleTranslations.Clear();
-			for (int i = 0; i < this.multipleStrings.Length; i++)
+			multipleTranslations.Clear();
+			for (int i = 0; i < multipleStrings.Length; i++)
 			{
-				this.multipleTranslations.Add(TranslationsManager.instance.FindOutput(this.multipleStrings[i]));
+				multipleTranslations.Add(TranslationsManager.instance.FindOutput(multipleStrings[i]));
 			}
 		}
-		if (this.translatedText == "" && this.myText != null)
+		if (translatedText == "" && myText != null)
 		{
-			this.myText.text = this.id;
+			myText.text = id;
 		}
-		if (this.translatedText != "" && this.myText != null)
+		if (translatedText != "" && myText != null)
 		{
-			this.myText.text = this.translatedText;
+			myText.text = translatedText;
 		}
-		if (this.translatedText == "" && this.myProText != null)
+		if (translatedText == "" && myProText != null)
 		{
-			this.myProText.text = this.id;
+			myProText.text = id;
 		}
-		if (this.translatedText != "" && this.myProText != null)
+		if (translatedText != "" && myProText != null)
 		{
 			// formatText turns '*' into a newline. It applies only to TMP text, and the return
 			// skips the plain assignment.
-			if (this.formatText)
+			if (formatText)
 			{
-				this.myProText.text = this.translatedText.Replace('*', '\n');
+				myProText.text = translatedText.Replace('*', '\n');
 				return;
 			}
-			this.myProText.text = this.translatedText;
+			myProText.text = translatedText;
 		}
 	}
 
 	public void CheckForSettings()
 	{
-		if (base.GetComponent<SettingsButton>() != null)
+		if (GetComponent<SettingsButton>() != null)
 		{
-			base.GetComponent<SettingsButton>().UpdateValueText();
+			GetComponent<SettingsButton>().UpdateValueText();
 		}
 	}
 
@@ -116,9 +116,9 @@ public class LabelLocalization : MonoBehaviour
 	{
 		// Applies only to legacy Text and only when a translation exists. It builds on
 		// translatedText, not on the text currently shown.
-		if (this.translatedText != "" && this.myText != null)
+		if (translatedText != "" && myText != null)
 		{
-			this.myText.text = TranslationsManager.instance.ReplaceMyIcon(this.translatedText);
+			myText.text = TranslationsManager.instance.ReplaceMyIcon(translatedText);
 		}
 	}
 
@@ -131,7 +131,7 @@ public class LabelLocalization : MonoBehaviour
 			// of that glyph becomes newIcon.
 			if (c == '\u24B6' || c == '\u24B7' || c == '\u24B8' || c == '\u24B9' || c == '\u24BA' || c == '\u24BB' || c == '\u24BC' || c == '\u24BD' || c == '\u24BE' || c == '\u24BF' || c == '\u24C0' || c == '\u24C1' || c == '\u24C2' || c == '\u24C3' || c == '\u24C4' || c == '\u24C5')
 			{
-				myString = myString.Replace(c, this.newIcon);
+				myString = myString.Replace(c, newIcon);
 				return myString;
 			}
 		}
@@ -144,47 +144,47 @@ public class LabelLocalization : MonoBehaviour
 		// actionString unchanged.
 		if (myChar == '\u24B6')
 		{
-			this.actionString = "Remap_Jump";
+			actionString = "Remap_Jump";
 		}
 		if (myChar == '\u24B7')
 		{
-			this.actionString = "Remap_UseMagic";
+			actionString = "Remap_UseMagic";
 		}
 		if (myChar == '\u24B8')
 		{
-			this.actionString = "Remap_UseAbility";
+			actionString = "Remap_UseAbility";
 		}
 		if (myChar == '\u24B9')
 		{
-			this.actionString = "Remap_Attack";
+			actionString = "Remap_Attack";
 		}
 		if (myChar == '\u24BA')
 		{
-			this.actionString = "Remap_Down";
+			actionString = "Remap_Down";
 		}
 		if (myChar == '\u24BB')
 		{
-			this.actionString = "Remap_Left";
+			actionString = "Remap_Left";
 		}
 		if (myChar == '\u24BC')
 		{
-			this.actionString = "Remap_Up";
+			actionString = "Remap_Up";
 		}
 		if (myChar == '\u24BD')
 		{
-			this.actionString = "Remap_Right";
+			actionString = "Remap_Right";
 		}
 		if (myChar == '\u24BE')
 		{
-			this.actionString = "Remap_ChangeMagic";
+			actionString = "Remap_ChangeMagic";
 		}
 		if (myChar == '\u24BF')
 		{
-			this.actionString = "Remap_Inventory";
+			actionString = "Remap_Inventory";
 		}
 		if (myChar == '\u24C1')
 		{
-			this.actionString = "Remap_ChangeAbility";
+			actionString = "Remap_ChangeAbility";
 		}
 	}
 

@@ -10,17 +10,17 @@ public class LogoAnalyticsScript : MonoBehaviour
 	private void Start()
 	{
 		// The analytics panel starts off-screen 1280 units up and slides in later.
-		this.analyticsNode.transform.localPosition = new Vector2(0f, 1280f);
-		this.outPos = this.analyticsNode.transform.localPosition;
-		for (int i = 0; i < this.allTexts.Length; i++)
+		analyticsNode.transform.localPosition = new Vector2(0f, 1280f);
+		outPos = analyticsNode.transform.localPosition;
+		for (int i = 0; i < allTexts.Length; i++)
 		{
-			this.allTexts[i].color = Color.gray;
+			allTexts[i].color = Color.gray;
 		}
 		// The first option is highlighted, to match index 0.
-		this.allTexts[0].color = Color.white;
+		allTexts[0].color = Color.white;
 		// The 0.2 s delay gives PlatformScript.Load, called just below, a frame or more to fill in
 		// SystemSaveSettings before LateStart reads it.
-		base.Invoke("LateStart", 0.2f);
+		Invoke("LateStart", 0.2f);
 		PlatformScript.instance.Load();
 	}
 
@@ -30,40 +30,40 @@ public class LogoAnalyticsScript : MonoBehaviour
 		// screen size is detected. Otherwise the saved resolution is applied and the logo plays.
 		if (SystemSaveSettings.instance.analyticsFirstStartup == 0)
 		{
-			this.CalculateScreenSize();
-			this.ColorText(this.languageTextList.ToArray());
-			base.StartCoroutine(this.ScaleLanguage(this.langInCurve));
-			this.insideLanguage = true;
-			this.delay = 0.4f;
+			CalculateScreenSize();
+			ColorText(languageTextList.ToArray());
+			StartCoroutine(ScaleLanguage(langInCurve));
+			insideLanguage = true;
+			delay = 0.4f;
 			return;
 		}
-		this.ScreenSize(SystemSaveSettings.instance.resolutionIndex);
-		for (int i = 0; i < this.letters.Length; i++)
+		ScreenSize(SystemSaveSettings.instance.resolutionIndex);
+		for (int i = 0; i < letters.Length; i++)
 		{
-			this.letters[i].gameObject.SetActive(true);
+			letters[i].gameObject.SetActive(true);
 		}
-		base.StartCoroutine(this.ScaleLetters(1.3f));
+		StartCoroutine(ScaleLetters(1.3f));
 	}
 
 	private void CheckAnalytics()
 	{
-		this.insideAnalytics = true;
+		insideAnalytics = true;
 		if (SystemSaveSettings.instance.languageIndex == 6)
 		{
-			for (int i = 0; i < this.analyticTexts.Length; i++)
+			for (int i = 0; i < analyticTexts.Length; i++)
 			{
-				this.analyticTexts[i].font = TranslationsManager.instance.koreanFont;
+				analyticTexts[i].font = TranslationsManager.instance.koreanFont;
 			}
 		}
-		base.StartCoroutine(this.Slide(true));
+		StartCoroutine(Slide(true));
 	}
 
 	private IEnumerator ScaleLetters(float delay)
 	{
 		yield return new WaitForSeconds(delay);
-		for (int i = 0; i < this.letters.Length; i++)
+		for (int i = 0; i < letters.Length; i++)
 		{
-			base.StartCoroutine(this.letters[i].ScaleDown());
+			StartCoroutine(letters[i].ScaleDown());
 		}
 		yield return new WaitForSeconds(0.75f);
 		// firstControllerMode stays 0 until a play style has been chosen, so that scene is shown
@@ -80,14 +80,14 @@ public class LogoAnalyticsScript : MonoBehaviour
 
 	private void Update()
 	{
-		this.delay -= Time.deltaTime;
-		if (this.insideAnalytics)
+		delay -= Time.deltaTime;
+		if (insideAnalytics)
 		{
-			this.AnalyticsManager();
+			AnalyticsManager();
 		}
-		if (this.insideLanguage)
+		if (insideLanguage)
 		{
-			this.LanguageManager();
+			LanguageManager();
 		}
 	}
 
@@ -95,89 +95,89 @@ public class LogoAnalyticsScript : MonoBehaviour
 	{
 		// Stick steps are limited by the 0.2 s delay, but the arrow keys bypass it. Both stop at
 		// the ends of the list instead of wrapping.
-		if ((InputManager.instance.vMove < -0.1f && this.index < this.languageTextList.Count - 1 && this.delay < 0f) || (Input.GetKeyDown(KeyCode.DownArrow) && this.index < this.languageTextList.Count - 1))
+		if ((InputManager.instance.vMove < -0.1f && index < languageTextList.Count - 1 && delay < 0f) || (Input.GetKeyDown(KeyCode.DownArrow) && index < languageTextList.Count - 1))
 		{
-			this.index++;
-			this.ColorText(this.languageTextList.ToArray());
-			this.delay = 0.2f;
+			index++;
+			ColorText(languageTextList.ToArray());
+			delay = 0.2f;
 		}
-		if ((InputManager.instance.vMove > 0.1f && this.index > 0 && this.delay < 0f) || (Input.GetKeyDown(KeyCode.UpArrow) && this.index > 0))
+		if ((InputManager.instance.vMove > 0.1f && index > 0 && delay < 0f) || (Input.GetKeyDown(KeyCode.UpArrow) && index > 0))
 		{
-			this.index--;
-			this.ColorText(this.languageTextList.ToArray());
-			this.delay = 0.2f;
+			index--;
+			ColorText(languageTextList.ToArray());
+			delay = 0.2f;
 		}
-		if ((InputManager.instance.menuABtnDwn && this.delay < 0f) || (Input.GetKeyDown(KeyCode.Return) && this.delay < 0f))
+		if ((InputManager.instance.menuABtnDwn && delay < 0f) || (Input.GetKeyDown(KeyCode.Return) && delay < 0f))
 		{
-			this.insideLanguage = false;
+			insideLanguage = false;
 			// The list position is stored as the language index, so languageTextList must follow
 			// the language numbering (6 is Korean).
-			SystemSaveSettings.instance.languageIndex = this.index;
+			SystemSaveSettings.instance.languageIndex = index;
 			TranslationsManager.instance.NewLanguage();
 			TranslationsManager.instance.UpdateLabels();
-			this.index = 0;
+			index = 0;
 			// The 0.6 s delay, together with the 0.6 s wait inside Slide(true), keeps the
 			// confirming press from also choosing an analytics option.
-			this.delay = 0.6f;
-			this.CheckAnalytics();
-			base.StartCoroutine(this.ScaleLanguage(this.langOutCurve));
+			delay = 0.6f;
+			CheckAnalytics();
+			StartCoroutine(ScaleLanguage(langOutCurve));
 		}
 	}
 
 	private void AnalyticsManager()
 	{
 		// Three options: 0 opts in, 1 opts out, 2 opens the privacy page.
-		if ((InputManager.instance.vMove < -0.1f && this.index < 2 && this.delay < 0f) || (Input.GetKeyDown(KeyCode.DownArrow) && this.index < 2))
+		if ((InputManager.instance.vMove < -0.1f && index < 2 && delay < 0f) || (Input.GetKeyDown(KeyCode.DownArrow) && index < 2))
 		{
-			this.index++;
-			this.ColorText(this.allTexts);
-			this.delay = 0.2f;
+			index++;
+			ColorText(allTexts);
+			delay = 0.2f;
 		}
-		if ((InputManager.instance.vMove > 0.1f && this.index > 0 && this.delay < 0f) || (Input.GetKeyDown(KeyCode.UpArrow) && this.index > 0))
+		if ((InputManager.instance.vMove > 0.1f && index > 0 && delay < 0f) || (Input.GetKeyDown(KeyCode.UpArrow) && index > 0))
 		{
-			this.index--;
-			this.ColorText(this.allTexts);
-			this.delay = 0.2f;
+			index--;
+			ColorText(allTexts);
+			delay = 0.2f;
 		}
-		if ((InputManager.instance.aBtnDwn || Input.GetKeyDown(KeyCode.Return)) && this.delay < 0f)
+		if ((InputManager.instance.aBtnDwn || Input.GetKeyDown(KeyCode.Return)) && delay < 0f)
 		{
-			if (this.index == 0)
+			if (index == 0)
 			{
-				for (int i = 0; i < this.letters.Length; i++)
+				for (int i = 0; i < letters.Length; i++)
 				{
-					this.letters[i].gameObject.SetActive(true);
+					letters[i].gameObject.SetActive(true);
 				}
 				SystemSaveSettings.instance.localAnalyticsOptOut = 0;
 				// Marking first startup done and saving here means the language and analytics
 				// prompts are skipped next time.
 				SystemSaveSettings.instance.analyticsFirstStartup = 1;
 				PlatformScript.instance.SaveSettings();
-				for (int i = 0; i < this.letters.Length; i++)
+				for (int i = 0; i < letters.Length; i++)
 				{
-					this.letters[i].gameObject.SetActive(true);
+					letters[i].gameObject.SetActive(true);
 				}
-				base.StartCoroutine(this.ScaleLetters(1.3f));
-				base.StartCoroutine(this.Slide(false));
-				this.insideAnalytics = false;
+				StartCoroutine(ScaleLetters(1.3f));
+				StartCoroutine(Slide(false));
+				insideAnalytics = false;
 			}
-			if (this.index == 1)
+			if (index == 1)
 			{
-				for (int i = 0; i < this.letters.Length; i++)
+				for (int i = 0; i < letters.Length; i++)
 				{
-					this.letters[i].gameObject.SetActive(true);
+					letters[i].gameObject.SetActive(true);
 				}
 				SystemSaveSettings.instance.localAnalyticsOptOut = 1;
 				SystemSaveSettings.instance.analyticsFirstStartup = 1;
 				PlatformScript.instance.SaveSettings();
-				for (int i = 0; i < this.letters.Length; i++)
+				for (int i = 0; i < letters.Length; i++)
 				{
-					this.letters[i].gameObject.SetActive(true);
+					letters[i].gameObject.SetActive(true);
 				}
-				base.StartCoroutine(this.ScaleLetters(1.3f));
-				base.StartCoroutine(this.Slide(false));
-				this.insideAnalytics = false;
+				StartCoroutine(ScaleLetters(1.3f));
+				StartCoroutine(Slide(false));
+				insideAnalytics = false;
 			}
-			if (this.index == 2)
+			if (index == 2)
 			{
 				Application.OpenURL("https://studio.example/privacy-policy/");
 			}
@@ -192,7 +192,7 @@ public class LogoAnalyticsScript : MonoBehaviour
 		}
 		// Assumes index is valid for the array passed in. index is reset to 0 when the screen
 		// switches between the two lists.
-		texts[this.index].color = Color.white;
+		texts[index].color = Color.white;
 	}
 
 	private void OnFailure(string reason)
@@ -219,9 +219,9 @@ public class LogoAnalyticsScript : MonoBehaviour
 			// The languages scale over a fixed 0.2 s. The timer is clamped so the last frame lands
 			// exactly at curve time 1.
 			tempPerc = tempTimer / 0.2f;
-			for (int i = 0; i < this.languageTextList.Count; i++)
+			for (int i = 0; i < languageTextList.Count; i++)
 			{
-				this.languageTextList[i].transform.localScale = Vector2.Lerp(Vector2.zero, Vector2.one, curve.Evaluate(tempPerc));
+				languageTextList[i].transform.localScale = Vector2.Lerp(Vector2.zero, Vector2.one, curve.Evaluate(tempPerc));
 			}
 			yield return null;
 		}
@@ -229,32 +229,32 @@ public class LogoAnalyticsScript : MonoBehaviour
 
 	private IEnumerator Slide(bool slideIn)
 	{
-		this.timer = 0f;
-		this.perc = 0f;
+		timer = 0f;
+		perc = 0f;
 		if (slideIn)
 		{
 			// Waits for the language list to scale out before sliding in.
 			yield return new WaitForSeconds(0.6f);
-			this.outPos = Vector2.zero;
-			this.inPos = new Vector2(0f, 1020f);
-			this.curve = this.inCurve;
+			outPos = Vector2.zero;
+			inPos = new Vector2(0f, 1020f);
+			curve = inCurve;
 		}
 		else
 		{
-			this.inPos = Vector2.zero;
-			this.outPos = new Vector2(0f, 1020f);
-			this.curve = this.outCurve;
+			inPos = Vector2.zero;
+			outPos = new Vector2(0f, 1020f);
+			curve = outCurve;
 		}
-		while (this.perc < 1f)
+		while (perc < 1f)
 		{
-			this.timer += Time.deltaTime;
-			if (this.timer >= this.rate)
+			timer += Time.deltaTime;
+			if (timer >= rate)
 			{
-				this.timer = this.rate;
+				timer = rate;
 			}
-			this.perc = this.timer / this.rate;
+			perc = timer / rate;
 			// LerpUnclamped lets curves that overshoot 0..1 push the panel past either end.
-			this.analyticsNode.transform.localPosition = Vector2.LerpUnclamped(this.inPos, this.outPos, this.curve.Evaluate(this.perc));
+			analyticsNode.transform.localPosition = Vector2.LerpUnclamped(inPos, outPos, curve.Evaluate(perc));
 			yield return null;
 		}
 	}
@@ -267,15 +267,15 @@ public class LogoAnalyticsScript : MonoBehaviour
 		// which is 640x360.
 		if (screenWidth >= 1279f && screenHeight >= 719f)
 		{
-			this.size = 1;
+			size = 1;
 		}
 		if (screenWidth >= 1919f && screenHeight >= 1079f)
 		{
-			this.size = 2;
+			size = 2;
 		}
-		Debug.LogError("ScreenSizeIndex is " + this.size);
-		SystemSaveSettings.instance.resolutionIndex = this.size;
-		this.ScreenSize(this.size);
+		Debug.LogError("ScreenSizeIndex is " + size);
+		SystemSaveSettings.instance.resolutionIndex = size;
+		ScreenSize(size);
 	}
 
 	private void ScreenSize(int newSize)
@@ -284,19 +284,19 @@ public class LogoAnalyticsScript : MonoBehaviour
 		// default of false.
 		if (SystemSaveSettings.instance.fullscreenIndex == 0)
 		{
-			this.fullScreen = true;
+			fullScreen = true;
 		}
 		if (newSize == 0)
 		{
-			Screen.SetResolution(640, 360, this.fullScreen);
+			Screen.SetResolution(640, 360, fullScreen);
 		}
 		if (newSize == 1)
 		{
-			Screen.SetResolution(1280, 720, this.fullScreen);
+			Screen.SetResolution(1280, 720, fullScreen);
 		}
 		if (newSize == 2)
 		{
-			Screen.SetResolution(1920, 1080, this.fullScreen);
+			Screen.SetResolution(1920, 1080, fullScreen);
 		}
 	}
 
