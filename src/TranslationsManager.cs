@@ -256,21 +256,21 @@ public class TranslationsManager : MonoBehaviour
                 }
             }
 
-            RemapButtonKeyboard[] remapButtons_K = SettingsScript.instance.controllerNode.GetComponentsInChildren<RemapButtonKeyboard>();
+            RemapButtonKeyboard[] keyboardRemapButtons = SettingsScript.instance.controllerNode.GetComponentsInChildren<RemapButtonKeyboard>();
 
-            for (int j = 0; j < remapButtons_K.Length; j++)
+            for (int j = 0; j < keyboardRemapButtons.Length; j++)
             {
                 if (j == 0 || j == 2)
                 {
-                    remapButtons_K[j].actionLabel.text = instance.FindOutput(remapButtons_K[j].positiveId);
+                    keyboardRemapButtons[j].actionLabel.text = instance.FindOutput(keyboardRemapButtons[j].positiveId);
                 }
                 else if (j == 1 || j == 3)
                 {
-                    remapButtons_K[j].actionLabel.text = instance.FindOutput(remapButtons_K[j].negativeId);
+                    keyboardRemapButtons[j].actionLabel.text = instance.FindOutput(keyboardRemapButtons[j].negativeId);
                 }
                 else
                 {
-                    remapButtons_K[j].actionLabel.text = instance.FindOutput(remapButtons_K[j].descriptiveId);
+                    keyboardRemapButtons[j].actionLabel.text = instance.FindOutput(keyboardRemapButtons[j].descriptiveId);
                 }
             }
         }
