@@ -10,35 +10,32 @@ using UnityEngine.UI;
 /// </summary>
 public class LabelLocalization : MonoBehaviour
 {
-	// Token: 0x060029F2 RID: 10738 RVA: 0x00153B0C File Offset: 0x00151F0C
 	private void Awake()
 	{
 		// Either text component may be present, or both, and every later step is null-checked for
 		// each.
-		if (base.GetComponent<Text>() != null)
+		if (GetComponent<Text>() != null)
 		{
-			this.myText = base.GetComponent<Text>();
+			myText = GetComponent<Text>();
 		}
-		if (base.GetComponent<TextMeshProUGUI>() != null)
+		if (GetComponent<TextMeshProUGUI>() != null)
 		{
-			this.myProText = base.GetComponent<TextMeshProUGUI>();
+			myProText = GetComponent<TextMeshProUGUI>();
 		}
 	}
 
-	// Token: 0x060029F3 RID: 10739 RVA: 0x00153B4C File Offset: 0x00151F4C
 	private void Start()
 	{
 		// specialButton turns off the automatic pass. Otherwise it runs when an id and a text
 		// component are present, or when a delay is set.
-		if (!this.specialButton && ((this.id != "" && this.myText != null) || (this.id != "" && this.myProText != null) || this.delayFirstCustomStart > 0f))
+		if (!specialButton && ((id != "" && myText != null) || (id != "" && myProText != null) || delayFirstCustomStart > 0f))
 		{
-			base.Invoke("CustomStart", this.delayFirstCustomStart);
+			Invoke("CustomStart", delayFirstCustomStart);
 			// The font pass uses the same delay, so it takes effect together with the text.
-			base.Invoke("CheckFontDelay", this.delayFirstCustomStart);
+			Invoke("CheckFontDelay", delayFirstCustomStart);
 		}
 	}
 
-	// Token: 0x060029F4 RID: 10740 RVA: 0x00153BCC File Offset: 0x00151FCC
 	private void CheckFontDelay()
 	{
 		// Language 6 and languages 7 to 9 switch fonts. Legacy Text always gets altFont, and only
@@ -51,211 +48,184 @@ public class LabelLocalization : MonoBehaviour
 			{
 				tmpFont = TranslationsManager.instance.koreanFont;
 			}
-			this.AdjustFont(newFont, tmpFont);
+			AdjustFont(newFont, tmpFont);
 		}
 	}
 
-	// Token: 0x060029F5 RID: 10741 RVA: 0x00153C40 File Offset: 0x00152040
 	public void AdjustFont(Font newFont, TMP_FontAsset tmpFont)
 	{
-		if (this.myText != null)
+		if (myText != null)
 		{
-			this.myText.font = newFont;
+			myText.font = newFont;
 		}
-		if (this.myProText != null)
+		if (myProText != null)
 		{
-			this.myProText.font = tmpFont;
+			myProText.font = tmpFont;
 		}
 	}
 
-	// Token: 0x060029F6 RID: 10742 RVA: 0x00153C88 File Offset: 0x00152088
 	public void CustomStart()
 	{
 		// An empty result counts as "no translation" in the checks below.
-		this.translatedText = "";
-		this.translatedText = TranslationsManager.instance.FindOutput(this.id);
+		translatedText = "";
+		translatedText = TranslationsManager.instance.FindOutput(id);
 		// Extra ids are translated into multipleTranslations in the same order. It is cleared
 		// first so that repeated calls do not add duplicates.
-		if (this.multipleStrings.Length != 0)
+		if (multipleStrings.Length != 0)
 		{
-			this.multipleTranslations.Clear();
-			for (int i = 0; i < this.multipleStrings.Length; i++)
+			multipleTranslations.Clear();
+			for (int i = 0; i < multipleStrings.Length; i++)
 			{
-				string item = TranslationsManager.instance.FindOutput(this.multipleStrings[i]);
-				this.multipleTranslations.Add(item);
+				multipleTranslations.Add(TranslationsManager.instance.FindOutput(multipleStrings[i]));
 			}
 		}
-		if (this.translatedText == "" && this.myText != null)
+		if (translatedText == "" && myText != null)
 		{
-			this.myText.text = this.id;
+			myText.text = id;
 		}
-		if (this.translatedText != "" && this.myText != null)
+		if (translatedText != "" && myText != null)
 		{
-			this.myText.text = this.translatedText;
+			myText.text = translatedText;
 		}
-		if (this.translatedText == "" && this.myProText != null)
+		if (translatedText == "" && myProText != null)
 		{
-			this.myProText.text = this.id;
+			myProText.text = id;
 		}
-		if (this.translatedText != "" && this.myProText != null)
+		if (translatedText != "" && myProText != null)
 		{
 			// formatText turns '*' into a newline. It applies only to TMP text, and the return
 			// skips the plain assignment.
-			if (this.formatText)
+			if (formatText)
 			{
-				string text = this.translatedText.Replace('*', '\n');
-				this.myProText.text = text;
+				myProText.text = translatedText.Replace('*', '\n');
 				return;
 			}
-			this.myProText.text = this.translatedText;
+			myProText.text = translatedText;
 		}
 	}
 
-	// Token: 0x060029F7 RID: 10743 RVA: 0x00153DF8 File Offset: 0x001521F8
 	public void CheckForSettings()
 	{
-		if (base.GetComponent<SettingsButton>() != null)
+		if (GetComponent<SettingsButton>() != null)
 		{
-			base.GetComponent<SettingsButton>().UpdateValueText();
+			GetComponent<SettingsButton>().UpdateValueText();
 		}
 	}
 
-	// Token: 0x060029F8 RID: 10744 RVA: 0x00153E14 File Offset: 0x00152214
 	public void AdjustIcon()
 	{
 		// Applies only to legacy Text and only when a translation exists. It builds on
 		// translatedText, not on the text currently shown.
-		if (this.translatedText != "" && this.myText != null)
+		if (translatedText != "" && myText != null)
 		{
-			string text = TranslationsManager.instance.ReplaceMyIcon(this.translatedText);
-			this.myText.text = text;
+			myText.text = TranslationsManager.instance.ReplaceMyIcon(translatedText);
 		}
 	}
 
-	// Token: 0x060029F9 RID: 10745 RVA: 0x00153E60 File Offset: 0x00152260
 	private string ReplaceIcon(string myString)
 	{
-		string text = myString;
-		for (int i = 0; i < text.Length; i++)
+		for (int i = 0; i < myString.Length; i++)
 		{
-			char c = text[i];
+			char c = myString[i];
 			// Only the first circled-letter glyph found (Ⓐ to Ⓟ) is replaced, but every occurrence
 			// of that glyph becomes newIcon.
 			if (c == '\u24B6' || c == '\u24B7' || c == '\u24B8' || c == '\u24B9' || c == '\u24BA' || c == '\u24BB' || c == '\u24BC' || c == '\u24BD' || c == '\u24BE' || c == '\u24BF' || c == '\u24C0' || c == '\u24C1' || c == '\u24C2' || c == '\u24C3' || c == '\u24C4' || c == '\u24C5')
 			{
-				myString = myString.Replace(c, this.newIcon);
+				myString = myString.Replace(c, newIcon);
 				return myString;
 			}
 		}
 		return myString;
 	}
 
-	// Token: 0x060029FA RID: 10746 RVA: 0x00153F10 File Offset: 0x00152310
 	private void GetAction(char myChar)
 	{
 		// Maps circled-letter glyphs to remap action names. Glyphs with no mapping leave
 		// actionString unchanged.
 		if (myChar == '\u24B6')
 		{
-			this.actionString = "Remap_Jump";
+			actionString = "Remap_Jump";
 		}
 		if (myChar == '\u24B7')
 		{
-			this.actionString = "Remap_UseMagic";
+			actionString = "Remap_UseMagic";
 		}
 		if (myChar == '\u24B8')
 		{
-			this.actionString = "Remap_UseAbility";
+			actionString = "Remap_UseAbility";
 		}
 		if (myChar == '\u24B9')
 		{
-			this.actionString = "Remap_Attack";
+			actionString = "Remap_Attack";
 		}
 		if (myChar == '\u24BA')
 		{
-			this.actionString = "Remap_Down";
+			actionString = "Remap_Down";
 		}
 		if (myChar == '\u24BB')
 		{
-			this.actionString = "Remap_Left";
+			actionString = "Remap_Left";
 		}
 		if (myChar == '\u24BC')
 		{
-			this.actionString = "Remap_Up";
+			actionString = "Remap_Up";
 		}
 		if (myChar == '\u24BD')
 		{
-			this.actionString = "Remap_Right";
+			actionString = "Remap_Right";
 		}
 		if (myChar == '\u24BE')
 		{
-			this.actionString = "Remap_ChangeMagic";
+			actionString = "Remap_ChangeMagic";
 		}
 		if (myChar == '\u24BF')
 		{
-			this.actionString = "Remap_Inventory";
+			actionString = "Remap_Inventory";
 		}
 		if (myChar == '\u24C1')
 		{
-			this.actionString = "Remap_ChangeAbility";
+			actionString = "Remap_ChangeAbility";
 		}
 	}
 
-	// Token: 0x060029FB RID: 10747 RVA: 0x00153FE0 File Offset: 0x001523E0
 	public void RemapLabels()
 	{
 	}
 
-	// Token: 0x060029FC RID: 10748 RVA: 0x00153FE4 File Offset: 0x001523E4
 	public void RemapKeyboardLabels()
 	{
 	}
 
-	// Token: 0x04002E2F RID: 11823
 	[HideInInspector]
 	public int buttonInt;
 
-	// Token: 0x04002E30 RID: 11824
 	public string id;
 
-	// Token: 0x04002E31 RID: 11825
 	private TextAsset myTextFile;
 
-	// Token: 0x04002E32 RID: 11826
 	private string[] lines;
 
-	// Token: 0x04002E33 RID: 11827
 	private Text myText;
 
-	// Token: 0x04002E34 RID: 11828
 	private TextMeshProUGUI myProText;
 
-	// Token: 0x04002E35 RID: 11829
 	public string translatedText;
 
-	// Token: 0x04002E36 RID: 11830
 	public bool specialButton;
 
-	// Token: 0x04002E37 RID: 11831
 	public bool formatText;
 
-	// Token: 0x04002E38 RID: 11832
 	[Header("Switch Specific")]
 	public string switchId;
 
-	// Token: 0x04002E39 RID: 11833
 	[Header("Multiple Id's")]
 	public string[] multipleStrings;
 
-	// Token: 0x04002E3A RID: 11834
 	public float delayFirstCustomStart;
 
-	// Token: 0x04002E3B RID: 11835
 	public List<string> multipleTranslations = new List<string>();
 
-	// Token: 0x04002E3C RID: 11836
 	private char newIcon;
 
-	// Token: 0x04002E3D RID: 11837
 	private string actionString;
 }
