@@ -489,46 +489,46 @@ public class RemapManagerT : MonoBehaviour
                 //"negative", meaning that it will remap positive to button and negative to a button.
                 // so [AL]        positive becomes right,            negtaive becomes left
                 //   [AL]         positive becomes down,             negative becomes up
-                GameObject myObjectNegative = Instantiate(bindButtonPrefab.gameObject, startSpawn, transform.rotation);
-
-                // Each axis action gets two entries, one per pole, placed one row apart.
-                myObjectNegative.transform.SetParent(buttonParent.transform);
-                myObjectNegative.transform.localScale = Vector3.zero;
-                startSpawn.y -= selectableSpacing;
-                myObjectNegative.transform.localPosition = new Vector3(startSpawn.x, startSpawn.y, 0);
-                myObjectNegative.name = bindButtonPrefab.gameObject.name + pressedCounter.ToString("00");
-
-                RemapButtonT myBindNegative = myObjectNegative.GetComponent<RemapButtonT>();
-                myBindNegative.myRemapIcon.GetComponent<Text>().font = myIconFont;
-                myBindNegative.currentPlayer = plIndex;
-                myBindNegative.SetUp(this, action, Pole.Positive, false, selectableIndex, pressedCounter);
-
-                bindButtons.Add(myBindNegative);
-                if (SettingsScript.instance != null)
-                {
-                    SettingsScript.instance.controllerNode.myScalerChildren.Add(myBindNegative.GetComponent<MenuScaler>());
-                }
-                selectableIndex += 2;
-                pressedCounter++;
-
                 GameObject myObjectPositive = Instantiate(bindButtonPrefab.gameObject, startSpawn, transform.rotation);
 
+                // Each axis action gets two entries, one per pole, placed one row apart.
                 myObjectPositive.transform.SetParent(buttonParent.transform);
                 myObjectPositive.transform.localScale = Vector3.zero;
                 startSpawn.y -= selectableSpacing;
                 myObjectPositive.transform.localPosition = new Vector3(startSpawn.x, startSpawn.y, 0);
-                
                 myObjectPositive.name = bindButtonPrefab.gameObject.name + pressedCounter.ToString("00");
 
                 RemapButtonT myBindPositive = myObjectPositive.GetComponent<RemapButtonT>();
                 myBindPositive.myRemapIcon.GetComponent<Text>().font = myIconFont;
                 myBindPositive.currentPlayer = plIndex;
-                myBindPositive.SetUp(this, action, Pole.Negative, false, selectableIndex, pressedCounter);
-                
+                myBindPositive.SetUp(this, action, Pole.Positive, false, selectableIndex, pressedCounter);
+
                 bindButtons.Add(myBindPositive);
                 if (SettingsScript.instance != null)
                 {
                     SettingsScript.instance.controllerNode.myScalerChildren.Add(myBindPositive.GetComponent<MenuScaler>());
+                }
+                selectableIndex += 2;
+                pressedCounter++;
+
+                GameObject myObjectNegative = Instantiate(bindButtonPrefab.gameObject, startSpawn, transform.rotation);
+
+                myObjectNegative.transform.SetParent(buttonParent.transform);
+                myObjectNegative.transform.localScale = Vector3.zero;
+                startSpawn.y -= selectableSpacing;
+                myObjectNegative.transform.localPosition = new Vector3(startSpawn.x, startSpawn.y, 0);
+                
+                myObjectNegative.name = bindButtonPrefab.gameObject.name + pressedCounter.ToString("00");
+
+                RemapButtonT myBindNegative = myObjectNegative.GetComponent<RemapButtonT>();
+                myBindNegative.myRemapIcon.GetComponent<Text>().font = myIconFont;
+                myBindNegative.currentPlayer = plIndex;
+                myBindNegative.SetUp(this, action, Pole.Negative, false, selectableIndex, pressedCounter);
+                
+                bindButtons.Add(myBindNegative);
+                if (SettingsScript.instance != null)
+                {
+                    SettingsScript.instance.controllerNode.myScalerChildren.Add(myBindNegative.GetComponent<MenuScaler>());
                 }
                 selectableIndex += 2;
                 pressedCounter++;
