@@ -411,8 +411,8 @@ public class RemapManagerT : MonoBehaviour
 
         //initilize the open font we use for controllers
         Font myIconFont = AssignControllerTest.instance.GetIconFont(AssignControllerTest.instance.playerInputType[plIndex]);
-        int pressedCounter;
-        bool keepGoing;
+        int rowIndex;
+        bool noneBound;
         
         //destroy all children of this component
         for (int i = 0; i < bindButtons.Count; i++)
@@ -428,7 +428,7 @@ public class RemapManagerT : MonoBehaviour
         //clear the list of binds
         bindButtons.Clear();
         //counter used to number the buttons
-        pressedCounter = 0;
+        rowIndex = 0;
         //We are going to iterate through every action that we have, all the key/controller mappings,
         //and we are going to instantiate buttons for all of them
         //they will have their own complicated positions based on their index
@@ -462,11 +462,11 @@ public class RemapManagerT : MonoBehaviour
                 myObject.transform.localPosition = new Vector3(startSpawn.x, startSpawn.y, 0);
 
                 //make sure its named uniquely
-                myObject.name = bindButtonPrefab.gameObject.name + pressedCounter.ToString("00");
+                myObject.name = bindButtonPrefab.gameObject.name + rowIndex.ToString("00");
 
                 //setup the properties of this button, its parameters are this current input remapper, the input action of the button,
                 // the pole, and if its a button
-                myBind.SetUp(this, action, Pole.Positive, true, selectableIndex, pressedCounter);
+                myBind.SetUp(this, action, Pole.Positive, true, selectableIndex, rowIndex);
 
                 // bindButtons keeps creation order, which is the order the duplicate check and
                 // GetPrimaryName search.
@@ -478,7 +478,7 @@ public class RemapManagerT : MonoBehaviour
                 // Indexes step by two per entry, so the entry at position k gets
                 // selectableStartIndex + 2k.
                 selectableIndex += 2;
-                pressedCounter++;
+                rowIndex++;
 
             }
             //if its a joystick axis, we know its the thumbstick, and it will have a positive and neg verison, where xbox
@@ -496,12 +496,12 @@ public class RemapManagerT : MonoBehaviour
                 myObjectPositive.transform.localScale = Vector3.zero;
                 startSpawn.y -= selectableSpacing;
                 myObjectPositive.transform.localPosition = new Vector3(startSpawn.x, startSpawn.y, 0);
-                myObjectPositive.name = bindButtonPrefab.gameObject.name + pressedCounter.ToString("00");
+                myObjectPositive.name = bindButtonPrefab.gameObject.name + rowIndex.ToString("00");
 
                 RemapButtonT myBindPositive = myObjectPositive.GetComponent<RemapButtonT>();
                 myBindPositive.myRemapIcon.GetComponent<Text>().font = myIconFont;
                 myBindPositive.currentPlayer = plIndex;
-                myBindPositive.SetUp(this, action, Pole.Positive, false, selectableIndex, pressedCounter);
+                myBindPositive.SetUp(this, action, Pole.Positive, false, selectableIndex, rowIndex);
 
                 bindButtons.Add(myBindPositive);
                 if (SettingsScript.instance != null)
@@ -509,7 +509,7 @@ public class RemapManagerT : MonoBehaviour
                     SettingsScript.instance.controllerNode.myScalerChildren.Add(myBindPositive.GetComponent<MenuScaler>());
                 }
                 selectableIndex += 2;
-                pressedCounter++;
+                rowIndex++;
 
                 GameObject myObjectNegative = Instantiate(bindButtonPrefab.gameObject, startSpawn, transform.rotation);
 
@@ -518,12 +518,12 @@ public class RemapManagerT : MonoBehaviour
                 startSpawn.y -= selectableSpacing;
                 myObjectNegative.transform.localPosition = new Vector3(startSpawn.x, startSpawn.y, 0);
                 
-                myObjectNegative.name = bindButtonPrefab.gameObject.name + pressedCounter.ToString("00");
+                myObjectNegative.name = bindButtonPrefab.gameObject.name + rowIndex.ToString("00");
 
                 RemapButtonT myBindNegative = myObjectNegative.GetComponent<RemapButtonT>();
                 myBindNegative.myRemapIcon.GetComponent<Text>().font = myIconFont;
                 myBindNegative.currentPlayer = plIndex;
-                myBindNegative.SetUp(this, action, Pole.Negative, false, selectableIndex, pressedCounter);
+                myBindNegative.SetUp(this, action, Pole.Negative, false, selectableIndex, rowIndex);
                 
                 bindButtons.Add(myBindNegative);
                 if (SettingsScript.instance != null)
@@ -531,17 +531,17 @@ public class RemapManagerT : MonoBehaviour
                     SettingsScript.instance.controllerNode.myScalerChildren.Add(myBindNegative.GetComponent<MenuScaler>());
                 }
                 selectableIndex += 2;
-                pressedCounter++;
+                rowIndex++;
             }
             //if the current button count is 4, increment
             if (bindButtons.Count == 4)
             {
-                pressedCounter++;
+                rowIndex++;
             }
         }
 
         // Includes any skipped counter value; with no user-assignable actions this is -1.
-        numberOfRows = (pressedCounter - 1);
+        numberOfRows = (rowIndex - 1);
         //get the primary controller
         GetBindMap(BindState.Primary);
 
@@ -555,19 +555,19 @@ public class RemapManagerT : MonoBehaviour
         }
 
         //check if none of the buttons has a binding
-        keepGoing = bindButtons.Count > 0;
+        noneBound = bindButtons.Count > 0;
         // Only when no entry is bound are the bindings of this controller type reset to defaults;
         // an entry left unbound by a remap keeps the other custom assignments.
         for (int i = 0; i < bindButtons.Count; i++)
         {
             if (bindButtons[i].primaryLabel.text != "None")
             {
-                keepGoing = false;
+                noneBound = false;
             }
         }
 
         //if so, go back to the default maps and save them
-        if (keepGoing)
+        if (noneBound)
         {
             // SetDefault refreshes the labels, so the icon loop below copies the default names.
             SetDefault();
@@ -611,7 +611,7 @@ public class RemapManagerT : MonoBehaviour
         //set the text to Press New Button for [Action]
         pressNewButtonText.text = string.Format(pressNewButtonText.GetComponent<LabelLocalization>().translatedText, currentButton.actionLabel.text);
         //this keeps looping until we have a successfull button press via elementAssignmentChange.pollingInfo.success
-        Rewired.Controller joystick;
+        Rewired.Controller controller;
 
         // A successful poll is the only normal way out. "Menu Back" breaks with success still
         // false, so nothing is applied below, but the label reset, duplicate clearing, save and
@@ -625,15 +625,15 @@ public class RemapManagerT : MonoBehaviour
             }
 
             // Reads the controller the change is for: the player's joystick, or the keyboard.
-            joystick = ReInput.controllers.GetController(elementAssignmentChange.controllerType, elementAssignmentChange.controllerId);
+            controller = ReInput.controllers.GetController(elementAssignmentChange.controllerType, elementAssignmentChange.controllerId);
 
-            for (int j = 0; j < joystick.buttonCount; j++){
+            for (int j = 0; j < controller.buttonCount; j++){
 
                 // A button index already in pressedButtons is skipped, and nothing in this class
                 // removes entries, so each physical button is taken once for as long as the list
                 // holds it. inputDelay gates acceptance: 0.3 s after the routine starts, 0.2 s
                 // after each accepted press.
-                if(joystick.Buttons[j].value == true && pressedButtons.Contains(j) == false && inputDelay <= 0)
+                if(controller.Buttons[j].value == true && pressedButtons.Contains(j) == false && inputDelay <= 0)
                 {
                     Debug.Log("didn't have button " + j + " so I added it");
                     inputDelay = 0.2f;
@@ -770,19 +770,19 @@ public class RemapManagerT : MonoBehaviour
     }
 
     //uses the current bind value to see what you pressed for reassigning, check this claasses blue reassign button
-    public string GetPrimaryName(string myString)
+    public string GetPrimaryName(string actionLabelText)
     {
         // Matches on the displayed action label and the first match wins; an unknown label is
         // returned unchanged.
         for (int k = 0; k < bindButtons.Count; k++)
         {
             
-            if (myString == bindButtons[k].actionLabel.text)
+            if (actionLabelText == bindButtons[k].actionLabel.text)
             {
                 return bindButtons[k].primaryLabel.text;
             }
         }
-        return myString;
+        return actionLabelText;
     }
 
     public void RefreshButtons()
