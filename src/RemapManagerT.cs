@@ -13,7 +13,7 @@ public class RemapManagerT : MonoBehaviour
     [SerializeField] RemapButtonT bindButtonPrefab; // prefab for the Remap Button
 
     //rewired plater
-    private Rewired.Player player;
+    private Player player;
 
     private float selectableSpacing = 25;
 
@@ -257,13 +257,13 @@ public class RemapManagerT : MonoBehaviour
     public MainMenu mainMenuGO;
 
     private int currentJoystickId;
-    private Rewired.Joystick currentJoystick;
+    private Joystick currentJoystick;
     private int currentMapCategoryId;
     private InputCategory currentMapCategory;
     private ElementAssignmentChange currentTest;
     private RemapButtonT myCurrentButton;
     private ElementAssignmentChange myCurrentElementChange;
-    private Rewired.Player rewiredPlayer;
+    private Player rewiredPlayer;
 
     //delay before a new button press is accepted while remapping
     private float inputDelay;
@@ -291,7 +291,7 @@ public class RemapManagerT : MonoBehaviour
         {
             pressNewButtonText.text = "";
         }
-        player = Rewired.ReInput.players.GetPlayer(0);
+        player = ReInput.players.GetPlayer(0);
 
         rewiredPlayer = InputManager.instance.rewiredPlayer;
     }
@@ -299,8 +299,8 @@ public class RemapManagerT : MonoBehaviour
     {
         // Both player fields point at the same index after this, while Start sets them from two
         // different sources.
-        player = Rewired.ReInput.players.GetPlayer(newPl);
-        rewiredPlayer = Rewired.ReInput.players.GetPlayer(newPl);
+        player = ReInput.players.GetPlayer(newPl);
+        rewiredPlayer = ReInput.players.GetPlayer(newPl);
         currentPlayer = newPl;
     }
 
@@ -611,7 +611,7 @@ public class RemapManagerT : MonoBehaviour
         //set the text to Press New Button for [Action]
         pressNewButtonText.text = string.Format(pressNewButtonText.GetComponent<LabelLocalization>().translatedText, currentButton.actionLabel.text);
         //this keeps looping until we have a successfull button press via elementAssignmentChange.pollingInfo.success
-        Rewired.Controller controller;
+        Controller controller;
 
         // A successful poll is the only normal way out. "Menu Back" breaks with success still
         // false, so nothing is applied below, but the label reset, duplicate clearing, save and
@@ -794,7 +794,7 @@ public class RemapManagerT : MonoBehaviour
     public void SetDefault()
     {
         //load the default maps for the current controller type
-        Rewired.ReInput.players.Players[currentPlayer].controllers.maps.LoadDefaultMaps(GetCurrentControllerType());
+        ReInput.players.Players[currentPlayer].controllers.maps.LoadDefaultMaps(GetCurrentControllerType());
         // The map is fetched after LoadDefaultMaps so the buttons refresh from the freshly loaded
         // defaults.
         ControllerMap controllerMap = GetBindMap(BindState.Primary);
@@ -830,13 +830,13 @@ public class RemapManagerT : MonoBehaviour
     {
         //make a map to reassign to the player
         // the mapCategories[(int)state] will either be "Primary" or "Alternate", primary is bind state 0, alt is bind state 1
-        ControllerMap controllerMap = Rewired.ReInput.players.Players[currentPlayer].controllers.maps.GetMap(GetCurrentControllerType(), currentPlayer, mapCategories[(int)state], "Default");
+        ControllerMap controllerMap = ReInput.players.Players[currentPlayer].controllers.maps.GetMap(GetCurrentControllerType(), currentPlayer, mapCategories[(int)state], "Default");
 
         //if it doesn't exist, make one and reassign
         if (controllerMap == null)
         {
-            Rewired.ReInput.players.Players[currentPlayer].controllers.maps.AddEmptyMap(GetCurrentControllerType(), currentPlayer, mapCategories[(int)state], "Default");
-            controllerMap = Rewired.ReInput.players.Players[currentPlayer].controllers.maps.GetMap(GetCurrentControllerType(), currentPlayer, mapCategories[(int)state], "Default");
+            ReInput.players.Players[currentPlayer].controllers.maps.AddEmptyMap(GetCurrentControllerType(), currentPlayer, mapCategories[(int)state], "Default");
+            controllerMap = ReInput.players.Players[currentPlayer].controllers.maps.GetMap(GetCurrentControllerType(), currentPlayer, mapCategories[(int)state], "Default");
         }
 
         return controllerMap;
