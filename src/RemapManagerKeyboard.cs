@@ -11,7 +11,7 @@ using Object = UnityEngine.Object;
 /// Builds the keyboard remap rows for one player from the "Default" action category, runs the
 /// key-capture coroutine and saves the result through the Rewired user data store.
 /// </summary>
-public class RemapManagerKeyboard : UnityEngine.MonoBehaviour
+public class RemapManagerKeyboard : MonoBehaviour
 {
 	private void Awake()
 	{
@@ -66,8 +66,8 @@ public class RemapManagerKeyboard : UnityEngine.MonoBehaviour
 
 	private void OnDestroy()
 	{
-		ReInput.ControllerConnectedEvent -= new Action<ControllerStatusChangedEventArgs>(this.OnControllerChange);
-		ReInput.ControllerDisconnectedEvent -= new Action<ControllerStatusChangedEventArgs>(this.OnControllerChange);
+		ReInput.ControllerConnectedEvent -= this.OnControllerChange;
+		ReInput.ControllerDisconnectedEvent -= this.OnControllerChange;
 	}
 
 	private void OnControllerConnected(ControllerStatusChangedEventArgs args)
@@ -94,10 +94,10 @@ public class RemapManagerKeyboard : UnityEngine.MonoBehaviour
 	{
 		this.currentPlayer = plIndex;
 		Debug.Log("Initializing keybaord");
-		ReInput.ControllerConnectedEvent -= new Action<ControllerStatusChangedEventArgs>(this.OnControllerChange);
-		ReInput.ControllerDisconnectedEvent -= new Action<ControllerStatusChangedEventArgs>(this.OnControllerChange);
-		ReInput.ControllerConnectedEvent += new Action<ControllerStatusChangedEventArgs>(this.OnControllerChange);
-		ReInput.ControllerDisconnectedEvent += new Action<ControllerStatusChangedEventArgs>(this.OnControllerChange);
+		ReInput.ControllerConnectedEvent -= this.OnControllerChange;
+		ReInput.ControllerDisconnectedEvent -= this.OnControllerChange;
+		ReInput.ControllerConnectedEvent += this.OnControllerChange;
+		ReInput.ControllerDisconnectedEvent += this.OnControllerChange;
 		this.initialized = true;
 		if (SettingsScript.instance != null)
 		{
