@@ -112,101 +112,101 @@ public class RemapManagerKeyboard : MonoBehaviour
 		}
 		this.remapIcons.Clear();
 		this.bindButtons.Clear();
-		int num = 0;
+		int rowIndex = 0;
 		this.startSpawn = new Vector2(0f, 110f);
-		int num2 = this.selectableStartIndex;
+		int selectableIndex = this.selectableStartIndex;
 		foreach (InputAction inputAction in ReInput.mapping.UserAssignableActionsInCategory("Default", true))
 		{
 			if (inputAction.type == InputActionType.Button)
 			{
-				GameObject gameObject = Object.Instantiate<GameObject>(this.bindButtonPrefab.gameObject, this.startSpawn, base.transform.rotation);
-				gameObject.transform.SetParent(this.buttonParent.transform);
-				gameObject.transform.localScale = Vector3.zero;
+				GameObject myObject = Object.Instantiate(this.bindButtonPrefab.gameObject, this.startSpawn, base.transform.rotation);
+				myObject.transform.SetParent(this.buttonParent.transform);
+				myObject.transform.localScale = Vector3.zero;
 				// Y drops by selectableSpacing before the row is placed, so from 110 with spacing
 				// 25 the first row sits at 85 and the second at 60.
 				this.startSpawn.y = this.startSpawn.y - this.selectableSpacing;
-				gameObject.transform.localPosition = this.startSpawn;
-				gameObject.name = this.bindButtonPrefab.gameObject.name + num.ToString("00");
-				RemapButtonKeyboard component = gameObject.GetComponent<RemapButtonKeyboard>();
-				component.myRemapIcon.GetComponent<Text>().font = iconFont;
-				component.currentPlayer = plIndex;
-				component.SetUp(this, inputAction, Pole.Positive, true, num2, num);
-				this.bindButtons.Add(component);
+				myObject.transform.localPosition = this.startSpawn;
+				myObject.name = this.bindButtonPrefab.gameObject.name + rowIndex.ToString("00");
+				RemapButtonKeyboard myBind = myObject.GetComponent<RemapButtonKeyboard>();
+				myBind.myRemapIcon.GetComponent<Text>().font = iconFont;
+				myBind.currentPlayer = plIndex;
+				myBind.SetUp(this, inputAction, Pole.Positive, true, selectableIndex, rowIndex);
+				this.bindButtons.Add(myBind);
 				if (SettingsScript.instance != null)
 				{
-					SettingsScript.instance.controllerNode.myScalerChildren.Add(component.GetComponent<MenuScaler>());
+					SettingsScript.instance.controllerNode.myScalerChildren.Add(myBind.GetComponent<MenuScaler>());
 				}
 				// Selectable indices step by two per row, so from a start of 0 the rows get 0, 2,
 				// 4 and so on.
-				num2 += 2;
-				num++;
+				selectableIndex += 2;
+				rowIndex++;
 			}
 			else if (inputAction.type == InputActionType.Axis)
 			{
 				// An axis gets two rows, positive pole first and then negative. Both pass false
 				// where a button row passes true.
-				GameObject gameObject2 = Object.Instantiate<GameObject>(this.bindButtonPrefab.gameObject, this.startSpawn, base.transform.rotation);
-				gameObject2.transform.SetParent(this.buttonParent.transform);
-				gameObject2.transform.localScale = Vector3.zero;
+				GameObject myObjectPositive = Object.Instantiate(this.bindButtonPrefab.gameObject, this.startSpawn, base.transform.rotation);
+				myObjectPositive.transform.SetParent(this.buttonParent.transform);
+				myObjectPositive.transform.localScale = Vector3.zero;
 				this.startSpawn.y = this.startSpawn.y - this.selectableSpacing;
-				gameObject2.transform.localPosition = this.startSpawn;
-				gameObject2.name = this.bindButtonPrefab.gameObject.name + num.ToString("00");
-				RemapButtonKeyboard component2 = gameObject2.GetComponent<RemapButtonKeyboard>();
-				component2.myRemapIcon.GetComponent<Text>().font = iconFont;
-				component2.currentPlayer = plIndex;
-				component2.SetUp(this, inputAction, Pole.Positive, false, num2, num);
-				this.bindButtons.Add(component2);
+				myObjectPositive.transform.localPosition = this.startSpawn;
+				myObjectPositive.name = this.bindButtonPrefab.gameObject.name + rowIndex.ToString("00");
+				RemapButtonKeyboard myBindPositive = myObjectPositive.GetComponent<RemapButtonKeyboard>();
+				myBindPositive.myRemapIcon.GetComponent<Text>().font = iconFont;
+				myBindPositive.currentPlayer = plIndex;
+				myBindPositive.SetUp(this, inputAction, Pole.Positive, false, selectableIndex, rowIndex);
+				this.bindButtons.Add(myBindPositive);
 				if (SettingsScript.instance != null)
 				{
-					SettingsScript.instance.controllerNode.myScalerChildren.Add(component2.GetComponent<MenuScaler>());
+					SettingsScript.instance.controllerNode.myScalerChildren.Add(myBindPositive.GetComponent<MenuScaler>());
 				}
-				num2 += 2;
-				num++;
-				GameObject gameObject3 = Object.Instantiate<GameObject>(this.bindButtonPrefab.gameObject, this.startSpawn, base.transform.rotation);
-				gameObject3.transform.SetParent(this.buttonParent.transform);
-				gameObject3.transform.localScale = Vector3.zero;
+				selectableIndex += 2;
+				rowIndex++;
+				GameObject myObjectNegative = Object.Instantiate(this.bindButtonPrefab.gameObject, this.startSpawn, base.transform.rotation);
+				myObjectNegative.transform.SetParent(this.buttonParent.transform);
+				myObjectNegative.transform.localScale = Vector3.zero;
 				this.startSpawn.y = this.startSpawn.y - this.selectableSpacing;
-				gameObject3.transform.localPosition = this.startSpawn;
-				gameObject3.name = this.bindButtonPrefab.gameObject.name + num.ToString("00");
-				RemapButtonKeyboard component3 = gameObject3.GetComponent<RemapButtonKeyboard>();
-				component3.myRemapIcon.GetComponent<Text>().font = iconFont;
-				component3.currentPlayer = plIndex;
-				component3.SetUp(this, inputAction, Pole.Negative, false, num2, num);
-				this.bindButtons.Add(component3);
+				myObjectNegative.transform.localPosition = this.startSpawn;
+				myObjectNegative.name = this.bindButtonPrefab.gameObject.name + rowIndex.ToString("00");
+				RemapButtonKeyboard myBindNegative = myObjectNegative.GetComponent<RemapButtonKeyboard>();
+				myBindNegative.myRemapIcon.GetComponent<Text>().font = iconFont;
+				myBindNegative.currentPlayer = plIndex;
+				myBindNegative.SetUp(this, inputAction, Pole.Negative, false, selectableIndex, rowIndex);
+				this.bindButtons.Add(myBindNegative);
 				if (SettingsScript.instance != null)
 				{
-					SettingsScript.instance.controllerNode.myScalerChildren.Add(component3.GetComponent<MenuScaler>());
+					SettingsScript.instance.controllerNode.myScalerChildren.Add(myBindNegative.GetComponent<MenuScaler>());
 				}
-				num2 += 2;
-				num++;
+				selectableIndex += 2;
+				rowIndex++;
 			}
 			// After the action that brings the list to exactly four rows, the row index skips one.
 			// With two axis actions first, the fifth row is named 05 instead of 04. If the count
 			// steps past four, as from 3 to 5, there is no skip.
 			if (this.bindButtons.Count == 4)
 			{
-				num++;
+				rowIndex++;
 			}
 		}
 		// numberOfRows is the last row index, counting any skipped index, not the number of rows.
-		this.numberOfRows = num - 1;
+		this.numberOfRows = rowIndex - 1;
 		this.GetBindMap(RemapManagerKeyboard.BindState.Primary);
 		for (int j = 0; j < this.bindButtons.Count; j++)
 		{
 			this.bindButtons[j].Refresh(this.currentPlayer, this.GetBindMap(RemapManagerKeyboard.BindState.Primary));
 			this.remapIcons.Add(this.bindButtons[j].myRemapIcon);
 		}
-		bool flag = this.bindButtons.Count > 0;
+		bool noneBound = this.bindButtons.Count > 0;
 		for (int k = 0; k < this.bindButtons.Count; k++)
 		{
 			if (this.bindButtons[k].primaryLabel.text != "None")
 			{
-				flag = false;
+				noneBound = false;
 			}
 		}
 		// Only a map with no row bound at all is reloaded from the default keyboard maps and saved; a
 		// row left unbound by a remap keeps the other custom bindings.
-		if (flag)
+		if (noneBound)
 		{
 			Debug.LogError("Keyboard: Resetting remap because no button was mapped to anything");
 			this.SetDefault();
@@ -222,13 +222,13 @@ public class RemapManagerKeyboard : MonoBehaviour
 
 	private void UpdateIcons(int plIndex)
 	{
-		int num = 0;
+		int failsafeAmount = 0;
 		for (int i = 0; i < this.bindButtons.Count; i++)
 		{
 			this.bindButtons[i].myRemapIcon.myPrimaryLabel = this.bindButtons[i].primaryLabel.text;
 			if ((this.bindButtons[i].primaryLabel.text == "None" && this.bindButtons[i].descriptiveId == "Remap_Jump") || (this.bindButtons[i].primaryLabel.text == "None" && this.bindButtons[i].descriptiveId == "Remap_UseAbility"))
 			{
-				num++;
+				failsafeAmount++;
 			}
 		}
 		for (int j = 0; j < this.remapIcons.Count; j++)
@@ -237,7 +237,7 @@ public class RemapManagerKeyboard : MonoBehaviour
 		}
 		// When both Jump and UseAbility are unbound, the reset goes through RemapManagerT.instance
 		// rather than this component, so it is that manager's maps and rows that are reset.
-		if (num == 2)
+		if (failsafeAmount == 2)
 		{
 			Debug.Log("***Failsafe***");
 			RemapManagerT.instance.SetDefault();
