@@ -266,8 +266,7 @@ public class RemapManagerKeyboard : MonoBehaviour
 		while (loops < 5)
 		{
 			yield return null;
-			int num = loops;
-			loops = num + 1;
+			loops++;
 		}
 		SettingsScript.instance.insideRemap = true;
 		this.pressNewButtonText.text = string.Format(this.pressNewButtonText.GetComponent<LabelLocalization>().translatedText, currentButton.actionLabel.text);
@@ -314,8 +313,7 @@ public class RemapManagerKeyboard : MonoBehaviour
 		while (loops < 5)
 		{
 			yield return null;
-			int num = loops;
-			loops = num + 1;
+			loops++;
 		}
 		currentButton.actionLabel.color = Color.white;
 		this.pressNewButtonText.text = "";
