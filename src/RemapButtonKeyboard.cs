@@ -175,7 +175,7 @@ public class RemapButtonKeyboard : MonoBehaviour
 
     private ControllerMap GetControllerMap(ControllerType type)
     {
-        int joystickId = 0;
+        int controllerId = 0;
         switch (type)
         {
 
@@ -183,14 +183,14 @@ public class RemapButtonKeyboard : MonoBehaviour
                 player = ReInput.players.GetPlayer(currentPlayer);
                 currentKeyboard = ReInput.controllers.Keyboard;
 
-                joystickId = currentKeyboard.id;
+                controllerId = currentKeyboard.id;
 
                 break;
             default:
                 // Only keyboard maps are supported here; any other controller type throws.
                 throw new System.NotImplementedException();
         }
-        return player.controllers.maps.GetFirstMapInCategory(type, joystickId, currentMapCategoryId);
+        return player.controllers.maps.GetFirstMapInCategory(type, controllerId, currentMapCategoryId);
 
 
     }

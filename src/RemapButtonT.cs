@@ -162,10 +162,10 @@ public class RemapButtonT : MonoBehaviour {
         currentJoystick = ReInput.controllers.GetJoystick(currentJoystickId);
 
 
-        IList<Joystick> joys = ReInput.players.Players[currentPlayer].controllers.Joysticks;
+        IList<Joystick> joysticks = ReInput.players.Players[currentPlayer].controllers.Joysticks;
         if (currentPlayer <= 3)
         {
-            if (joys != null && joys.Count > 0)
+            if (joysticks != null && joysticks.Count > 0)
             {
                 InitializeFields(primaryMap, primaryLabel, RemapManagerT.BindState.Primary);
             }
@@ -178,7 +178,7 @@ public class RemapButtonT : MonoBehaviour {
 
     private ControllerMap GetControllerMap(ControllerType type)
     {
-        int joystickId = 0;
+        int controllerId = 0;
         switch (type)
         {
             case ControllerType.Keyboard:
@@ -186,7 +186,7 @@ public class RemapButtonT : MonoBehaviour {
                 player = ReInput.players.GetPlayer(0);
                 currentKeyboard = ReInput.controllers.Keyboard;
 
-                joystickId = currentKeyboard.id;
+                controllerId = currentKeyboard.id;
 
                 break;
 
@@ -199,7 +199,7 @@ public class RemapButtonT : MonoBehaviour {
                     return null;
                 if (currentJoystick == null)
                     return null;
-                joystickId = currentJoystick.id;
+                controllerId = currentJoystick.id;
 
                 break;
 
@@ -209,7 +209,7 @@ public class RemapButtonT : MonoBehaviour {
             default:
                 throw new System.NotImplementedException();
         }
-        return player.controllers.maps.GetFirstMapInCategory(type, joystickId, currentMapCategoryId);
+        return player.controllers.maps.GetFirstMapInCategory(type, controllerId, currentMapCategoryId);
 
 
     }
