@@ -30,7 +30,7 @@ public class RemapButtonKeyboard : MonoBehaviour
     private RemapManagerKeyboard manager;
 
     //Controller_Types
-    Rewired.Player player;
+    Player player;
     int currentJoystickId, currentKeyboardId;
     Joystick currentJoystick;
     int currentMapCategoryId;
@@ -324,7 +324,7 @@ public class RemapButtonKeyboard : MonoBehaviour
     {
         ControllerType controllerType = manager.GetCurrentControllerType();
 
-        Rewired.Controller controller = null;
+        Controller controller = null;
 
         if (controllerType == ControllerType.Keyboard)
         {

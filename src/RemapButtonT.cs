@@ -37,7 +37,7 @@ public class RemapButtonT : MonoBehaviour {
     private RemapManagerT manager;
 
     //Controller_Types
-    Rewired.Player player;
+    Player player;
     int currentJoystickId;
     Joystick currentJoystick;
     int currentMapCategoryId;
@@ -335,7 +335,7 @@ public class RemapButtonT : MonoBehaviour {
     {
         ControllerType controllerType = manager.GetCurrentControllerType();
 
-        Rewired.Controller controller = null;
+        Controller controller = null;
 
         if (controllerType == ControllerType.Joystick)
         {
