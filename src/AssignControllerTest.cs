@@ -297,14 +297,14 @@ public class AssignControllerTest : MonoBehaviour
                     // This ends up true only when every joined player already holds this
                     // controller. The assigned-joystick scan below is what actually stops
                     // duplicates.
-                    bool peopleAreCoercing = true;
+                    bool heldByEveryPlayer = true;
 
                     for (int i = 0; i < currentPlayerAssigning; i++)
                     {
                         ctrlId = -1;
                         if (!ReInput.players.GetPlayer(i).controllers.ContainsController(ctrl))
                         {
-                            peopleAreCoercing = false;
+                            heldByEveryPlayer = false;
                         } else {
                             if (i == 1) {
                                 ctrlId = ctrl.identifier.controllerId;
@@ -314,7 +314,7 @@ public class AssignControllerTest : MonoBehaviour
 
                     
 
-                    isConnected = peopleAreCoercing;
+                    isConnected = heldByEveryPlayer;
 
                     // Any joystick that Rewired already assigns to some player counts as taken,
                     // and is not added a second time.
