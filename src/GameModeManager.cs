@@ -83,7 +83,7 @@ public class GameModeManager : MonoBehaviour
             inputDelay -= Time.deltaTime;
             // The delay keeps an A press still held from the round end from skipping the score
             // screen at once.
-            if (inputDelay < 0f && (bool)InputManager.instance.aBtnDwn)
+            if (inputDelay < 0f && InputManager.instance.aBtnDwn)
             {
                 FadeManager.instance.SetNewFade(tutorialScene: false, "MainMenu");
                 waitForFinalInput = false;
@@ -126,7 +126,7 @@ public class GameModeManager : MonoBehaviour
             StartCoroutine(LastBoxStandingManager.instance.SetupManager());
         }
         // Player list is refreshed for PlayerDied and the score screen.
-        allPl = UnityEngine.Object.FindObjectsOfType<PlayerMovement>();
+        allPl = FindObjectsOfType<PlayerMovement>();
     }
 
     private void DelayHill()
@@ -161,7 +161,7 @@ public class GameModeManager : MonoBehaviour
         scoreScreenNode.SetActive(value: true);
         CheckVersusAchievements();
         PlatformScript.instance.Save();
-        allPl = UnityEngine.Object.FindObjectsOfType<PlayerMovement>();
+        allPl = FindObjectsOfType<PlayerMovement>();
         for (int i = 0; i < allPl.Length; i++)
         {
             if (allPl[i].playerId == 0)
