@@ -193,23 +193,20 @@ public class GameModeManager : MonoBehaviour
             scalingEntries.Add(versusEntries[i].transform);
             allPl[i].freezeInput = true;
         }
-        List<VersusEntry> list = new List<VersusEntry>();
-        int num = Mathf.Max(SaveManager.instance.playerVersusWins.ToArray());
-        int num2 = 0;
-        VersusEntry versusEntry = null;
+        int highestWins = 0;
+        VersusEntry winnerEntry = null;
         for (int j = 0; j < SaveManager.instance.playerVersusWins.Count; j++)
         {
             // "<=" lets a later player win ties, e.g. wins 3,5,5 pick index 2.
-            if (num2 <= SaveManager.instance.playerVersusWins[j])
+            if (highestWins <= SaveManager.instance.playerVersusWins[j])
             {
-                num2 = SaveManager.instance.playerVersusWins[j];
-                list.Add(versusEntries[j]);
-                versusEntry = versusEntries[j];
+                highestWins = SaveManager.instance.playerVersusWins[j];
+                winnerEntry = versusEntries[j];
             }
         }
-        // playerVersusWins must be non-empty, or versusEntry stays null here.
-        versusEntry.SetWinner();
-        shineObj.localPosition = versusEntry.transform.localPosition;
+        // playerVersusWins must be non-empty, or winnerEntry stays null here.
+        winnerEntry.SetWinner();
+        shineObj.localPosition = winnerEntry.transform.localPosition;
         waitForFinalInput = true;
     }
 
