@@ -72,7 +72,7 @@ public class KingHillManager : MonoBehaviour
     {
         myLabel = GetComponent<LabelLocalization>();
 
-        KingHill[] h = FindObjectsOfType<KingHill>();
+        KingHill[] hills = FindObjectsOfType<KingHill>();
         for (int i = 0; i < barNodes.Count; i++)
         {
             barNodes[i].SetActive(false);
@@ -85,42 +85,42 @@ public class KingHillManager : MonoBehaviour
 
         LevelManager.instance.levelNameText.transform.localScale = Vector2.zero;
 
-        if (h.Length == 0)
+        if (hills.Length == 0)
         {
             gameObject.SetActive(false);
             return;
         }
-        for (int i = 0; i < h.Length; i++)
+        for (int i = 0; i < hills.Length; i++)
         {
-            allHills.Add(h[i]);
+            allHills.Add(hills[i]);
         }
 
         // This must run after allHills is filled, because MoveHill picks from that list.
         MoveHill();
 
-        PlayerMovement[] p = FindObjectsOfType<PlayerMovement>();
-        for (int i = 0; i < p.Length; i++)
+        PlayerMovement[] players = FindObjectsOfType<PlayerMovement>();
+        for (int i = 0; i < players.Length; i++)
         {
-            playerList.Add(p[i]);
+            playerList.Add(players[i]);
 
-            LeaderboardUser l = new LeaderboardUser();
+            LeaderboardUser user = new LeaderboardUser();
             // Names are drawn at random and may repeat. RemovePlayer looks players up by this
             // name and their playerId.
-            l.usrName = FakeName();
-            p[i].userName = l.usrName;
-            l.usrBox = p[i].GetComponent<PlayerOutfit>().bodyArt;
-            l.usrFace = p[i].GetComponent<PlayerOutfit>().faceSprRen.sprite;
-            l.usrScore = 0;
-            l.playerIndex = p[i].playerId;
-            leaderboardUsers.Add(l);
+            user.usrName = FakeName();
+            players[i].userName = user.usrName;
+            user.usrBox = players[i].GetComponent<PlayerOutfit>().bodyArt;
+            user.usrFace = players[i].GetComponent<PlayerOutfit>().faceSprRen.sprite;
+            user.usrScore = 0;
+            user.playerIndex = players[i].playerId;
+            leaderboardUsers.Add(user);
 
             // The bar and icon lists are indexed by player order, so each needs at least as many
             // entries as there are players.
             barNodes[i].SetActive(true);
             plIconBodyList[i].gameObject.SetActive(true);
             plIconFaceList[i].gameObject.SetActive(true);
-            plIconBodyList[i].sprite = p[i].GetComponent<PlayerOutfit>().bodyArt;
-            plIconFaceList[i].sprite = p[i].GetComponent<PlayerOutfit>().faceSprRen.sprite;
+            plIconBodyList[i].sprite = players[i].GetComponent<PlayerOutfit>().bodyArt;
+            plIconFaceList[i].sprite = players[i].GetComponent<PlayerOutfit>().faceSprRen.sprite;
         }
 
         StartCoroutine(ModeTextManager());
