@@ -37,10 +37,10 @@ public class LastBoxStandingManager : MonoBehaviour
 
         // Players are gathered 0.1 s into setup. Only those present then take part.
         yield return new WaitForSeconds(.1f);
-        PlayerMovement[] p = FindObjectsOfType<PlayerMovement>();
-        for (int i = 0; i < p.Length; i++)
+        PlayerMovement[] players = FindObjectsOfType<PlayerMovement>();
+        for (int i = 0; i < players.Length; i++)
         {
-            allPlayers.Add(p[i]);
+            allPlayers.Add(players[i]);
         }
 
         StartCoroutine(ModeTextManager());
@@ -63,12 +63,12 @@ public class LastBoxStandingManager : MonoBehaviour
         // The survivor is the only entry left, so allPlayers[0] is the winner.
         if (allPlayers.Count == 1)
         {
-            PlayerOutfit p = allPlayers[0].GetComponent<PlayerOutfit>();
+            PlayerOutfit outfit = allPlayers[0].GetComponent<PlayerOutfit>();
             SaveManager.instance.playerVersusWins[allPlayers[0].GetComponent<PlayerMovement>().playerId]++;
 
             if (SaveManager.instance.versusLevels.Count > 0)
             {
-                GameModeManager.instance.ShowRoundWinner("Name", p.bodyArt, p.faceSprRen.sprite);
+                GameModeManager.instance.ShowRoundWinner("Name", outfit.bodyArt, outfit.faceSprRen.sprite);
                 StartCoroutine(GameModeManager.instance.FindNextLevel());
             }
             else
