@@ -19,7 +19,7 @@ public class MenuPlayerEntry : MonoBehaviour
     public bool active;
     private Player rewiredPlayer;
     public GameObject readyObject;
-    private TextMeshProUGUI rt;
+    private TextMeshProUGUI readyText;
     public Transform plOutfit;
     public TextMeshProUGUI jumpForceHeader;
     public TextMeshProUGUI rotationAlongHeader;
@@ -111,8 +111,8 @@ public class MenuPlayerEntry : MonoBehaviour
         {
 
             readyObject.SetActive(true);
-            rt = readyObject.GetComponent<TextMeshProUGUI>();
-            rt.text = TranslationsManager.instance.FindOutput("Opt_Ready");
+            readyText = readyObject.GetComponent<TextMeshProUGUI>();
+            readyText.text = TranslationsManager.instance.FindOutput("Opt_Ready");
             active = false;
 
             for (int i = 0; i < navMenu.Count; i++)
@@ -125,26 +125,26 @@ public class MenuPlayerEntry : MonoBehaviour
             readyToStart = true;
         }
 
-        if (rt != null)
+        if (readyText != null)
         {
 
             if (SystemSaveSettings.instance.languageIndex == 7 || SystemSaveSettings.instance.languageIndex == 8 || SystemSaveSettings.instance.languageIndex == 9)
             {
 
-                rt.font = TranslationsManager.instance.tmpAltFont;
+                readyText.font = TranslationsManager.instance.tmpAltFont;
 
             }
             else
             {
 
-                rt.font = TranslationsManager.instance.tmpNormalFont;
+                readyText.font = TranslationsManager.instance.tmpNormalFont;
 
             }
 
             if (SystemSaveSettings.instance.languageIndex == 6)
             {
 
-                rt.font = TranslationsManager.instance.koreanFont;
+                readyText.font = TranslationsManager.instance.koreanFont;
 
             }
 
@@ -243,17 +243,17 @@ public class MenuPlayerEntry : MonoBehaviour
         if (SystemSaveSettings.instance.plRotBtnAlong[plIndex] == 0)
         {
 
-            string myFinOut = "< " + SettingsScript.instance.myLabel.multipleTranslations[1] + " >";
-            myFinOut = myFinOut.Replace('\r', ' ');
-            rotationAlongText.text = myFinOut;
+            string optionText = "< " + SettingsScript.instance.myLabel.multipleTranslations[1] + " >";
+            optionText = optionText.Replace('\r', ' ');
+            rotationAlongText.text = optionText;
 
         }
         if (SystemSaveSettings.instance.plRotBtnAlong[plIndex] == 1)
         {
 
-            string myFinOut = "< " + SettingsScript.instance.myLabel.multipleTranslations[0] + " >";
-            myFinOut = myFinOut.Replace('\r', ' ');
-            rotationAlongText.text = myFinOut;
+            string optionText = "< " + SettingsScript.instance.myLabel.multipleTranslations[0] + " >";
+            optionText = optionText.Replace('\r', ' ');
+            rotationAlongText.text = optionText;
 
         }
 
