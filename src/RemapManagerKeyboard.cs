@@ -15,7 +15,7 @@ public class RemapManagerKeyboard : MonoBehaviour
 {
 	private void Awake()
 	{
-		RemapManagerKeyboard.instance = this;
+		instance = this;
 		ReInput.ControllerConnectedEvent += this.OnControllerConnected;
 		ReInput.ControllerDisconnectedEvent += this.OnControllerDisconnected;
 	}
@@ -26,7 +26,7 @@ public class RemapManagerKeyboard : MonoBehaviour
 		// registered on the disabled component.
 		if (PlatformScript.instance.versionIndex == 5)
 		{
-			base.enabled = false;
+			enabled = false;
 			return;
 		}
 		if (this.pressNewButtonText != null)
@@ -48,7 +48,7 @@ public class RemapManagerKeyboard : MonoBehaviour
 
 	private void OnValueChanged(int value)
 	{
-		ControllerMap bindMap = this.GetBindMap(RemapManagerKeyboard.BindState.Primary);
+		ControllerMap bindMap = this.GetBindMap(BindState.Primary);
 		for (int i = 0; i < this.bindButtons.Count; i++)
 		{
 			this.bindButtons[i].Refresh(this.currentPlayer, bindMap);
@@ -57,7 +57,7 @@ public class RemapManagerKeyboard : MonoBehaviour
 
 	private void OnControllerChange(ControllerStatusChangedEventArgs args)
 	{
-		ControllerMap bindMap = this.GetBindMap(RemapManagerKeyboard.BindState.Primary);
+		ControllerMap bindMap = this.GetBindMap(BindState.Primary);
 		for (int i = 0; i < this.bindButtons.Count; i++)
 		{
 			this.bindButtons[i].Refresh(this.currentPlayer, bindMap);
@@ -119,7 +119,7 @@ public class RemapManagerKeyboard : MonoBehaviour
 		{
 			if (inputAction.type == InputActionType.Button)
 			{
-				GameObject myObject = Object.Instantiate(this.bindButtonPrefab.gameObject, this.startSpawn, base.transform.rotation);
+				GameObject myObject = Object.Instantiate(this.bindButtonPrefab.gameObject, this.startSpawn, transform.rotation);
 				myObject.transform.SetParent(this.buttonParent.transform);
 				myObject.transform.localScale = Vector3.zero;
 				// Y drops by selectableSpacing before the row is placed, so from 110 with spacing
@@ -145,7 +145,7 @@ public class RemapManagerKeyboard : MonoBehaviour
 			{
 				// An axis gets two rows, positive pole first and then negative. Both pass false
 				// where a button row passes true.
-				GameObject myObjectPositive = Object.Instantiate(this.bindButtonPrefab.gameObject, this.startSpawn, base.transform.rotation);
+				GameObject myObjectPositive = Object.Instantiate(this.bindButtonPrefab.gameObject, this.startSpawn, transform.rotation);
 				myObjectPositive.transform.SetParent(this.buttonParent.transform);
 				myObjectPositive.transform.localScale = Vector3.zero;
 				this.startSpawn.y = this.startSpawn.y - this.selectableSpacing;
@@ -162,7 +162,7 @@ public class RemapManagerKeyboard : MonoBehaviour
 				}
 				selectableIndex += 2;
 				rowIndex++;
-				GameObject myObjectNegative = Object.Instantiate(this.bindButtonPrefab.gameObject, this.startSpawn, base.transform.rotation);
+				GameObject myObjectNegative = Object.Instantiate(this.bindButtonPrefab.gameObject, this.startSpawn, transform.rotation);
 				myObjectNegative.transform.SetParent(this.buttonParent.transform);
 				myObjectNegative.transform.localScale = Vector3.zero;
 				this.startSpawn.y = this.startSpawn.y - this.selectableSpacing;
@@ -190,10 +190,10 @@ public class RemapManagerKeyboard : MonoBehaviour
 		}
 		// numberOfRows is the last row index, counting any skipped index, not the number of rows.
 		this.numberOfRows = rowIndex - 1;
-		this.GetBindMap(RemapManagerKeyboard.BindState.Primary);
+		this.GetBindMap(BindState.Primary);
 		for (int j = 0; j < this.bindButtons.Count; j++)
 		{
-			this.bindButtons[j].Refresh(this.currentPlayer, this.GetBindMap(RemapManagerKeyboard.BindState.Primary));
+			this.bindButtons[j].Refresh(this.currentPlayer, this.GetBindMap(BindState.Primary));
 			this.remapIcons.Add(this.bindButtons[j].myRemapIcon);
 		}
 		bool noneBound = this.bindButtons.Count > 0;
@@ -250,13 +250,13 @@ public class RemapManagerKeyboard : MonoBehaviour
 		}
 	}
 
-	public void RemapStart(RemapButtonKeyboard currentButton, RemapManagerKeyboard.ElementAssignmentChange elementAssignmentChange)
+	public void RemapStart(RemapButtonKeyboard currentButton, ElementAssignmentChange elementAssignmentChange)
 	{
 		this.inputDelay = 0.2f;
-		base.StartCoroutine(this.RemapRoutine(currentButton, elementAssignmentChange));
+		StartCoroutine(this.RemapRoutine(currentButton, elementAssignmentChange));
 	}
 
-	public IEnumerator RemapRoutine(RemapButtonKeyboard currentButton, RemapManagerKeyboard.ElementAssignmentChange elementAssignmentChange)
+	public IEnumerator RemapRoutine(RemapButtonKeyboard currentButton, ElementAssignmentChange elementAssignmentChange)
 	{
 		Debug.Log("Nu låste jag input av optionsNavigering");
 		this.inputDelay = 0.3f;
@@ -317,7 +317,7 @@ public class RemapManagerKeyboard : MonoBehaviour
 		}
 		currentButton.actionLabel.color = Color.white;
 		this.pressNewButtonText.text = "";
-		currentButton.Refresh(currentPlayer, GetBindMap(RemapManagerKeyboard.BindState.Primary));
+		currentButton.Refresh(currentPlayer, GetBindMap(BindState.Primary));
 		for (int h = 0; h < this.bindButtons.Count; h++)
 		{
 			// Any other row showing the same key label as the newly bound row is cleared from the
@@ -326,7 +326,7 @@ public class RemapManagerKeyboard : MonoBehaviour
 			if (this.bindButtons[h].primaryLabel.text == currentButton.primaryLabel.text && this.bindButtons[h] != currentButton)
 			{
 				this.bindButtons[h].Clear(false, this.currentControllerMap);
-				this.bindButtons[h].Refresh(this.currentPlayer, this.GetBindMap(RemapManagerKeyboard.BindState.Primary));
+				this.bindButtons[h].Refresh(this.currentPlayer, this.GetBindMap(BindState.Primary));
 			}
 		}
 		Debug.Log("Låste upp optionsNavigering");
@@ -365,7 +365,7 @@ public class RemapManagerKeyboard : MonoBehaviour
 	public void SetDefault()
 	{
 		ReInput.players.Players[this.currentPlayer].controllers.maps.LoadDefaultMaps(this.GetCurrentControllerType());
-		ControllerMap bindMap = this.GetBindMap(RemapManagerKeyboard.BindState.Primary);
+		ControllerMap bindMap = this.GetBindMap(BindState.Primary);
 		for (int i = 0; i < this.bindButtons.Count; i++)
 		{
 			this.bindButtons[i].Refresh(this.currentPlayer, bindMap);
@@ -377,7 +377,7 @@ public class RemapManagerKeyboard : MonoBehaviour
 		return ControllerType.Keyboard;
 	}
 
-	public ControllerMap GetBindMap(RemapManagerKeyboard.BindState state)
+	public ControllerMap GetBindMap(BindState state)
 	{
 		// mapCategories is indexed by BindState, so the enum order must match it: Primary gives
 		// "Primary" and Alt gives "Alternate".
@@ -449,7 +449,7 @@ public class RemapManagerKeyboard : MonoBehaviour
 
 	private InputCategory currentMapCategory;
 
-	private RemapManagerKeyboard.ElementAssignmentChange currentTest;
+	private ElementAssignmentChange currentTest;
 
 	public ControllerMap currentControllerMap;
 
@@ -557,7 +557,7 @@ public class RemapManagerKeyboard : MonoBehaviour
 		/// <summary>
 		/// Unlike the main constructor, this also copies pollingInfo and modifierKeyFlags.
 		/// </summary>
-		public ElementAssignmentChange(RemapManagerKeyboard.ElementAssignmentChange source)
+		public ElementAssignmentChange(ElementAssignmentChange source)
 		{
 			this.playerId = source.playerId;
 			this.controllerId = source.controllerId;
