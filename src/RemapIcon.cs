@@ -32,9 +32,7 @@ public class RemapIcon : MonoBehaviour {
         // Fallback glyph for any label not listed below.
         myChar = '∧';
 
-        string myLabel = myPrimaryLabel;
-
-        switch (myLabel)
+        switch (myPrimaryLabel)
         {          
             case "B":
             case "Circle":
@@ -127,7 +125,7 @@ public class RemapIcon : MonoBehaviour {
         // override the pad glyphs chosen above.
         if(keyboardButton)
         {
-            switch (myLabel)
+            switch (myPrimaryLabel)
             {
                 case "Q":
                     myChar = 'Ⓠ';
@@ -293,7 +291,7 @@ public class RemapIcon : MonoBehaviour {
         }
 
         // "None" is checked last so an unbound action always shows this glyph.
-        if (myLabel == "None")
+        if (myPrimaryLabel == "None")
             myChar = '"';
 
 
