@@ -261,8 +261,8 @@ public class KingHillManager : MonoBehaviour
             {
                 // Bar x-scale is the fraction of the target time. For example, 4 s of 10 gives
                 // 0.4.
-                float newScore = (leaderboardUsers[i].usrScore / timeInHills);
-                barImgList[i].transform.localScale = new Vector2(newScore, 1);
+                float progress = leaderboardUsers[i].usrScore / timeInHills;
+                barImgList[i].transform.localScale = new Vector2(progress, 1);
             }
         }
     }
