@@ -541,7 +541,7 @@ public class RemapManagerT : MonoBehaviour
         }
 
         // Includes any skipped counter value; with no user-assignable actions this is -1.
-        numberOfRows = (rowIndex - 1);
+        numberOfRows = rowIndex - 1;
         //get the primary controller
         GetBindMap(BindState.Primary);
 
