@@ -83,7 +83,7 @@ public class GameModeManager : MonoBehaviour
             inputDelay -= Time.deltaTime;
             // The delay keeps an A press still held from the round end from skipping the score
             // screen at once.
-            if (inputDelay < 0f && (bool)InputManager.instance.aBtnDwn)
+            if (inputDelay < 0f && InputManager.instance.aBtnDwn)
             {
                 FadeManager.instance.SetNewFade(tutorialScene: false, "MainMenu");
                 waitForFinalInput = false;
@@ -126,7 +126,7 @@ public class GameModeManager : MonoBehaviour
             StartCoroutine(LastBoxStandingManager.instance.SetupManager());
         }
         // Player list is refreshed for PlayerDied and the score screen.
-        allPl = UnityEngine.Object.FindObjectsOfType<PlayerMovement>();
+        allPl = FindObjectsOfType<PlayerMovement>();
     }
 
     private void DelayHill()
@@ -161,7 +161,7 @@ public class GameModeManager : MonoBehaviour
         scoreScreenNode.SetActive(value: true);
         CheckVersusAchievements();
         PlatformScript.instance.Save();
-        allPl = UnityEngine.Object.FindObjectsOfType<PlayerMovement>();
+        allPl = FindObjectsOfType<PlayerMovement>();
         for (int i = 0; i < allPl.Length; i++)
         {
             if (allPl[i].playerId == 0)
@@ -193,23 +193,20 @@ public class GameModeManager : MonoBehaviour
             scalingEntries.Add(versusEntries[i].transform);
             allPl[i].freezeInput = true;
         }
-        List<VersusEntry> list = new List<VersusEntry>();
-        int num = Mathf.Max(SaveManager.instance.playerVersusWins.ToArray());
-        int num2 = 0;
-        VersusEntry versusEntry = null;
+        int highestWins = 0;
+        VersusEntry winnerEntry = null;
         for (int j = 0; j < SaveManager.instance.playerVersusWins.Count; j++)
         {
             // "<=" lets a later player win ties, e.g. wins 3,5,5 pick index 2.
-            if (num2 <= SaveManager.instance.playerVersusWins[j])
+            if (highestWins <= SaveManager.instance.playerVersusWins[j])
             {
-                num2 = SaveManager.instance.playerVersusWins[j];
-                list.Add(versusEntries[j]);
-                versusEntry = versusEntries[j];
+                highestWins = SaveManager.instance.playerVersusWins[j];
+                winnerEntry = versusEntries[j];
             }
         }
-        // playerVersusWins must be non-empty, or versusEntry stays null here.
-        versusEntry.SetWinner();
-        shineObj.localPosition = versusEntry.transform.localPosition;
+        // playerVersusWins must be non-empty, or winnerEntry stays null here.
+        winnerEntry.SetWinner();
+        shineObj.localPosition = winnerEntry.transform.localPosition;
         waitForFinalInput = true;
     }
 

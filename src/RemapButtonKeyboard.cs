@@ -30,7 +30,7 @@ public class RemapButtonKeyboard : MonoBehaviour
     private RemapManagerKeyboard manager;
 
     //Controller_Types
-    Rewired.Player player;
+    Player player;
     int currentJoystickId, currentKeyboardId;
     Joystick currentJoystick;
     int currentMapCategoryId;
@@ -175,7 +175,7 @@ public class RemapButtonKeyboard : MonoBehaviour
 
     private ControllerMap GetControllerMap(ControllerType type)
     {
-        int joystickId = 0;
+        int controllerId = 0;
         switch (type)
         {
 
@@ -183,14 +183,14 @@ public class RemapButtonKeyboard : MonoBehaviour
                 player = ReInput.players.GetPlayer(currentPlayer);
                 currentKeyboard = ReInput.controllers.Keyboard;
 
-                joystickId = currentKeyboard.id;
+                controllerId = currentKeyboard.id;
 
                 break;
             default:
                 // Only keyboard maps are supported here; any other controller type throws.
                 throw new System.NotImplementedException();
         }
-        return player.controllers.maps.GetFirstMapInCategory(type, joystickId, currentMapCategoryId);
+        return player.controllers.maps.GetFirstMapInCategory(type, controllerId, currentMapCategoryId);
 
 
     }
@@ -324,7 +324,7 @@ public class RemapButtonKeyboard : MonoBehaviour
     {
         ControllerType controllerType = manager.GetCurrentControllerType();
 
-        Rewired.Controller controller = null;
+        Controller controller = null;
 
         if (controllerType == ControllerType.Keyboard)
         {

@@ -13,7 +13,7 @@ public class RemapManagerT : MonoBehaviour
     [SerializeField] RemapButtonT bindButtonPrefab; // prefab for the Remap Button
 
     //rewired plater
-    private Rewired.Player player;
+    private Player player;
 
     private float selectableSpacing = 25;
 
@@ -257,13 +257,13 @@ public class RemapManagerT : MonoBehaviour
     public MainMenu mainMenuGO;
 
     private int currentJoystickId;
-    private Rewired.Joystick currentJoystick;
+    private Joystick currentJoystick;
     private int currentMapCategoryId;
     private InputCategory currentMapCategory;
     private ElementAssignmentChange currentTest;
     private RemapButtonT myCurrentButton;
     private ElementAssignmentChange myCurrentElementChange;
-    private Rewired.Player rewiredPlayer;
+    private Player rewiredPlayer;
 
     //delay before a new button press is accepted while remapping
     private float inputDelay;
@@ -291,7 +291,7 @@ public class RemapManagerT : MonoBehaviour
         {
             pressNewButtonText.text = "";
         }
-        player = Rewired.ReInput.players.GetPlayer(0);
+        player = ReInput.players.GetPlayer(0);
 
         rewiredPlayer = InputManager.instance.rewiredPlayer;
     }
@@ -299,8 +299,8 @@ public class RemapManagerT : MonoBehaviour
     {
         // Both player fields point at the same index after this, while Start sets them from two
         // different sources.
-        player = Rewired.ReInput.players.GetPlayer(newPl);
-        rewiredPlayer = Rewired.ReInput.players.GetPlayer(newPl);
+        player = ReInput.players.GetPlayer(newPl);
+        rewiredPlayer = ReInput.players.GetPlayer(newPl);
         currentPlayer = newPl;
     }
 
@@ -411,8 +411,8 @@ public class RemapManagerT : MonoBehaviour
 
         //initilize the open font we use for controllers
         Font myIconFont = AssignControllerTest.instance.GetIconFont(AssignControllerTest.instance.playerInputType[plIndex]);
-        int pressedCounter;
-        bool keepGoing;
+        int rowIndex;
+        bool noneBound;
         
         //destroy all children of this component
         for (int i = 0; i < bindButtons.Count; i++)
@@ -428,7 +428,7 @@ public class RemapManagerT : MonoBehaviour
         //clear the list of binds
         bindButtons.Clear();
         //counter used to number the buttons
-        pressedCounter = 0;
+        rowIndex = 0;
         //We are going to iterate through every action that we have, all the key/controller mappings,
         //and we are going to instantiate buttons for all of them
         //they will have their own complicated positions based on their index
@@ -462,11 +462,11 @@ public class RemapManagerT : MonoBehaviour
                 myObject.transform.localPosition = new Vector3(startSpawn.x, startSpawn.y, 0);
 
                 //make sure its named uniquely
-                myObject.name = bindButtonPrefab.gameObject.name + pressedCounter.ToString("00");
+                myObject.name = bindButtonPrefab.gameObject.name + rowIndex.ToString("00");
 
                 //setup the properties of this button, its parameters are this current input remapper, the input action of the button,
                 // the pole, and if its a button
-                myBind.SetUp(this, action, Pole.Positive, true, selectableIndex, pressedCounter);
+                myBind.SetUp(this, action, Pole.Positive, true, selectableIndex, rowIndex);
 
                 // bindButtons keeps creation order, which is the order the duplicate check and
                 // GetPrimaryName search.
@@ -478,7 +478,7 @@ public class RemapManagerT : MonoBehaviour
                 // Indexes step by two per entry, so the entry at position k gets
                 // selectableStartIndex + 2k.
                 selectableIndex += 2;
-                pressedCounter++;
+                rowIndex++;
 
             }
             //if its a joystick axis, we know its the thumbstick, and it will have a positive and neg verison, where xbox
@@ -489,59 +489,59 @@ public class RemapManagerT : MonoBehaviour
                 //"negative", meaning that it will remap positive to button and negative to a button.
                 // so [AL]        positive becomes right,            negtaive becomes left
                 //   [AL]         positive becomes down,             negative becomes up
-                GameObject myObjectNegative = Instantiate(bindButtonPrefab.gameObject, startSpawn, transform.rotation);
-
-                // Each axis action gets two entries, one per pole, placed one row apart.
-                myObjectNegative.transform.SetParent(buttonParent.transform);
-                myObjectNegative.transform.localScale = Vector3.zero;
-                startSpawn.y -= selectableSpacing;
-                myObjectNegative.transform.localPosition = new Vector3(startSpawn.x, startSpawn.y, 0);
-                myObjectNegative.name = bindButtonPrefab.gameObject.name + pressedCounter.ToString("00");
-
-                RemapButtonT myBindNegative = myObjectNegative.GetComponent<RemapButtonT>();
-                myBindNegative.myRemapIcon.GetComponent<Text>().font = myIconFont;
-                myBindNegative.currentPlayer = plIndex;
-                myBindNegative.SetUp(this, action, Pole.Positive, false, selectableIndex, pressedCounter);
-
-                bindButtons.Add(myBindNegative);
-                if (SettingsScript.instance != null)
-                {
-                    SettingsScript.instance.controllerNode.myScalerChildren.Add(myBindNegative.GetComponent<MenuScaler>());
-                }
-                selectableIndex += 2;
-                pressedCounter++;
-
                 GameObject myObjectPositive = Instantiate(bindButtonPrefab.gameObject, startSpawn, transform.rotation);
 
+                // Each axis action gets two entries, one per pole, placed one row apart.
                 myObjectPositive.transform.SetParent(buttonParent.transform);
                 myObjectPositive.transform.localScale = Vector3.zero;
                 startSpawn.y -= selectableSpacing;
                 myObjectPositive.transform.localPosition = new Vector3(startSpawn.x, startSpawn.y, 0);
-                
-                myObjectPositive.name = bindButtonPrefab.gameObject.name + pressedCounter.ToString("00");
+                myObjectPositive.name = bindButtonPrefab.gameObject.name + rowIndex.ToString("00");
 
                 RemapButtonT myBindPositive = myObjectPositive.GetComponent<RemapButtonT>();
                 myBindPositive.myRemapIcon.GetComponent<Text>().font = myIconFont;
                 myBindPositive.currentPlayer = plIndex;
-                myBindPositive.SetUp(this, action, Pole.Negative, false, selectableIndex, pressedCounter);
-                
+                myBindPositive.SetUp(this, action, Pole.Positive, false, selectableIndex, rowIndex);
+
                 bindButtons.Add(myBindPositive);
                 if (SettingsScript.instance != null)
                 {
                     SettingsScript.instance.controllerNode.myScalerChildren.Add(myBindPositive.GetComponent<MenuScaler>());
                 }
                 selectableIndex += 2;
-                pressedCounter++;
+                rowIndex++;
+
+                GameObject myObjectNegative = Instantiate(bindButtonPrefab.gameObject, startSpawn, transform.rotation);
+
+                myObjectNegative.transform.SetParent(buttonParent.transform);
+                myObjectNegative.transform.localScale = Vector3.zero;
+                startSpawn.y -= selectableSpacing;
+                myObjectNegative.transform.localPosition = new Vector3(startSpawn.x, startSpawn.y, 0);
+                
+                myObjectNegative.name = bindButtonPrefab.gameObject.name + rowIndex.ToString("00");
+
+                RemapButtonT myBindNegative = myObjectNegative.GetComponent<RemapButtonT>();
+                myBindNegative.myRemapIcon.GetComponent<Text>().font = myIconFont;
+                myBindNegative.currentPlayer = plIndex;
+                myBindNegative.SetUp(this, action, Pole.Negative, false, selectableIndex, rowIndex);
+                
+                bindButtons.Add(myBindNegative);
+                if (SettingsScript.instance != null)
+                {
+                    SettingsScript.instance.controllerNode.myScalerChildren.Add(myBindNegative.GetComponent<MenuScaler>());
+                }
+                selectableIndex += 2;
+                rowIndex++;
             }
             //if the current button count is 4, increment
             if (bindButtons.Count == 4)
             {
-                pressedCounter++;
+                rowIndex++;
             }
         }
 
         // Includes any skipped counter value; with no user-assignable actions this is -1.
-        numberOfRows = (pressedCounter - 1);
+        numberOfRows = rowIndex - 1;
         //get the primary controller
         GetBindMap(BindState.Primary);
 
@@ -555,19 +555,19 @@ public class RemapManagerT : MonoBehaviour
         }
 
         //check if none of the buttons has a binding
-        keepGoing = bindButtons.Count > 0;
+        noneBound = bindButtons.Count > 0;
         // Only when no entry is bound are the bindings of this controller type reset to defaults;
         // an entry left unbound by a remap keeps the other custom assignments.
         for (int i = 0; i < bindButtons.Count; i++)
         {
             if (bindButtons[i].primaryLabel.text != "None")
             {
-                keepGoing = false;
+                noneBound = false;
             }
         }
 
         //if so, go back to the default maps and save them
-        if (keepGoing)
+        if (noneBound)
         {
             // SetDefault refreshes the labels, so the icon loop below copies the default names.
             SetDefault();
@@ -611,7 +611,7 @@ public class RemapManagerT : MonoBehaviour
         //set the text to Press New Button for [Action]
         pressNewButtonText.text = string.Format(pressNewButtonText.GetComponent<LabelLocalization>().translatedText, currentButton.actionLabel.text);
         //this keeps looping until we have a successfull button press via elementAssignmentChange.pollingInfo.success
-        Rewired.Controller joystick;
+        Controller controller;
 
         // A successful poll is the only normal way out. "Menu Back" breaks with success still
         // false, so nothing is applied below, but the label reset, duplicate clearing, save and
@@ -625,15 +625,15 @@ public class RemapManagerT : MonoBehaviour
             }
 
             // Reads the controller the change is for: the player's joystick, or the keyboard.
-            joystick = ReInput.controllers.GetController(elementAssignmentChange.controllerType, elementAssignmentChange.controllerId);
+            controller = ReInput.controllers.GetController(elementAssignmentChange.controllerType, elementAssignmentChange.controllerId);
 
-            for (int j = 0; j < joystick.buttonCount; j++){
+            for (int j = 0; j < controller.buttonCount; j++){
 
                 // A button index already in pressedButtons is skipped, and nothing in this class
                 // removes entries, so each physical button is taken once for as long as the list
                 // holds it. inputDelay gates acceptance: 0.3 s after the routine starts, 0.2 s
                 // after each accepted press.
-                if(joystick.Buttons[j].value == true && pressedButtons.Contains(j) == false && inputDelay <= 0)
+                if(controller.Buttons[j].value == true && pressedButtons.Contains(j) == false && inputDelay <= 0)
                 {
                     Debug.Log("didn't have button " + j + " so I added it");
                     inputDelay = 0.2f;
@@ -770,19 +770,19 @@ public class RemapManagerT : MonoBehaviour
     }
 
     //uses the current bind value to see what you pressed for reassigning, check this claasses blue reassign button
-    public string GetPrimaryName(string myString)
+    public string GetPrimaryName(string actionLabelText)
     {
         // Matches on the displayed action label and the first match wins; an unknown label is
         // returned unchanged.
         for (int k = 0; k < bindButtons.Count; k++)
         {
             
-            if (myString == bindButtons[k].actionLabel.text)
+            if (actionLabelText == bindButtons[k].actionLabel.text)
             {
                 return bindButtons[k].primaryLabel.text;
             }
         }
-        return myString;
+        return actionLabelText;
     }
 
     public void RefreshButtons()
@@ -794,7 +794,7 @@ public class RemapManagerT : MonoBehaviour
     public void SetDefault()
     {
         //load the default maps for the current controller type
-        Rewired.ReInput.players.Players[currentPlayer].controllers.maps.LoadDefaultMaps(GetCurrentControllerType());
+        ReInput.players.Players[currentPlayer].controllers.maps.LoadDefaultMaps(GetCurrentControllerType());
         // The map is fetched after LoadDefaultMaps so the buttons refresh from the freshly loaded
         // defaults.
         ControllerMap controllerMap = GetBindMap(BindState.Primary);
@@ -830,13 +830,13 @@ public class RemapManagerT : MonoBehaviour
     {
         //make a map to reassign to the player
         // the mapCategories[(int)state] will either be "Primary" or "Alternate", primary is bind state 0, alt is bind state 1
-        ControllerMap controllerMap = Rewired.ReInput.players.Players[currentPlayer].controllers.maps.GetMap(GetCurrentControllerType(), currentPlayer, mapCategories[(int)state], "Default");
+        ControllerMap controllerMap = ReInput.players.Players[currentPlayer].controllers.maps.GetMap(GetCurrentControllerType(), currentPlayer, mapCategories[(int)state], "Default");
 
         //if it doesn't exist, make one and reassign
         if (controllerMap == null)
         {
-            Rewired.ReInput.players.Players[currentPlayer].controllers.maps.AddEmptyMap(GetCurrentControllerType(), currentPlayer, mapCategories[(int)state], "Default");
-            controllerMap = Rewired.ReInput.players.Players[currentPlayer].controllers.maps.GetMap(GetCurrentControllerType(), currentPlayer, mapCategories[(int)state], "Default");
+            ReInput.players.Players[currentPlayer].controllers.maps.AddEmptyMap(GetCurrentControllerType(), currentPlayer, mapCategories[(int)state], "Default");
+            controllerMap = ReInput.players.Players[currentPlayer].controllers.maps.GetMap(GetCurrentControllerType(), currentPlayer, mapCategories[(int)state], "Default");
         }
 
         return controllerMap;
