@@ -473,7 +473,7 @@ public class EditorUiButton : UiButton
 		{
 		case UiButtonTypes.none:
 		case UiButtonTypes.tab:
-		case UiButtonTypes.@file:
+		case UiButtonTypes.file:
 		case UiButtonTypes.testLevel:
 		case UiButtonTypes.testLevelCustomSpawn:
 		case UiButtonTypes.levelTag:
@@ -541,7 +541,7 @@ public class EditorUiButton : UiButton
 			timer = rate;
 		}
 		perc = timer / rate;
-		base.transform.localScale = new Vector2(hoverCurveX.Evaluate(perc), hoverCurveY.Evaluate(perc));
+		transform.localScale = new Vector2(hoverCurveX.Evaluate(perc), hoverCurveY.Evaluate(perc));
 	}
 
 	public override void OnSetColor()
@@ -585,7 +585,7 @@ public class EditorUiButton : UiButton
 			}
 			openPerc = openTimer / openRate;
 			// Uses the same curve value on both axes, unlike the separate X and Y hover curves.
-			base.transform.localScale = new Vector2(curve.Evaluate(openPerc), curve.Evaluate(openPerc));
+			transform.localScale = new Vector2(curve.Evaluate(openPerc), curve.Evaluate(openPerc));
 			yield return null;
 		}
 		if (curve == openCurve)

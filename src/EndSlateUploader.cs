@@ -104,7 +104,7 @@ public class EndSlateUploader : MonoBehaviour
 	private void LateUpdate()
 	{
 		// Keeps this object drawn above its siblings every frame.
-		base.transform.SetAsLastSibling();
+		transform.SetAsLastSibling();
 	}
 
 	private void Navigation()

@@ -23,9 +23,9 @@ public class GrassPlacer : MonoBehaviour
     private void Update()
     {
         // In the editor the light grass is kept a child so it moves with this object.
-        if (LevelEditor.instance != null && lightGrass.parent != base.transform)
+        if (LevelEditor.instance != null && lightGrass.parent != transform)
         {
-            lightGrass.SetParent(base.transform);
+            lightGrass.SetParent(transform);
         }
         sprRen.sprite = grassSprites[(int)ad.objValue[0]];
     }

@@ -15,7 +15,7 @@ public class IdVisualizer : MonoBehaviour
 
 	private void Start()
 	{
-		startSize = base.transform.localScale;
+		startSize = transform.localScale;
 	}
 
 	private void Update()
@@ -24,9 +24,9 @@ public class IdVisualizer : MonoBehaviour
 		{
 			// Destroy takes effect at the end of the frame, so the null check below still guards
 			// myParent.
-			Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
-		if (!(myParent != null))
+		if (myParent == null)
 		{
 			return;
 		}
@@ -34,11 +34,11 @@ public class IdVisualizer : MonoBehaviour
 		// restore startSize.
 		if (!myParent.activeSelf)
 		{
-			base.transform.localScale = Vector2.zero;
+			transform.localScale = Vector2.zero;
 		}
 		else
 		{
-			base.transform.localScale = startSize;
+			transform.localScale = startSize;
 		}
 	}
 }
