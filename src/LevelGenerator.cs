@@ -28,21 +28,21 @@ public class LevelGenerator : MonoBehaviour
 
     private void GenerateLevel()
     {
-        Object.Instantiate(startStopper, spawnPos, Quaternion.identity);
+        Instantiate(startStopper, spawnPos, Quaternion.identity);
         for (int i = 0; i < amountOfRooms; i++)
         {
             spawnPos.x += sizeOfRoom.x;
             // Random.Range with ints excludes the upper bound, so any chunk index is valid; chunks
             // must not be empty.
-            int num = Random.Range(0, chunks.Length);
-            GameObject gameObject = Object.Instantiate(chunks[num], spawnPos, Quaternion.identity);
+            int chunkIndex = Random.Range(0, chunks.Length);
+            GameObject chunk = Instantiate(chunks[chunkIndex], spawnPos, Quaternion.identity);
             if (i == 0)
             {
-                PlacePlayer(gameObject.GetComponent<ChunkScript>());
+                PlacePlayer(chunk.GetComponent<ChunkScript>());
             }
         }
         spawnPos.x += sizeOfRoom.x;
-        Object.Instantiate(startStopper, spawnPos, Quaternion.identity);
+        Instantiate(startStopper, spawnPos, Quaternion.identity);
     }
 
     private void PlacePlayer(ChunkScript chunk)

@@ -9,8 +9,8 @@ public class TreeGenerator : MonoBehaviour
     {
         // The int overload of Random.Range excludes its upper bound, so every index is valid. An
         // empty array throws.
-        int t = Random.Range(0, treeVariations.Length);
+        int variation = Random.Range(0, treeVariations.Length);
 
-        GetComponent<SpriteRenderer>().sprite = treeVariations[t];
+        GetComponent<SpriteRenderer>().sprite = treeVariations[variation];
     }
 }
