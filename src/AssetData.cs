@@ -116,7 +116,7 @@ public class AssetData : MonoBehaviour
                 idVizObject.SetActive(false);
             }
 
-            Destroy(this.gameObject);
+            Destroy(gameObject);
 
         }
     }
@@ -164,11 +164,11 @@ public class AssetData : MonoBehaviour
             // instance, so only one visualizer is ever spawned.
             if(myIdViz == null)
             {
-                GameObject testObj = Instantiate(idVizObject, transform.position, Quaternion.identity);
-                myIdViz = testObj.GetComponent<IdVisualizer>();
-                myIdViz.myParent = this.gameObject;
+                GameObject idViz = Instantiate(idVizObject, transform.position, Quaternion.identity);
+                myIdViz = idViz.GetComponent<IdVisualizer>();
+                myIdViz.myParent = gameObject;
 
-                idVizObject = testObj;
+                idVizObject = idViz;
             }
 
             myIdViz.idText.text = idIndex.ToString();
@@ -208,17 +208,17 @@ public class AssetData : MonoBehaviour
 
         // Every AssetData in the scene is scanned, so a rebuild costs one pass over all placed
         // assets.
-        AssetData[] allObjects = (AssetData[])FindObjectsOfType(typeof(AssetData));
+        AssetData[] allObjects = FindObjectsOfType<AssetData>();
 
         for (int i = 0; i < allObjects.Length; i++)
         {
             // Objects flagged ignoreBeingTriggered never receive a line, even with a matching id.
-            if (allObjects[i].idIndex == idIndex && allObjects[i].gameObject != this.gameObject && !allObjects[i].ignoreBeingTriggered)
+            if (allObjects[i].idIndex == idIndex && allObjects[i].gameObject != gameObject && !allObjects[i].ignoreBeingTriggered)
             {
-                GameObject testObj = Instantiate(linerenderPrefab, transform.position, Quaternion.identity);
-                connectionList.Add(testObj);
-                testObj.GetComponent<LineRenderer>().SetPosition(0, transform.position);
-                testObj.GetComponent<LineRenderer>().SetPosition(1, allObjects[i].transform.position);
+                GameObject line = Instantiate(linerenderPrefab, transform.position, Quaternion.identity);
+                connectionList.Add(line);
+                line.GetComponent<LineRenderer>().SetPosition(0, transform.position);
+                line.GetComponent<LineRenderer>().SetPosition(1, allObjects[i].transform.position);
                 storedConnectionObjects.Add(allObjects[i].gameObject);
             }
         }
