@@ -26,25 +26,25 @@ public class ObjectProperties : MonoBehaviour
                 rowNodes[i].transform.localScale = Vector2.one;
             }
         }
-        for(int b = 0; b < rowNodes.Count; b++)
+        for(int i = 0; i < rowNodes.Count; i++)
         {
             // Only one of the value widget and the toggle widget is shown per row, chosen by
             // isBool.
-            if(objRows[b].isBool)
+            if(objRows[i].isBool)
             {
-                valueRows[b].transform.localScale = Vector2.zero;
-                boolRows[b].transform.localScale = Vector2.one;
+                valueRows[i].transform.localScale = Vector2.zero;
+                boolRows[i].transform.localScale = Vector2.one;
             }
             else
             {
-                valueRows[b].transform.localScale = Vector2.one;
-                boolRows[b].transform.localScale = Vector2.zero;
+                valueRows[i].transform.localScale = Vector2.one;
+                boolRows[i].transform.localScale = Vector2.zero;
             }
         }
-        for (int c = 0; c < objRows.Count; c++)
+        for (int i = 0; i < objRows.Count; i++)
         {
             // Shown with one decimal, e.g. 2.25 displays as "2.3" and 3 as "3.0".
-            objRows[c].valueText.text = objRows[c].propValue.ToString("F1");
+            objRows[i].valueText.text = objRows[i].propValue.ToString("F1");
         }
     }
 }
