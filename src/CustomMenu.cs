@@ -198,7 +198,7 @@ public class CustomMenu : MonoBehaviour
 		}
 	}
 
-	string js;
+	string levelJson;
 
 	/// <summary>
 	/// Reads the highlighted level's file from disk on every confirm; levels with an editor version
@@ -206,8 +206,8 @@ public class CustomMenu : MonoBehaviour
 	/// </summary>
 	bool CanStartLevel()
 	{
-		js=System.IO.File.ReadAllText(customLevelsJasonList[navIndex]);
-		LevelData myData=JsonUtility.FromJson<LevelData>(js);
+		levelJson=File.ReadAllText(customLevelsJasonList[navIndex]);
+		LevelData myData=JsonUtility.FromJson<LevelData>(levelJson);
 
 		if(dataScript.editorVersion<myData.editorVersion)
 		{
@@ -230,8 +230,7 @@ public class CustomMenu : MonoBehaviour
 			{
 				if(navigationList[i].GetComponent<LevelSelectScript>().pathToCustomLevel==SaveManager.instance.customLevelPath[j])
 				{
-					int setVal=j+1;
-					navigationList[i].GetComponent<LevelSelectScript>().queueText.text=setVal.ToString();
+					navigationList[i].GetComponent<LevelSelectScript>().queueText.text=(j+1).ToString();
 					navigationList[i].GetComponent<LevelSelectScript>().queueBox.transform.localScale=Vector2.one;
 					navigationList[i].GetComponent<LevelSelectScript>().queueText.transform.localScale=Vector2.one;
 				}
