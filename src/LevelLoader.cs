@@ -5,7 +5,7 @@ using System.IO;
 public class LevelLoader : MonoBehaviour
 {
     public TextAsset mainMenuLevel;
-    string js;
+    string levelJson;
     bool leftLevel;
 
     /// <summary>
@@ -30,7 +30,7 @@ public class LevelLoader : MonoBehaviour
         // current level, then the test file in persistent data.
         if (SaveManager.instance.versusLevels.Count > 0)
         {
-            js = SaveManager.instance.versusLevels[0].myLevelAsset.ToString();
+            levelJson = SaveManager.instance.versusLevels[0].myLevelAsset.ToString();
             // The versus level is consumed, so each load takes the next one from the queue.
             SaveManager.instance.versusLevels.RemoveAt(0);
         }
@@ -38,62 +38,62 @@ public class LevelLoader : MonoBehaviour
         {
             // The custom path is read but not removed, so later loads keep picking this same file
             // while it stays in the list.
-            js = File.ReadAllText(SaveManager.instance.customLevelPath[0]);
+            levelJson = File.ReadAllText(SaveManager.instance.customLevelPath[0]);
             Debug.Log("Loaded custom level");
         }
         else if (SaveManager.instance.currentLevel != null)
         {
-            js = SaveManager.instance.currentLevel.ToString();
+            levelJson = SaveManager.instance.currentLevel.ToString();
         }
         else
         {
-            js = File.ReadAllText(Application.persistentDataPath + "/" + SaveManager.instance.testLevelName + ".json");
+            levelJson = File.ReadAllText(Application.persistentDataPath + "/" + SaveManager.instance.testLevelName + ".json");
         }
 
         //This reads the level data and then spawns its objects
-        LevelData laodedLevel = JsonUtility.FromJson<LevelData>(js);
+        LevelData loadedLevel = JsonUtility.FromJson<LevelData>(levelJson);
         // tabIndex picks the asset list; an assetIndex beyond that list, or an unknown tabIndex,
         // skips the object without error.
-        for (int i = 0; i < laodedLevel.objectDatas.Length; i++)
+        for (int i = 0; i < loadedLevel.objectDatas.Length; i++)
         {
-            if (laodedLevel.objectDatas[i].tabIndex == 0)
+            if (loadedLevel.objectDatas[i].tabIndex == 0)
             {
-                if (laodedLevel.objectDatas[i].assetIndex < AssetHolder.instance.terrainObjects.Count)
-                    SpawnObject(laodedLevel, i, AssetHolder.instance.terrainObjects[laodedLevel.objectDatas[i].assetIndex]);
+                if (loadedLevel.objectDatas[i].assetIndex < AssetHolder.instance.terrainObjects.Count)
+                    SpawnObject(loadedLevel, i, AssetHolder.instance.terrainObjects[loadedLevel.objectDatas[i].assetIndex]);
             }
-            if (laodedLevel.objectDatas[i].tabIndex == 1)
+            if (loadedLevel.objectDatas[i].tabIndex == 1)
             {
-                if (laodedLevel.objectDatas[i].assetIndex < AssetHolder.instance.decorationObjects.Count)
-                    SpawnObject(laodedLevel, i, AssetHolder.instance.decorationObjects[laodedLevel.objectDatas[i].assetIndex]);
+                if (loadedLevel.objectDatas[i].assetIndex < AssetHolder.instance.decorationObjects.Count)
+                    SpawnObject(loadedLevel, i, AssetHolder.instance.decorationObjects[loadedLevel.objectDatas[i].assetIndex]);
             }
-            if (laodedLevel.objectDatas[i].tabIndex == 2)
+            if (loadedLevel.objectDatas[i].tabIndex == 2)
             {
-                if (laodedLevel.objectDatas[i].assetIndex < AssetHolder.instance.objectObjects.Count)
-                    SpawnObject(laodedLevel, i, AssetHolder.instance.objectObjects[laodedLevel.objectDatas[i].assetIndex]);
+                if (loadedLevel.objectDatas[i].assetIndex < AssetHolder.instance.objectObjects.Count)
+                    SpawnObject(loadedLevel, i, AssetHolder.instance.objectObjects[loadedLevel.objectDatas[i].assetIndex]);
             }
-            if (laodedLevel.objectDatas[i].tabIndex == 3)
+            if (loadedLevel.objectDatas[i].tabIndex == 3)
             {
-                if (laodedLevel.objectDatas[i].assetIndex < AssetHolder.instance.triggerObjects.Count)
-                    SpawnObject(laodedLevel, i, AssetHolder.instance.triggerObjects[laodedLevel.objectDatas[i].assetIndex]);
+                if (loadedLevel.objectDatas[i].assetIndex < AssetHolder.instance.triggerObjects.Count)
+                    SpawnObject(loadedLevel, i, AssetHolder.instance.triggerObjects[loadedLevel.objectDatas[i].assetIndex]);
             }
-            if (laodedLevel.objectDatas[i].tabIndex == 4)
+            if (loadedLevel.objectDatas[i].tabIndex == 4)
             {
-                if (laodedLevel.objectDatas[i].assetIndex < AssetHolder.instance.vegetationObjects.Count)
-                    SpawnObject(laodedLevel, i, AssetHolder.instance.vegetationObjects[laodedLevel.objectDatas[i].assetIndex]);
+                if (loadedLevel.objectDatas[i].assetIndex < AssetHolder.instance.vegetationObjects.Count)
+                    SpawnObject(loadedLevel, i, AssetHolder.instance.vegetationObjects[loadedLevel.objectDatas[i].assetIndex]);
             }
-            if (laodedLevel.objectDatas[i].tabIndex == 5)
+            if (loadedLevel.objectDatas[i].tabIndex == 5)
             {
                 // Dev objects only appear when a level holder is set or the level editor is in
                 // use.
-                if (laodedLevel.objectDatas[i].assetIndex < AssetHolder.instance.devObjects.Count && SaveManager.instance.currentHolder != null)
-                    SpawnObject(laodedLevel, i, AssetHolder.instance.devObjects[laodedLevel.objectDatas[i].assetIndex]);
-                else if (laodedLevel.objectDatas[i].assetIndex < AssetHolder.instance.devObjects.Count && SaveManager.instance.usingLevelEditor)
-                    SpawnObject(laodedLevel, i, AssetHolder.instance.devObjects[laodedLevel.objectDatas[i].assetIndex]);
+                if (loadedLevel.objectDatas[i].assetIndex < AssetHolder.instance.devObjects.Count && SaveManager.instance.currentHolder != null)
+                    SpawnObject(loadedLevel, i, AssetHolder.instance.devObjects[loadedLevel.objectDatas[i].assetIndex]);
+                else if (loadedLevel.objectDatas[i].assetIndex < AssetHolder.instance.devObjects.Count && SaveManager.instance.usingLevelEditor)
+                    SpawnObject(loadedLevel, i, AssetHolder.instance.devObjects[loadedLevel.objectDatas[i].assetIndex]);
             }
-            if (laodedLevel.objectDatas[i].tabIndex == 6)
+            if (loadedLevel.objectDatas[i].tabIndex == 6)
             {
-                if (laodedLevel.objectDatas[i].assetIndex < AssetHolder.instance.foregroundObjects.Count)
-                    SpawnObject(laodedLevel, i, AssetHolder.instance.foregroundObjects[laodedLevel.objectDatas[i].assetIndex]);
+                if (loadedLevel.objectDatas[i].assetIndex < AssetHolder.instance.foregroundObjects.Count)
+                    SpawnObject(loadedLevel, i, AssetHolder.instance.foregroundObjects[loadedLevel.objectDatas[i].assetIndex]);
             }
         }
 
@@ -109,14 +109,14 @@ public class LevelLoader : MonoBehaviour
             AutoSplitterData.levelID = 0;
 
         //Update Parallaxing
-        if (laodedLevel.parallaxVectors.Count > 0)
+        if (loadedLevel.parallaxVectors.Count > 0)
         {
             CameraScript cameraScript = FindObjectOfType<CameraScript>();
 
             // Layers past the end of the saved list keep their own effect.
-            for (int i = 0; i < cameraScript.parallaxes.Count && i < laodedLevel.parallaxVectors.Count; i++)
+            for (int i = 0; i < cameraScript.parallaxes.Count && i < loadedLevel.parallaxVectors.Count; i++)
             {
-                cameraScript.parallaxes[i].parallaxEffect = laodedLevel.parallaxVectors[i];
+                cameraScript.parallaxes[i].parallaxEffect = loadedLevel.parallaxVectors[i];
             }
         }
 
@@ -125,22 +125,22 @@ public class LevelLoader : MonoBehaviour
         LevelManager levelManager = FindObjectOfType<LevelManager>();
 
         levelManager.FillInstance();
-        levelManager.ChangeMood(laodedLevel.backgroundStartMood);
-        levelManager.levelAuthor = laodedLevel.levelAuthor;
-        MusicManager.instance.SetupAmbience(laodedLevel.backgroundStartMood, laodedLevel.levelSong, laodedLevel.gameMode);
-        GameModeManager.instance.SetUpGameMode(laodedLevel.gameMode);
+        levelManager.ChangeMood(loadedLevel.backgroundStartMood);
+        levelManager.levelAuthor = loadedLevel.levelAuthor;
+        MusicManager.instance.SetupAmbience(loadedLevel.backgroundStartMood, loadedLevel.levelSong, loadedLevel.gameMode);
+        GameModeManager.instance.SetUpGameMode(loadedLevel.gameMode);
     }
 
     //Loads objects (this is a big long method but it does the trick)
-    void SpawnObject(LevelData levelData, int i, GameObject obj)
+    void SpawnObject(LevelData levelData, int i, GameObject prefab)
     {
         // The prefab is spawned at its saved position and rotation; scale is applied afterwards.
-        GameObject go = Instantiate(obj, levelData.objectDatas[i].position, levelData.objectDatas[i].rotation);
+        GameObject go = Instantiate(prefab, levelData.objectDatas[i].position, levelData.objectDatas[i].rotation);
         AssetData assetData = go.GetComponent<AssetData>();
 
         assetData.tabIndex = levelData.objectDatas[i].tabIndex;
         assetData.assetIndex = levelData.objectDatas[i].assetIndex;
-        assetData.assetName = obj.name;
+        assetData.assetName = prefab.name;
         assetData.idIndex = levelData.objectDatas[i].idIndex;
         assetData.objectValue = levelData.objectDatas[i].objectValue;
         assetData.sortingIndex = levelData.objectDatas[i].sortingIndex;
