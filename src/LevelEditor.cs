@@ -223,9 +223,9 @@ public class LevelEditor : MonoBehaviour
     public float vMove;
     public float camMoveSpeed = 40f;
     public Player rewiredPlayer;
-    int horizontalInt;
-    int verticalInt;
-    int rightClick;
+    int rightHorizontalId;
+    int rightVerticalId;
+    int rightStickClickId;
 
     public int zoomIndex;
     public List<float> zoomLevels = new List<float>();
@@ -341,9 +341,9 @@ public class LevelEditor : MonoBehaviour
             AssignControllerTest.instance.AssignStart();
         rewiredPlayer = ReInput.players.GetPlayer(0);
 
-        horizontalInt = ReInput.mapping.GetActionId("RightHorizontal");
-        verticalInt = ReInput.mapping.GetActionId("RightVertical");
-        rightClick = ReInput.mapping.GetActionId("RightJoystickClick");
+        rightHorizontalId = ReInput.mapping.GetActionId("RightHorizontal");
+        rightVerticalId = ReInput.mapping.GetActionId("RightVertical");
+        rightStickClickId = ReInput.mapping.GetActionId("RightJoystickClick");
 
         if (MusicManager.instance.myLevelSongSource != null)
         {
@@ -434,10 +434,10 @@ public class LevelEditor : MonoBehaviour
         EditorTimer();
         if (!AssignControllerTest.instance.foundFirstPlayer)
             AssignControllerTest.instance.FindFirstPlayer();
-        hMove = rewiredPlayer.GetAxis(horizontalInt);
-        vMove = rewiredPlayer.GetAxis(verticalInt);
+        hMove = rewiredPlayer.GetAxis(rightHorizontalId);
+        vMove = rewiredPlayer.GetAxis(rightVerticalId);
 
-        rightClickDwn = rewiredPlayer.GetButtonDown(rightClick);
+        rightClickDwn = rewiredPlayer.GetButtonDown(rightStickClickId);
 
 
         Vector2 vectorPassed = camObject.transform.position;
@@ -460,7 +460,7 @@ public class LevelEditor : MonoBehaviour
         EditorExtras.instance.ShortCutManager();
 
 
-        #region Pasue Unpause
+        #region Pause Unpause
         // The leave popup opens only once per press; leaveWindowOpen blocks reopening while it is
         // showing, and loadedMenu blocks it during menu loading.
         if (InputManager.instance.startBtnDwn && !leaveWindowOpen && !loadedMenu)
@@ -477,18 +477,18 @@ public class LevelEditor : MonoBehaviour
         if (groupParentNode.transform.gameObject.GetComponentsInChildren<Transform>().Length > 1)
         {
             allGroupSelectedAreSameAsset = true;
-            AssetData[] checkForChildren = groupParentNode.transform.GetComponentsInChildren<AssetData>();
+            AssetData[] groupedAssets = groupParentNode.transform.GetComponentsInChildren<AssetData>();
 
-            for (int i = 0; i < checkForChildren.Length; i++)
+            for (int i = 0; i < groupedAssets.Length; i++)
             {
                 //// if we are not on the parent look to compare with another asset
-                if (checkForChildren[i] != groupParentNode && allGroupSelectedAreSameAsset)
+                if (groupedAssets[i] != groupParentNode && allGroupSelectedAreSameAsset)
                 {
                     // if the other asset's tab or asset index differs from the first child's, not all are the same
-                    if (checkForChildren[1].tabIndex != checkForChildren[i].tabIndex || checkForChildren[1].assetIndex != checkForChildren[i].assetIndex)
+                    if (groupedAssets[1].tabIndex != groupedAssets[i].tabIndex || groupedAssets[1].assetIndex != groupedAssets[i].assetIndex)
                         allGroupSelectedAreSameAsset = false;
                     // if the other asset doesn't have objectproperties set true allobjectsame asset false
-                    if (!checkForChildren[i].useObjectProperties)
+                    if (!groupedAssets[i].useObjectProperties)
                         allGroupSelectedAreSameAsset = false;
                 }
             }
@@ -706,12 +706,12 @@ public class LevelEditor : MonoBehaviour
         {
             // GetComponentsInChildren also returns the cursor's own transform, which is skipped.
             // Deeper descendants are returned as well, so nested children are unparented too.
-            Transform[] allChils = moveObjectCursor.transform.GetComponentsInChildren<Transform>();
-            for (int i = 0; i < allChils.Length; i++)
+            Transform[] allChildren = moveObjectCursor.transform.GetComponentsInChildren<Transform>();
+            for (int i = 0; i < allChildren.Length; i++)
             {
-                if (allChils[i] != moveObjectCursor.transform)
+                if (allChildren[i] != moveObjectCursor.transform)
                 {
-                    allChils[i].transform.SetParent(null);
+                    allChildren[i].transform.SetParent(null);
                 }
             }
 
@@ -721,7 +721,7 @@ public class LevelEditor : MonoBehaviour
     private Vector3 oldScale;
     private void ManageMoveMode()
     {
-        var moveIsDone = false;
+        var rotateIsDone = false;
         var scaleIsDone = false;
 
         // The rotation before a Q or E press is captured on key down so one undo entry can cover
@@ -732,7 +732,7 @@ public class LevelEditor : MonoBehaviour
         }
         if (Input.GetKeyUp(KeyCode.E) || Input.GetKeyUp(KeyCode.Q))
         {
-            moveIsDone = true;
+            rotateIsDone = true;
         }
         if (Input.GetKey(KeyCode.E) && !instance.gridMode)
         {
@@ -821,7 +821,7 @@ public class LevelEditor : MonoBehaviour
         #region Bad Way With Keys
         // The command gets both the new and the old rotation and is added only when the value
         // really changed, so a press with no effect leaves no empty undo step.
-        if (moveIsDone && selectedAssetData.transform.rotation != oldRotation)
+        if (rotateIsDone && selectedAssetData.transform.rotation != oldRotation)
         {
             UndoManager.AddAndRunCommand(new RotateCommand(selectedAssetData.gameObject, 
                 selectedAssetData.transform.rotation, oldRotation));
