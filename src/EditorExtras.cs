@@ -678,22 +678,22 @@ public class EditorExtras : MonoBehaviour
         {
             if(LevelEditor.instance.selectedAssetData != null)
             {
-                GameObject copyAssetData = Instantiate(LevelEditor.instance.selectedAssetData.gameObject, LevelEditor.instance.selectedAssetData.transform.position , LevelEditor.instance.selectedAssetData.transform.rotation);
+                GameObject copiedObject = Instantiate(LevelEditor.instance.selectedAssetData.gameObject, LevelEditor.instance.selectedAssetData.transform.position , LevelEditor.instance.selectedAssetData.transform.rotation);
                 CopyStorage copyStorage = new CopyStorage();
-                copyStorage.savedData = copyAssetData.GetComponent<AssetData>();
-                copyStorage.savedObject = copyAssetData;
-                copyStorage.savedPos = copyAssetData.transform.position;
-                copyStorage.savedRot = copyAssetData.transform.localRotation;
+                copyStorage.savedData = copiedObject.GetComponent<AssetData>();
+                copyStorage.savedObject = copiedObject;
+                copyStorage.savedPos = copiedObject.transform.position;
+                copyStorage.savedRot = copiedObject.transform.localRotation;
                 // Position, rotation and scale are saved before the copy is shrunk to zero. Paste
                 // needs the real scale back, while the zero scale hides the buffer copy in the
                 // scene.
-                copyStorage.savedScale = copyAssetData.transform.localScale;
-                copyAssetData.transform.localScale = Vector2.zero;
-                if(copyAssetData.GetComponent<AssetData>().myIdViz != null)
+                copyStorage.savedScale = copiedObject.transform.localScale;
+                copiedObject.transform.localScale = Vector2.zero;
+                if(copiedObject.GetComponent<AssetData>().myIdViz != null)
                 {
                     // The copy's ID visual is hidden too, since it would otherwise stay visible
                     // next to the shrunken copy.
-                    copyAssetData.GetComponent<AssetData>().myIdViz.transform.localScale = Vector3.zero;
+                    copiedObject.GetComponent<AssetData>().myIdViz.transform.localScale = Vector3.zero;
                 }
                 LevelEditor.instance.copyStorages.Add(copyStorage);
 
@@ -719,19 +719,19 @@ public class EditorExtras : MonoBehaviour
                 // inside their parent's copy and would otherwise be duplicated.
                 if(children[i] != LevelEditor.instance.groupParentNode.transform && children[i].parent == LevelEditor.instance.groupParentNode.transform)
                 {
-                    GameObject copyAssetData = Instantiate(children[i].gameObject, children[i].position , children[i].rotation);
+                    GameObject copiedObject = Instantiate(children[i].gameObject, children[i].position , children[i].rotation);
                     CopyStorage copyStorage = new CopyStorage();
-                    copyStorage.savedData = copyAssetData.GetComponent<AssetData>();
-                    copyStorage.savedObject = copyAssetData;
-                    copyStorage.savedPos = copyAssetData.transform.position;
-                    copyStorage.savedRot = copyAssetData.transform.rotation;
-                    copyStorage.savedScale = copyAssetData.transform.localScale;
-                    copyAssetData.transform.localScale = Vector2.zero;
+                    copyStorage.savedData = copiedObject.GetComponent<AssetData>();
+                    copyStorage.savedObject = copiedObject;
+                    copyStorage.savedPos = copiedObject.transform.position;
+                    copyStorage.savedRot = copiedObject.transform.rotation;
+                    copyStorage.savedScale = copiedObject.transform.localScale;
+                    copiedObject.transform.localScale = Vector2.zero;
                     // In a group, a child may lack AssetData, so the ID visual lookup checks for
                     // null first. savedData can then be null for that entry.
-                    if(copyAssetData.GetComponent<AssetData>() != null && copyAssetData.GetComponent<AssetData>().myIdViz != null)
+                    if(copiedObject.GetComponent<AssetData>() != null && copiedObject.GetComponent<AssetData>().myIdViz != null)
                     {
-                        copyAssetData.GetComponent<AssetData>().myIdViz.transform.localScale = Vector3.zero;
+                        copiedObject.GetComponent<AssetData>().myIdViz.transform.localScale = Vector3.zero;
                     }
                     LevelEditor.instance.copyStorages.Add(copyStorage);
                 }
@@ -776,20 +776,19 @@ public class EditorExtras : MonoBehaviour
         LevelEditor.instance.amountOfPaste ++;
         if(LevelEditor.instance.amountOfPaste > 1)
             LevelEditor.instance.copySpawnOffset += new Vector2(1, -1);
-        List<SpawnObjectCommand> tempCommandList = new List<SpawnObjectCommand>();
+        List<SpawnObjectCommand> spawnCommands = new List<SpawnObjectCommand>();
         for(int i = 0; i < LevelEditor.instance.copyStorages.Count; i ++)
         {
             // The buffer copy gets its real scale back only while its spawn command is built, so
             // the spawned object keeps that scale. It is then shrunk again, so the buffer stays
             // hidden and can be pasted again.
             LevelEditor.instance.copyStorages[i].savedObject.transform.localScale = LevelEditor.instance.copyStorages[i].savedScale;
-            tempCommandList.Add(MouseInputManager.instance.CreateSpawnObjectCommand(LevelEditor.instance.copyStorages[i].savedObject, false, true, false));
+            spawnCommands.Add(MouseInputManager.instance.CreateSpawnObjectCommand(LevelEditor.instance.copyStorages[i].savedObject, false, true, false));
             LevelEditor.instance.copyStorages[i].savedObject.transform.localScale = Vector2.zero;
         }
-        Command[] commandArray = tempCommandList.ToArray();
         // All spawns are wrapped in one GroupCommand, so a single undo removes the whole paste. An
         // empty buffer still adds an empty group command and plays the sound.
-        UndoManager.AddAndRunCommand(new GroupCommand(commandArray));
+        UndoManager.AddAndRunCommand(new GroupCommand(spawnCommands.ToArray()));
         SoundEffectManager.instance.PlaySound(LevelEditor.instance.sfPlaceObject);
         // Objects spawned during this paste are gathered in pastedObjectsToBeAddedGroup while
         // addNewObjectsToGroup is true. They are selected as a group, and that list is cleared for
@@ -1116,10 +1115,8 @@ public class EditorExtras : MonoBehaviour
     /// </summary>
     public IEnumerator GetListOfAvailableLevels()
     {
-        List<string> levels = new List<string>();
+        List<string> levels = JasonManager.instance.listOfLevelsInFolder();
         
-        levels = JasonManager.instance.listOfLevelsInFolder();
-
         
         Vector2 startPos = LevelEditor.instance.levelBoxStartPos;
         LevelEditor.instance.yList = 0;
