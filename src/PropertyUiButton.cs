@@ -63,7 +63,7 @@ public class PropertyUiButton : UiButton
 
     private void Awake()
     {
-        myImage = this.GetComponent<UnityEngine.UI.Image>();
+        myImage = GetComponent<UnityEngine.UI.Image>();
         if(GetComponentInChildren<TMPro.TextMeshProUGUI>() != null)
         {
             myText = GetComponentInChildren<TMPro.TextMeshProUGUI>();
@@ -301,36 +301,36 @@ public class PropertyUiButton : UiButton
             }
             case PropertyTypes.xLvlPropParallax:
             {
-                    Vector2 temp = LevelEditor.instance.parallaxLayers[parallaxButtonIndex];
+                    Vector2 layer = LevelEditor.instance.parallaxLayers[parallaxButtonIndex];
                     // A step that would cross zero from within 0.15 of it stops at 0 instead, e.g.
                     // 0.1 minus 0.2 gives 0 and not -0.1.
-                    if (temp.x > 0 && temp.x < 0.15 && myValue < 0)
-                        temp.x = 0;
-                    else if (temp.x < 0 && temp.x > -0.15 && myValue > 0)
-                        temp.x = 0;
+                    if (layer.x > 0 && layer.x < 0.15 && myValue < 0)
+                        layer.x = 0;
+                    else if (layer.x < 0 && layer.x > -0.15 && myValue > 0)
+                        layer.x = 0;
                     else
-                        temp.x += myValue;
+                        layer.x += myValue;
 
 
                     // Vector2 is a struct, so the changed copy has to be written back into the
                     // list.
-                    LevelEditor.instance.parallaxLayers[parallaxButtonIndex] = temp;
+                    LevelEditor.instance.parallaxLayers[parallaxButtonIndex] = layer;
                 break;
             }
             case PropertyTypes.yLvlPropParallax:
             {
-                    Vector2 temp = LevelEditor.instance.parallaxLayers[parallaxButtonIndex];
+                    Vector2 layer = LevelEditor.instance.parallaxLayers[parallaxButtonIndex];
                     // Same snap to zero as the x axis: from within 0.15 of zero, a step toward
                     // zero lands on 0.
-                    if (temp.y > 0 && temp.y < 0.15 && myValue < 0)
-                        temp.y = 0;
-                    else if (temp.y < 0 && temp.y > -0.15 && myValue > 0)
-                        temp.y = 0;
+                    if (layer.y > 0 && layer.y < 0.15 && myValue < 0)
+                        layer.y = 0;
+                    else if (layer.y < 0 && layer.y > -0.15 && myValue > 0)
+                        layer.y = 0;
                     else
-                        temp.y += myValue;
+                        layer.y += myValue;
 
                     // The changed copy is written back because Vector2 is a value type.
-                    LevelEditor.instance.parallaxLayers[parallaxButtonIndex] = temp;
+                    LevelEditor.instance.parallaxLayers[parallaxButtonIndex] = layer;
                     break;
             }
         }
