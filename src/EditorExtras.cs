@@ -127,8 +127,8 @@ public class EditorExtras : MonoBehaviour
             {
                 // The selected object must have a Collider2D. Its current enabled state is
                 // inverted, and the tint follows from that.
-                bool onOffCheck = LevelEditor.instance.selectedAssetData.gameObject.GetComponent<Collider2D>().enabled;
-                instance.ToggleCollisionOnObject(!onOffCheck, LevelEditor.instance.selectedAssetData.gameObject);
+                bool isOn = LevelEditor.instance.selectedAssetData.gameObject.GetComponent<Collider2D>().enabled;
+                instance.ToggleCollisionOnObject(!isOn, LevelEditor.instance.selectedAssetData.gameObject);
             }
         }else{
             // The loop starts at 1 to skip the group node, which is always the first entry. It
@@ -136,8 +136,8 @@ public class EditorExtras : MonoBehaviour
             // Collider2D and a SpriteRenderer.
             for(int i = 1; i < LevelEditor.instance.groupParentNode.GetComponentsInChildren<Transform>().Length; i++)
             {
-                bool onOffCheck = LevelEditor.instance.groupParentNode.GetComponentsInChildren<Transform>()[i].gameObject.GetComponent<Collider2D>().enabled;
-                instance.ToggleCollisionOnObject(!onOffCheck, LevelEditor.instance.groupParentNode.GetComponentsInChildren<Transform>()[i].gameObject);
+                bool isOn = LevelEditor.instance.groupParentNode.GetComponentsInChildren<Transform>()[i].gameObject.GetComponent<Collider2D>().enabled;
+                instance.ToggleCollisionOnObject(!isOn, LevelEditor.instance.groupParentNode.GetComponentsInChildren<Transform>()[i].gameObject);
             }
         }
     }
@@ -1236,8 +1236,8 @@ public class EditorExtras : MonoBehaviour
     /// This method toggles all the layers collisions and changes their colors slighlty to show that its off
     /// </summary>
     /// <param name="tabIndex"></param>
-    /// <param name="onOffCheck"></param>
-    public void ToggleCollisionOnLayer(int tabIndex, bool onOffCheck)
+    /// <param name="enable"></param>
+    public void ToggleCollisionOnLayer(int tabIndex, bool enable)
     {
         for(int i = 0; i < JasonManager.instance.listOfBoxes.Count; i++)
         {
@@ -1245,8 +1245,8 @@ public class EditorExtras : MonoBehaviour
             // Boxes on other tab indices are left as they are.
             if(JasonManager.instance.listOfBoxes[i].GetComponent<AssetData>().tabIndex == tabIndex)
             {
-                JasonManager.instance.listOfBoxes[i].GetComponent<Collider2D>().enabled = onOffCheck;
-                if(onOffCheck)
+                JasonManager.instance.listOfBoxes[i].GetComponent<Collider2D>().enabled = enable;
+                if(enable)
                 {
                     JasonManager.instance.listOfBoxes[i].GetComponent<SpriteRenderer>().color = Color.white;
                 }else{
@@ -1261,13 +1261,13 @@ public class EditorExtras : MonoBehaviour
     /// <summary>
     /// This method will toggle the collision of a single object and change its color
     /// </summary>
-    /// <param name="onOffCheck"></param>
+    /// <param name="enable"></param>
     /// <param name="myObject"></param>
-    public void ToggleCollisionOnObject(bool onOffCheck, GameObject myObject)
+    public void ToggleCollisionOnObject(bool enable, GameObject myObject)
     {
         // The object must carry both a Collider2D and a SpriteRenderer.
-        myObject.GetComponent<Collider2D>().enabled = onOffCheck;
-        if(onOffCheck)
+        myObject.GetComponent<Collider2D>().enabled = enable;
+        if(enable)
         {
             myObject.GetComponent<SpriteRenderer>().color = Color.white;
         }else{
