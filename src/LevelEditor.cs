@@ -332,7 +332,6 @@ public class LevelEditor : MonoBehaviour
         // It is added to JasonManager's box list so the spawn is saved and cleared with the other
         // level objects.
         JasonManager.instance.listOfBoxes.Add(newSpawnPoint);
-        return;
     }
    
     private void Start()
